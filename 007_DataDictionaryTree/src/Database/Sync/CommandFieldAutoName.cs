@@ -1,0 +1,3 @@
+namespace DataDictionaryTree.Database.Sync
+{
+} // namespace DataDictionaryTree.Database.Sync

@@ -1,0 +1,24 @@
+using System.Data.Odbc;
+
+namespace ELRINEX.Odbc.Metadata
+{
+	// Strategy pattern.
+	// Объявляет общий интерфейс для запроса списка каталогов.
+	internal abstract class CatalogsStrategy
+	{
+		private OdbcConnection connection;
+
+	    public abstract DataTableEx GetCatalogs();
+
+		public OdbcConnection Connection
+		{
+			get { return connection; }
+			set { connection = value; }
+		}
+
+		protected CatalogsStrategy(OdbcConnection connection)
+		{
+            this.connection = connection;
+		}
+	}
+}
