@@ -9,7 +9,7 @@ namespace CCEDITORLib
     [System.Runtime.InteropServices.ClassInterface(((System.Int16)(0)))]
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("CCEDITORLib._DCCEditorEvents\x0\x0")]
     [System.Runtime.InteropServices.Guid("BD9B28CA-1F8C-48BF-896F-56B5CAEFF055")]
-    public class CCEditorClass : _DCCEditor, CCEditor, _DCCEditorEvents_Event
+    public partial class CCEditorClass : _DCCEditor, CCEditor, _DCCEditorEvents_Event
     {
         /// <summary>
         /// Each member maps to the native interface through its DispId. Changing an id or a

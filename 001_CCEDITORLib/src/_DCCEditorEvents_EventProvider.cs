@@ -10,7 +10,7 @@ namespace CCEDITORLib
 
     /// <summary>
     /// Event source helper class</summary>
-    internal sealed class _DCCEditorEvents_EventProvider : _DCCEditorEvents_Event, System.IDisposable
+    internal sealed partial class _DCCEditorEvents_EventProvider : _DCCEditorEvents_Event, System.IDisposable
     {
         // Reference to the server's connection point container
         private COMTypes.IConnectionPointContainer m_ConnectionPointContainer;

@@ -115,7 +115,7 @@ namespace CCVQBLib
     public class CCVQBClass : _DCCVQB, CCVQB, _DCCVQBEvents_Event
     {
         /// <summary>
-        /// DispIds must stay equal to those on _DCCVQB; DispId 11 is absent from both lists.
+        /// DispIds must stay equal to those on _DCCVQB; DispId 11 is the dirty property.
         /// </summary>
         [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig), DispId(1)]
         public virtual extern void setXml([MarshalAs(UnmanagedType.IDispatch)] object pProjectDisp, [MarshalAs(UnmanagedType.BStr)] string connectionName, [MarshalAs(UnmanagedType.BStr)] string xml);
@@ -172,6 +172,9 @@ namespace CCVQBLib
 
         [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig), DispId(14)]
         public virtual extern int getMode();
+
+        [DispId(11)]
+        public virtual extern bool dirty { get; set; }
     }
     /// <summary>
     /// InterfaceType 2 makes this a dispatch-only interface, so calls are bound by DispId rather
@@ -221,5 +224,32 @@ namespace CCVQBLib
 
         [MethodImplAttribute(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig), DispId(14)]
         int getMode();
+
+        [DispId(11)]
+        bool dirty { get; set; }
+    }
+
+    [ComImport, Guid("09E7E2E1-954F-4D6E-A526-0DB1C97CAFDD"), CoClass(typeof(CCVQBClass))]
+    public interface CCVQB : _DCCVQB, _DCCVQBEvents_Event { }
+
+    /// <summary>
+    /// The designer's event interface declares no events; the sink only has to be advised.
+    /// </summary>
+    [ComImport, Guid("9ECCE06E-AAC6-4CE9-8159-D5CF2A8C2270"), InterfaceType((short)2), TypeLibType((short)4096)]
+    public interface _DCCVQBEvents { }
+
+    [ComEventInterface(typeof(_DCCVQBEvents), typeof(_DCCVQBEvents_EventProvider)), ComVisible(false), TypeLibType((short)16)]
+    public interface _DCCVQBEvents_Event { }
+
+    internal sealed partial class _DCCVQBEvents_EventProvider
+    {
+        private void Cleanup()
+        {
+            if (m_ConnectionPoint == null) return;
+            foreach (_DCCVQBEvents_SinkHelper h in m_aEventSinkHelpers) m_ConnectionPoint.Unadvise(h.m_dwCookie);
+            Marshal.ReleaseComObject(m_ConnectionPoint);
+            m_ConnectionPoint = null;
+            m_aEventSinkHelpers = null;
+        }
     }
 }

@@ -15,7 +15,7 @@ namespace CCPROJECTLib
   [TypeLibType(TypeLibTypeFlags.FCanCreate)]
   [ComSourceInterfaces("CCPROJECTLib._ICCPagesEvents")]
   [ComImport()]
-  public class CCPagesClass : ICCPages, CCPages, _ICCPagesEvents_Event, IEnumerable
+  public partial class CCPagesClass : ICCPages, CCPages, _ICCPagesEvents_Event, IEnumerable
   {
     /// <summary>
     /// DispId -4 is the standard DISPID_NEWENUM, so foreach over this object goes through the COM
@@ -115,7 +115,7 @@ namespace CCPROJECTLib
   [TypeLibType(TypeLibTypeFlags.FCanCreate)]
   [ComSourceInterfaces("CCPROJECTLib._ICCProjectEvents")]
   [ComImport()]
-  public class CCProjectClass : ICCProject, CCProject, _ICCProjectEvents_Event
+  public partial class CCProjectClass : ICCProject, CCProject, _ICCProjectEvents_Event
   {
     [DispId(2)]
     [MethodImpl(MethodImplOptions.InternalCall)]
@@ -237,15 +237,15 @@ namespace CCPROJECTLib
 
     [DispId(35)]
     [MethodImpl(MethodImplOptions.InternalCall)]
-    public virtual extern void openCodeFiles();
+    extern void ICCProject.openCodeFiles();
 
     [DispId(36)]
     [MethodImpl(MethodImplOptions.InternalCall)]
-    public virtual extern void closeCodeFiles();
+    extern void ICCProject.closeCodeFiles();
 
     [DispId(37)]
     [MethodImpl(MethodImplOptions.InternalCall)]
-    public virtual extern void ObjectChanged([MarshalAs(UnmanagedType.IDispatch), In] object pObject, [MarshalAs(UnmanagedType.IDispatch), In] object pParent, [In] ObjectChangeType Type);
+    extern void ICCProject.ObjectChanged([MarshalAs(UnmanagedType.IDispatch), In] object pObject, [MarshalAs(UnmanagedType.IDispatch), In] object pParent, [In] ObjectChangeType Type);
 
     [DispId(39)]
     [MethodImpl(MethodImplOptions.InternalCall)]

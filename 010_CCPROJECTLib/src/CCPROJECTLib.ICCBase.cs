@@ -55,5 +55,15 @@ namespace CCPROJECTLib
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(114)]
         public virtual extern void CleanUp();
+
+        /// <summary>
+        /// The properties every object of the model has. Their DispIds are not given in these
+        /// files, so they are bound by name.
+        /// </summary>
+        public virtual extern string Name { [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern string Type { [return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern ICCBase Parent { get; }
+        public virtual extern Application Application { get; }
+        public virtual extern CCProject project { get; }
     }
 }

@@ -12,7 +12,7 @@ namespace CCPROJECTLib
     [ComImport]
     [ClassInterface(ClassInterfaceType.None)]
     [Guid("67E4AE26-0BDF-4778-BA1C-13C596CFA33F")]
-    public class CCCollectionClass : ICCCollection, CCCollection, IEnumerable
+    public partial class CCCollectionClass : ICCCollection, CCCollection, IEnumerable
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(2)]

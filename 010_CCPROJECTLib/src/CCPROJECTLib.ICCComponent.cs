@@ -11,7 +11,7 @@ namespace CCPROJECTLib
     [ComImport]
     [Guid("B0D26A08-F378-4EBC-9C7D-BB286D48BC6B")]
     [ClassInterface(ClassInterfaceType.None)]
-    public class CCComponentClass : ICCComponent, CCComponent
+    public partial class CCComponentClass : ICCComponent, CCComponent
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(2)]

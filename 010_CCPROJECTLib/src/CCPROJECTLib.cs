@@ -433,12 +433,13 @@ namespace CCPROJECTLib
         }
 
         /// <summary>
-        /// The native interface passes both values by ref, but the handler takes them as out, so a
-        /// handler must assign both. With no handler, the values are left as they came in and the
-        /// method returns false.
+        /// Both values are out, as in the native interface and the handler, so a handler must
+        /// assign both. With no handler, they come back null and false and the method returns false.
         /// </summary>
-        public bool GetActivePage(ref object a, ref bool b)
+        public bool GetActivePage(out object a, out bool b)
         {
+            a = null;
+            b = false;
             // The values are written back to the caller only through the handler's out parameters.
             return ((this.m_GetActivePageDelegate != null) && this.m_GetActivePageDelegate(out a, out b));
         }

@@ -10,7 +10,7 @@ namespace CCPROJECTLib
 	[ComImport, Guid("18E7689C-CB15-45E4-9231-9A99F77BE946"),
 	 ClassInterface(ClassInterfaceType.None), 
 	 ComSourceInterfaces("CCPROJECTLib._ICodeFileEvents\0\0")]
-	public class CodeFileClass : ICodeFile, CodeFile, _ICodeFileEvents_Event
+	public partial class CodeFileClass : ICodeFile, CodeFile, _ICodeFileEvents_Event
 	{
 		/// <summary>
 		/// The ComSourceInterfaces entry lists one source interface, terminated by the doubled null
@@ -90,7 +90,7 @@ namespace CCPROJECTLib
 	[ComImport, Guid("D902B0B5-127A-44CD-99CB-E38A84566D26"),
 	 ClassInterface(ClassInterfaceType.None), 
 	 ComSourceInterfaces("CCPROJECTLib._ICodeFilesEvents\0\0")]
-	public class CodeFilesClass : ICodeFiles, CodeFiles, _ICodeFilesEvents_Event
+	public partial class CodeFilesClass : ICodeFiles, CodeFiles, _ICodeFilesEvents_Event
 	{
 		/// <summary>
 		/// This class exposes the same property members and DispIds 2 to 4 and 109 to 114 as the
@@ -206,7 +206,7 @@ namespace CCPROJECTLib
 		/// </summary>
 		[DispId(13)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
-		public virtual extern void navigateToBlock([In, MarshalAs(UnmanagedType.BStr)] string sBlockName,
+		extern void ICodeFiles.navigateToBlock([In, MarshalAs(UnmanagedType.BStr)] string sBlockName,
 		                                           [In, MarshalAs(UnmanagedType.BStr)] string sComponentID);
 
 		/// <summary>

@@ -8,7 +8,7 @@ namespace CCPROJECTLib
 	///The CoClass ComponentEventClass.
 	///</summary>
 	[ComImport, Guid("0665102A-609E-4EBE-9E43-AE8CAD501476"), ClassInterface(ClassInterfaceType.None)]
-	public class ComponentEventClass : IComponentEvent, ComponentEvent
+	public partial class ComponentEventClass : IComponentEvent, ComponentEvent
 	{
 		/// <summary>
 		/// Only the string property members are exposed here, without the VARIANT variants the
@@ -41,7 +41,7 @@ namespace CCPROJECTLib
 	///The CoClass ComponentEventsClass.
 	///</summary>
 	[ComImport, Guid("D6709DDC-B670-4989-B002-D3B7AE8ECC42"), ClassInterface(ClassInterfaceType.None)]
-	public class ComponentEventsClass : IComponentEvents, ComponentEvents
+	public partial class ComponentEventsClass : IComponentEvents, ComponentEvents
 	{
 		/// <summary>
 		/// Creates and returns the new event, keyed by name. The type string is stored as given.

@@ -32,7 +32,7 @@ namespace CCPROJECTLib
 	///The CoClass CCTypedCollectionClass.
 	///</summary>
 	[ComImport, Guid("9FF457D1-D1AC-4178-BD64-1BAE6964C740"), ClassInterface(ClassInterfaceType.None)]
-	public class CCTypedCollectionClass : ICCTypedCollection, CCTypedCollection
+	public partial class CCTypedCollectionClass : ICCTypedCollection, CCTypedCollection
 	{
 		[DispId(2)]
 		[return: MarshalAs(UnmanagedType.BStr)]

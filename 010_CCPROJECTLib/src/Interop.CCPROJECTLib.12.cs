@@ -191,6 +191,7 @@ namespace CCPROJECTLib {
         [System.Runtime.InteropServices.DispIdAttribute(8)]
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
         CCAction AddAction([System.Runtime.InteropServices.In()] bool bFireEvent);
+        CCActions actions { get; }
     }
 
     [System.Runtime.InteropServices.ComImportAttribute()]
@@ -222,6 +223,7 @@ namespace CCPROJECTLib {
         [System.Runtime.InteropServices.DispIdAttribute(5)]
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
         ComponentEvent get_ItemByIndex([System.Runtime.InteropServices.In()] int nIndex);
+        int Count { get; }
     }
 
     /// <summary>

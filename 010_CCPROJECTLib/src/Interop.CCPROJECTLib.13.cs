@@ -161,6 +161,7 @@ namespace CCPROJECTLib {
         
         [System.Runtime.InteropServices.DispIdAttribute(12)]
         void RemoveEmptyTranslations();
+        ResTranslations Translations { get; }
     }
     
     /// <summary>
@@ -184,6 +185,8 @@ namespace CCPROJECTLib {
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(5)]
         void CleanUp();
+        ResLanguages Languages { get; }
+        ICCObjectFiles Files { get; }
     }
     
     /// <summary>

@@ -76,7 +76,7 @@ namespace CCPROJECTLib
     /// </summary>
     [Guid("51331E4C-1231-498D-BA72-FE3118BBDA9E"), ClassInterface((short)0), TypeLibType((short)2)]
     [ComImport]
-    public class ResLanguageClass : IResLanguage, ResLanguage
+    public partial class ResLanguageClass : IResLanguage, ResLanguage
     {
         [DispId(4), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern void Save();

@@ -37,7 +37,7 @@ namespace CCPROJECTLib
     /// interface is not found when handlers are attached.
     /// </summary>
     [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("617640F8-2AA1-4811-9A32-918B76701390"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("CCPROJECTLib.IResourcesEvents\0\0")]
-    public class ResourcesClass : IResources, Resources, IResourcesEvents_Event
+    public partial class ResourcesClass : IResources, Resources, IResourcesEvents_Event
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(2)]
         public virtual extern void Initialize([In, MarshalAs(UnmanagedType.IDispatch)] object pParent);

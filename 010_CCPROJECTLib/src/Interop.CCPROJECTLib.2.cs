@@ -12,7 +12,7 @@ namespace CCPROJECTLib
     [Guid("C25F6BD9-6AE4-4223-BB0F-9BCE00101434")]
     [ClassInterface(ClassInterfaceType.None)]
     [ComSourceInterfaces(typeof(_IApplicationEvents))]
-    public class ApplicationClass : IApplication, Application, _IApplicationEvents_Event {
+    public partial class ApplicationClass : IApplication, Application, _IApplicationEvents_Event {
         
         /// <summary>
         /// The runtime supplies the body of every extern member in this class, because
@@ -68,7 +68,7 @@ namespace CCPROJECTLib
         
         [DispId(21)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        public virtual extern void PageShowMode([In()] [MarshalAs(UnmanagedType.Interface)] CCPage pPage, [In()] DesignMode Mode);
+        extern void IApplication.PageShowMode([In()] [MarshalAs(UnmanagedType.Interface)] CCPage pPage, [In()] DesignMode Mode);
         
         [DispId(22)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
@@ -127,7 +127,7 @@ namespace CCPROJECTLib
         /// </summary>
         [DispId(35)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        public virtual extern bool RequestFileOperation([In()] FileOperationType Type, [In()] [MarshalAs(UnmanagedType.IDispatch)] object pPage, [MarshalAs(UnmanagedType.BStr)] string sNewPath);
+        extern bool IApplication.RequestFileOperation([In()] FileOperationType Type, [In()] [MarshalAs(UnmanagedType.IDispatch)] object pPage, [MarshalAs(UnmanagedType.BStr)] string sNewPath);
         
         /// <summary>
         /// The window handle is declared as a 32-bit int, so the caller must convert its handle to

@@ -41,7 +41,7 @@ namespace CCPROJECTLib
     [ComImport]
     [Guid("3BCD74D5-B1B2-4362-B13B-CC855D91FBE2")]
     [ClassInterface(ClassInterfaceType.None)]
-    public class CCActionClass : ICCAction, CCAction
+    public partial class CCActionClass : ICCAction, CCAction
     {
         /// <summary>
         /// The DispId values have to match the dispatch IDs in the host's type library, because
@@ -76,7 +76,7 @@ namespace CCPROJECTLib
     [ComImport]
     [Guid("98ABB39C-696F-4AEA-B682-56E64244325A")]
     [ClassInterface(ClassInterfaceType.None)]
-    public class CCActionsClass : ICCActions, CCActions
+    public partial class CCActionsClass : ICCActions, CCActions
     {
         /// <summary>
         /// The returned action arrives as a COM interface rather than a managed copy, so changes

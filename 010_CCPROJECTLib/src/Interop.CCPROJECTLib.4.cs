@@ -16,7 +16,7 @@ namespace CCPROJECTLib
     [ClassInterface((short)0)]
     [ComSourceInterfaces("CCPROJECTLib._ICCPageEvents\0\0")]
     [ComImport]
-    public class CCPageClass : ICCPage, CCPage, _ICCPageEvents_Event
+    public partial class CCPageClass : ICCPage, CCPage, _ICCPageEvents_Event
     {
         /// <summary>
         /// Each DispId must match the dispatch ID in the type library. Every member stays virtual
@@ -139,7 +139,7 @@ namespace CCPROJECTLib
 
         [DispId(13)]
         [MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void pasteHTML([In][MarshalAs(UnmanagedType.BStr)] string sHTML);
+        extern void ICCPage.pasteHTML([In][MarshalAs(UnmanagedType.BStr)] string sHTML);
 
         [DispId(17)]
         [return: MarshalAs(UnmanagedType.Interface)]
@@ -259,7 +259,7 @@ namespace CCPROJECTLib
 
         [DispId(41)]
         [MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void navigateToTemplateBlock([In][MarshalAs(UnmanagedType.BStr)] string sID);
+        extern void ICCPage.navigateToTemplateBlock([In][MarshalAs(UnmanagedType.BStr)] string sID);
 
         [DispId(200)]
         [return: MarshalAs(UnmanagedType.Interface)]
@@ -284,7 +284,7 @@ namespace CCPROJECTLib
 
         [DispId(206)]
         [MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void navigateTo([In][MarshalAs(UnmanagedType.Interface)] CCComponent pComp);
+        extern void ICCPage.navigateTo([In][MarshalAs(UnmanagedType.Interface)] CCComponent pComp);
 
         [DispId(208)]
         [return: MarshalAs(UnmanagedType.Interface)]
@@ -339,7 +339,7 @@ namespace CCPROJECTLib
 
         [DispId(216)]
         [MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern bool isPastePossible([In][MarshalAs(UnmanagedType.BStr)] string sCheckParam);
+        extern bool ICCPage.isPastePossible([In][MarshalAs(UnmanagedType.BStr)] string sCheckParam);
 
         /// <summary>
         /// The component is the return value and its text comes through the out string, so one call

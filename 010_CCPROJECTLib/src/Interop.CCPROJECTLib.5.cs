@@ -387,5 +387,12 @@ namespace CCPROJECTLib
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1018)]
         void fireUpdateIDEx([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] CCComponent pComponent, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string sContent, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] out string sOut);
+        CCProject project { get; }
+        CCCollection databases { get; }
+        object options { get; }
+        object Translations { get; }
+        Resources Resources { get; }
+        IPropertiesWindow PropertiesWindow { get; }
+        object DDObjectModel { get; set; }
     }
 }

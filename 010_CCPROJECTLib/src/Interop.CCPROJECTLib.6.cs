@@ -43,6 +43,7 @@ namespace CCPROJECTLib
         [DispId(13)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         void eliminate();
+        string Name { [return: MarshalAs(UnmanagedType.BStr)] get; }
     }
     
     /// <summary>
@@ -80,6 +81,8 @@ namespace CCPROJECTLib
         [DispId(7)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         void shift([In()] int nFirst, [In()] int nSecond);
+        int Count { get; }
+        CCAction this[int Index] { get; }
     }
     
     /// <summary>
@@ -146,10 +149,7 @@ namespace CCPROJECTLib
         /// object directly; the result is a VARIANT, so callers must cast it.
         /// </summary>
         [DispId(0)]
-        [return: MarshalAs(UnmanagedType.Struct)]
-        [MethodImpl(MethodImplOptions.InternalCall)]
-        [SpecialName()]
-        object get_Item([In()] int Index);
+        object this[[In()] int Index] { [return: MarshalAs(UnmanagedType.Struct)] [MethodImpl(MethodImplOptions.InternalCall)] get; }
         
         /// <summary>
         /// The item is passed as a VARIANT, so any COM-compatible value or object may be added.
@@ -193,6 +193,7 @@ namespace CCPROJECTLib
         [MethodImpl(MethodImplOptions.InternalCall)]
         [SpecialName()]
         int get_indexOf([In()] [MarshalAs(UnmanagedType.Struct)] object Object);
+        int Count { get; }
     }
     
     /// <summary>
@@ -296,6 +297,14 @@ namespace CCPROJECTLib
         [return: MarshalAs(UnmanagedType.Interface)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         CCComponent getFeatureByName([In()] [MarshalAs(UnmanagedType.BStr)] string sName);
+        CCCollection components { get; }
+        int startIdx { get; }
+        int endIdx { get; }
+        CCCollection get_Collection([In, MarshalAs(UnmanagedType.BStr)] string Name);
+        ComponentEvents ServerEvents { get; }
+        string XML { [return: MarshalAs(UnmanagedType.BStr)] get; }
+        CCCollection features { get; }
+        CCComponent page { get; }
     }
     
     /// <summary>

@@ -558,5 +558,7 @@ namespace CCPROJECTLib {
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(5187)]
         void recalculatePathID();
+        string Path { [return: MarshalAs(UnmanagedType.BStr)] get; }
+        DesignMode DesignMode { get; }
     }
 }

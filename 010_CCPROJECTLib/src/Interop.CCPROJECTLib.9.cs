@@ -89,6 +89,8 @@ namespace CCPROJECTLib {
         [return: MarshalAs(UnmanagedType.Interface)]
         [DispId(19)]
         CCObjectFiles GetPageFilesCollection([In()] [MarshalAs(UnmanagedType.BStr)] string bstrPath);
+        int Count { get; }
+        object this[int Index] { get; }
     }
     
     /// <summary>
@@ -376,5 +378,13 @@ namespace CCPROJECTLib {
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(519)]
         void ApplyPanelMasterDesign([In()] [MarshalAs(UnmanagedType.BStr)] string sDesign);
+        string Path { [return: MarshalAs(UnmanagedType.BStr)] get; }
+        CCPage CurrentPage { get; }
+        CCPages pages { get; }
+        object connections { get; }
+        ICCSDirectory directory { get; }
+        Resources Resources { get; }
+        ISCAdapter SCAdapter { get; }
+        ICCObjectFiles Files { get; }
     }
 }

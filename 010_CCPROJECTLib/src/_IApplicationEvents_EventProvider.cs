@@ -354,7 +354,7 @@ namespace CCPROJECTLib
 
 		public void Dispose()
 		{
-			this.Finalize();
+			this.Cleanup();
 			GC.SuppressFinalize(this);
 		}
 	}

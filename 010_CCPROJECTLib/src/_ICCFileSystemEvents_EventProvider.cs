@@ -366,10 +366,9 @@ namespace CCPROJECTLib
 
         public void Dispose()
         {
-            // Finalize is defined in another part of this partial class; calling it directly runs
-            // the same cleanup as finalization, and SuppressFinalize then keeps the runtime from
-            // running it a second time.
-            this.Finalize();
+            // Cleanup is defined in another part of this partial class; it unadvises every sink
+            // and releases the connection point.
+            this.Cleanup();
             GC.SuppressFinalize(this);
         }
     }

@@ -493,7 +493,7 @@ namespace CCPROJECTLib
 
 		public void Dispose()
 		{
-			this.Finalize();
+			this.Cleanup();
 			GC.SuppressFinalize(this);
 		}
 	}

@@ -10,7 +10,7 @@ namespace BraraDor {
     [System.Runtime.InteropServices.ComSourceInterfaces("BraraDor._IUndoBufferEvents\0\0")]
     [System.Runtime.InteropServices.Guid("A5087F90-D41C-4F6C-A1F0-D6D83F72F08E")]
     [System.Runtime.InteropServices.TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate)]
-    public class UndoBufferClass : IUndoBuffer, UndoBuffer, _IUndoBufferEvents_Event {
+    public partial class UndoBufferClass : CCPROJECTLib.IUndoBuffer, UndoBuffer, _IUndoBufferEvents_Event {
         /// <summary>
         /// DispIds must match the component's type library. Late-bound callers invoke by DispId, so
         /// renumbering breaks them even if names stay the same.
@@ -75,7 +75,7 @@ namespace BraraDor {
     [System.Runtime.InteropServices.ComImport]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.Guid("40929F0E-5A3B-4624-B987-C2DCF57FAAFB")]
-    public class UndoCommandClass : IUndoCommand, UndoCommand {
+    public partial class UndoCommandClass : CCPROJECTLib.IUndoCommand, UndoCommand {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispId(1)]
         public virtual extern void Execute();
@@ -84,7 +84,7 @@ namespace BraraDor {
     [System.Runtime.InteropServices.ComImport]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.Guid("3F17520D-CE52-49F3-B086-128884B8A648")]
-    public class UndoTransactionClass : IUndoTransaction, UndoTransaction {
+    public partial class UndoTransactionClass : CCPROJECTLib.IUndoTransaction, UndoTransaction {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispId(1)]
         public virtual extern void Execute();

@@ -378,7 +378,7 @@ namespace BraraDor {
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("BraraDor._IMessagesWindowEvents\0\0")]
     [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(2)))]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
-    public class MessagesWindowClass : BraraDor.IMessagesWindow, BraraDor.MessagesWindow, BraraDor._IMessagesWindowEvents_Event {
+    public partial class MessagesWindowClass : CCPROJECTLib.IMessagesWindow, BraraDor.MessagesWindow, BraraDor._IMessagesWindowEvents_Event {
         
         /// <summary>
         /// These extern members carry no body. The runtime forwards each call to the native object,
@@ -386,7 +386,7 @@ namespace BraraDor {
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        public virtual extern void AddLogEntry([System.Runtime.InteropServices.InAttribute()] BraraDor.CCMSGWINDOW_ENTRY_PRIORITY Priority, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string sEntry);
+        public virtual extern void AddLogEntry([System.Runtime.InteropServices.InAttribute()] CCPROJECTLib.CCMSGWINDOW_ENTRY_PRIORITY Priority, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string sEntry);
         
         [System.Runtime.InteropServices.DispIdAttribute(2)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
@@ -394,7 +394,7 @@ namespace BraraDor {
         
         [System.Runtime.InteropServices.DispIdAttribute(3)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        public virtual extern void Show([System.Runtime.InteropServices.InAttribute()] bool bShow);
+        extern void CCPROJECTLib.IMessagesWindow.Show([System.Runtime.InteropServices.InAttribute()] bool bShow);
         
         [System.Runtime.InteropServices.DispIdAttribute(4)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
@@ -427,7 +427,7 @@ namespace BraraDor {
         
         [System.Runtime.InteropServices.DispIdAttribute(9)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        public virtual extern void AddLogEntryEx([System.Runtime.InteropServices.InAttribute()] BraraDor.CCMSGWINDOW_ENTRY_PRIORITY Priority, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string sText, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string sFile, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string sLine);
+        public virtual extern void AddLogEntryEx([System.Runtime.InteropServices.InAttribute()] CCPROJECTLib.CCMSGWINDOW_ENTRY_PRIORITY Priority, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string sText, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string sFile, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string sLine);
         
         /// <summary>
         /// The DispIds skip 10. These numbers must equal the native ones and must not be renumbered
@@ -435,7 +435,7 @@ namespace BraraDor {
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(11)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        public virtual extern void GetMsgItem([System.Runtime.InteropServices.InAttribute()] BraraDor.CCMSGWINDOW_ENTRY_PRIORITY Priority, [System.Runtime.InteropServices.InAttribute()] int nIndex, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] out string psText, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] out string psFile, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] out string psLine);
+        public virtual extern void GetMsgItem([System.Runtime.InteropServices.InAttribute()] CCPROJECTLib.CCMSGWINDOW_ENTRY_PRIORITY Priority, [System.Runtime.InteropServices.InAttribute()] int nIndex, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] out string psText, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] out string psFile, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] out string psLine);
     }
     
     [System.Runtime.InteropServices.ComImportAttribute()]
@@ -443,11 +443,11 @@ namespace BraraDor {
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("BraraDor._IPropertiesWindowEvents\0\0")]
     [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(2)))]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
-    public class PropertiesWindowClass : BraraDor.IPropertiesWindow, BraraDor.PropertiesWindow, BraraDor._IPropertiesWindowEvents_Event {
+    public partial class PropertiesWindowClass : CCPROJECTLib.IPropertiesWindow, BraraDor.PropertiesWindow, BraraDor._IPropertiesWindowEvents_Event {
         
         [System.Runtime.InteropServices.DispIdAttribute(1)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        public virtual extern void ShowProperties([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.ComAliasNameAttribute("BraraDor.PropertyObject")] BraraDor.PropertyObject objShow, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)] object varIn, [System.Runtime.InteropServices.InAttribute()] bool bForceShow);
+        extern void CCPROJECTLib.IPropertiesWindow.ShowProperties([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.ComAliasNameAttribute("BraraDor.PropertyObject")] CCPROJECTLib.PropertyObject objShow, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)] object varIn, [System.Runtime.InteropServices.InAttribute()] bool bForceShow);
         
         /// <summary>
         /// bool crosses as VARIANT_BOOL here as well. This parameter carries no In attribute, but
@@ -455,14 +455,14 @@ namespace BraraDor {
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(2)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        public virtual extern void Show(bool bShow);
+        extern void CCPROJECTLib.IPropertiesWindow.Show(bool bShow);
         
         /// <summary>
         /// DispId 3 is absent, so Refresh keeps DispId 4. nType is passed through unchecked.
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(4)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        public virtual extern void Refresh([System.Runtime.InteropServices.InAttribute()] int nType);
+        extern void CCPROJECTLib.IPropertiesWindow.Refresh([System.Runtime.InteropServices.InAttribute()] int nType);
     }
     
     /// <summary>
@@ -510,7 +510,7 @@ namespace BraraDor {
     [System.Runtime.InteropServices.GuidAttribute("3945D125-4255-4EC8-8373-90F6F74262AC")]
     [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(2)))]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
-    public class RecentDocumentListClass : BraraDor.IRecentDocumentList, BraraDor.RecentDocumentList {
+    public partial class RecentDocumentListClass : CCPROJECTLib.IRecentDocumentList, BraraDor.RecentDocumentList {
         
         /// <summary>
         /// sKey is passed to the native side as a BSTR. Its meaning is decided there.
@@ -545,7 +545,7 @@ namespace BraraDor {
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("BraraDor._IStatusBarEvents\0\0")]
     [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(2)))]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
-    public class StatusBarClass : BraraDor.IStatusBar, BraraDor.StatusBar, BraraDor._IStatusBarEvents_Event {
+    public partial class StatusBarClass : CCPROJECTLib.IStatusBar, BraraDor.StatusBar, BraraDor._IStatusBarEvents_Event {
         
         /// <summary>
         /// DispId 2 is the only member declared on this class. varData is a VARIANT, so any boxed
@@ -553,7 +553,7 @@ namespace BraraDor {
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(2)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        public virtual extern void SetData([System.Runtime.InteropServices.InAttribute()] int nIndex, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)] object varData);
+        extern void CCPROJECTLib.IStatusBar.SetData([System.Runtime.InteropServices.InAttribute()] int nIndex, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)] object varData);
     }
     
     /// <summary>

@@ -7,7 +7,7 @@ namespace BraraDor {
     /// source interface, so handlers hook up via ICCSFileEvents_Event.
     /// </summary>
     [ComImport, ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("122F4BE9-A0F3-42F5-8F13-F568BE1A05D0"), ComSourceInterfaces("BraraDor.ICCSFileEvents\0\0")]
-    public class CCSXMLFileClass : ICCSFile, CCSXMLFile, ICCSFileEvents_Event {
+    public partial class CCSXMLFileClass : ICCSFile, CCSXMLFile, ICCSFileEvents_Event {
 
         [DispId(2)]
         public virtual extern void Open([In, MarshalAs(UnmanagedType.BStr)] string sPath);
@@ -42,7 +42,7 @@ namespace BraraDor {
         /// Passes the sink as a COM interface pointer, not as IDispatch.
         /// </summary>
         [DispId(25)]
-        public virtual extern void SetActiveConnection([In, MarshalAs(UnmanagedType.Interface)] ICCSFileEvents pConnection);
+        public virtual extern void SetActiveConnection([In, MarshalAs(UnmanagedType.Interface)] CCPROJECTLib.ICCSFileEvents pConnection);
 
         /// <summary>
         /// lFrom and lCount are 32-bit ints on the COM side, so they can be neither

@@ -8,7 +8,7 @@ namespace BraraDor {
     /// object.
     /// </summary>
     [ComImport, ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("A83349B0-CD68-4296-BF1F-4F7175449F8C")]
-    public class CCToolBoxClass : ICCToolBox, CCToolBox {
+    public partial class CCToolBoxClass : CCPROJECTLib.ICCToolBox, CCToolBox {
 
         /// <summary>
         /// The argument is marshalled as IDispatch, so any object passed in must expose a dispatch

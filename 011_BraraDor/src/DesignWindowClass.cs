@@ -7,7 +7,7 @@ namespace BraraDor {
     /// Wrapper for the native design window. Its events come through _IDesignWindowEvents.
     /// </summary>
     [ComImport, ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("51A0C3B0-7EDA-46C4-ADD9-20C4F8AADCB7"), ComSourceInterfaces("BraraDor._IDesignWindowEvents\0\0")]
-    public class DesignWindowClass : IDesignWindow, DesignWindow, _IDesignWindowEvents_Event {
+    public partial class DesignWindowClass : CCPROJECTLib.IDesignWindow, DesignWindow, _IDesignWindowEvents_Event {
 
         /// <summary>
         /// Returns the opened file as ICCSFile. nType selects the view, and sHilight is passed

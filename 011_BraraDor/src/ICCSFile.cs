@@ -26,7 +26,7 @@ namespace BraraDor {
         [DispId(24)]
         void SaveTo([In, MarshalAs(UnmanagedType.BStr)] string bstrPath);
         [DispId(25)]
-        void SetActiveConnection([In, MarshalAs(UnmanagedType.Interface)] ICCSFileEvents pConnection);
+        void SetActiveConnection([In, MarshalAs(UnmanagedType.Interface)] CCPROJECTLib.ICCSFileEvents pConnection);
         /// <summary>
         /// The new text is passed together with a start and a count, so one call can both remove
         /// and insert.

@@ -319,12 +319,12 @@ namespace BraraDor
 		}
 		
 		/// <summary>
-		/// Calls the finalizer body of this partial class directly and suppresses the runtime's own
-		/// finalization.
+		/// Calls Cleanup, defined in another part of this partial class, and suppresses the runtime's
+		/// own finalization.
 		/// </summary>
 		public void Dispose()
 		{
-			this.Finalize();
+			this.Cleanup();
 			System.GC.SuppressFinalize(this);
 		}
 	}

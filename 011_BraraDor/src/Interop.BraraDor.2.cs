@@ -352,7 +352,7 @@ namespace BraraDor
     //Sink that forwards the source interface's calls to the registered delegates
     [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ClassInterface(ClassInterfaceType.None)]
-    public sealed class ICCSFileEvents_SinkHelper : ICCSFileEvents
+    public sealed class ICCSFileEvents_SinkHelper : CCPROJECTLib.ICCSFileEvents
     {
         /// <summary>
         /// One sink type serves all ten events, but each add method sets just one of these fields,
@@ -373,64 +373,66 @@ namespace BraraDor
         /// </summary>
         public int m_dwCookie;
 
-        public void OnSaveFile(BraraDor.ICCSFile File)
+        public void OnSaveFile(CCPROJECTLib.ICCSFile File)
         {
             // The component calls every method on every advised sink, so the sinks for the other
             // nine events skip this call through the null check.
             if (m_OnSaveFileDelegate != null)
                 m_OnSaveFileDelegate(File);
         }
-        public bool IsDirty(BraraDor.ICCSFile File)
+        public bool IsDirty(CCPROJECTLib.ICCSFile File)
         {
             // Returns false when this sink has no IsDirty handler, so sinks advised for other
             // events answer false instead of throwing.
             return m_IsDirtyDelegate != null && m_IsDirtyDelegate(File);
         }
-        public bool OnPasteText(BraraDor.ICCSFile File, string Text)
+        public bool OnPasteText(CCPROJECTLib.ICCSFile File, string Text)
         {
             // Returns false when this sink has no OnPasteText handler, the same default as
             // IsDirty.
             return m_OnPasteTextDelegate != null && m_OnPasteTextDelegate(File, Text);
         }
-        public void GetTemplateContent(BraraDor.ICCSFile File, ref string Buffer)
+        public void GetTemplateContent(CCPROJECTLib.ICCSFile File, out string Buffer)
         {
-            // With no handler, Buffer keeps the value the caller passed in. With a handler, the
-            // delegate's out parameter must assign it.
+            // With no handler, Buffer comes back null. With a handler, the delegate's out
+            // parameter must assign it.
+            Buffer = null;
             if (m_GetTemplateContentDelegate != null)
                 m_GetTemplateContentDelegate(File, out Buffer);
         }
-        public void GetSelectedText(BraraDor.ICCSFile File, ref string Buffer)
+        public void GetSelectedText(CCPROJECTLib.ICCSFile File, out string Buffer)
         {
-            // With no handler, Buffer stays as passed in. A handler must assign it through out.
+            // With no handler, Buffer comes back null. A handler must assign it through out.
+            Buffer = null;
             if (m_GetSelectedTextDelegate != null)
                 m_GetSelectedTextDelegate(File, out Buffer);
         }
-        public void SetTemplateContent(BraraDor.ICCSFile File, string Buffer)
+        public void SetTemplateContent(CCPROJECTLib.ICCSFile File, string Buffer)
         {
             // Forwards the new content only when a SetTemplateContent handler is set on this sink.
             if (m_SetTemplateContentDelegate != null)
                 m_SetTemplateContentDelegate(File, Buffer);
         }
-        public void SetSelectedText(BraraDor.ICCSFile File, string Buffer)
+        public void SetSelectedText(CCPROJECTLib.ICCSFile File, string Buffer)
         {
             // Forwards the selected text only when a SetSelectedText handler is set on this sink.
             if (m_SetSelectedTextDelegate != null)
                 m_SetSelectedTextDelegate(File, Buffer);
         }
-        public void OnPathChanged(BraraDor.ICCSFile File, string Path)
+        public void OnPathChanged(CCPROJECTLib.ICCSFile File, string Path)
         {
             // Forwards the new path only when an OnPathChanged handler is set on this sink.
             if (m_OnPathChangedDelegate != null)
                 m_OnPathChangedDelegate(File, Path);
         }
-        public void CanClose(BraraDor.ICCSFile File, ref bool Result)
+        public void CanClose(CCPROJECTLib.ICCSFile File, out bool Result)
         {
-            // With no handler, Result keeps the caller's value, so sinks for other events leave
-            // the close decision unchanged. A handler must assign it through out.
+            // With no handler, Result comes back false. A handler must assign it through out.
+            Result = false;
             if (m_CanCloseDelegate != null)
                 m_CanCloseDelegate(File, out Result);
         }
-        public void OnInsertText(BraraDor.ICCSFile File, int StartLine, int StartColumn, string Text)
+        public void OnInsertText(CCPROJECTLib.ICCSFile File, int StartLine, int StartColumn, string Text)
         {
             // StartLine and StartColumn are passed through as given. No range check is made here.
             if (m_OnInsertTextDelegate != null)

@@ -4,7 +4,7 @@ namespace BraraDor {
   /// add/remove pair per event kind, and all pairs share a single connection point and a single
   /// list of sink helpers.
   /// </summary>
-  internal sealed class _IMessagesWindowEvents_EventProvider : _IMessagesWindowEvents_Event, System.IDisposable {
+  internal sealed partial class _IMessagesWindowEvents_EventProvider : _IMessagesWindowEvents_Event, System.IDisposable {
     private System.Runtime.InteropServices.ComTypes.IConnectionPointContainer m_ConnectionPointContainer;
     private System.Collections.ArrayList m_aEventSinkHelpers;
     private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
@@ -311,7 +311,7 @@ namespace BraraDor {
     }
     public void Dispose()
     {
-      Finalize();
+      Cleanup();
       System.GC.SuppressFinalize(this);
     }
   }
@@ -420,7 +420,7 @@ namespace BraraDor {
   [System.Runtime.InteropServices.ComSourceInterfacesAttribute("BraraDor.ICCSFileEvents\0\0")]
   [System.Runtime.InteropServices.TypeLibTypeAttribute(2)]
   [System.Runtime.InteropServices.ClassInterfaceAttribute((System.Int16) 0)]
-  public class CCSFileClass : ICCSFile, CCSFile, ICCSFileEvents_Event {
+  public partial class CCSFileClass : ICCSFile, CCSFile, ICCSFileEvents_Event {
     [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
     [System.Runtime.InteropServices.DispIdAttribute(2)]
     public virtual extern void Open([System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr), System.Runtime.InteropServices.InAttribute] System.String sPath);
@@ -450,7 +450,7 @@ namespace BraraDor {
     /// </summary>
     [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
     [System.Runtime.InteropServices.DispIdAttribute(25)]
-    public virtual extern void SetActiveConnection([System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface), System.Runtime.InteropServices.InAttribute] ICCSFileEvents pConnection);
+    public virtual extern void SetActiveConnection([System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface), System.Runtime.InteropServices.InAttribute] CCPROJECTLib.ICCSFileEvents pConnection);
     /// <summary>
     /// Both lFrom and lCount are 32-bit integers passed straight to the COM object. Their range is
     /// checked only on that side, if at all.
@@ -464,7 +464,7 @@ namespace BraraDor {
   [System.Runtime.InteropServices.ComSourceInterfacesAttribute("BraraDor.ICCSFilesEvents\0\0")]
   [System.Runtime.InteropServices.TypeLibTypeAttribute(2)]
   [System.Runtime.InteropServices.ClassInterfaceAttribute((System.Int16) 0)]
-  public class CCSFilesClass : ICCSFiles, CCSFiles, ICCSFilesEvents_Event {
+  public partial class CCSFilesClass : CCPROJECTLib.ICCSFiles, CCSFiles, ICCSFilesEvents_Event {
     [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
     [System.Runtime.InteropServices.DispIdAttribute(3)]
     [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]

@@ -64,16 +64,15 @@ namespace BraraDor
 		}
 		
 		/// <summary>
-		/// With no handler the ref argument comes back unchanged, so the native caller sees
-		/// whatever value it passed in.
+		/// With no handler the out argument comes back null.
 		/// </summary>
-		public void GetActiveFile(ref
+		public void GetActiveFile(out
 					object fileurl)
 		{
+			fileurl = null;
 			if ((m_GetActiveFileDelegate != null))
 			{
-				// A ref parameter can be handed on as out; the handler must assign fileurl before
-				// it returns.
+				// The handler must assign fileurl before it returns.
 				m_GetActiveFileDelegate(out fileurl);
 				return;
 			}
@@ -116,11 +115,12 @@ namespace BraraDor
 		}
 		
 		/// <summary>
-		/// As with GetActiveFile, a sink without this handler leaves the caller's flag untouched.
+		/// As with GetActiveFile, a sink without this handler gives false.
 		/// </summary>
-		public void IsSelectionActive(ref
+		public void IsSelectionActive(out
 					bool active)
 		{
+			active = false;
 			if ((m_IsSelectionActiveDelegate != null))
 			{
 				// The handler must set active before returning, because it receives the value as
@@ -887,12 +887,12 @@ namespace BraraDor
 		}
 		
 		/// <summary>
-		/// Runs the finalizer body of this partial class directly, then stops the runtime from
-		/// running it a second time.
+		/// Runs Cleanup from another part of this partial class, then stops the runtime from
+		/// finalizing it.
 		/// </summary>
 		public void Dispose()
 		{
-			this.Finalize();
+			this.Cleanup();
 			System.GC.SuppressFinalize(this);
 		}
 	}

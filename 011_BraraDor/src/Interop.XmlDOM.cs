@@ -71,11 +71,11 @@ namespace BraraDor
         }
 
         /// <summary>
-        /// Calls the finalizer logic directly and then suppresses it, so cleanup happens once.
+        /// Calls Cleanup directly and then suppresses finalization, so cleanup happens once.
         /// </summary>
         public void Dispose()
         {
-            this.Finalize();
+            this.Cleanup();
             System.GC.SuppressFinalize(this);
         }
     }

@@ -454,12 +454,12 @@ namespace BraraDor
         }
 
         /// <summary>
-        /// Finalize is defined outside this file; it is called directly here, then suppressed so
-        /// the finalizer does not run a second time.
+        /// Cleanup is defined outside this file; it is called directly here, then finalization is
+        /// suppressed.
         /// </summary>
         public void Dispose()
         {
-            this.Finalize();
+            this.Cleanup();
             System.GC.SuppressFinalize(this);
         }
     }
@@ -602,7 +602,7 @@ namespace BraraDor
 
         public void Dispose()
         {
-            this.Finalize();
+            this.Cleanup();
             System.GC.SuppressFinalize(this);
         }
     }

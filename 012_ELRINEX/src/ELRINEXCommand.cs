@@ -112,7 +112,7 @@ namespace ELRINEX {
 			}
 		}
 
-		public ElrinexProvider Provider {
+		public virtual ElrinexProvider Provider {
 			get {
 				if (implementator == null) {
 					return null;
@@ -184,7 +184,7 @@ namespace ELRINEX {
 			}
 		}
 
-		public ElrinexParameter CreateParameter() {
+		public virtual ElrinexParameter CreateParameter() {
 			return new ElrinexParameter();
 		}
 
@@ -206,16 +206,23 @@ namespace ELRINEX {
 			return implementator.ExecuteScalar();
 		}
 
-		public ElrinexDataReader ExecuteReader() {
+		public virtual ElrinexDataReader ExecuteReader() {
 			return ExecuteReader(CommandBehavior.Default);
 		}
 
-		public ElrinexDataReader ExecuteReader(CommandBehavior behavior) {
+		public virtual ElrinexDataReader ExecuteReader(CommandBehavior behavior) {
 			if (implementator == null) {
 				throw new InvalidOperationException();
 			}
 			implementator.CommandText = commandText;
 			return implementator.ExecuteReader(behavior);
+		}
+
+		/// <summary>
+		/// Reader entry point for subclasses that execute a command of their own.
+		/// </summary>
+		protected virtual ElrinexDataReader ExecuteElrinexDataReader(CommandBehavior behavior) {
+			return ExecuteReader(behavior);
 		}
 
 		public override void Prepare() {
@@ -226,7 +233,7 @@ namespace ELRINEX {
 			implementator.Prepare();
 		}
 
-		public DbCommand Unwrap() {
+		public virtual DbCommand Unwrap() {
 			if (implementator == null) {
 				return null;
 			}

@@ -11,7 +11,7 @@ namespace ELRINEX
     /// pelo /config da aplicação informando a seção "system.diagnostics\"
     /// </para>
     /// </summary>
-    internal static class Logger
+    internal static partial class Logger
     {
         /// <summary>
         /// Starts with SourceLevels.Off, so nothing is written until the switch is raised through

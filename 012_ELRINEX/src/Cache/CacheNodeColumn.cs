@@ -85,8 +85,8 @@ namespace ELRINEX.Cache
 		public override string Name
 		{
 			// Returns null until a name is set, from a row, from XML or through this setter.
-			get { return metadata.ContainsKey(ColumnsColumn.COLUMN_NAME) ? (string)metadata[ColumnsColumn.COLUMN_NAME] : null; }
-			set { metadata[ColumnsColumn.COLUMN_NAME] = value; }
+			get { return metadata.ContainsKey(DataTablesTemplates.COLUMN_NAME) ? (string)metadata[DataTablesTemplates.COLUMN_NAME] : null; }
+			set { metadata[DataTablesTemplates.COLUMN_NAME] = value; }
 		}
 
 		/// <summary>
@@ -165,9 +165,9 @@ namespace ELRINEX.Cache
 			foreach (XmlAttribute attrib in xmlNode.Attributes)
 			{
 				// bigint
-				if (string.Equals(ColumnsColumn.MAX_LENGTH, attrib.Name)
-					|| string.Equals(ColumnsColumn.OCTET_LENGTH, attrib.Name)
-					|| string.Equals(ColumnsColumn.DATE_TIME_PRECISION, attrib.Name))
+				if (string.Equals(DataTablesTemplates.COLUMN_CHARACTER_MAX_LENGTH, attrib.Name)
+					|| string.Equals(DataTablesTemplates.COLUMN_CHARACTER_OCTET_LENGTH, attrib.Name)
+					|| string.Equals(DataTablesTemplates.COLUMN_DATETIME_PRECISION, attrib.Name))
 				{
 					long _COLUMN_SIZE;
 					if (long.TryParse(attrib.Value, out _COLUMN_SIZE))
@@ -175,10 +175,10 @@ namespace ELRINEX.Cache
 				}
 
 				// int
-				else if (string.Equals(ColumnsColumn.DATA_TYPE, attrib.Name)
-					|| string.Equals(ColumnsColumn.NUMERIC_PRECISION, attrib.Name)
-					|| string.Equals(ColumnsColumn.NUMERIC_SCALE, attrib.Name)
-					|| string.Equals(ColumnsColumn.COLUMN_FLAGS, attrib.Name))
+				else if (string.Equals(DataTablesTemplates.COLUMN_DATA_TYPE, attrib.Name)
+					|| string.Equals(DataTablesTemplates.COLUMN_NUMERIC_PRECISION, attrib.Name)
+					|| string.Equals(DataTablesTemplates.COLUMN_NUMERIC_SCALE, attrib.Name)
+					|| string.Equals(DataTablesTemplates.COLUMN_FLAGS, attrib.Name))
 				{
 					int typeData;
 					if (int.TryParse(attrib.Value, out typeData))
@@ -186,7 +186,7 @@ namespace ELRINEX.Cache
 				}
 
 					// tipo ElrinexSimpleTypes
-				else if (string.Equals(ColumnsColumn.CCS_TYPE, attrib.Name))
+				else if (string.Equals(DataTablesTemplates.COLUMN_SIMPLE_TYPE, attrib.Name))
 				{
 					try
 					{
@@ -203,7 +203,7 @@ namespace ELRINEX.Cache
 
 
 				// Native type
-				else if (string.Equals(ColumnsColumn.NATIVE_TYPE, attrib.Name))
+				else if (string.Equals(DataTablesTemplates.COLUMN_NATIVE_TYPE, attrib.Name))
 				{
 					// Type.GetType with false returns null for an unknown type name, and a null
 					// value stored here makes the next SaveToXML throw when it calls ToString.
@@ -211,16 +211,16 @@ namespace ELRINEX.Cache
 				}
 
 					// bool
-				else if (string.Equals(ColumnsColumn.IS_NULLABLE, attrib.Name)
-					|| string.Equals(ColumnsColumn.COLUMN_HAS_DEFAULT, attrib.Name)
-					|| string.Equals(ColumnsColumn.IS_EXPRESSION, attrib.Name))
+				else if (string.Equals(DataTablesTemplates.COLUMN_IS_NULLABLE, attrib.Name)
+					|| string.Equals(DataTablesTemplates.COLUMN_HAS_DEFAULT, attrib.Name)
+					|| string.Equals(DataTablesTemplates.COLUMN_IS_EXPRESSION, attrib.Name))
 				{
 					bool boolean;
 					if (bool.TryParse(attrib.Value, out boolean))
 						metadata.Add(attrib.Name, boolean);
 				}
 				// bigint
-				else if (string.Equals(ColumnsColumn.ORDINAL_POSITION, attrib.Name))
+				else if (string.Equals(DataTablesTemplates.COLUMN_ORDINAL_POSITION, attrib.Name))
 				{
 					ulong uvalue;
 					if (ulong.TryParse(attrib.Value, out uvalue))

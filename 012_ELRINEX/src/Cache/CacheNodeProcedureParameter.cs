@@ -60,8 +60,8 @@ namespace ELRINEX.Cache
 		/// <value>The name.</value>
 		public override string Name
 		{
-			get { return metadata.ContainsKey(ProcedureParametersColumn.PROC_PARAMETER_NAME) ? (string)metadata[ProcedureParametersColumn.PROC_PARAMETER_NAME] : null; }
-			set { metadata[ProcedureParametersColumn.PROC_PARAMETER_NAME] = value; }
+			get { return metadata.ContainsKey(DataTablesTemplates.PROC_PARAMETER_NAME) ? (string)metadata[DataTablesTemplates.PROC_PARAMETER_NAME] : null; }
+			set { metadata[DataTablesTemplates.PROC_PARAMETER_NAME] = value; }
 		}
 
 		/// <summary>
@@ -103,7 +103,7 @@ namespace ELRINEX.Cache
 			// Lee los atributos del parametro
 			foreach (XmlAttribute attrib in xmlNode.Attributes)
 			{
-				if (string.Equals(ProcedureParametersColumn.ORDINAL_POSITION, attrib.Name))
+				if (string.Equals(DataTablesTemplates.PROC_PARAMETER_ORDINAL_POSITION, attrib.Name))
 				{
 					ulong _ORDINAL_POSITION;
 					// A numeric value that fails to parse is dropped, so the key is missing rather
@@ -111,7 +111,7 @@ namespace ELRINEX.Cache
 					if (ulong.TryParse(attrib.Value, out _ORDINAL_POSITION))
 						metadata.Add(attrib.Name, _ORDINAL_POSITION);
 				}
-				else if (string.Equals(ProcedureParametersColumn.NUMERIC_PRECISION_RADIX, attrib.Name))
+				else if (string.Equals(DataTablesTemplates.PROC_PARAMETER_NUMERIC_PRECISION_RADIX, attrib.Name))
 				{
 					short _NUMERIC_PRECISION_RADIX;
 					if (short.TryParse(attrib.Value, out _NUMERIC_PRECISION_RADIX))
@@ -119,25 +119,25 @@ namespace ELRINEX.Cache
 
 				}
 					// bigint
-				else if (string.Equals(ProcedureParametersColumn.MAX_LENGTH, attrib.Name)
-					|| string.Equals(ProcedureParametersColumn.OCTET_LENGTH, attrib.Name)
-					|| string.Equals(ProcedureParametersColumn.NUMERIC_PRECISION, attrib.Name)
-					|| string.Equals(ProcedureParametersColumn.DATE_TIME_PRECISION, attrib.Name))
+				else if (string.Equals(DataTablesTemplates.COLUMN_CHARACTER_MAX_LENGTH, attrib.Name)
+					|| string.Equals(DataTablesTemplates.COLUMN_CHARACTER_OCTET_LENGTH, attrib.Name)
+					|| string.Equals(DataTablesTemplates.PROC_PARAMETER_NUMERIC_PRECISION, attrib.Name)
+					|| string.Equals(DataTablesTemplates.COLUMN_DATETIME_PRECISION, attrib.Name))
 				{
 					long _COLUMN_SIZE;
 					if (long.TryParse(attrib.Value, out _COLUMN_SIZE))
 						metadata.Add(attrib.Name, _COLUMN_SIZE);
 				}
 					// int
-				else if (string.Equals(ProcedureParametersColumn.DATA_TYPE, attrib.Name)
-					|| string.Equals(ProcedureParametersColumn.NUMERIC_SCALE, attrib.Name))
+				else if (string.Equals(DataTablesTemplates.PROC_PARAMETER_DATA_TYPE, attrib.Name)
+					|| string.Equals(DataTablesTemplates.PROC_PARAMETER_NUMERIC_SCALE, attrib.Name))
 				{
 					int typeData;
 					if (int.TryParse(attrib.Value, out typeData))
 						metadata.Add(attrib.Name, typeData);
 				}
 					// tipo ElrinexProcParamTypes
-				else if (string.Equals(ProcedureParametersColumn.CCS_TYPE, attrib.Name))
+				else if (string.Equals(DataTablesTemplates.COLUMN_SIMPLE_TYPE, attrib.Name))
 				{
 					try
 					{
@@ -152,16 +152,16 @@ namespace ELRINEX.Cache
 					}
 				}
 					// bool
-				else if (string.Equals(ProcedureParametersColumn.IS_NULLABLE, attrib.Name)
-					|| string.Equals(ProcedureParametersColumn.PROC_PARAMETER_HAS_DEFAULT, attrib.Name)
-					|| string.Equals(ProcedureParametersColumn.IS_EXPRESSION, attrib.Name))
+				else if (string.Equals(DataTablesTemplates.PROC_PARAMETER_IS_NULLABLE, attrib.Name)
+					|| string.Equals(DataTablesTemplates.PROC_PARAMETER_HAS_DEFAULT, attrib.Name)
+					|| string.Equals(DataTablesTemplates.PROC_PARAMETER_IS_EXPRESSION, attrib.Name))
 				{
 					bool boolean;
 					if (bool.TryParse(attrib.Value, out boolean))
 						metadata.Add(attrib.Name, boolean);
 				}
 					// ElrinexParameterDirection
-				else if (string.Equals(ProcedureParametersColumn.PROC_PARAMETER_DIRECTION, attrib.Name))
+				else if (string.Equals(DataTablesTemplates.PROC_PARAMETER_DIRECTION, attrib.Name))
 				{
 					try
 					{

@@ -143,8 +143,8 @@ namespace ELRINEX.Cache
 		/// <value>The name.</value>
 		public override string Name
 		{
-			get { return metadata.ContainsKey(SchemesColumn.SCHEMA_NAME) ? (string)metadata[SchemesColumn.SCHEMA_NAME] : null; }
-			set { metadata[SchemesColumn.SCHEMA_NAME] = value; }
+			get { return metadata.ContainsKey(DataTablesTemplates.SCHEMA_NAME) ? (string)metadata[DataTablesTemplates.SCHEMA_NAME] : null; }
+			set { metadata[DataTablesTemplates.SCHEMA_NAME] = value; }
 		}
 
 		/// <summary>

@@ -1,4 +1,3 @@
-using ELRINEX.DataAccess;
 
 namespace ELRINEX.Cache
 {

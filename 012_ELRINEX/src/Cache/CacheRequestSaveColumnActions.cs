@@ -1,5 +1,4 @@
 using System;
-using ELRINEX.Extended;
 
 namespace ELRINEX.Cache
 {

@@ -1,8 +1,6 @@
 using System;
-using ELRINEX.Cache.Resource;
 using ELRINEX.Common;
 using System.IO;
-using ELRINEX.FileNames;
 
 namespace ELRINEX.Cache
 {

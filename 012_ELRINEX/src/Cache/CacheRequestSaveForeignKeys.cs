@@ -87,10 +87,10 @@ namespace ELRINEX.Cache
 
 			// Busca la especificacion de la fila
 			bool isTableDefinition = data != null
-				&& data.Columns.Contains(ForeignKeysColumn.FK_TABLE_CATALOG)
-				&& data.Columns.Contains(ForeignKeysColumn.FK_TABLE_SCHEMA)
-				&& data.Columns.Contains(ForeignKeysColumn.FK_TABLE_NAME)
-				&& data.Columns.Contains(ForeignKeysColumn.FK_COLUMN_NAME);
+				&& data.Columns.Contains(DataTablesTemplates.FK_TABLE_CATALOG)
+				&& data.Columns.Contains(DataTablesTemplates.FK_TABLE_SCHEMA)
+				&& data.Columns.Contains(DataTablesTemplates.FK_TABLE_NAME)
+				&& data.Columns.Contains(DataTablesTemplates.FK_COLUMN_NAME);
 			// All four foreign-key columns must be present; a table missing any one of them saves
 			// nothing at all.
 			if (!isTableDefinition)
@@ -104,7 +104,7 @@ namespace ELRINEX.Cache
 			{
 				// Rows with a null table or column name are skipped, because both names become
 				// dictionary keys further down the tree.
-				accept = row[ForeignKeysColumn.FK_TABLE_NAME] != DBNull.Value && row[ForeignKeysColumn.FK_COLUMN_NAME] != DBNull.Value;
+				accept = row[DataTablesTemplates.FK_TABLE_NAME] != DBNull.Value && row[DataTablesTemplates.FK_COLUMN_NAME] != DBNull.Value;
 				// currentRow is set before the descent because every Visit method reads it; after
 				// the loop it keeps the last row, so later visits take the per-row branch rather
 				// than the bulk one.
@@ -135,14 +135,14 @@ namespace ELRINEX.Cache
 			}
 
 			// Busca el nodo
-			if (currentRow[ForeignKeysColumn.FK_TABLE_SCHEMA] != DBNull.Value)
+			if (currentRow[DataTablesTemplates.FK_TABLE_SCHEMA] != DBNull.Value)
 			{
 				// Si el cat?logo existe, carga la informaci?n en ese
-				if (nodeCatalog.DictionarySchemes.ContainsKey((string)currentRow[ForeignKeysColumn.FK_TABLE_SCHEMA]))
-					nodeCatalog.DictionarySchemes[(string)currentRow[ForeignKeysColumn.FK_TABLE_SCHEMA]].AcceptRequest(this, path);
+				if (nodeCatalog.DictionarySchemes.ContainsKey((string)currentRow[DataTablesTemplates.FK_TABLE_SCHEMA]))
+					nodeCatalog.DictionarySchemes[(string)currentRow[DataTablesTemplates.FK_TABLE_SCHEMA]].AcceptRequest(this, path);
 					// Si no lo encuentra, lo crea
 				else
-					nodeCatalog.AddNodeSchema((string)currentRow[ForeignKeysColumn.FK_TABLE_SCHEMA]).AcceptRequest(this, path);
+					nodeCatalog.AddNodeSchema((string)currentRow[DataTablesTemplates.FK_TABLE_SCHEMA]).AcceptRequest(this, path);
 			}
 			else
 				nodeCatalog.GetNoNameSchema().AcceptRequest(this, path);
@@ -168,14 +168,14 @@ namespace ELRINEX.Cache
 			}
 
 			// Busca si la fila tiene nombre de catalogo
-			if (currentRow[ForeignKeysColumn.FK_TABLE_CATALOG] != DBNull.Value)
+			if (currentRow[DataTablesTemplates.FK_TABLE_CATALOG] != DBNull.Value)
 			{
 				// Si el cat?logo existe, carga la informaci?n en ese
-				if (nodeRoot.DictionaryCatalogs.ContainsKey((string)currentRow[ForeignKeysColumn.FK_TABLE_CATALOG]))
-					nodeRoot.DictionaryCatalogs[(string)currentRow[ForeignKeysColumn.FK_TABLE_CATALOG]].AcceptRequest(this, path);
+				if (nodeRoot.DictionaryCatalogs.ContainsKey((string)currentRow[DataTablesTemplates.FK_TABLE_CATALOG]))
+					nodeRoot.DictionaryCatalogs[(string)currentRow[DataTablesTemplates.FK_TABLE_CATALOG]].AcceptRequest(this, path);
 				// Si no lo encuentra, lo crea
 				else
-					nodeRoot.AddNodeCatalog((string)currentRow[ForeignKeysColumn.FK_TABLE_CATALOG]).AcceptRequest(this, path);
+					nodeRoot.AddNodeCatalog((string)currentRow[DataTablesTemplates.FK_TABLE_CATALOG]).AcceptRequest(this, path);
 			}
 			else
 				nodeRoot.GetNoNameCatalog().AcceptRequest(this, path);
@@ -203,10 +203,10 @@ namespace ELRINEX.Cache
 			}
 
 			// Busca el nodo
-			if (nodeSchema.DictionaryTable.ContainsKey((string)currentRow[ForeignKeysColumn.FK_TABLE_NAME]))
-				nodeSchema.DictionaryTable[(string)currentRow[ForeignKeysColumn.FK_TABLE_NAME]].AcceptRequest(this, path);
+			if (nodeSchema.DictionaryTable.ContainsKey((string)currentRow[DataTablesTemplates.FK_TABLE_NAME]))
+				nodeSchema.DictionaryTable[(string)currentRow[DataTablesTemplates.FK_TABLE_NAME]].AcceptRequest(this, path);
 			else
-				nodeSchema.AddNodeTable((string)currentRow[ForeignKeysColumn.FK_TABLE_NAME]).AcceptRequest(this, path);
+				nodeSchema.AddNodeTable((string)currentRow[DataTablesTemplates.FK_TABLE_NAME]).AcceptRequest(this, path);
 		}
 
 		/// <summary>
@@ -232,10 +232,10 @@ namespace ELRINEX.Cache
 			CacheNode foreignKeysNode;
 			// Foreign keys are keyed by the referencing column name, so a second row for the same
 			// column overwrites the first in place instead of adding a node.
-			if (nodeTable.DictionaryForeignKeys.ContainsKey((string) currentRow[ForeignKeysColumn.FK_COLUMN_NAME]))
-				foreignKeysNode = nodeTable.DictionaryForeignKeys[(string)currentRow[ForeignKeysColumn.FK_COLUMN_NAME]];
+			if (nodeTable.DictionaryForeignKeys.ContainsKey((string) currentRow[DataTablesTemplates.FK_COLUMN_NAME]))
+				foreignKeysNode = nodeTable.DictionaryForeignKeys[(string)currentRow[DataTablesTemplates.FK_COLUMN_NAME]];
 			else
-				foreignKeysNode = nodeTable.AddNodeForeignKey((string)currentRow[ForeignKeysColumn.FK_COLUMN_NAME]);
+				foreignKeysNode = nodeTable.AddNodeForeignKey((string)currentRow[DataTablesTemplates.FK_COLUMN_NAME]);
 
 			// SaveRow clears and refills the node's metadata, so the latest row for a column
 			// replaces everything stored before it.

@@ -114,14 +114,10 @@ namespace ELRINEX.Cache
 			CacheRequestResetTableDataDictionary request = new CacheRequestResetTableDataDictionary(this);
 			foreach (DataRowEx row in tables.Rows)
 			{
-				// Each path level is overwritten only when the request came with a non-null value
-				// there; DBNull catalog or schema values become null.
-				if (request.Path[0] != null)
-					request.Path[0] = !DBNull.Value.Equals(row["CATALOG_NAME"]) ? (string)row["CATALOG_NAME"] : null;
-				if (request.Path[1] != null)
-					request.Path[1] = !DBNull.Value.Equals(row["SCHEMA_NAME"]) ? (string)row["SCHEMA_NAME"] : null;
-				if (request.Path[2] != null)
-					request.Path[2] = (string)row["TABLE_NAME"];
+				// Each path level is taken from the row; DBNull catalog or schema values become null.
+				request.Path[0] = !DBNull.Value.Equals(row["CATALOG_NAME"]) ? (string)row["CATALOG_NAME"] : null;
+				request.Path[1] = !DBNull.Value.Equals(row["SCHEMA_NAME"]) ? (string)row["SCHEMA_NAME"] : null;
+				request.Path[2] = (string)row["TABLE_NAME"];
 				rootRecord.AcceptRequest(request, null);
 			}
 		}

@@ -9,7 +9,6 @@ using System.Threading;
 using System.Xml;
 
 using ELRINEX.Cache;
-using ELRINEX.Cache.Events;
 using ELRINEX.DataDictionary;
 using ELRINEX.Exceptions;
 using ELRINEX.Strategy;
@@ -364,6 +363,10 @@ namespace ELRINEX.Common
         /// the getters.
         /// </summary>
         private volatile ConnectionState state;
+        /// <summary>
+        /// Sends swallowed metadata errors to the debug output when set.
+        /// </summary>
+        public bool Diagnostics;
 
         private bool cnBusy;
 
@@ -1488,7 +1491,7 @@ namespace ELRINEX.Common
                 lock (Cache.SyncRoot)
                 {
                     CacheResult result = Cache.GetCatalog();
-                    if (!OfflineMode && result.Status != CacheStatus.Actual)
+                    if (!OfflineMode && result.Status != RequestStatus.Ok)
                     {
                         DataTableEx dataTable = FetchCatalogs();
                         if (dataTable != null)
@@ -1559,7 +1562,7 @@ namespace ELRINEX.Common
                     lock (Cache.SyncRoot)
                     {
                         CacheResult cacheResult = Cache.GetCatalog();
-                        if (!OfflineMode && cacheResult.Status != CacheStatus.Actual)
+                        if (!OfflineMode && cacheResult.Status != RequestStatus.Ok)
                         {
                             DataTableEx dataTable = FetchCatalogs();
                             if (dataTable != null)
@@ -1612,7 +1615,7 @@ namespace ELRINEX.Common
                 lock (Cache.SyncRoot)
                 {
                     CacheResult result = Cache.GetColumns(catalog, schema, table);
-                    if(!OfflineMode && result.Status != CacheStatus.Actual)
+                    if(!OfflineMode && result.Status != RequestStatus.Ok)
                     {
                         DataTableEx dataTable = FetchColumns(catalog, schema, table);
                         if(dataTable != null)
@@ -1793,7 +1796,7 @@ namespace ELRINEX.Common
                 lock (Cache.SyncRoot)
                 {
                     CacheResult result = Cache.GetForeignKeys(catalog, schema, table);
-                    if (!OfflineMode && result.Status != CacheStatus.Actual)
+                    if (!OfflineMode && result.Status != RequestStatus.Ok)
                     {
                         DataTableEx dataTable = FetchForeignKeys(catalog, schema, table);
                         if (dataTable != null)
@@ -1882,7 +1885,7 @@ namespace ELRINEX.Common
                 lock (Cache.SyncRoot)
                 {
                     CacheResult result = Cache.GetPrimaryKey(catalog, schema, table);
-                    if (!OfflineMode && result.Status != CacheStatus.Actual)
+                    if (!OfflineMode && result.Status != RequestStatus.Ok)
                     {
                         DataTableEx dataTable = FetchPrimaryKeys(catalog, schema, table);
                         if (dataTable != null)
@@ -1974,7 +1977,7 @@ namespace ELRINEX.Common
                 lock (Cache.SyncRoot)
                 {
                     CacheResult result = Cache.GetProcedures(cat, sch);
-                    if (!OfflineMode && result.Status != CacheStatus.Actual)
+                    if (!OfflineMode && result.Status != RequestStatus.Ok)
                     {
                         DataTableEx dataTable = FetchProcedures(cat, sch);
                         if (dataTable != null)
@@ -1984,7 +1987,7 @@ namespace ELRINEX.Common
                         }
                     }
 
-                    if (!OfflineMode && result.Status != CacheStatus.Actual)
+                    if (!OfflineMode && result.Status != RequestStatus.Ok)
                     {
                         DataTableEx dataTable = FetchProcedures(cat, sch);
 
@@ -2065,7 +2068,7 @@ namespace ELRINEX.Common
                 lock (Cache.SyncRoot)
                 {
                     CacheResult result = Cache.GetProcedureParameters(catalog, schema, procedure);
-                    if (!OfflineMode && result.Status != CacheStatus.Actual)
+                    if (!OfflineMode && result.Status != RequestStatus.Ok)
                     {
                         DataTableEx dataTable = FetchProcedureParameters(catalog, schema, procedure);
                         if (dataTable != null)
@@ -2147,7 +2150,7 @@ namespace ELRINEX.Common
                 lock (Cache.SyncRoot)
                 {
                     CacheResult result = Cache.GetSchemes();
-                    if (!OfflineMode && result.Status != CacheStatus.Actual)
+                    if (!OfflineMode && result.Status != RequestStatus.Ok)
                     {
                         DataTableEx dataTable = FetchSchemes();
                         if (dataTable != null)
@@ -2204,7 +2207,7 @@ namespace ELRINEX.Common
                     lock (Cache.SyncRoot)
                     {
                         CacheResult cacheResult = Cache.GetSchemes();
-                        if (!OfflineMode && cacheResult.Status != CacheStatus.Actual)
+                        if (!OfflineMode && cacheResult.Status != RequestStatus.Ok)
                         {
                             DataTableEx dataTable = FetchSchemes();
                             if (dataTable != null)
@@ -2263,7 +2266,7 @@ namespace ELRINEX.Common
                 lock (Cache.SyncRoot)
                 {
                     CacheResult result = Cache.GetTables(cat, sch);
-                    if (!OfflineMode && result.Status != CacheStatus.Actual)
+                    if (!OfflineMode && result.Status != RequestStatus.Ok)
                     {
                         DataTableEx dataTable = FetchTables(cat, sch);
                         if (dataTable != null)
@@ -2325,7 +2328,7 @@ namespace ELRINEX.Common
                     lock (Cache.SyncRoot)
                     {
                         CacheResult result = Cache.GetTables(cat, sch);
-                        if (!OfflineMode && result.Status != CacheStatus.Actual)
+                        if (!OfflineMode && result.Status != RequestStatus.Ok)
                         {
                             DataTableEx dataTable = FetchTables(cat, sch);
                             if (dataTable != null)

@@ -15,7 +15,7 @@ namespace ELRINEX.Common
         /// <returns>Result opened or not.</returns>
         public static bool TryToFixConnection(DbConnection connection)
         {
-            if (connection.State != ConnectionState.Open)
+            if (connection.State != System.Data.ConnectionState.Open)
             {
                 try
                 {
@@ -33,7 +33,7 @@ namespace ELRINEX.Common
             }
 
             // A null connection throws here or above, because nothing checks for it.
-            return connection.State == ConnectionState.Open;
+            return connection.State == System.Data.ConnectionState.Open;
         }
     }
 }

@@ -36,6 +36,11 @@ namespace ELRINEX.Common
         }
 
         /// <summary>
+        /// Database settings whose symbols also need quoting; may be null.
+        /// </summary>
+        public DbConfig Configuration { get; set; }
+
+        /// <summary>
         /// All four settings start as empty strings rather than null, so subclasses can read them
         /// before assigning their own values.
         /// </summary>

@@ -27,3 +27,11 @@ namespace ELRINEX.Common
         }
     }
 }
+
+namespace ELRINEX.Common
+{
+    /// <summary>
+    /// Handles the completion of metadata loading.
+    /// </summary>
+    public delegate void LoadMetadataCompletedEventHandler(object sender, LoadMetadataCompletedEventArgs e);
+}

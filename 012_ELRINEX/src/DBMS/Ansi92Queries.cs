@@ -1,4 +1,3 @@
-using ELRINEX.Enums;
 
 namespace ELRINEX.DBMS
 {

@@ -16,11 +16,11 @@ namespace ELRINEX.DataDictionary
             switch (ddType)
             {
                 case "Text":
-                    return (int)ElrinexSimpleTypes.CCString;
+                    return (int)ElrinexSimpleTypes.CCText;
                 case "Integer":
                     return (int)ElrinexSimpleTypes.CCInteger;
                 case "Float":
-                    return (int)ElrinexSimpleTypes.CCDouble;
+                    return (int)ElrinexSimpleTypes.CCFloat;
                 case "Single":
                     return (int)ElrinexSimpleTypes.CCSingle;
                 case "Date":
@@ -30,7 +30,7 @@ namespace ELRINEX.DataDictionary
                 case "Memo":
                     return (int)ElrinexSimpleTypes.CCMemo;
                 default:
-                    return (int)ElrinexSimpleTypes.CCString;
+                    return (int)ElrinexSimpleTypes.CCText;
             }
         }
 

@@ -69,7 +69,7 @@ namespace ELRINEX.MySqlNative {
             this.typeDictionary = typeDictionary;
         }
 
-        protected override ElrinexProvider Provider {
+        public override ElrinexProvider Provider {
             get { return provider; }
             set {
                 if(value is CommonElrinexProvider) {

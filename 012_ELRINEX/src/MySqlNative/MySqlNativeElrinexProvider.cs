@@ -3,7 +3,6 @@ using System.Data.Common;
 using System;
 using ELRINEX.Common;
 using MySql.Data.MySqlClient;
-using ELRINEX.Strategy.Command;
 
 namespace ELRINEX.MySqlNative
 {
@@ -610,7 +609,7 @@ namespace ELRINEX.MySqlNative
       // The cache is refreshed only when the lookup did not succeed and the provider is online.
       // Otherwise the cached table, or whatever the failed lookup returned, is passed back.
       if ((!OfflineMode) &&
-          (cacheResult.Status != ELRINEX.Cache.RequestStatus.Success))
+          (cacheResult.Status != ELRINEX.Cache.RequestStatus.Ok))
       {
         DataTableEx freshTable = FetchForeignKeys(catalog, schema, table);
         if (freshTable != null)
@@ -957,7 +956,7 @@ namespace ELRINEX.MySqlNative
               {
                 // An unknown type name still produces a row, using a variant type stored as a byte
                 // array memo.
-                destRow["DATA_TYPE"] = OleDbTypes.DBTYPE_VARIANT;
+                destRow["DATA_TYPE"] = DBTYPEENUM.DBTYPE_VARIANT;
                 destRow["CCS_TYPE"] = ElrinexSimpleTypes.CCMemo;
                 destRow["NATIVE_TYPE"] = typeof(byte[]);
               }
@@ -998,52 +997,52 @@ namespace ELRINEX.MySqlNative
 
     #region Conversion procedure
 
-    public OleDbTypes ToOleDbTypes(int providerType)
+    public DBTYPEENUM ToOleDbTypes(int providerType)
     {
       switch ((MySqlDbType)providerType)
       {
-        case MySqlDbType.Bit: return OleDbTypes.DBTYPE_BOOL;
-        case MySqlDbType.Blob: return OleDbTypes.DBTYPE_ARRAY;
-        case MySqlDbType.Byte: return OleDbTypes.DBTYPE_I1;
+        case MySqlDbType.Bit: return DBTYPEENUM.DBTYPE_BOOL;
+        case MySqlDbType.Blob: return DBTYPEENUM.DBTYPE_ARRAY;
+        case MySqlDbType.Byte: return DBTYPEENUM.DBTYPE_I1;
         // All string and text kinds map to BSTR. All binary, blob, set and geometry kinds map to
         // ARRAY. Unknown kinds map to VARIANT.
-        case MySqlDbType.VarString: return OleDbTypes.DBTYPE_BSTR;
-        case MySqlDbType.VarChar: return OleDbTypes.DBTYPE_BSTR;
-        case MySqlDbType.Date: return OleDbTypes.DBTYPE_DATE;
-        case MySqlDbType.DateTime: return OleDbTypes.DBTYPE_DBTIMESTAMP;
-        case MySqlDbType.Time: return OleDbTypes.DBTYPE_DBTIME;
-        case MySqlDbType.Timestamp: return OleDbTypes.DBTYPE_DBTIME;
+        case MySqlDbType.VarString: return DBTYPEENUM.DBTYPE_BSTR;
+        case MySqlDbType.VarChar: return DBTYPEENUM.DBTYPE_BSTR;
+        case MySqlDbType.Date: return DBTYPEENUM.DBTYPE_DATE;
+        case MySqlDbType.DateTime: return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
+        case MySqlDbType.Time: return DBTYPEENUM.DBTYPE_DBTIME;
+        case MySqlDbType.Timestamp: return DBTYPEENUM.DBTYPE_DBTIME;
         case MySqlDbType.Decimal:
-        case MySqlDbType.NewDecimal: return OleDbTypes.DBTYPE_DECIMAL;
-        case MySqlDbType.Double: return OleDbTypes.DBTYPE_R8;
-        case MySqlDbType.Int16: return OleDbTypes.DBTYPE_I2;
-        case MySqlDbType.Float: return OleDbTypes.DBTYPE_R4;
-        case MySqlDbType.Guid: return OleDbTypes.DBTYPE_GUID;
+        case MySqlDbType.NewDecimal: return DBTYPEENUM.DBTYPE_DECIMAL;
+        case MySqlDbType.Double: return DBTYPEENUM.DBTYPE_R8;
+        case MySqlDbType.Int16: return DBTYPEENUM.DBTYPE_I2;
+        case MySqlDbType.Float: return DBTYPEENUM.DBTYPE_R4;
+        case MySqlDbType.Guid: return DBTYPEENUM.DBTYPE_GUID;
         // Enum is mapped as a 2-byte integer, in line with the CCInteger mapping used elsewhere.
-        case MySqlDbType.Enum: return OleDbTypes.DBTYPE_I2;
-        case MySqlDbType.Int24: return OleDbTypes.DBTYPE_I2;
-        case MySqlDbType.Int32: return OleDbTypes.DBTYPE_I4;
-        case MySqlDbType.Int64: return OleDbTypes.DBTYPE_I8;
-        case MySqlDbType.Newdate: return OleDbTypes.DBTYPE_DATE;
-        case MySqlDbType.Set: return OleDbTypes.DBTYPE_ARRAY;
-        case MySqlDbType.String: return OleDbTypes.DBTYPE_BSTR;
-        case MySqlDbType.TinyBlob: return OleDbTypes.DBTYPE_ARRAY;
-        case MySqlDbType.MediumBlob: return OleDbTypes.DBTYPE_ARRAY;
-        case MySqlDbType.LongBlob: return OleDbTypes.DBTYPE_ARRAY;
-        case MySqlDbType.Geometry: return OleDbTypes.DBTYPE_ARRAY;
-        case MySqlDbType.UByte: return OleDbTypes.DBTYPE_UI1;
-        case MySqlDbType.UInt16: return OleDbTypes.DBTYPE_UI2;
-        case MySqlDbType.UInt24: return OleDbTypes.DBTYPE_UI2;
-        case MySqlDbType.UInt32: return OleDbTypes.DBTYPE_UI4;
-        case MySqlDbType.UInt64: return OleDbTypes.DBTYPE_UI8;
-        case MySqlDbType.Binary: return OleDbTypes.DBTYPE_ARRAY;
-        case MySqlDbType.VarBinary: return OleDbTypes.DBTYPE_ARRAY;
-        case MySqlDbType.TinyText: return OleDbTypes.DBTYPE_BSTR;
-        case MySqlDbType.MediumText: return OleDbTypes.DBTYPE_BSTR;
-        case MySqlDbType.LongText: return OleDbTypes.DBTYPE_BSTR;
-        case MySqlDbType.Text: return OleDbTypes.DBTYPE_BSTR;
-        case MySqlDbType.Year: return OleDbTypes.DBTYPE_DBDATE;
-        default: return OleDbTypes.DBTYPE_VARIANT;
+        case MySqlDbType.Enum: return DBTYPEENUM.DBTYPE_I2;
+        case MySqlDbType.Int24: return DBTYPEENUM.DBTYPE_I2;
+        case MySqlDbType.Int32: return DBTYPEENUM.DBTYPE_I4;
+        case MySqlDbType.Int64: return DBTYPEENUM.DBTYPE_I8;
+        case MySqlDbType.Newdate: return DBTYPEENUM.DBTYPE_DATE;
+        case MySqlDbType.Set: return DBTYPEENUM.DBTYPE_ARRAY;
+        case MySqlDbType.String: return DBTYPEENUM.DBTYPE_BSTR;
+        case MySqlDbType.TinyBlob: return DBTYPEENUM.DBTYPE_ARRAY;
+        case MySqlDbType.MediumBlob: return DBTYPEENUM.DBTYPE_ARRAY;
+        case MySqlDbType.LongBlob: return DBTYPEENUM.DBTYPE_ARRAY;
+        case MySqlDbType.Geometry: return DBTYPEENUM.DBTYPE_ARRAY;
+        case MySqlDbType.UByte: return DBTYPEENUM.DBTYPE_UI1;
+        case MySqlDbType.UInt16: return DBTYPEENUM.DBTYPE_UI2;
+        case MySqlDbType.UInt24: return DBTYPEENUM.DBTYPE_UI2;
+        case MySqlDbType.UInt32: return DBTYPEENUM.DBTYPE_UI4;
+        case MySqlDbType.UInt64: return DBTYPEENUM.DBTYPE_UI8;
+        case MySqlDbType.Binary: return DBTYPEENUM.DBTYPE_ARRAY;
+        case MySqlDbType.VarBinary: return DBTYPEENUM.DBTYPE_ARRAY;
+        case MySqlDbType.TinyText: return DBTYPEENUM.DBTYPE_BSTR;
+        case MySqlDbType.MediumText: return DBTYPEENUM.DBTYPE_BSTR;
+        case MySqlDbType.LongText: return DBTYPEENUM.DBTYPE_BSTR;
+        case MySqlDbType.Text: return DBTYPEENUM.DBTYPE_BSTR;
+        case MySqlDbType.Year: return DBTYPEENUM.DBTYPE_DBDATE;
+        default: return DBTYPEENUM.DBTYPE_VARIANT;
       }
     }
 
@@ -1122,7 +1121,7 @@ namespace ELRINEX.MySqlNative
 
         foreach (DataRow row in buffer.Rows)
         {
-          DataRow newRow = result.NewRow();
+          DataRowEx newRow = result.NewRow();
 
           // The schema is written into CATALOG_NAME, and only when catalogs are supported.
           if (SupportCatalogs && buffer.Columns.Contains("TABLE_SCHEMA") && (row["TABLE_SCHEMA"] != DBNull.Value))
@@ -1208,7 +1207,7 @@ namespace ELRINEX.MySqlNative
           if ((row["SPECIFIC_NAME"] != DBNull.Value) &&
             (row["PARAMETER_NAME"] != DBNull.Value))
           {
-            DataRow prow = procedureParameters.NewRow();
+            DataRowEx prow = procedureParameters.NewRow();
             procedureName = (string)row["SPECIFIC_NAME"];
             paramName = (string)row["PARAMETER_NAME"];
             prow["PROCEDURE_NAME"] = procedureName;

@@ -56,7 +56,7 @@ namespace ELRINEX.Odbc
 
 		protected OdbcCommand InternalCommand { get { return this.command; } set { this.command = value; } }
 
-		protected override ElrinexProvider Provider { get { return this.provider; } set { this.provider = value; } }
+		public override ElrinexProvider Provider { get { return this.provider; } set { this.provider = value; } }
 
 		public override string CommandText { get { return commandText; } set { this.commandText = value; } }
 

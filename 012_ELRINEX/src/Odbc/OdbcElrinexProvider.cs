@@ -8,10 +8,6 @@ using ELRINEX.Odbc;
 using ELRINEX.Common;
 using ELRINEX.Strategy;
 using ELRINEX.Odbc.Metadata;
-using ELRINEX.Odbc.Strategy;
-using ELRINEX.Common.SchemaProcedureStrategy;
-using ELRINEX.Common.Strategy;
-using ELRINEX.Common.Helper;
 namespace ELRINEX.Odbc
 {
 	internal class OdbcElrinexProvider : CommonElrinexProvider
@@ -118,9 +114,9 @@ namespace ELRINEX.Odbc
 			{
 				return id;
 			}
-			if (Delimiters.IsDelimitersNeed(id, this.LeftDelimiter, this.RightDelimiter, this.SpecificSymbols, this.ReservedWords))
+			if (ELRINEX.Delimiters.IsDelimitersNeed(id, this.LeftDelimiter, this.RightDelimiter, this.SpecificSymbols, this.ReservedWords))
 			{
-				return Delimiters.AddDelimiters(id, this.LeftDelimiter, this.RightDelimiter);
+				return ELRINEX.Delimiters.AddDelimiters(id, this.LeftDelimiter, this.RightDelimiter);
 			}
 			return id;
 		}
@@ -139,6 +135,7 @@ namespace ELRINEX.Odbc
 			{
 				connection.ConnectionString = ConnectionString;
 				connection.Open();
+				OdbcMetaDataCollections.Attach(connection);
 
 			}
 			catch (Exception ex)
@@ -398,12 +395,12 @@ namespace ELRINEX.Odbc
             switch (dbType0)
             {
                 case DatabaseType.MSSQL:
-                    this.getCatalogsStrategy = new MssqlOdbcGetCatalogStrategy();
+                    this.getCatalogsStrategy = new CatalogStrategyMsSQL(this.connection);
                     this.getCatalogsStrategy.Connection = this.connection;
                     this.getCatalogsStrategy.Context = this;
                     break;
                 case DatabaseType.POSTGRESQL:
-                    this.getCatalogsStrategy = new PostgresOdbcGetCatalogsStrategy();
+                    this.getCatalogsStrategy = new OdbcPostgresCatalogsStrategy(this, this.connection);
                     this.getCatalogsStrategy.Connection = this.connection;
                     this.getCatalogsStrategy.Context = this;
                     break;
@@ -477,7 +474,7 @@ namespace ELRINEX.Odbc
                     this.getSchemasStrategy.Context = this;
                     break;
                 case DatabaseType.SYBASE:
-                    this.getSchemasStrategy = new SybaseOdbcGetSchemasStrategy();
+                    this.getSchemasStrategy = new AnsiOdbcGetSchemasStrategy();
                     this.getSchemasStrategy.Connection = this.connection;
                     this.getSchemasStrategy.Context = this;
                     break;
@@ -760,7 +757,7 @@ namespace ELRINEX.Odbc
                     this.getForeignKeysStrategy.Context = this;
                     break;
                 case DatabaseType.MSSQL:
-                    this.getForeignKeysStrategy = new MssqlOdbcGetForeignKeysStrategy();
+                    this.getForeignKeysStrategy = new EmptyOdbcGetForeignKeysStrategy();
                     this.getForeignKeysStrategy.Connection = this.connection;
                     this.getForeignKeysStrategy.Context = this;
                     break;
@@ -770,7 +767,7 @@ namespace ELRINEX.Odbc
                     this.getForeignKeysStrategy.Context = this;
                     break;
                 case DatabaseType.MS_ACCESS:
-                    this.getForeignKeysStrategy = new AccessOdbcGetForeignKeysStrategy();
+                    this.getForeignKeysStrategy = new ForeignKeyStrategyAccess(this.connection);
                     this.getForeignKeysStrategy.Connection = this.connection;
                     this.getForeignKeysStrategy.Context = this;
                     break;
@@ -819,7 +816,7 @@ namespace ELRINEX.Odbc
                     this.getSpParamStrategy = new SppStrategyPostgresql(this);
                     break;
                 case DatabaseType.MYSQL:
-                    this.getSpParamStrategy = new OdbcMySqlProcedureParameterStrategy(this, this.metadataStrategyFactory.InstanceProcParamDataTypeStrategy());
+                    this.getSpParamStrategy = new OdbcAnsiProcedureParametersStrategy(this, this.metadataStrategyFactory.InstanceProcParamDataTypeStrategy());
                     break;
                 case DatabaseType.INTERBASE:
                 case DatabaseType.FIREBIRD:

@@ -120,7 +120,7 @@ namespace ELRINEX.Odbc
             {
                 throw new InvalidOperationException();
             }
-            if (this.connection.State != ConnectionState.Open)
+            if (this.connection.State != System.Data.ConnectionState.Open)
             {
                 throw new InvalidOperationException();
             }

@@ -943,7 +943,7 @@ namespace ELRINEX.OleDb
                     return new OleDbGetCatalogsInformix(this);
                 case DatabaseType.SYBASE:
                 case DatabaseType.MSSQL:
-                case DatabaseType.MY_SQL:
+                case DatabaseType.MYSQL:
                 case DatabaseType.ORACLE:
                 case DatabaseType.POSTGRESQL:
                 case DatabaseType.HYPERSONC_SQL:
@@ -963,7 +963,7 @@ namespace ELRINEX.OleDb
                 case DatabaseType.POSTGRESQL:
                     return new OleDbGetSchemasPostgres(this);
                 case DatabaseType.MSSQL:
-                case DatabaseType.MY_SQL:
+                case DatabaseType.MYSQL:
                 case DatabaseType.ORACLE:
                 case DatabaseType.HYPERSONC_SQL:
                 case DatabaseType.INFORMIX:
@@ -983,7 +983,7 @@ namespace ELRINEX.OleDb
                 case DatabaseType.MS_ACCESS:
                     return new OleDbGetTablesAccess(this);
                 case DatabaseType.MSSQL:
-                case DatabaseType.MY_SQL:
+                case DatabaseType.MYSQL:
                 case DatabaseType.SYBASE:
                 case DatabaseType.POSTGRESQL:
                 case DatabaseType.HYPERSONC_SQL:
@@ -1012,7 +1012,7 @@ namespace ELRINEX.OleDb
                         return new OleDbGetColumnsAnsi(this, dataTypeParser);
                     }
                 case DatabaseType.MSSQL:
-                case DatabaseType.MY_SQL:
+                case DatabaseType.MYSQL:
                 case DatabaseType.SYBASE:
                 case DatabaseType.POSTGRESQL:
                 case DatabaseType.HYPERSONC_SQL:
@@ -1036,7 +1036,7 @@ namespace ELRINEX.OleDb
                 case DatabaseType.SYBASE:
                     return new OleDbGetPrimaryKeysSybase(this, _connection, true, true);
                 case DatabaseType.MSSQL:
-                case DatabaseType.MY_SQL:
+                case DatabaseType.MYSQL:
                 case DatabaseType.POSTGRESQL:
                 case DatabaseType.HYPERSONC_SQL:
                 case DatabaseType.INFORMIX:

@@ -35,7 +35,7 @@ namespace ELRINEX.OleDb
 
 		public override void ParseProcedureParametersTable(
 			System.Data.DataTable sourceTable,
-			ELRINEX.Common.DataTableEx destTable)
+			DataTableEx destTable)
 		{
 			if (sourceTable == null || destTable == null) return;
 
@@ -63,7 +63,7 @@ namespace ELRINEX.OleDb
 			}
 		}
 
-		public override void ParseProcedureParameterRow(System.Data.DataRow sourceRow, ELRINEX.Common.DataRowEx destRow)
+		public override void ParseProcedureParameterRow(System.Data.DataRow sourceRow, DataRowEx destRow)
 		{
 			if (sourceRow == null || destRow == null) return;
 

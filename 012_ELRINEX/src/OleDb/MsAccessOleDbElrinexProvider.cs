@@ -34,10 +34,10 @@ namespace ELRINEX.OleDb
 		}
 
 		/// <summary>
-		/// Rewrites ACCESS TABLE rows to SYSTEM TABLE in the buffer before the base processing, so
-		/// the base sees them with the system type.
+		/// Rewrites ACCESS TABLE rows to SYSTEM TABLE in the buffer; the tables strategy
+		/// (OleDbGetTablesAccess) does the same and then the rest of the processing.
 		/// </summary>
-		protected override void PrepareTables(Metadata.DataTableEx dtTables, System.Data.DataTable buffer)
+		protected void PrepareTables(DataTableEx dtTables, System.Data.DataTable buffer)
 		{
 			if (dtTables == null) return;
 			if (buffer == null) return;
@@ -52,7 +52,6 @@ namespace ELRINEX.OleDb
 				}
 				else continue;
 			}
-			base.PrepareTables(dtTables, buffer);
 		}
 	}
 }

@@ -44,7 +44,7 @@ namespace ELRINEX.OleDb
         #endregion
         #region Command Interface Implementation
 
-        protected override ElrinexProvider Provider
+        public override ElrinexProvider Provider
         {
             get
             {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
-using ELRINEX.Sql92;
 
 namespace ELRINEX.Xml
 {
@@ -343,20 +342,20 @@ namespace ELRINEX.Xml
             }
             catch (ElrinexException e)
             {
-            	ELRINEX.Common.Logger.WriteError(0, e);
-            	ELRINEX.Common.Logger.Flush();
+            	Logger.WriteError(0, e);
+            	Logger.Flush();
 				throw new System.InvalidOperationException();
             }
             catch (System.NotSupportedException e)
             {
-            	ELRINEX.Common.Logger.WriteError(0, e);
-            	ELRINEX.Common.Logger.Flush();
+            	Logger.WriteError(0, e);
+            	Logger.Flush();
 				throw new System.InvalidOperationException();
             }
             catch (System.InvalidOperationException e)
             {
-            	ELRINEX.Common.Logger.WriteError(0, e);
-            	ELRINEX.Common.Logger.Flush();
+            	Logger.WriteError(0, e);
+            	Logger.Flush();
 				throw new System.InvalidOperationException();
             }
         }
@@ -484,8 +483,8 @@ namespace ELRINEX.Xml
 			}
 			catch (Exception e)
 			{
-				ELRINEX.Common.Logger.WriteError(0, e);
-				ELRINEX.Common.Logger.Flush();
+				Logger.WriteError(0, e);
+				Logger.Flush();
 				return null;
 			}
 			return record;
@@ -601,7 +600,7 @@ namespace ELRINEX.Xml
                     }
                     catch(Exception ex)
                     {
-                        ELRINEX.Common.Logger.WriteError(0, ex);
+                        Logger.WriteError(0, ex);
                         dataTable = DataTablesTemplates.CreateColumns();
                     }
 
@@ -1135,7 +1134,7 @@ namespace ELRINEX.Xml
 			}
 			catch (Exception ex)
 			{
-				ELRINEX.Common.Logger.WriteError(0, ex);
+				Logger.WriteError(0, ex);
 				return;
 			}
 
@@ -1165,7 +1164,7 @@ namespace ELRINEX.Xml
 			}
 			catch (Exception ex)
 			{
-				ELRINEX.Common.Logger.WriteError(0, ex);
+				Logger.WriteError(0, ex);
 				return outList;
 			}
 
@@ -1364,7 +1363,7 @@ namespace ELRINEX.Xml
 			}
 			catch(Exception e)
 			{
-				ELRINEX.Common.Logger.WriteError(0, e);
+				Logger.WriteError(0, e);
 			}
 		}
 
@@ -1455,7 +1454,7 @@ namespace ELRINEX.Xml
                 {
                     return;
                 }
-                ELRINEX.Common.DataSetEx dataSet = new ELRINEX.Common.DataSetEx();
+                DataSetEx dataSet = new DataSetEx();
                 ElrinexCommand command = this.provider.CreateCommand();
                 try
                 {
@@ -1496,8 +1495,8 @@ namespace ELRINEX.Xml
 					}
                     catch (Exception e)
                     {
-                        ELRINEX.Common.Logger.WriteError(0, e);
-                        ELRINEX.Common.Logger.Flush();
+                        Logger.WriteError(0, e);
+                        Logger.Flush();
                         return;
                     }
                 }
@@ -1612,8 +1611,8 @@ namespace ELRINEX.Xml
 				// On a bad attribute value no parameters are left on the command, and the caller
 				// gets an InvalidOperationException.
 				command.Parameters.Clear();
-				ELRINEX.Common.Logger.WriteError(0, e);
-				ELRINEX.Common.Logger.Flush();
+				Logger.WriteError(0, e);
+				Logger.Flush();
 				throw new InvalidOperationException();
 			}
 		}

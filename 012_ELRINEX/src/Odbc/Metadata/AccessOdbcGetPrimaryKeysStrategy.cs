@@ -73,7 +73,7 @@ namespace ELRINEX.Odbc.Metadata
         {
             // The connection must be open before the index collection is read, otherwise
             // InvalidOperationException is thrown.
-            if (Connection == null || Connection.State != ConnectionState.Open)
+            if (Connection == null || Connection.State != System.Data.ConnectionState.Open)
             {
                 throw new InvalidOperationException();
             }

@@ -64,7 +64,7 @@ namespace ELRINEX.Odbc.Metadata {
     public DataTableEx GetTables( string catalog, string schema ) {
 
       // The schema calls need an open connection, so any other state fails at once.
-      if (Connection == null || Connection.State != ConnectionState.Open)
+      if (Connection == null || Connection.State != System.Data.ConnectionState.Open)
         throw new InvalidOperationException();
 
       DataTableEx tables = DataTablesTemplates.CreateTables();

@@ -151,13 +151,13 @@ namespace ELRINEX.Odbc.Metadata {
 				// Catalog and schema stay DBNull when the DBMS does not use them or the table has
 				// no value.
 				if (useCatalog && tCatalog != null)
-					destRow[DataTableColumnsNames.PKS_PK_TABLE_CATALOG] = tCatalog;
+					destRow[DataTablesTemplates.PK_TABLE_CATALOG] = tCatalog;
 				if (useSchema && tSchema != null)
-					destRow[DataTableColumnsNames.PKS_PK_TABLE_SCHEMA] = tSchema;
-				destRow[DataTableColumnsNames.PKS_PK_TABLE_NAME] = tName;
-				destRow[DataTableColumnsNames.PKS_PK_COLUMN_NAME] = pkColumn.ColumnName;
-				destRow[DataTableColumnsNames.PKS_KEY_NAME] = pkColumn.ColumnName;
-				destRow[DataTableColumnsNames.PKS_ENABLED] = true;
+					destRow[DataTablesTemplates.PK_TABLE_SCHEMA] = tSchema;
+				destRow[DataTablesTemplates.PK_TABLE_NAME] = tName;
+				destRow[DataTablesTemplates.PK_COLUMN_NAME] = pkColumn.ColumnName;
+				destRow[DataTablesTemplates.KEY_NAME] = pkColumn.ColumnName;
+				destRow[DataTablesTemplates.KEY_ENABLED] = true;
 			}
 		}
 	}

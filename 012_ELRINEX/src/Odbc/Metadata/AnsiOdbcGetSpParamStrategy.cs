@@ -16,6 +16,9 @@ namespace ELRINEX.Odbc.Metadata
 	/// </summary>
 	internal class AnsiOdbcGetSpParamStrategy : IOdbcGetSpParamStrategy
 	{
+		private OdbcConnection connection;
+		private OdbcElrinexProvider context;
+
 		#region	Properties
 		public OdbcConnection Connection
 		{

@@ -25,7 +25,7 @@ namespace ELRINEX.Odbc.Metadata
       DataTableEx result = DataTablesTemplates.CreateCatalogs();
       // An absent or closed connection yields an empty catalog table and no exception, unlike
       // several other strategies.
-      if (Connection == null || Connection.State != ConnectionState.Open)
+      if (Connection == null || Connection.State != System.Data.ConnectionState.Open)
         return result;
 
       try

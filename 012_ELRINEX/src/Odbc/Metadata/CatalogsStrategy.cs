@@ -4,11 +4,13 @@ namespace ELRINEX.Odbc.Metadata
 {
 	// Strategy pattern.
 	// Объявляет общий интерфейс для запроса списка каталогов.
-	internal abstract class CatalogsStrategy
+	internal abstract class CatalogsStrategy : IOdbcGetCatalogsStrategy
 	{
 		private OdbcConnection connection;
 
 	    public abstract DataTableEx GetCatalogs();
+
+		public OdbcElrinexProvider Context { get; set; }
 
 		public OdbcConnection Connection
 		{

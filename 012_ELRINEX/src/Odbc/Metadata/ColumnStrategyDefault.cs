@@ -47,7 +47,7 @@ namespace ELRINEX.Odbc.Metadata
 		/// <returns>список колонок источника данных</returns>
 		public override DataTableEx GetColumns(string catalog, string schema, string table)
 		{
-			if ((Connection == null) || (Connection.State != ConnectionState.Open))
+			if ((Connection == null) || (Connection.State != System.Data.ConnectionState.Open))
 				throw new System.InvalidOperationException();
 			DataTableEx result = DataTablesTemplates.CreateColumns();
 			// The value "undefined" stands for no restriction, so it becomes null for the catalog

@@ -1,5 +1,4 @@
 using System.Data.Odbc;
-using ELRINEX.Metadata;
 
 namespace ELRINEX.Odbc.Metadata
 {

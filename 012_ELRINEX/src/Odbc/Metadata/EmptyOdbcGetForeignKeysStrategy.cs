@@ -29,7 +29,7 @@ namespace ELRINEX.Odbc.Metadata
 
         public DataTableEx GetForeignKeys(String catalog, String schema, String table)
         {
-            return ELRINEX.Odbc.DataTablesTemplates.CreateForeignKeys();
+            return DataTablesTemplates.CreateForeignKeys();
         }
 
     }

@@ -45,7 +45,7 @@ namespace ELRINEX.Odbc.Metadata
         public override DataTableEx GetForeignKeys(string catalog, string schema, string table)
         {
             // A null or non-open connection throws before any query is sent.
-            if (Connection == null || Connection.State != ConnectionState.Open)
+            if (Connection == null || Connection.State != System.Data.ConnectionState.Open)
             {
                 throw new InvalidOperationException();
             }

@@ -13,7 +13,7 @@ namespace ELRINEX.Odbc.Metadata
 		public ForeignKeyStrategyMySql(OdbcConnection connection) : base(connection) {}
 		public override DataTableEx GetForeignKeys(string catalog, string schema, string table)
 		{
-			if ( Connection == null || Connection.State != ConnectionState.Open )
+			if ( Connection == null || Connection.State != System.Data.ConnectionState.Open )
 				throw new InvalidOperationException();
 
 			DataTableEx result = DataTablesTemplates.CreateForeignKeys();

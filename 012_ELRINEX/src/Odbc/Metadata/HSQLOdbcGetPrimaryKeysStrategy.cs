@@ -76,12 +76,12 @@ namespace ELRINEX.Odbc.Metadata {
 			foreach (DataRow sourceRow in sourceTable.Rows) {
 				if (ValidateSR(sourceRow)) {
 					DataRowEx destRow = destTable.NewRow();
-					destRow[DataTableColumnsNames.PKS_PK_TABLE_CATALOG] = sourceRow[DataTableColumnsNames.PKS_PK_TABLE_CATALOG];
-					destRow[DataTableColumnsNames.PKS_PK_TABLE_SCHEMA] = sourceRow[DataTableColumnsNames.PKS_PK_TABLE_SCHEMA];
-					destRow[DataTableColumnsNames.PKS_PK_TABLE_NAME] = sourceRow[DataTableColumnsNames.PKS_PK_TABLE_NAME];
-					destRow[DataTableColumnsNames.PKS_PK_COLUMN_NAME] = sourceRow[DataTableColumnsNames.PKS_PK_COLUMN_NAME];
-					destRow[DataTableColumnsNames.PKS_KEY_NAME] = sourceRow[DataTableColumnsNames.PKS_PK_COLUMN_NAME];
-					destRow[DataTableColumnsNames.PKS_ENABLED] = true;
+					destRow[DataTablesTemplates.PK_TABLE_CATALOG] = sourceRow[DataTablesTemplates.PK_TABLE_CATALOG];
+					destRow[DataTablesTemplates.PK_TABLE_SCHEMA] = sourceRow[DataTablesTemplates.PK_TABLE_SCHEMA];
+					destRow[DataTablesTemplates.PK_TABLE_NAME] = sourceRow[DataTablesTemplates.PK_TABLE_NAME];
+					destRow[DataTablesTemplates.PK_COLUMN_NAME] = sourceRow[DataTablesTemplates.PK_COLUMN_NAME];
+					destRow[DataTablesTemplates.KEY_NAME] = sourceRow[DataTablesTemplates.PK_COLUMN_NAME];
+					destRow[DataTablesTemplates.KEY_ENABLED] = true;
 					destTable.Rows.Add(destRow);
 				}
 			}
@@ -89,10 +89,10 @@ namespace ELRINEX.Odbc.Metadata {
 
 		private bool ValidateSR (DataRow sourceRow) {
 			return sourceRow != null &&
-				   !DBNull.Value.Equals(sourceRow[DataTableColumnsNames.PKS_PK_TABLE_CATALOG]) &&
-				   !DBNull.Value.Equals(sourceRow[DataTableColumnsNames.PKS_PK_TABLE_SCHEMA]) &&
-				   !DBNull.Value.Equals(sourceRow[DataTableColumnsNames.PKS_PK_TABLE_NAME]) &&
-				   !DBNull.Value.Equals(sourceRow[DataTableColumnsNames.PKS_PK_COLUMN_NAME]);
+				   !DBNull.Value.Equals(sourceRow[DataTablesTemplates.PK_TABLE_CATALOG]) &&
+				   !DBNull.Value.Equals(sourceRow[DataTablesTemplates.PK_TABLE_SCHEMA]) &&
+				   !DBNull.Value.Equals(sourceRow[DataTablesTemplates.PK_TABLE_NAME]) &&
+				   !DBNull.Value.Equals(sourceRow[DataTablesTemplates.PK_COLUMN_NAME]);
 		}
 
 		/// <summary>
@@ -101,14 +101,14 @@ namespace ELRINEX.Odbc.Metadata {
 		/// </summary>
 		private bool ValidateST (DataTable sourceTable) {
 			return sourceTable != null &&
-				   sourceTable.Columns.Contains(DataTableColumnsNames.PKS_PK_TABLE_CATALOG) &&
-				   sourceTable.Columns.Contains(DataTableColumnsNames.PKS_PK_TABLE_SCHEMA) &&
-				   sourceTable.Columns.Contains(DataTableColumnsNames.PKS_PK_TABLE_NAME) &&
-				   sourceTable.Columns.Contains(DataTableColumnsNames.PKS_PK_COLUMN_NAME) &&
-				   sourceTable.Columns[DataTableColumnsNames.PKS_PK_TABLE_CATALOG].DataType.Equals(typeof(string)) &&
-				   sourceTable.Columns[DataTableColumnsNames.PKS_PK_TABLE_SCHEMA].DataType.Equals(typeof(string)) &&
-				   sourceTable.Columns[DataTableColumnsNames.PKS_PK_TABLE_NAME].DataType.Equals(typeof(string)) &&
-				   sourceTable.Columns[DataTableColumnsNames.PKS_PK_COLUMN_NAME].DataType.Equals(typeof(string));
+				   sourceTable.Columns.Contains(DataTablesTemplates.PK_TABLE_CATALOG) &&
+				   sourceTable.Columns.Contains(DataTablesTemplates.PK_TABLE_SCHEMA) &&
+				   sourceTable.Columns.Contains(DataTablesTemplates.PK_TABLE_NAME) &&
+				   sourceTable.Columns.Contains(DataTablesTemplates.PK_COLUMN_NAME) &&
+				   sourceTable.Columns[DataTablesTemplates.PK_TABLE_CATALOG].DataType.Equals(typeof(string)) &&
+				   sourceTable.Columns[DataTablesTemplates.PK_TABLE_SCHEMA].DataType.Equals(typeof(string)) &&
+				   sourceTable.Columns[DataTablesTemplates.PK_TABLE_NAME].DataType.Equals(typeof(string)) &&
+				   sourceTable.Columns[DataTablesTemplates.PK_COLUMN_NAME].DataType.Equals(typeof(string));
 		}
 	}
 }

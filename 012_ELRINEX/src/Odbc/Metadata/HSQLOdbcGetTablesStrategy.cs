@@ -3,9 +3,6 @@ using System.Data;
 using System.Data.Odbc;
 using System.Diagnostics;
 using ELRINEX.DBMS;
-using ELRINEX.Enums;
-using ELRINEX.Extended;
-using ELRINEX.Odbc.Enums;
 
 namespace ELRINEX.Odbc.Metadata
 {

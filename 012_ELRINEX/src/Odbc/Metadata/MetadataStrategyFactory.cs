@@ -81,7 +81,7 @@ namespace ELRINEX.Odbc.Metadata
 				case DatabaseType.POSTGRESQL:
 					return new SppStrategyPostgresql(provider);
 				case DatabaseType.MYSQL:
-					return new OdbcMySqlProcedureParameterStrategy(provider, InstanceProcParamDataTypeStrategy() );
+					return new OdbcAnsiProcedureParametersStrategy(provider, InstanceProcParamDataTypeStrategy() );
 				case DatabaseType.INTERBASE:
 				case DatabaseType.FIREBIRD:
 					return new OdbcFireBirdProcedureParametersStrategy(provider);
@@ -121,7 +121,7 @@ namespace ELRINEX.Odbc.Metadata
         {
             // A closed connection gives null instead of an exception, so callers must handle a
             // null table.
-            if (connection == null || connection.State != ConnectionState.Open)
+            if (connection == null || connection.State != System.Data.ConnectionState.Open)
                 return null;
 
             try

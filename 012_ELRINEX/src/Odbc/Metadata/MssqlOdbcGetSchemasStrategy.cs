@@ -59,7 +59,7 @@ namespace ELRINEX.Odbc.Metadata {
 			
 			// Если соединение неоткрыто, то бессмысленно продолжать работу.
 			//
-			if(Connection == null || Connection.State != ConnectionState.Open) {
+			if(Connection == null || Connection.State != System.Data.ConnectionState.Open) {
 				return result;
 			}
 

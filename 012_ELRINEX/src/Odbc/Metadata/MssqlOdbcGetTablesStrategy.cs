@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.Odbc;
-using ELRINEX.Metadata;
 
 namespace ELRINEX.Odbc.Metadata
 {
@@ -78,7 +77,7 @@ namespace ELRINEX.Odbc.Metadata
 
 			// Check state
 			if (this.Connection==null) return table;
-			if (this.Connection.State!=ConnectionState.Open) return table;
+			if (this.Connection.State!=System.Data.ConnectionState.Open) return table;
 
 			string myCatalog = Undefined.Equals(catalog) ? null : catalog;
 			string mySchema  = Undefined.Equals(schema)  ? null : schema;

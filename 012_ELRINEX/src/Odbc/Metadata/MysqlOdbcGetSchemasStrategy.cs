@@ -77,14 +77,14 @@ namespace ELRINEX.Odbc.Metadata
 			}
 
 			// open connection if it is closed.
-			bool closed = this.connection.State != ConnectionState.Open;
+			bool closed = this.connection.State != System.Data.ConnectionState.Open;
 			if (closed)
 			{
 				connection.Open();
 			}
 
 			// check if it is really open.
-			if (connection.State != ConnectionState.Open)
+			if (connection.State != System.Data.ConnectionState.Open)
 			{
 				//connection could not be opened 
 				return null;

@@ -1,9 +1,6 @@
 using System;
 using System.Data;
 using System.Data.Odbc;
-using ELRINEX.Enums;
-using ELRINEX.Extended;
-using ELRINEX.Odbc.Enums;
 
 namespace ELRINEX.Odbc.Metadata
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using ELRINEX.Metadata;
 
 namespace ELRINEX.Odbc.Metadata
 {

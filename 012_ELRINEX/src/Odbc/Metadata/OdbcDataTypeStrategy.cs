@@ -84,7 +84,7 @@ namespace ELRINEX.Odbc.Metadata
         {
             // With no open connection this returns silently and leaves DataTypes unchanged, so
             // FillDataType later does nothing if DataTypes is still null.
-            if (connection == null || connection.State != ConnectionState.Open)
+            if (connection == null || connection.State != System.Data.ConnectionState.Open)
                 return;
 
             try

@@ -17,7 +17,7 @@ namespace ELRINEX.Odbc.Metadata
         }
 
         /// <summary>
-        /// Gets ELRINEX.Common.ELRINEXMetaData.PROCEDURE_PARAMETERS
+        /// Gets ELRINEX.Common.DataTablesTemplates.PROC_PARAMETERS_COLLECTION
         /// </summary>
         public override DataTableEx GetProcedureParameters(string catalog, string schema, string procedure)
         {
@@ -108,27 +108,27 @@ namespace ELRINEX.Odbc.Metadata
                         {
                             DataRowEx destRow = destTable.NewRow();
 
-                            destRow[ELRINEXMetaData.PROCEDURE_NAME] = sourceRow[OdbcColumnsNames.FB_PARAM_PROC_NAME];
-                            destRow[ELRINEXMetaData.PROC_PARAMETER_NAME] = sourceRow[OdbcColumnsNames.FB_PARAM_NAME];
+                            destRow[DataTablesTemplates.PROCEDURE_NAME] = sourceRow[OdbcColumnsNames.FB_PARAM_PROC_NAME];
+                            destRow[DataTablesTemplates.PROC_PARAMETER_NAME] = sourceRow[OdbcColumnsNames.FB_PARAM_NAME];
                             // Convert.ToInt64 accepts any numeric type the driver returns for the
                             // ordinal; it throws only on values that are not numeric.
-                            destRow[ELRINEXMetaData.ORDINAL_POSITION] = Convert.ToInt64( sourceRow[OdbcColumnsNames.FB_PARAM_ORDINAL_POSITION] );
+                            destRow[DataTablesTemplates.COLUMN_ORDINAL_POSITION] = Convert.ToInt64( sourceRow[OdbcColumnsNames.FB_PARAM_ORDINAL_POSITION] );
 
                             // The unboxing cast requires the direction code to arrive as a short;
                             // any other boxed type throws, and the row is dropped by the catch
                             // below.
-                            destRow[ELRINEXMetaData.PROC_PARAMETER_DIRECTION] = ParseDirection((short)sourceRow[OdbcColumnsNames.FB_PARAM_COLUMN_TYPE]);
+                            destRow[DataTablesTemplates.PROC_PARAMETER_DIRECTION] = ParseDirection((short)sourceRow[OdbcColumnsNames.FB_PARAM_COLUMN_TYPE]);
 
                             if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.FB_PARAM_IS_NULLABLE]))
                             {
                                 // The comparison is ordinal and case-sensitive, so a nullable flag
                                 // in any other spelling is stored as false.
-                                destRow[ELRINEXMetaData.IS_NULLABLE] = OdbcColumnsNames.ODBC_STRING_TRUE == (string)sourceRow[OdbcColumnsNames.FB_PARAM_IS_NULLABLE];
+                                destRow[DataTablesTemplates.COLUMN_IS_NULLABLE] = OdbcColumnsNames.ODBC_STRING_TRUE == (string)sourceRow[OdbcColumnsNames.FB_PARAM_IS_NULLABLE];
                             }
 
                             if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.FB_PARAM_DESCRIPTION]))
                             {
-                                destRow[ELRINEXMetaData.DESCRIPTION] = sourceRow[OdbcColumnsNames.FB_PARAM_DESCRIPTION];
+                                destRow[DataTablesTemplates.COLUMN_DESCRIPTION] = sourceRow[OdbcColumnsNames.FB_PARAM_DESCRIPTION];
                             }
 
                             // A type name with no match leaves the type, precision and length
@@ -146,12 +146,12 @@ namespace ELRINEX.Odbc.Metadata
                                     // other integer type throws and the row is dropped.
                                     OdbcType odbcType = (OdbcType)typesRow[OdbcColumnsNames.FB_TYPES_PROVIDER_DB_TYPE];
 
-                                    destRow[ELRINEXMetaData.DATA_TYPE] = TypeConverter.ToDbType(odbcType);
+                                    destRow[DataTablesTemplates.COLUMN_DATA_TYPE] = TypeConverter.ToDbType(odbcType);
                                     // CCS_TYPE is derived from the DbType just stored, so these
                                     // two lines must stay in this order.
-                                    destRow[ELRINEXMetaData.CCS_TYPE] = TypeConverter.ToProcParameter((DbType)destRow[ELRINEXMetaData.DATA_TYPE]);
+                                    destRow[DataTablesTemplates.COLUMN_SIMPLE_TYPE] = TypeConverter.ToProcParameter((DbType)destRow[DataTablesTemplates.COLUMN_DATA_TYPE]);
 
-                                    switch ((ElrinexProcParamTypes)destRow[ELRINEXMetaData.CCS_TYPE])
+                                    switch ((ElrinexProcParamTypes)destRow[DataTablesTemplates.COLUMN_SIMPLE_TYPE])
                                     {
                                         case ElrinexProcParamTypes.BigInt:
                                         case ElrinexProcParamTypes.Int:
@@ -161,7 +161,7 @@ namespace ELRINEX.Odbc.Metadata
                                             {
                                                 if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.FB_PARAM_NUM_PREC_RADIX]))
                                                 {
-                                                    destRow[ELRINEXMetaData.NUMERIC_PRECISION] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_NUM_PREC_RADIX]);
+                                                    destRow[DataTablesTemplates.COLUMN_NUMERIC_PRECISION] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_NUM_PREC_RADIX]);
                                                 }
                                             }
                                             break;
@@ -175,12 +175,12 @@ namespace ELRINEX.Odbc.Metadata
                                                     // when both the radix column and the decimal digits
                                                     // column are present, NUMERIC_PRECISION ends up
                                                     // holding the decimal digits.
-                                                    destRow[ELRINEXMetaData.NUMERIC_PRECISION] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_NUM_PREC_RADIX]);
+                                                    destRow[DataTablesTemplates.COLUMN_NUMERIC_PRECISION] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_NUM_PREC_RADIX]);
                                                 }
 
                                                 if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.FB_PARAM_DECIMAL_DIGITS]))
                                                 {
-                                                    destRow[ELRINEXMetaData.NUMERIC_PRECISION] = Convert.ToInt32(sourceRow[OdbcColumnsNames.FB_PARAM_DECIMAL_DIGITS]);
+                                                    destRow[DataTablesTemplates.COLUMN_NUMERIC_PRECISION] = Convert.ToInt32(sourceRow[OdbcColumnsNames.FB_PARAM_DECIMAL_DIGITS]);
                                                 }
                                             }
                                             break;
@@ -188,7 +188,7 @@ namespace ELRINEX.Odbc.Metadata
                                             {
                                                 // Bit always gets precision 1, whatever the source
                                                 // row holds.
-                                                destRow[ELRINEXMetaData.NUMERIC_PRECISION] = 1;
+                                                destRow[DataTablesTemplates.COLUMN_NUMERIC_PRECISION] = 1;
                                             }
                                             break;
                                         case ElrinexProcParamTypes.RecordSet:
@@ -201,7 +201,7 @@ namespace ELRINEX.Odbc.Metadata
                                             {
                                                 if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.FB_PARAM_BUFFER_LENGTH]))
                                                 {
-                                                    destRow[ELRINEXMetaData.MAX_LENGTH] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_BUFFER_LENGTH]);
+                                                    destRow[DataTablesTemplates.COLUMN_CHARACTER_MAX_LENGTH] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_BUFFER_LENGTH]);
                                                 }
                                             }
                                             break;
@@ -215,7 +215,7 @@ namespace ELRINEX.Odbc.Metadata
                                                 {
                                                     // For date and time types the radix column is copied
                                                     // into DATE_TIME_PRECISION.
-                                                    destRow[ELRINEXMetaData.DATE_TIME_PRECISION] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_NUM_PREC_RADIX]);
+                                                    destRow[DataTablesTemplates.COLUMN_DATETIME_PRECISION] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_NUM_PREC_RADIX]);
                                                 }
                                             }
                                             break;
@@ -234,7 +234,7 @@ namespace ELRINEX.Odbc.Metadata
         }
 
         /// <summary>
-        /// Gets ELRINEX.Common.ELRINEXMetaData.PROCEDURE_PARAMETERS ELRINEX.Common.ELRINEXMetaData.PROC_PARAMETER_DIRECTION
+        /// Gets ELRINEX.Common.DataTablesTemplates.PROC_PARAMETERS_COLLECTION ELRINEX.Common.DataTablesTemplates.PROC_PARAMETER_DIRECTION
         /// </summary>
         private ElrinexParameterDirection ParseDirection(short paramType)
         {

@@ -4,7 +4,6 @@ namespace ELRINEX.Odbc.Metadata
     using System.Data;
     using System.Data.Odbc;
 
-    using ELRINEX.DataStore;
 
     /// <summary>
     /// Odbc data type strategy. MySql stored procedures parameters.

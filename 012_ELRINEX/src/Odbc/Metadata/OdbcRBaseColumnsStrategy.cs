@@ -218,58 +218,58 @@ namespace ELRINEX.Odbc.Metadata {
             return null;
         }
 
-        private OleDbTypes ToOleDbTypes(int odbcProviderDbType) {
+        private DBTYPEENUM ToOleDbTypes(int odbcProviderDbType) {
             switch ((OdbcType)odbcProviderDbType) {
                 case OdbcType.BigInt:
-                    return OleDbTypes.DBTYPE_I8;
+                    return DBTYPEENUM.DBTYPE_I8;
                 case OdbcType.Binary:
-                    return OleDbTypes.DBTYPE_ARRAY;
+                    return DBTYPEENUM.DBTYPE_ARRAY;
                 case OdbcType.Bit:
-                    return OleDbTypes.DBTYPE_BOOL;
+                    return DBTYPEENUM.DBTYPE_BOOL;
                 case OdbcType.Char:
-                    return OleDbTypes.DBTYPE_STR;
+                    return DBTYPEENUM.DBTYPE_STR;
                 case OdbcType.Date:
-                    return OleDbTypes.DBTYPE_DBDATE;
+                    return DBTYPEENUM.DBTYPE_DBDATE;
                 case OdbcType.DateTime:
-                    return OleDbTypes.DBTYPE_DBTIMESTAMP;
+                    return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
                 case OdbcType.Decimal:
-                    return OleDbTypes.DBTYPE_DECIMAL;
+                    return DBTYPEENUM.DBTYPE_DECIMAL;
                 case OdbcType.Double:
-                    return OleDbTypes.DBTYPE_R8;
+                    return DBTYPEENUM.DBTYPE_R8;
                 case OdbcType.Image:
-                    return OleDbTypes.DBTYPE_BYTES;
+                    return DBTYPEENUM.DBTYPE_BYTES;
                 case OdbcType.Int:
-                    return OleDbTypes.DBTYPE_I4;
+                    return DBTYPEENUM.DBTYPE_I4;
                 case OdbcType.NChar:
                 case OdbcType.NText:
                 case OdbcType.NVarChar:
-                    return OleDbTypes.DBTYPE_BSTR;
+                    return DBTYPEENUM.DBTYPE_BSTR;
                 case OdbcType.Numeric:
-                    return OleDbTypes.DBTYPE_NUMERIC;
+                    return DBTYPEENUM.DBTYPE_NUMERIC;
                 case OdbcType.Real:
-                    return OleDbTypes.DBTYPE_R4;
+                    return DBTYPEENUM.DBTYPE_R4;
                 // SmallDateTime maps to a time type here while ToSimpleType treats it as
                 // CCDateTime.
                 case OdbcType.SmallDateTime:
-                    return OleDbTypes.DBTYPE_DBTIME;
+                    return DBTYPEENUM.DBTYPE_DBTIME;
                 case OdbcType.SmallInt:
-                    return OleDbTypes.DBTYPE_I2;
+                    return DBTYPEENUM.DBTYPE_I2;
                 case OdbcType.Text:
-                    return OleDbTypes.DBTYPE_STR;
+                    return DBTYPEENUM.DBTYPE_STR;
                 case OdbcType.Time:
-                    return OleDbTypes.DBTYPE_DBTIME;
+                    return DBTYPEENUM.DBTYPE_DBTIME;
                 case OdbcType.Timestamp:
-                    return OleDbTypes.DBTYPE_DBTIMESTAMP;
+                    return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
                 case OdbcType.TinyInt:
-                    return OleDbTypes.DBTYPE_I1;
+                    return DBTYPEENUM.DBTYPE_I1;
                 case OdbcType.UniqueIdentifier:
-                    return OleDbTypes.DBTYPE_GUID;
+                    return DBTYPEENUM.DBTYPE_GUID;
                 case OdbcType.VarBinary:
-                    return OleDbTypes.DBTYPE_BYTES;
+                    return DBTYPEENUM.DBTYPE_BYTES;
                 case OdbcType.VarChar:
-                    return OleDbTypes.DBTYPE_STR;
+                    return DBTYPEENUM.DBTYPE_STR;
                 default:
-                    return OleDbTypes.DBTYPE_VARIANT;
+                    return DBTYPEENUM.DBTYPE_VARIANT;
             }
         }
 

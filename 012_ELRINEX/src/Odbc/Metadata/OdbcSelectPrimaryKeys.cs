@@ -57,7 +57,7 @@ namespace ELRINEX.Odbc.Metadata
             DataTableEx pkinfo = DataTablesTemplates.CreatePrimaryKeys();
             // Unlike the other strategies, a closed or null connection yields an empty result
             // rather than an exception.
-            if (Connection == null || Connection.State != ConnectionState.Open)
+            if (Connection == null || Connection.State != System.Data.ConnectionState.Open)
             {
                 //Если соединение закрыто или равно null, то возвращаем пустой результат
                 return pkinfo;

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.Odbc;
-using ELRINEX.Metadata;
 
 namespace ELRINEX.Odbc.Metadata
 {

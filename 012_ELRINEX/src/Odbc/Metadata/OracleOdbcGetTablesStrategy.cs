@@ -45,23 +45,23 @@ namespace ELRINEX.Odbc.Metadata
         {
             // The provider state is checked, not the Connection property, since GetSchema runs
             // through the provider.
-            if (this.context.State != ConnectionState.Open)
+            if (this.context.State != ELRINEX.ConnectionState.Open)
             {
                 throw new InvalidOperationException("Connection state is "
                     + this.context.State.ToString());
             }
 
-            DataTableEx result = ELRINEX.Odbc.DataTablesTemplates.CreateTables();
+            DataTableEx result = DataTablesTemplates.CreateTables();
             DataTable st;
             // Any failure is logged and the rows gathered so far are returned, so a views failure
             // still yields the tables.
             try
             {
-                st = context.GetSchema(OdbcColumnsNames.ORACLE_TABLES_COLLECTION, catalog, schema);
+                st = context.GetSchema(OdbcColumnsNames.ORACLE_TABLES_COLLECTION, new string[] { catalog, schema });
 
                 this.ParseTables(st, result);
 
-                st = context.GetSchema(OdbcColumnsNames.ORACLE_VIEWS_COLLECTION, catalog, schema);
+                st = context.GetSchema(OdbcColumnsNames.ORACLE_VIEWS_COLLECTION, new string[] { catalog, schema });
 
                 this.ParseTables(st, result);
                 return result;

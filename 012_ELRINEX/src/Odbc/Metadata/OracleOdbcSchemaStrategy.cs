@@ -15,7 +15,7 @@ namespace ELRINEX.Odbc.Metadata
 		/// </summary>
 		public override DataTableEx GetSchemes()
 		{
-			if(Provider.State != System.Data.ConnectionState.Open)
+			if(Provider.State != ELRINEX.ConnectionState.Open)
 			{
 				throw new System.InvalidOperationException("Connection state is " + Provider.State);
 			}

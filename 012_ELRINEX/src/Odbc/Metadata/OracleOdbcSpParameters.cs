@@ -120,12 +120,12 @@ namespace ELRINEX.Odbc.Metadata
                         {
                             DataRowEx destRow = destTable.NewRow();
 
-                            destRow[ELRINEXMetaData.SCHEMA_NAME] = sourceRow[OWNER];
-                            destRow[ELRINEXMetaData.PROCEDURE_NAME] = sourceRow[OBJECT_NAME];
-                            destRow[ELRINEXMetaData.PROC_PARAMETER_NAME] = GetProcParameterName(sourceRow);
-                            destRow[ELRINEXMetaData.ORDINAL_POSITION] = GetOrdinalPosition(sourceRow);
+                            destRow[DataTablesTemplates.SCHEMA_NAME] = sourceRow[OWNER];
+                            destRow[DataTablesTemplates.PROCEDURE_NAME] = sourceRow[OBJECT_NAME];
+                            destRow[DataTablesTemplates.PROC_PARAMETER_NAME] = GetProcParameterName(sourceRow);
+                            destRow[DataTablesTemplates.COLUMN_ORDINAL_POSITION] = GetOrdinalPosition(sourceRow);
 
-                            destRow[ELRINEXMetaData.PROC_PARAMETER_DIRECTION] = GetDirection(sourceRow);
+                            destRow[DataTablesTemplates.PROC_PARAMETER_DIRECTION] = GetDirection(sourceRow);
                             
                             DataRowEx typeInfoRow = GetDataTypeRecord(sourceRow);
                             if (typeInfoRow != null)
@@ -141,33 +141,33 @@ namespace ELRINEX.Odbc.Metadata
                                     case ElrinexSimpleTypes.CCBoolean:
                                         {
                                             // Boolean always gets precision 1.
-                                            destRow[ELRINEXMetaData.NUMERIC_PRECISION] = 1;
+                                            destRow[DataTablesTemplates.COLUMN_NUMERIC_PRECISION] = 1;
                                         }
                                         break;
                                     case ElrinexSimpleTypes.CCInteger:
                                         {
-                                            destRow[ELRINEXMetaData.NUMERIC_PRECISION] = GetPrecision(sourceRow);
+                                            destRow[DataTablesTemplates.COLUMN_NUMERIC_PRECISION] = GetPrecision(sourceRow);
                                         }
                                         break;
                                     case ElrinexSimpleTypes.CCFloat:
                                     case ElrinexSimpleTypes.CCSingle:
                                         {
-                                            destRow[ELRINEXMetaData.NUMERIC_PRECISION] = GetPrecision(sourceRow);
-                                            destRow[ELRINEXMetaData.NUMERIC_SCALE] = GetScale(sourceRow);
+                                            destRow[DataTablesTemplates.COLUMN_NUMERIC_PRECISION] = GetPrecision(sourceRow);
+                                            destRow[DataTablesTemplates.COLUMN_NUMERIC_SCALE] = GetScale(sourceRow);
                                         }
                                         break;
                                     case ElrinexSimpleTypes.CCDate://Date
                                     case ElrinexSimpleTypes.CCDateTime://DateTime
                                     case ElrinexSimpleTypes.CCTime://Time
                                         {
-                                            destRow[ELRINEXMetaData.DATE_TIME_PRECISION] = GetPrecision(sourceRow);
+                                            destRow[DataTablesTemplates.COLUMN_DATETIME_PRECISION] = GetPrecision(sourceRow);
                                         }
                                         break;
                                     //string types
                                     case ElrinexSimpleTypes.CCText:
                                     case ElrinexSimpleTypes.CCMemo:
                                         {
-                                            destRow[ELRINEXMetaData.MAX_LENGTH] = GetCharMaxLen(sourceRow);
+                                            destRow[DataTablesTemplates.COLUMN_CHARACTER_MAX_LENGTH] = GetCharMaxLen(sourceRow);
                                         }
                                         break;
                                 }

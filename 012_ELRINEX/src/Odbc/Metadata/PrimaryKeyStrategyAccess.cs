@@ -26,12 +26,12 @@ namespace ELRINEX.Odbc.Metadata
 		/// Throws when the connection is not open; failures while reading the index collection give
 		/// an empty result.
 		/// </summary>
-		public override Metadata.DataTableEx GetPrimaryKeys(string catalog, string schema, string table)
+		public override DataTableEx GetPrimaryKeys(string catalog, string schema, string table)
 		{
-			if ((Connection == null) || (Connection.State != ConnectionState.Open))
+			if ((Connection == null) || (Connection.State != System.Data.ConnectionState.Open))
 				throw new System.InvalidOperationException();
 
-			Metadata.DataTableEx result = DataTablesTemplates.CreatePrimaryKeys();
+			DataTableEx result = DataTablesTemplates.CreatePrimaryKeys();
 			DataTable buffer;
 			try
 			{
@@ -54,7 +54,7 @@ namespace ELRINEX.Odbc.Metadata
 			return result;
 		}
 
-		private void PreparePrimaryKeys(Metadata.DataTableEx dtPrimaryKeys, DataTable buffer)
+		private void PreparePrimaryKeys(DataTableEx dtPrimaryKeys, DataTable buffer)
 		{
 			if (dtPrimaryKeys == null) return;
 			if (buffer == null) return;
@@ -74,7 +74,7 @@ namespace ELRINEX.Odbc.Metadata
 					// composite key gives one row per column, all with the same key name.
 					if (index.Contains(PK_FLAG))
 					{
-						Metadata.DataRowEx primaryKey = dtPrimaryKeys.NewRow();
+						DataRowEx primaryKey = dtPrimaryKeys.NewRow();
 						string tablename = (string) row[PK_TABLE_NAME];
 						string colname = (string) row[PK_COLUMN_NAME];
 						primaryKey["PK_TABLE_NAME"] = tablename;

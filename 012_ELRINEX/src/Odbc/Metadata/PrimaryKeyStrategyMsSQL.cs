@@ -29,7 +29,7 @@ namespace ELRINEX.Odbc.Metadata
 		}
 		public override DataTableEx GetPrimaryKeys(string catalog, string schema, string table)
 		{
-			if (Connection == null || Connection.State != ConnectionState.Open)
+			if (Connection == null || Connection.State != System.Data.ConnectionState.Open)
 				throw new InvalidOperationException();
 
 			DataTableEx result = DataTablesTemplates.CreatePrimaryKeys();

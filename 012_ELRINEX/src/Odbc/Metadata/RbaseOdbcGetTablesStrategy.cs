@@ -103,7 +103,7 @@ namespace ELRINEX.Odbc.Metadata
         {
             // The open check and the schema queries use the provider context, not the Connection
             // property, so Context must be set.
-            if (this.context.State != ConnectionState.Open)
+            if (this.context.State != ELRINEX.ConnectionState.Open)
             {
                 throw new InvalidOperationException("Connection is not opened");
             }

@@ -44,7 +44,7 @@ namespace ELRINEX.Odbc.Metadata
         {
             // A closed or missing connection returns null, whereas a query failure returns an
             // empty table.
-            if (Connection == null || Connection.State != ConnectionState.Open)
+            if (Connection == null || Connection.State != System.Data.ConnectionState.Open)
                 return null;
             using (OdbcCommand command = Connection.CreateCommand())
             {

@@ -67,7 +67,7 @@ namespace ELRINEX.Odbc.Metadata
 		#region Methods
 		public DataTableEx GetColumns(string catalog, string schema, string table)
 		{
-			if (Connection == null || Connection.State != ConnectionState.Open)
+			if (Connection == null || Connection.State != System.Data.ConnectionState.Open)
 				throw new InvalidOperationException();
 
 			DataTableEx retVal = DataTablesTemplates.CreateColumns();

@@ -31,7 +31,7 @@ namespace ELRINEX.Odbc.Metadata
 		/// </summary>
 		public override DataTableEx GetTables(string catalog, string schema)
 		{
-			if(Connection == null || Connection.State != ConnectionState.Open)
+			if(Connection == null || Connection.State != System.Data.ConnectionState.Open)
 			{
 				throw new System.InvalidOperationException();
 			}
@@ -156,7 +156,7 @@ namespace ELRINEX.Odbc.Metadata
 		{
 		}
 		
-		public override ELRINEX.Common.DataTableEx GetTables(string catalog, string schema)
+		public override DataTableEx GetTables(string catalog, string schema)
 		{
 			if(Provider == null || Provider.State != ConnectionState.Open)
 			{
@@ -349,7 +349,7 @@ namespace ELRINEX.Odbc.Metadata
 		/// </summary>
 		public override DataTableEx GetColumns(string catalog, string schema, string table)
 		{
-			if(Connection == null || Connection.State != ConnectionState.Open)
+			if(Connection == null || Connection.State != System.Data.ConnectionState.Open)
 			{
 				return null;
 			}

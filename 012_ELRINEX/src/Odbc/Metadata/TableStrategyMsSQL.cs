@@ -34,7 +34,7 @@ namespace ELRINEX.Odbc.Metadata
     {
       DataTableEx result = DataTablesTemplates.CreateTables();
       // An absent or closed connection gives an empty table, but a query failure below gives null.
-      if (Connection == null || Connection.State != ConnectionState.Open)
+      if (Connection == null || Connection.State != System.Data.ConnectionState.Open)
         return result;
 
       // The literal "undefined" stands for "no filter" and is turned into a null restriction. The

@@ -36,7 +36,7 @@ namespace ELRINEX.OleDb.Metadata
         public override DataTableEx GetCatalogs()
         {
             //Если соединение не открыто, то генерируем исключение
-            if (Connection.State != ConnectionState.Open)
+            if (Connection.State != System.Data.ConnectionState.Open)
             {
                 // Only an open connection is accepted; other states throw. Unlike
                 // DbSupportCatalogs, this path takes no lock.

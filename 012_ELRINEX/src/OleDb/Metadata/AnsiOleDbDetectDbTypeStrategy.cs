@@ -59,7 +59,7 @@ namespace ELRINEX.OleDb.Metadata {
 		/// <exception cref="System.InvalidOperationException">The current connection state is not open.</exception>
 		public override void OpenSchema() {
 			// Metadata can only be read over an open connection.
-			if (Provider.State != ConnectionState.Open) {
+			if (Provider.State != ELRINEX.ConnectionState.Open) {
 				throw new InvalidOperationException();
 			}
 			// data source information

@@ -16,13 +16,13 @@ namespace ELRINEX.OleDb.Metadata
 		/// Throws when the connection is not open; failures after that give the table as filled so
 		/// far.
 		/// </summary>
-		public override Metadata.DataTableEx FetchForeignKeys(string catalog, string schema, string table)
+		public override DataTableEx FetchForeignKeys(string catalog, string schema, string table)
 		{
 			// проверка подключения
-			if (Connection.State != ConnectionState.Open) throw new InvalidOperationException("connection closed");
+			if (Connection.State != System.Data.ConnectionState.Open) throw new InvalidOperationException("connection closed");
 
 			// попытка заполнения данных
-			Metadata.DataTableEx result = DataTablesTemplates.CreateForeignKeys();
+			DataTableEx result = DataTablesTemplates.CreateForeignKeys();
 			try
 			{
 				// Filters by catalog and schema only; the table argument is not used, so all
@@ -53,7 +53,7 @@ namespace ELRINEX.OleDb.Metadata
 		/// </summary>
 		/// <param name="destTable">таблица назначения</param>
 		/// <param name="sourceTable">таблица источника</param>
-		private void ParseForeignKeys(Metadata.DataTableEx destTable, DataTable sourceTable)
+		private void ParseForeignKeys(DataTableEx destTable, DataTable sourceTable)
 		{
 			if (destTable == null || sourceTable == null) return;
 			// проверка полей
@@ -67,7 +67,7 @@ namespace ELRINEX.OleDb.Metadata
 			foreach (DataRow row in sourceTable.Rows)
 			{
 				#region Установка иностранного ключа
-				Metadata.DataRowEx foreignKey = destTable.NewRow();
+				DataRowEx foreignKey = destTable.NewRow();
 				// A row that fails, for example a null name where the string cast throws, is
 				// skipped without stopping the other rows.
 				try

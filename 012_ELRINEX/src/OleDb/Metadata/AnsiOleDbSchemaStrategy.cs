@@ -34,7 +34,7 @@ namespace ELRINEX.OleDb.Metadata
         public override DataTableEx GetSchemes()
         {
             // Only an open connection is accepted; other states throw before the lock is taken.
-            if (Connection.State != ConnectionState.Open)
+            if (Connection.State != System.Data.ConnectionState.Open)
             {
                 throw new InvalidOperationException();
             }

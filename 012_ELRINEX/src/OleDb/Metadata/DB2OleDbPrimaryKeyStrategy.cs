@@ -11,13 +11,13 @@ namespace ELRINEX.OleDb.Metadata
 	{
 		public DB2OleDbPrimaryKeyStrategy(CommonOleDbElrinexProvider provider, OleDbConnection connection) : base(provider, connection) { }
 
-		public override Metadata.DataTableEx GetPrimaryKeys(string catalog, string schema, string table)
+		public override DataTableEx GetPrimaryKeys(string catalog, string schema, string table)
 		{
 			// Throws when the connection is not open; failures while reading or parsing give the
 			// rows built so far or an empty table.
-			if (Connection.State != ConnectionState.Open) throw new InvalidOperationException("Connection state is " + Connection.State.ToString());
+			if (Connection.State != System.Data.ConnectionState.Open) throw new InvalidOperationException("Connection state is " + Connection.State.ToString());
 
-			Metadata.DataTableEx result = DataTablesTemplates.CreatePrimaryKeys();
+			DataTableEx result = DataTablesTemplates.CreatePrimaryKeys();
 			try
 			{
 				string[] restrictionValues = new string[] { catalog, schema, table };
@@ -37,14 +37,14 @@ namespace ELRINEX.OleDb.Metadata
 			}
 		}
 
-		private void ParsePrimaryKeys(DataTable sourceTable, Metadata.DataTableEx destTable)
+		private void ParsePrimaryKeys(DataTable sourceTable, DataTableEx destTable)
 		{
 			if (sourceTable == null || destTable == null) return;
 			// Copies columns with no presence or null checks, so a missing column throws and ends
 			// the parse early.
 			foreach (DataRow row in sourceTable.Rows)
 			{
-				Metadata.DataRowEx destRow;
+				DataRowEx destRow;
 				destRow = destTable.NewRow();
 				destRow["PK_TABLE_CATALOG"] = row[OleDbConst.DB2_PK_TABLE_CATALOG];
 				destRow["PK_TABLE_SCHEMA"] = row[OleDbConst.DB2_PK_TABLE_SCHEMA];

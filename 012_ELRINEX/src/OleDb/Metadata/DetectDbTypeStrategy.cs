@@ -94,7 +94,7 @@ namespace ELRINEX.OleDb.Metadata
 		/// </summary>
 		public override void OpenSchema()
 		{
-			if ( Provider.State != System.Data.ConnectionState.Open )
+			if ( Provider.State != ELRINEX.ConnectionState.Open )
 			{
 				throw new System.InvalidOperationException();
 			}

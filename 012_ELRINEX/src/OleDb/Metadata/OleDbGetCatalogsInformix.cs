@@ -58,7 +58,7 @@ namespace ELRINEX.OleDb.Metadata
 
                             // Linear duplicate check: each catalog name appears once, in
                             // first-seen order.
-                            foreach (DataRow catalog in dataTable.Rows)
+                            foreach (DataRowEx catalog in dataTable.Rows)
                             {
                                 isExistCatalog = object.Equals(catalog[CATALOG_NAME], sourceRow[CATALOG_NAME]);
                                 if (isExistCatalog)

@@ -89,38 +89,38 @@ namespace ELRINEX.OleDb.Metadata {
 
 				if (OleDbProvider.ProviderSupportSchemes && sourceTable.Columns.Contains(OleDbConst.ANSI_COLUMN_TABLE_SCHEMA) &&
 					!DBNull.Value.Equals(sourceRow[OleDbConst.ANSI_COLUMN_TABLE_SCHEMA]))
-					destRow[ColumnsColumnsNames.SCHEMA_NAME] = sourceRow[OleDbConst.ANSI_COLUMN_TABLE_SCHEMA];
+					destRow[DataTablesTemplates.SCHEMA_NAME] = sourceRow[OleDbConst.ANSI_COLUMN_TABLE_SCHEMA];
 
 				// A missing table name gets the fixed undefined name, so TABLE_NAME is always set.
 				if (sourceTable.Columns.Contains(OleDbConst.ANSI_COLUMN_TABLE_NAME) &&
 					!DBNull.Value.Equals(sourceRow[OleDbConst.ANSI_COLUMN_TABLE_NAME]))
-					destRow[ColumnsColumnsNames.TABLE_NAME] = sourceRow[OleDbConst.ANSI_COLUMN_TABLE_NAME];
+					destRow[DataTablesTemplates.TABLE_NAME] = sourceRow[OleDbConst.ANSI_COLUMN_TABLE_NAME];
 				else
-					destRow[ColumnsColumnsNames.TABLE_NAME] = OleDbConst.ANSI_UNDEFINED_TABLE_NAME;
+					destRow[DataTablesTemplates.TABLE_NAME] = OleDbConst.ANSI_UNDEFINED_TABLE_NAME;
 
 				if (sourceTable.Columns.Contains(OleDbConst.ANSI_COLUMN_NAME) &&
 					!DBNull.Value.Equals(sourceRow[OleDbConst.ANSI_COLUMN_NAME]))
-					destRow[ColumnsColumnsNames.COLUMN_NAME] = sourceRow[OleDbConst.ANSI_COLUMN_NAME];
+					destRow[DataTablesTemplates.COLUMN_NAME] = sourceRow[OleDbConst.ANSI_COLUMN_NAME];
 				else {
-					destRow[ColumnsColumnsNames.COLUMN_NAME] = OleDbConst.ANSI_UNDEFINED_COLUMN_NAME + clnUndefined.ToString();
+					destRow[DataTablesTemplates.COLUMN_NAME] = OleDbConst.ANSI_UNDEFINED_COLUMN_NAME + clnUndefined.ToString();
 					clnUndefined++;
 				}
 
 				if (sourceTable.Columns.Contains(OleDbConst.ANSI_COLUMN_ORDINAL_POSITION) &&
 					!DBNull.Value.Equals(sourceRow[OleDbConst.ANSI_COLUMN_ORDINAL_POSITION]))
-					destRow[ColumnsColumnsNames.ORDINAL_POSITION] = Convert.ToInt64(sourceRow[OleDbConst.ANSI_COLUMN_ORDINAL_POSITION]);
+					destRow[DataTablesTemplates.COLUMN_ORDINAL_POSITION] = Convert.ToInt64(sourceRow[OleDbConst.ANSI_COLUMN_ORDINAL_POSITION]);
 
 				if (sourceTable.Columns.Contains(OleDbConst.ANSI_COLUMN_COLUMN_DEFAULT) &&
 					!DBNull.Value.Equals(sourceRow[OleDbConst.ANSI_COLUMN_COLUMN_DEFAULT]))
-					destRow[ColumnsColumnsNames.DEFAULT_VALUE] = sourceRow[OleDbConst.ANSI_COLUMN_COLUMN_DEFAULT];
+					destRow[DataTablesTemplates.COLUMN_DEFAULT_VALUE] = sourceRow[OleDbConst.ANSI_COLUMN_COLUMN_DEFAULT];
 
 				if (sourceTable.Columns.Contains(OleDbConst.ANSI_COLUMN_HAS_DEFAULT) &&
 					!DBNull.Value.Equals(sourceRow[OleDbConst.ANSI_COLUMN_HAS_DEFAULT]))
-					destRow[ColumnsColumnsNames.COLUMN_HAS_DEFAULT] = sourceRow[OleDbConst.ANSI_COLUMN_HAS_DEFAULT];
+					destRow[DataTablesTemplates.COLUMN_HAS_DEFAULT] = sourceRow[OleDbConst.ANSI_COLUMN_HAS_DEFAULT];
 				
 				if (sourceTable.Columns.Contains(OleDbConst.ANSI_COLUMN_DESCRIPTION) &&
 					!DBNull.Value.Equals(sourceRow[OleDbConst.ANSI_COLUMN_DESCRIPTION]))
-					destRow[ColumnsColumnsNames.DESCRIPTION] = sourceRow[OleDbConst.ANSI_COLUMN_DESCRIPTION];
+					destRow[DataTablesTemplates.COLUMN_DESCRIPTION] = sourceRow[OleDbConst.ANSI_COLUMN_DESCRIPTION];
 
 				// Data type information
 				if (DataTypeStrategy != null)

@@ -24,7 +24,7 @@ namespace ELRINEX.OleDb.Metadata
 
 
         public OleDbGetColumnsStrategy(OleDbConnection connection, ParseColumnsStrategy columnsParser)
-            : base(connection)
+            : base()
         {
              this.columnsParser = columnsParser;
         }

@@ -42,6 +42,22 @@ namespace ELRINEX.OleDb.Metadata
         }
 
         /// <summary>
+        /// Restricts by catalog and schema.
+        /// </summary>
+        public DataTableEx GetMetadata(string catalog, string schema)
+        {
+            return GetMetadata(new string[] { catalog, schema });
+        }
+
+        /// <summary>
+        /// Restricts by catalog, schema and table.
+        /// </summary>
+        public DataTableEx GetMetadata(string catalog, string schema, string table)
+        {
+            return GetMetadata(new string[] { catalog, schema, table });
+        }
+
+        /// <summary>
         /// Creates new instance of incomplete OleDbStrategy
         /// </summary>
         public OleDbGetMetadataStrategy()
@@ -58,7 +74,7 @@ namespace ELRINEX.OleDb.Metadata
     }
 
     /// <summary>
-    /// Metadata reader for ELRINEXMetaData.PROCEDURES collection
+    /// Metadata reader for DataTablesTemplates.PROCEDURES_COLLECTION collection
     /// This reader is using ANSI SQL metadata collection names
     /// </summary>
     internal class OleDbGetProceduresAnsi : OleDbGetMetadataStrategy
@@ -190,31 +206,31 @@ namespace ELRINEX.OleDb.Metadata
             if (sourceRow.Table.Columns.Contains("PROCEDURE_NAME")
                 && !DBNull.Value.Equals(sourceRow["PROCEDURE_NAME"]))
             {
-                destRow[ELRINEXMetaData.PROCEDURE_NAME] = sourceRow["PROCEDURE_NAME"];
+                destRow[DataTablesTemplates.PROCEDURE_NAME] = sourceRow["PROCEDURE_NAME"];
             }
 
             if (SupportCatalog && sourceRow.Table.Columns.Contains("PROCEDURE_CATALOG")
                 && !DBNull.Value.Equals(sourceRow["PROCEDURE_CATALOG"]))
             {
-                destRow[ELRINEXMetaData.CATALOG_NAME] = sourceRow["PROCEDURE_CATALOG"];
+                destRow[DataTablesTemplates.CATALOG_NAME] = sourceRow["PROCEDURE_CATALOG"];
             }
 
             if (SupportSchema && sourceRow.Table.Columns.Contains("PROCEDURE_SCHEMA")
                 && !DBNull.Value.Equals(sourceRow["PROCEDURE_SCHEMA"]))
             {
-                destRow[ELRINEXMetaData.SCHEMA_NAME] = sourceRow["PROCEDURE_SCHEMA"];
+                destRow[DataTablesTemplates.SCHEMA_NAME] = sourceRow["PROCEDURE_SCHEMA"];
             }
 
             if (sourceRow.Table.Columns.Contains("DESCRIPTION")
                 && !DBNull.Value.Equals(sourceRow["DESCRIPTION"]))
             {
-                destRow[ELRINEXMetaData.DESCRIPTION] = sourceRow["DESCRIPTION"];
+                destRow[DataTablesTemplates.COLUMN_DESCRIPTION] = sourceRow["DESCRIPTION"];
             }
         }
     }
 
     /// <summary>
-    /// Metadata reader for ELRINEXMetaData.PRIMARY_KEYS 
+    /// Metadata reader for DataTablesTemplates.PRIMARY_KEYS_COLLECTION 
     /// Using Ansi SQL metadata collection
     /// </summary>
     internal class OleDbGetPrimaryKeysAnsi : OleDbGetMetadataStrategy
@@ -285,7 +301,7 @@ namespace ELRINEX.OleDb.Metadata
         }
             
         /// <summary>
-        /// Parse sourceTable data to destTable strongly typed DataTableEx (ELRINEXMetaData.PRIMARY_KEYS collection)
+        /// Parse sourceTable data to destTable strongly typed DataTableEx (DataTablesTemplates.PRIMARY_KEYS_COLLECTION collection)
         /// </summary>
         private void PreparePrimaryKeys(DataTableEx dtPrimaryKeys, DataTable data)
         {
@@ -307,21 +323,21 @@ namespace ELRINEX.OleDb.Metadata
                         string columnName = (string)drSource[PK_COLUMN_NAME];
 
                         DataRowEx drDest = dtPrimaryKeys.NewRow();
-                        drDest[ELRINEXMetaData.PK_TABLE_NAME] = tableName;
-                        drDest[ELRINEXMetaData.PK_COLUMN_NAME] = columnName;
-                        drDest[ELRINEXMetaData.KEY_NAME] = pkName;
-                        drDest[ELRINEXMetaData.ENABLED] = true;
+                        drDest[DataTablesTemplates.PK_TABLE_NAME] = tableName;
+                        drDest[DataTablesTemplates.PK_COLUMN_NAME] = columnName;
+                        drDest[DataTablesTemplates.KEY_NAME] = pkName;
+                        drDest[DataTablesTemplates.KEY_ENABLED] = true;
 
                         if (data.Columns.Contains(PK_TABLE_CATALOG)
                             && !DBNull.Value.Equals(drSource[PK_TABLE_CATALOG]))
                         {
-                            drDest[ELRINEXMetaData.PK_TABLE_CATALOG] = drSource[PK_TABLE_CATALOG];
+                            drDest[DataTablesTemplates.PK_TABLE_CATALOG] = drSource[PK_TABLE_CATALOG];
                         }
 
                         if (data.Columns.Contains(PK_TABLE_SCHEMA)
                             && !DBNull.Value.Equals(drSource[PK_TABLE_SCHEMA]))
                         {
-                            drDest[ELRINEXMetaData.PK_TABLE_SCHEMA] = drSource[PK_TABLE_SCHEMA];
+                            drDest[DataTablesTemplates.PK_TABLE_SCHEMA] = drSource[PK_TABLE_SCHEMA];
                         }
 
                         dtPrimaryKeys.Rows.Add(drDest);

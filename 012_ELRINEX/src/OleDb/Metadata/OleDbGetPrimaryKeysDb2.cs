@@ -4,7 +4,6 @@ using System.Data.OleDb;
 
 namespace ELRINEX.OleDb.Metadata
 {
-	using ELRINEX.Metadata;
 	using ELRINEX.Common;
 
 	/// <summary>

@@ -38,7 +38,7 @@ namespace ELRINEX.OleDb.Metadata
                 throw new InvalidOperationException();
             }
 
-            if (this.OleDbProvider.State != ConnectionState.Open)
+            if (this.OleDbProvider.State != ELRINEX.ConnectionState.Open)
             {
                 throw new InvalidOperationException();
             }

@@ -17,7 +17,7 @@ namespace ELRINEX.OleDb.Metadata
         {
             // A closed connection is reported as an error rather than as an empty list, so callers
             // can tell "no keys" from "not connected".
-            if (Connection.State != ConnectionState.Open)
+            if (Connection.State != System.Data.ConnectionState.Open)
                 throw new InvalidOperationException("Connection state is " + Connection.State);
 
             DataTableEx result = DataTablesTemplates.CreatePrimaryKeys();

@@ -1,0 +1,73 @@
+using System;
+using System.Data;
+using ELRINEX.Common;
+
+namespace ELRINEX {
+  /// <summary>
+  /// Wraps a column of the DataTable behind a DataTableEx, as DataRowEx wraps its rows.
+  /// </summary>
+  public class DataColumnEx {
+    private DataTableEx _parent;
+    private DataTable _table;
+    private DataColumn _column;
+
+    internal DataColumnEx(DataTableEx parent, DataTable table, DataColumn column) {
+      _parent = parent;
+      _table = table;
+      _column = column;
+    }
+
+    internal DataColumn Native {
+      get { return _column; }
+    }
+
+    public DataTableEx Table {
+      get { return _parent; }
+    }
+
+    public string ColumnName {
+      get { return _column.ColumnName; }
+      set { _column.ColumnName = value; }
+    }
+
+    public string Caption {
+      get { return _column.Caption; }
+      set { _column.Caption = value; }
+    }
+
+    public Type NativeType {
+      get { return _column.DataType; }
+    }
+
+    public Type DataType {
+      get { return _column.DataType; }
+    }
+
+    public bool AllowDBNull {
+      get { return _column.AllowDBNull; }
+    }
+
+    public object DefaultValue {
+      get { return _column.DefaultValue; }
+    }
+
+    public int MaxLength {
+      get { return _column.MaxLength; }
+    }
+
+    public int Ordinal {
+      get { return _column.Ordinal; }
+    }
+
+    /// <summary>
+    /// Native OLE DB type code of the column's .NET type.
+    /// </summary>
+    public DBTYPEENUM OleDataType {
+      get { return DbTypeConverter.GetOleDbTypeEnum(TypeConverter.ToDbType(_column.DataType)); }
+    }
+
+    public ElrinexSimpleTypes SimpleType {
+      get { return TypeConverter.ToSimpleType(_column.DataType, _column.MaxLength); }
+    }
+  }
+}

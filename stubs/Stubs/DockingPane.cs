@@ -1,0 +1,74 @@
+// Stand-in for the third-party docking pane control (AxXtremeDockingPane / XtremeDockingPane): CreatePane adds a
+// pane to the parent's client area, raises AttachPaneEvent, and the pane shows the window whose handle the handler sets.
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace XtremeDockingPane
+{
+    public enum DockingDirection { DockLeftOf = 0, DockRightOf = 1, DockTopOf = 2, DockBottomOf = 3 }
+    [Flags] public enum PaneOptions { PaneNoCaption = 4, PaneNoCloseable = 16, PaneNoHideable = 32 }
+
+    public interface DockingPaneGlobalSettings { string License { get; set; } }
+    public class DockingPaneGlobalSettingsClass : DockingPaneGlobalSettings { public string License { get; set; } }
+
+    public class DockingPaneOptions { public bool HideClient { get; set; } }
+
+    public class Pane
+    {
+        internal readonly Panel Panel = new Panel();
+        public int Id { get; internal set; }
+        public PaneOptions Options { get; set; }
+
+        /// <summary>The hosted window: setting it moves that window (a form is made a child) into the pane.</summary>
+        public int Handle
+        {
+            get { return Panel.Controls.Count > 0 ? Panel.Controls[0].Handle.ToInt32() : 0; }
+            set
+            {
+                Control window = Control.FromHandle((IntPtr)value);
+                if (window == null) return;
+                if (window is Form form) { form.TopLevel = false; form.FormBorderStyle = FormBorderStyle.None; }
+                Panel.Controls.Clear();
+                window.Dock = DockStyle.Fill;
+                Panel.Controls.Add(window);
+                window.Show();
+            }
+        }
+    }
+}
+
+namespace AxXtremeDockingPane
+{
+    using XtremeDockingPane;
+
+    public class _DDockingPaneEvents_AttachPaneEvent
+    {
+        public Pane item;
+        public _DDockingPaneEvents_AttachPaneEvent(Pane item) { this.item = item; }
+    }
+
+    public delegate void _DDockingPaneEvents_AttachPaneEventHandler(object sender, _DDockingPaneEvents_AttachPaneEvent e);
+
+    public class AxDockingPane : UserControl, ISupportInitialize
+    {
+        public event _DDockingPaneEvents_AttachPaneEventHandler AttachPaneEvent;
+        public AxHost.State OcxState { get; set; }
+        public void BeginInit() { }
+        public void EndInit() { }
+        public DockingPaneOptions Options { get; } = new DockingPaneOptions();
+
+        /// <summary>The panes take the parent's client area (all of it when HideClient is set).</summary>
+        public Pane CreatePane(int id, int width, int height, DockingDirection direction, object neighbour)
+        {
+            var pane = new Pane { Id = id };
+            Dock = Options.HideClient ? DockStyle.Fill : direction == DockingDirection.DockRightOf ? DockStyle.Right
+                : direction == DockingDirection.DockTopOf ? DockStyle.Top : direction == DockingDirection.DockBottomOf ? DockStyle.Bottom : DockStyle.Left;
+            if (Dock == DockStyle.Left || Dock == DockStyle.Right) Width = width; else if (Dock != DockStyle.Fill) Height = height;
+            pane.Panel.Dock = DockStyle.Fill;
+            Controls.Add(pane.Panel);
+            AttachPaneEvent?.Invoke(this, new _DDockingPaneEvents_AttachPaneEvent(pane));
+            return pane;
+        }
+    }
+}

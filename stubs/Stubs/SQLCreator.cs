@@ -1,0 +1,95 @@
+// Stand-in for the host's SQL creator type library (SQLCREATORLib): builds a component's SELECT statement
+// from its XML (data source or join tables, Fields, TableParameters with design-time values, orderBy).
+using System;
+using System.Collections.Generic;
+using System.Xml;
+
+namespace SQLCREATORLib
+{
+    public interface ISQLCreator
+    {
+        int RowCount { get; set; }
+        object component { get; set; }
+        void ZeroCounter();
+        string SQLQueryRunTimeFromXML(object pComponent, object pXML);
+    }
+
+    public class SQLCreatorClass : ISQLCreator
+    {
+        private int _counter;
+        public int RowCount { get; set; }
+        public object component { get; set; }
+
+        /// <summary>Restarts the numbering of the parameters the next query takes.</summary>
+        public void ZeroCounter() { _counter = 0; }
+
+        public string SQLQueryRunTimeFromXML(object pComponent, object pXML)
+        {
+            XmlElement root = pXML as XmlElement ?? (pXML as XmlDocument)?.DocumentElement;
+            if (root == null)
+            {
+                var doc = new XmlDocument();
+                doc.LoadXml(Convert.ToString(pXML));
+                root = doc.DocumentElement;
+            }
+            var tables = new List<string>();
+            foreach (XmlElement t in root.SelectNodes("JoinTables/*"))
+                if (!tables.Contains(t.GetAttribute("tableName"))) tables.Add(t.GetAttribute("tableName"));
+            if (tables.Count == 0) tables.Add(root.GetAttribute("dataSource"));
+
+            var fields = new List<string>();
+            foreach (XmlElement f in root.SelectNodes("Fields/*"))
+            {
+                string name = f.GetAttribute("fieldName");
+                if (tables.Count > 1 && f.HasAttribute("tableName")) name = f.GetAttribute("tableName") + "." + name;
+                string alias = f.GetAttribute("alias");
+                fields.Add(alias.Length > 0 && alias != f.GetAttribute("fieldName") ? name + " AS " + alias : name);
+            }
+            string sql = "SELECT " + (fields.Count > 0 ? string.Join(", ", fields) : "*") + " FROM " + string.Join(", ", tables);
+
+            var where = new List<string>();
+            foreach (XmlElement l in root.SelectNodes("JoinLinks/*"))
+                where.Add(l.GetAttribute("tableLeft") + "." + l.GetAttribute("fieldLeft") + " = " + l.GetAttribute("tableRight") + "." + l.GetAttribute("fieldRight"));
+            string cond = "";
+            foreach (XmlElement p in root.SelectNodes("TableParameters/*"))
+            {
+                string c = Condition(p);
+                if (c == null) continue;
+                if (cond.Length > 0) cond += " " + (p.GetAttribute("logicOperator").Length > 0 ? p.GetAttribute("logicOperator") : "And") + " ";
+                cond += c;
+                _counter++;
+            }
+            if (cond.Length > 0) where.Add("(" + cond + ")");
+            if (where.Count > 0) sql += " WHERE " + string.Join(" AND ", where);
+            if (root.GetAttribute("orderBy").Length > 0) sql += " ORDER BY " + root.GetAttribute("orderBy");
+            return sql;
+        }
+
+        // A parameter without a design-time value has nothing to compare with, so it is left out.
+        private static string Condition(XmlElement p)
+        {
+            string field = p.GetAttribute("field");
+            if (p.GetAttribute("useIsNull").Equals("True", StringComparison.OrdinalIgnoreCase)) return field + " IS NULL";
+            string v = p.GetAttribute("designDefaultValue");
+            if (v.Length == 0) v = p.GetAttribute("defaultValue");
+            string type = p.GetAttribute("searchConditionType");
+            if (type == "IsNull") return field + " IS NULL";
+            if (type == "NotNull") return field + " IS NOT NULL";
+            if (v.Length == 0) return null;
+            string q = "'" + v.Replace("'", "''") + "'", lq = v.Replace("'", "''");
+            switch (type)
+            {
+                case "NotEqual": return field + " <> " + q;
+                case "LessThan": return field + " < " + q;
+                case "LessThanOrEqual": return field + " <= " + q;
+                case "GreaterThan": return field + " > " + q;
+                case "GreaterThanOrEqual": return field + " >= " + q;
+                case "BeginsWith": return field + " LIKE '" + lq + "%'";
+                case "EndsWith": return field + " LIKE '%" + lq + "'";
+                case "Contains": return field + " LIKE '%" + lq + "%'";
+                case "NotContains": return field + " NOT LIKE '%" + lq + "%'";
+                default: return field + " = " + q;
+            }
+        }
+    }
+}
