@@ -366,7 +366,7 @@ namespace ELRINEX.Common
         /// <summary>
         /// Sends swallowed metadata errors to the debug output when set.
         /// </summary>
-        public bool Diagnostics;
+        public bool Diagnostics { get; set; }
 
         private bool cnBusy;
 

@@ -150,14 +150,13 @@ namespace ELRINEX.MySqlNative
     #region Conversion procedures
 
     /// <summary>
-    /// This reads _dataTypes, not the DataTypes property that Open fills. Any value other than
-    /// Binary depends on _dataTypes having been set.
+    /// This reads the DataTypes table that Open fills; before that every name gives Binary.
     /// </summary>
     protected virtual MySqlDbType ConvertToMySqlType(string typeName)
     {
-      if (_dataTypes != null)
+      if (DataTypes != null)
       {
-        foreach (DataRow row in _dataTypes.Rows)
+        foreach (DataRowEx row in DataTypes.Rows)
         {
           // The incoming name is upper-cased and compared with the stored TypeName, so the match
           // only succeeds if the stored names are upper case. Matching stops at the first row
@@ -415,6 +414,9 @@ namespace ELRINEX.MySqlNative
 
             DbVersion = DatabaseCommonTools.DetermineVersion(versionText);
           }
+          // Stored routines and their parameters are listed from server version 5 on; nothing
+          // else sets these flags, and without them no procedure is ever fetched.
+          SupportProcedures = SupportProcedureParameters = DbVersion != null && DbVersion.Major >= 5;
         }
       }
       catch (Exception exVersion)

@@ -1,0 +1,142 @@
+using System;
+using System.Linq;
+using CCDB;
+using CCDB.ConvertingTools;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+    public class CcdbTests
+    {
+        static IConnection OpenPg(Connections connections)
+        {
+            IConnection connection = connections.Add("pg", TestDb.PgDsn, TestDb.User, TestDb.Password, DBConnectionType.ctODBC);
+            connection.Open();
+            Assert.Null(((Connection)connection).LastException);
+            return connection;
+        }
+
+        [Fact]
+        public void TestChecksOdbcDsnAndMySqlHostAndRejectsWrongDsn()
+        {
+            Connections connections = new Connections();
+            connections.Test(null, TestDb.PgDsn, TestDb.User, TestDb.Password, DBConnectionType.ctODBC);
+            connections.Test(null, "127.0.0.1", TestDb.User, TestDb.Password, DBConnectionType.ctMySQL);
+            Exception error = Assert.Throws<Exception>(() => connections.Test(null, "NoSuchDsn", TestDb.User, TestDb.Password, DBConnectionType.ctODBC));
+            Assert.NotNull(error.InnerException);
+        }
+
+        [Fact]
+        public void NamedConnectionReadsMetadataAndTableSchema()
+        {
+            IConnection connection = OpenPg(new Connections());
+            Assert.True(connection.Catalogs.Count > 0);
+            Assert.True(connection.Schemas.Contains("public"));
+            Assert.True(connection.Tables.Contains("orders"));
+            connection.OpenSchema(OpenSchemaType.DBSchemaProcedures);
+            Assert.True(connection.Procedures.Contains("order_total"));
+
+            IDefTable orders = (IDefTable)connection.Tables["orders"];
+            orders.OpenSchema();
+            orders.FetchForeignKeys();
+            Assert.Equal(4, orders.Fields.Count);
+            Assert.Equal(CCParameterTypes.CCInteger, orders.Fields["order_id"].SimpleType);
+            Assert.Equal(-1, orders.Fields["order_id"].IsPrimaryKey);
+            Assert.Equal("order_id", orders.PrimaryKeys[0].PKColumnName);
+            Assert.Equal(1, orders.ForeignKeys.Count);
+            Assert.Equal(0, orders.Events.Count());
+        }
+    
+        static void PgExecute(string sql)
+        {
+            using (var odbc = new System.Data.Odbc.OdbcConnection(TestDb.PgOdbc))
+            {
+                odbc.Open();
+                new System.Data.Odbc.OdbcCommand(sql, odbc).ExecuteNonQuery();
+            }
+        }
+
+        [Fact]
+        public void SqlReadsSelectSchemaAndRunsStatements()
+        {
+            IConnection connection = OpenPg(new Connections());
+            IDefSQL sql = connection.SQL;
+            sql.SQLStatment = "SELECT customer_id, name FROM customers ORDER BY customer_id";
+            sql.OpenSchema();
+            Assert.Equal("", sql.Exception);
+            Assert.Equal(2, sql.Fields.Count);
+            sql.MoveFirst();
+            sql.MoveNext();
+            Assert.Equal("Alice", sql.Fields["name"].Value);
+            try
+            {
+                sql.BatchExecute("INSERT INTO customers VALUES (9, 'Tmp', NULL, NULL); UPDATE customers SET name = 'Tmp2' WHERE customer_id = 9", 0);
+                sql.Execute("SELECT name FROM customers WHERE customer_id = 9");
+                sql.MoveFirst();
+                sql.MoveNext();
+                Assert.Equal("Tmp2", sql.Fields["name"].Value);
+            }
+            finally
+            {
+                PgExecute("DELETE FROM customers WHERE customer_id = 9");
+            }
+        }
+
+        [Fact]
+        public void ProcedureReadsParametersRunsWithValuesAndGivesResultFields()
+        {
+            PgExecute("CREATE FUNCTION ccdb_orders(p_customer_id integer) RETURNS TABLE(order_id integer, amount numeric)"
+                + " AS 'SELECT order_id, amount FROM orders WHERE customer_id = p_customer_id ORDER BY order_id' LANGUAGE sql");
+            try
+            {
+                IConnection connection = OpenPg(new Connections());
+                connection.OpenSchema(OpenSchemaType.DBSchemaProcedures);
+                IDefProcedure procedure = connection.Procedures["ccdb_orders"];
+                procedure.OpenSchema();
+                Assert.Equal(DBSPParameterType.INPUT, procedure.Parameters["p_customer_id"].Direction);
+                Assert.Equal(CCParameterTypes.CCInteger, procedure.Parameters["p_customer_id"].SimpleType);
+                procedure.Parameters["p_customer_id"].Value = "1";
+                procedure.Execute();
+                Assert.Equal("", procedure.Exception);
+                Assert.Equal(2, procedure.Fields.Count);
+                procedure.MoveFirst();
+                procedure.MoveNext();
+                Assert.Equal("10", procedure.Fields["order_id"].Value);
+            }
+            finally
+            {
+                PgExecute("DROP FUNCTION ccdb_orders(integer)");
+            }
+        }
+    
+        [Fact]
+        public void QueryXmlGivesFieldsAndKeysAndTokenisersSplitStatements()
+        {
+            IConnection connection = OpenPg(new Connections());
+            IDefTable query = connection.GetQuery("undefined", "public", "<Query name='ord' sourceType='Table'><JoinTables><Table tableName='orders' schemaName='public'/></JoinTables>"
+                + "<Fields><Field fieldName='*'/></Fields><PKFields><PKField tableName='orders' fieldName='order_id'/></PKFields></Query>");
+            Assert.Equal(4, query.Fields.Count);
+            Assert.Equal("order_id", query.PrimaryKeys[0].PKColumnName);
+            Assert.Equal(-1, query.Fields["order_id"].IsPrimaryKey);
+
+            // ParametersSearcher binds the {name} marker, so the statement runs.
+            IDefSQL sql = connection.SQL;
+            sql.SQLStatment = "SELECT name, email FROM customers WHERE name = {name}";
+            sql.OpenSchema();
+            Assert.Equal("", sql.Exception);
+            Assert.Equal(2, sql.Fields.Count);
+
+            TablesParser tables = new TablesParser("public.orders o, customers");
+            tables.Parse();
+            Assert.Equal(new[] { "customers", "orders" }, tables.Output.Select(t => t.Name));
+            Assert.Equal("public", tables.Output[1].Schema);
+            Assert.Equal("o", tables.Output[1].Alias);
+
+            Lexis lexis = new Lexis("public.orders");
+            string tokens = "";
+            for (lexis.Next(); lexis.TokenType != CCDB.ConvertingTools.TokenType.EOF; lexis.Next())
+                tokens += lexis.TokenType + ":" + lexis.Token + " ";
+            Assert.Equal("ID:public DOT:. ID:orders ", tokens);
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Linq;
+using ELRINEX;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+    /// <summary>Metadata listing of the test schema through DatabaseManagerEx, as 004 opens providers.</summary>
+    public class ElrinexMetadataTests
+    {
+        internal static IDbProvider Open(ConnectionType type, string connectionString)
+        {
+            IDbProvider p = new DatabaseManagerEx().Add(type, "test", connectionString);
+            p.ShowTables = true;
+            p.ShowViews = true;
+            p.Open();
+            return p;
+        }
+
+        internal static string Column(DataTableEx t, string name)
+        {
+            return Column(t.Rows, name);
+        }
+
+        internal static string Column(System.Collections.Generic.IEnumerable<DataRowEx> rows, string name)
+        {
+            return string.Join(",", rows.Select(r => Convert.ToString(r[name])).OrderBy(s => s));
+        }
+
+        // PostgreSQL lists its database as catalog and "public" as schema; MySqlNative lists the
+        // database as schema. ODBC MariaDB reports "MariaDB", which the provider runs as plain
+        // ANSI SQL-92: no catalogs, schemas or foreign keys, and the driver returns no routine
+        // parameters.
+        [Theory]
+        [InlineData("pg", true)]
+        [InlineData("mysqlnative", true)]
+        [InlineData("mariaodbc", false)]
+        public void ListsTestSchemaMetadata(string server, bool listsForeignKeysAndParameters)
+        {
+            string cat = server == "pg" ? TestDb.Database : null;
+            string sch = server == "pg" ? "public" : server == "mysqlnative" ? TestDb.Database : null;
+            IDbProvider p = server == "pg" ? Open(ConnectionType.Odbc, TestDb.PgOdbc)
+                : server == "mysqlnative" ? Open(ConnectionType.MySqlNative, TestDb.MySql) : Open(ConnectionType.Odbc, TestDb.MariaOdbc);
+            try
+            {
+                if (cat != null) Assert.Contains(cat, Column(p.GetCatalogs(), "CATALOG_NAME").Split(','));
+                if (sch != null) Assert.Contains(sch, Column(p.GetSchemes(), "SCHEMA_NAME").Split(','));
+                DataTableEx tables = p.GetTables(cat, sch);
+                Assert.Equal((int)ElrinexTableTypes.Table, (int)tables.Rows.Single(r => "orders".Equals(r["TABLE_NAME"]))["TABLE_TYPE"]);
+                Assert.Equal((int)ElrinexTableTypes.View, (int)tables.Rows.Single(r => "customer_orders".Equals(r["TABLE_NAME"]))["TABLE_TYPE"]);
+                DataTableEx columns = p.GetColumns(cat, sch, "orders");
+                Assert.Equal("amount,customer_id,note,order_id", Column(columns, "COLUMN_NAME"));
+                Assert.Equal(typeof(int), columns.Rows.Single(r => "order_id".Equals(r["COLUMN_NAME"]))["NATIVE_TYPE"]);
+                Assert.Equal("order_id", Column(p.GetPrimaryKey(cat, sch, "orders"), "PK_COLUMN_NAME"));
+                Assert.Contains("order_total", Column(p.GetProcedures(cat, sch), "PROCEDURE_NAME").Split(','));
+                if (!listsForeignKeysAndParameters)
+                    return;
+                DataTableEx fks = p.GetForeignKeys(cat, sch, "orders");
+                Assert.Equal("customers.customer_id", fks.Rows.Single()["PK_TABLE_NAME"] + "." + fks.Rows.Single()["PK_COLUMN_NAME"]);
+                Assert.Contains("p_customer_id", Column(p.GetProcedureParameters(cat, sch, "order_total"), "PROC_PARAMETER_NAME"));
+            }
+            finally
+            {
+                p.Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System.Linq;
+using ELRINEX;
+using ELRINEX.Xml;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+    /// <summary>The query and data dictionary XML parsers, reading against the PostgreSQL test schema.</summary>
+    public class ElrinexXmlParserTests
+    {
+        [Fact]
+        public void QueryParserReadsTableAndSqlQueries()
+        {
+            IDbProvider p = ElrinexMetadataTests.Open(ConnectionType.Odbc, TestDb.PgOdbc);
+            QueryParser parser = new QueryParser(p) { Catalog = TestDb.Database, Schema = "public" };
+            parser.QueryXml = "<queries>"
+                + "<Query name='big' sourceType='SQL'><dataSource><![CDATA[SELECT order_id, amount FROM orders]]></dataSource></Query>"
+                + "<Query name='ord' sourceType='Table'><JoinTables><Table tableName='orders' schemaName='public'/></JoinTables></Query>"
+                + "</queries>";
+            parser.Read();
+            p.Dispose();
+            Assert.Equal("big,ord", ElrinexMetadataTests.Column(parser.Query, "TABLE_NAME"));
+            Assert.Equal("orders", ElrinexMetadataTests.Column(parser.QueryTables, "TABLE_NAME"));
+            Assert.Equal("amount,order_id", ElrinexMetadataTests.Column(parser.QueryFields.Rows.Where(r => "big".Equals(r["TABLE_NAME"])), "COLUMN_NAME"));
+        }
+
+        [Fact]
+        public void DataDictionaryParserReadsTablesColumnsAndRelations()
+        {
+            IDbProvider p = ElrinexMetadataTests.Open(ConnectionType.Odbc, TestDb.PgOdbc);
+            DataDictionaryXmlParser parser = new DataDictionaryXmlParser(p);
+            parser.DataDictionaryXml = "<DataDictionary name='Pg'><catalogs><catalog name='" + TestDb.Database + "'><schemas><schema name='public'><tables>"
+                + "<table name='orders'><column name='amount'/></table></tables></schema></schemas></catalog></catalogs>"
+                + "<relations><relation LeftCatalog='" + TestDb.Database + "' LeftSchema='public' LeftTable='orders' RightCatalog='" + TestDb.Database
+                + "' RightSchema='public' RightTable='customers' UserDefined='true'><columnpair Left='note' Right='name'/></relation></relations></DataDictionary>";
+            parser.Read();
+            p.Dispose();
+            Assert.Equal("Pg", parser.ConnectionName);
+            Assert.Equal("orders", ElrinexMetadataTests.Column(parser.Tables, "TABLE_NAME"));
+            Assert.Equal("amount", ElrinexMetadataTests.Column(parser.Fields, "COLUMN_NAME"));
+            DataRowEx fk = parser.ForeignKeys.Rows.Single();
+            Assert.Equal("orders.note -> customers.name", fk["FK_TABLE_NAME"] + "." + fk["FK_COLUMN_NAME"] + " -> " + fk["PK_TABLE_NAME"] + "." + fk["PK_COLUMN_NAME"]);
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using System.Linq;
+using HTMLReplacerNamespace;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+    /// <summary>GetPageHTML as the host calls it, on page "p" (p.html) of a host stand-in project.</summary>
+    public class HTMLReplacerTests
+    {
+        /// <summary>start/end attributes of the text from the first "begin" to the end of the "end" after it.</summary>
+        static string At(string template, string begin, string end)
+        {
+            int start = template.IndexOf(begin);
+            return " start=\"" + start + "\" end=\"" + (template.IndexOf(end, start) + end.Length) + "\" ";
+        }
+
+        static string Page(HTMLReplacer replacer, string template, string components, string otherPages = "", params string[] files)
+        {
+            var project = TestProject.Load("<application><project path=\"t.ccs\">" + TestProject.Connections
+                + "<page name=\"p\" path=\"p.html\" start=\"0\" end=\"" + template.Length + "\">" + components + "</page>" + otherPages
+                + "</project></application>", new[] { "p.html", template }.Concat(files).ToArray());
+            return replacer.GetPageHTML(project.Page("p"));
+        }
+
+        [Fact]
+        public void StaticComponentsGiveTheirHtml()
+        {
+            string t = "<html><body><!-- BEGIN Panel Panel1 --><p>{Label1}</p><!-- END Panel Panel1 -->"
+                + "<!-- BEGIN Menu Menu1 --><ul><!-- BEGIN Item --><li><a href=\"{Link1_Src}\">{Link1}</a></li><!-- END Item --></ul><!-- END Menu Menu1 -->"
+                + "{Header}<input name=\"{TextBox1_Name}\" value=\"{TextBox1}\"></body></html>";
+            string header = "<b>{Title}</b>";
+            string html = Page(new HTMLReplacer(), t,
+                "<component type=\"Panel\" name=\"Panel1\"" + At(t, "<!-- BEGIN Panel", "Panel1 -->") + "><component type=\"Label\" name=\"Label1\" defaultValue=\"Hello\"" + At(t, "{Label1}", "}") + "/></component>"
+                + "<component type=\"Menu\" name=\"Menu1\" menuSourceType=\"Static\"" + At(t, "<!-- BEGIN Menu", "Menu1 -->") + "><component type=\"Link\" name=\"Link1\"" + At(t, "<a ", "</a>") + "/>"
+                + "<menuItem name=\"m1\" caption=\"Home\" url=\"home.html\"/></component>"
+                + "<component type=\"IncludePage\" name=\"Header\" page=\"header.html\"" + At(t, "{Header}", "}") + "/>"
+                + "<component type=\"TextBox\" name=\"TextBox1\" defaultValue=\"abc\"" + At(t, "<input", ">") + "/>",
+                "<page name=\"header\" path=\"header.html\" start=\"0\" end=\"" + header.Length + "\"><component type=\"Label\" name=\"Title\" defaultValue=\"Head\"" + At(header, "{", "}") + "/></page>",
+                "header.html", header);
+
+            Assert.Equal("<html><body><div id=\"Panel1\"><p>Hello</p></div><div id=\"Menu1\">\n<ul>\r\n <li><a class=\"active\"  href=\"home.html\">Home</a></li> \r\n</ul>\n</div>"
+                + "<b>Head</b><input name=\"TextBox1\" value=\"abc\"></body></html>", html);
+        }
+
+        [Fact]
+        public void GridAndRecordShowRowsOfThePgDatabase()
+        {
+            string t = "<!-- BEGIN Grid g --><table><!-- BEGIN Row --><tr><td>{name}</td></tr><!-- END Row --></table><!-- END Grid g -->"
+                + "<!-- BEGIN Record r --><input value=\"{email}\"><!-- END Record r -->";
+            string html = Page(new HTMLReplacer(), t,
+                "<component type=\"Grid\" name=\"g\" connection=\"Pg\" sourceType=\"SQL\" dataSource=\"SELECT name FROM customers ORDER BY customer_id\"" + At(t, "<!-- BEGIN Grid", "g -->")
+                + "><component type=\"Label\" name=\"name\" fieldSource=\"name\"" + At(t, "{name}", "}") + "/></component>"
+                + "<component type=\"Record\" name=\"r\" connection=\"Pg\" sourceType=\"SQL\" dataSource=\"SELECT email FROM customers WHERE customer_id = 1\"" + At(t, "<!-- BEGIN Record", "r -->")
+                + "><component type=\"Label\" name=\"email\" fieldSource=\"email\"" + At(t, "{email}", "}") + "/></component>");
+
+            Assert.Equal("<table><tr><td>Alice</td></tr><tr><td>Bob</td></tr><tr><td>Carol</td></tr></table><input value=\"alice@example.org\">", html);
+        }
+
+        [Fact]
+        public void WrongConnectionOrSourceGivesWarningAndError()
+        {
+            string t = "<!-- BEGIN Grid g --><table><!-- BEGIN Row --><tr><td>{name}</td></tr><!-- END Row --></table><!-- END Grid g -->"
+                + "<!-- BEGIN Record r --><input value=\"{email}\"><!-- END Record r -->";
+            var replacer = new HTMLReplacer();
+            string html = Page(replacer, t,
+                "<component type=\"Grid\" name=\"g\" connection=\"Nope\" sourceType=\"SQL\" dataSource=\"SELECT name FROM customers\"" + At(t, "<!-- BEGIN Grid", "g -->") + "/>"
+                + "<component type=\"Record\" name=\"r\" connection=\"Pg\" sourceType=\"Procedure\" dataSource=\"no_such_procedure\"" + At(t, "<!-- BEGIN Record", "r -->") + "/>");
+
+            Assert.Equal("<table><tr><td>name</td></tr></table><input value=\"{email}\">", html);
+            Assert.Equal("Unable to open connection 'Nope'.", replacer.GetWarningMessage());
+            Assert.StartsWith("Unable to receive data from connection 'Pg': ", replacer.GetErrorMessage());
+        }
+    }
+}
