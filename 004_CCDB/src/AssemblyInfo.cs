@@ -15,3 +15,6 @@ using System.Runtime.InteropServices;
 // Version information for an assembly
 
 [assembly: AssemblyVersion("1.0.0.0")]
+
+// The never-called SQL tokenisers (TablesParser, Lexis) are internal; the tests reach them.
+[assembly: InternalsVisibleTo("BackEnd.Tests")]

@@ -1011,55 +1011,55 @@ namespace CCDB
                     {
                         switch ( _provider.DatabaseType )
                         {
-                        case DatabaseType.AnsiSql92:
+                        case DatabaseType.ANSI_SQL_92:
                             _dbTypeName = "ANSI SQL-92";
                             break;
                         case DatabaseType.DB2:
                             _dbTypeName = "DB2";
                             break;
-                        case DatabaseType.HSQLDb: 
+                        case DatabaseType.HYPERSONC_SQL: 
                             _dbTypeName = "HSQLDB";
                             break;
-                        case DatabaseType.Informix:
+                        case DatabaseType.INFORMIX:
                             _dbTypeName = "Informix";
                             break;
-                        case DatabaseType.Interbase:
+                        case DatabaseType.INTERBASE:
                             _dbTypeName = "InterBase";
                             break;
-                        case DatabaseType.Access:
+                        case DatabaseType.MS_ACCESS:
                             _dbTypeName = "ACCESS";
                             break;
                         case DatabaseType.MSQL:
                              _dbTypeName = "mSQL";
                              break;
-                        case DatabaseType.MSSql:
+                        case DatabaseType.MSSQL:
                              _dbTypeName = "Microsoft SQL Server";
                              break;
-                        case DatabaseType.MySql:
+                        case DatabaseType.MYSQL:
                              _dbTypeName = "MySQL";
                              break;
-                        case DatabaseType.NexusDB:
+                        case DatabaseType.NEXUSDB:
                              _dbTypeName = "NexusDB";
                              break;
-                        case DatabaseType.Oracle:
+                        case DatabaseType.ORACLE:
                              _dbTypeName = "Oracle";
                              break;
-                        case DatabaseType.PostgreSQL:
+                        case DatabaseType.POSTGRESQL:
                              _dbTypeName = "PostgreSQL";
                              break;
-                        case DatabaseType.RBase:
+                        case DatabaseType.R_BASE:
                              _dbTypeName = "R:BASE";
                              break;
-                        case DatabaseType.Sqlite:
+                        case DatabaseType.SQLITE:
                              _dbTypeName = "SQLite";
                              break;
-                        case DatabaseType.Sybase:
+                        case DatabaseType.SYBASE:
                              _dbTypeName = "Sybase";
                              break;
-                        case DatabaseType.VisualFoxPro:
+                        case DatabaseType.VFP_DBC:
                              _dbTypeName = "FoxPro";
                              break;
-                        case DatabaseType.Firebird:
+                        case DatabaseType.FIREBIRD:
                              _dbTypeName = "Firebird";
                              break;
                         default:
@@ -1672,7 +1672,7 @@ namespace CCDB
                 switch ( type )
                 {
                 case DBConnectionType.ctConnectionString:
-                    builder = DatabaseManagerEx.CreateConnectionStringBuilder ( ELRINEX.ConnectionType.ConnString );
+                    builder = DatabaseManagerEx.CreateConnectionStringBuilder ( ELRINEX.ConnectionType.OleDb );
                     builder.ConnectionString = connectionString;
                     // Explicit user and password override any in the string only when they are
                     // non-empty.
@@ -1692,7 +1692,7 @@ namespace CCDB
                     connectStr = builder.ConnectionString;
                     break;
                 case DBConnectionType.ctMySQL:
-                    builder = DatabaseManagerEx.CreateConnectionStringBuilder ( ELRINEX.ConnectionType.MySql );
+                    builder = DatabaseManagerEx.CreateConnectionStringBuilder ( ELRINEX.ConnectionType.MySqlNative );
                     // The MySQL "connection string" is just the host, so the Data Source key is
                     // prefixed. A value of "db1" becomes "Data Source=db1".
                     builder.ConnectionString = DatasourcePrefix + connectionString; 
@@ -1724,13 +1724,13 @@ namespace CCDB
                     switch ( type )
                     {
                     case DBConnectionType.ctConnectionString:
-                        newProvider = _databaseManager.Add ( ELRINEX.ConnectionType.ConnString, name, connectStr );
+                        newProvider = _databaseManager.Add ( ELRINEX.ConnectionType.OleDb, name, connectStr );
                         break;
                     case DBConnectionType.ctODBC:
                         newProvider = _databaseManager.Add ( ELRINEX.ConnectionType.Odbc, name, connectStr );
                         break;
                     case DBConnectionType.ctMySQL:
-                        newProvider = _databaseManager.Add ( ELRINEX.ConnectionType.MySql, name, connectStr );
+                        newProvider = _databaseManager.Add ( ELRINEX.ConnectionType.MySqlNative, name, connectStr );
                         break;
                     }
 
@@ -1766,46 +1766,46 @@ namespace CCDB
                         case DatabaseType.DB2:
                             _dbTypeName = "DB2";
                             break;
-                        case DatabaseType.HSQLDb:
+                        case DatabaseType.HYPERSONC_SQL:
                             _dbTypeName = "HSQLDB";
                             break;
-                        case DatabaseType.Informix:
+                        case DatabaseType.INFORMIX:
                             _dbTypeName = "Informix";
                             break;
-                        case DatabaseType.Interbase:
+                        case DatabaseType.INTERBASE:
                             _dbTypeName = "InterBase";
                             break;
-                        case DatabaseType.Access:
+                        case DatabaseType.MS_ACCESS:
                             _dbTypeName = "ACCESS";
                             break;
                         case DatabaseType.MSQL:
                             _dbTypeName = "mSQL";
                             break;
-                        case DatabaseType.MySql:
+                        case DatabaseType.MYSQL:
                             _dbTypeName = "MySQL";
                             break;
-                        case DatabaseType.NexusDB:
+                        case DatabaseType.NEXUSDB:
                             _dbTypeName = "NexusDB";
                             break;
-                        case DatabaseType.Oracle:
+                        case DatabaseType.ORACLE:
                             _dbTypeName = "Oracle";
                             break;
-                        case DatabaseType.PostgreSQL:
+                        case DatabaseType.POSTGRESQL:
                             _dbTypeName = "PostgreSQL";
                             break;
-                        case DatabaseType.RBase:
+                        case DatabaseType.R_BASE:
                             _dbTypeName = "R:BASE";
                             break;
-                        case DatabaseType.MSSql:
+                        case DatabaseType.MSSQL:
                             _dbTypeName = "Microsoft SQL Server";
                             break;
-                        case DatabaseType.Sqlite:
+                        case DatabaseType.SQLITE:
                             _dbTypeName = "SQLite";
                             break;
-                        case DatabaseType.Sybase:
+                        case DatabaseType.SYBASE:
                             _dbTypeName = "Sybase";
                             break;
-                        case DatabaseType.VisualFoxPro:
+                        case DatabaseType.VFP_DBC:
                              _dbTypeName = "FoxPro";
                              break;
                         default:
@@ -1876,7 +1876,7 @@ namespace CCDB
                 switch ( type )
                 {
                 case DBConnectionType.ctConnectionString:
-                    builder = DatabaseManagerEx.CreateConnectionStringBuilder ( ELRINEX.ConnectionType.ConnString );
+                    builder = DatabaseManagerEx.CreateConnectionStringBuilder ( ELRINEX.ConnectionType.OleDb );
                     builder.ConnectionString = connectionString;
                     if ( !string.IsNullOrEmpty ( _userid ) )
                         builder.UserID = _userid;
@@ -1894,7 +1894,7 @@ namespace CCDB
                     _provider.ConnectionString = builder.ConnectionString;
                     break;
                 case DBConnectionType.ctMySQL:
-                    builder = DatabaseManagerEx.CreateConnectionStringBuilder ( ELRINEX.ConnectionType.MySql );
+                    builder = DatabaseManagerEx.CreateConnectionStringBuilder ( ELRINEX.ConnectionType.MySqlNative );
                     builder.ConnectionString = DatasourcePrefix + connectionString; 
                     builder.ConnectionTimeOut = 5;
                     if ( !string.IsNullOrEmpty ( _userid ) )
@@ -1932,52 +1932,52 @@ namespace CCDB
             string dbName;
             switch( _provider.DatabaseType )
             {
-            case DatabaseType.AnsiSql92:
+            case DatabaseType.ANSI_SQL_92:
                 dbName = DbConfigRes.DB_CONFIG_ANSI;
                 break;
             case DatabaseType.DB2:
                 dbName = DbConfigRes.DB_CONFIG_DB2;
                 break;
-            case DatabaseType.HSQLDb:
+            case DatabaseType.HYPERSONC_SQL:
                 dbName = DbConfigRes.DB_CONFIG_HYPERSONIC;
                 break;
-            case DatabaseType.Informix:
+            case DatabaseType.INFORMIX:
                 dbName = DbConfigRes.DB_CONFIG_INFORMIX;
                 break;
-            case DatabaseType.Interbase:
+            case DatabaseType.INTERBASE:
                 dbName = DbConfigRes.DB_CONFIG_INTERBASE;
                 break;
-            case DatabaseType.Access:
+            case DatabaseType.MS_ACCESS:
                 dbName = DbConfigRes.DB_CONFIG_ACCESS;
                 break;
             case DatabaseType.MSQL:
                 dbName = DbConfigRes.DB_CONFIG_MSQL;
                 break;
-            case DatabaseType.MySql:
+            case DatabaseType.MYSQL:
                 dbName = DbConfigRes.DB_CONFIG_MYSQL;
                 break;
-            case DatabaseType.NexusDB:
+            case DatabaseType.NEXUSDB:
                 dbName = DbConfigRes.DB_CONFIG_NEXUS;
                 break;
-            case DatabaseType.Oracle:
+            case DatabaseType.ORACLE:
                 dbName = DbConfigRes.DB_CONFIG_ORACLE;
                 break;
-            case DatabaseType.PostgreSQL:
+            case DatabaseType.POSTGRESQL:
                 dbName = DbConfigRes.DB_CONFIG_POSTGRES;
                 break;
-            case DatabaseType.RBase:
+            case DatabaseType.R_BASE:
                 dbName = DbConfigRes.DB_CONFIG_RBASE;
                 break;
-            case DatabaseType.MSSql:
+            case DatabaseType.MSSQL:
                 dbName = DbConfigRes.DB_CONFIG_MSSQL;
                 break;
-            case DatabaseType.Sqlite:
+            case DatabaseType.SQLITE:
                 dbName = DbConfigRes.DB_CONFIG_SQLITE;
                 break;
-            case DatabaseType.Sybase:
+            case DatabaseType.SYBASE:
                 dbName = DbConfigRes.DB_CONFIG_SYBASE;
                 break;
-            case DatabaseType.VisualFoxPro:
+            case DatabaseType.VFP_DBC:
                 dbName = DbConfigRes.DB_CONFIG_FOXPRO;
                 break;
             default:

@@ -131,6 +131,16 @@ namespace CCDB
             {
                 return _project;
             }
+            set
+            {
+                // Cache files live in the project's folder, and connection changes in the project
+                // (rename, delete) reach OnCCObjectChanged.
+                if (value == _project) return;
+                if (_project != null) _project.CCObjectChanged -= OnCCObjectChanged;
+                _project = value;
+                _projectPath = _project != null ? Path.GetDirectoryName(((CCPROJECTLib.ICCProject)_project).Path) : null;
+                if (_project != null) _project.CCObjectChanged += OnCCObjectChanged;
+            }
         }
 
         #endregion
@@ -247,12 +257,12 @@ namespace CCDB
                     // Any type other than "ODBC", "String" or "mysql_native", including an empty
                     // value, falls back to a plain connection string.
                     llcConnectionType = strConnectionType.Equals(CONNECTION_TYPE_ODBC) ?
-                        DBConnectionType.TypeODBC :
+                        DBConnectionType.ctODBC :
                             strConnectionType.Equals("String") ?
-                            DBConnectionType.TypeConnectionString :
+                            DBConnectionType.ctConnectionString :
                                 (strConnectionType.Equals("mysql_native")) ?
-                                DBConnectionType.TypeMySQL :
-                                DBConnectionType.TypeConnectionString;
+                                DBConnectionType.ctMySQL :
+                                DBConnectionType.ctConnectionString;
 
                     foreach (CCDB.Connection iterConnection in _connections)
                     {
@@ -277,7 +287,7 @@ namespace CCDB
                         // The cache file is keyed by the connection name, so it is removed before
                         // the new settings are applied; otherwise a cache built for the old
                         // database would be reused.
-                        ELRINEX.Common.Fso.DeleteCacheFile(string.Format("{0}_cache.xml", Path.Combine(_projectPath, strConnectionName)));
+                        ELRINEX.Common.Fso.DeleteCacheFile(string.Format("{0}_cache.xml", Path.Combine(_projectPath, strConnectionName.ToLower())));
                         ((Connection)connection).ConnectionString = strConnectionString;
                         ((Connection)connection).Name = strConnectionName;
                         ((Connection)connection).UserID = strLogin;
@@ -316,8 +326,8 @@ namespace CCDB
                     connection.IsAlias = cc.getProperty(CONNECTION_SHOW_ALIASES).Equals(bool.TrueString) ? -1 : 0;
                     connection.RelationshipDiscovery = cc.getProperty(CONNECTION_RELATIONSHIP_DISCOVERY).Equals(bool.TrueString) ? -1 : 0;
                     
-                    // Only a "Site" object gets a cache path. The name is lowercased here, while
-                    // the delete and rename paths elsewhere keep the original case.
+                    // Only a "Site" object gets a cache path. The name is lowercased here, as in
+                    // the delete and rename paths.
                     if (string.Equals(obj.Type, "Site"))
                         connection.PathToCacheXml = Path.Combine(_projectPath, connection.Name.ToLower() + "_cache.xml");
 
@@ -518,7 +528,7 @@ namespace CCDB
                 }
             }
 
-            if (type == CCPROJECTLib.ObjectChangeType.ObjectDependencyChanged || type == CCPROJECTLib.ObjectChangeType.ObjectAfterCreate)
+            if (type == CCPROJECTLib.ObjectChangeType.ccObjectChangeType_BeforeChangeName || type == CCPROJECTLib.ObjectChangeType.ccObjectChangeType_Insert)
             {
                 _connectionOldName = ((CCPROJECTLib.ICCBase)pObject).Name;
                 // A newly created object can arrive without a name, so the name of the connection
@@ -527,12 +537,12 @@ namespace CCDB
             }
             else
             {
-                if (type == CCPROJECTLib.ObjectChangeType.ObjectAfterCopy)
+                if (type == CCPROJECTLib.ObjectChangeType.ccObjectChangeType_PageCopied)
                 {
                     //copy action
                     lastAddedConnection = ((CCPROJECTLib.ICCBase)pObject).Name;
                 }
-                if (type == CCPROJECTLib.ObjectChangeType.ObjectAfterUpdate)
+                if (type == CCPROJECTLib.ObjectChangeType.ccObjectChangeType_Name)
                 {
                     if (null != oldValueConnection)
                     {
@@ -567,7 +577,7 @@ namespace CCDB
                         _connectionOldName = oldValueConnection.Name;
 
                         //delete cache
-                        ELRINEX.Common.Fso.DeleteCacheFile(string.Format("{0}_cache.xml", Path.Combine(_projectPath, oldNameConnection)));                        
+                        ELRINEX.Common.Fso.DeleteCacheFile(string.Format("{0}_cache.xml", Path.Combine(_projectPath, oldNameConnection.ToLower())));                        
                     }
                     else
                     {
@@ -575,15 +585,15 @@ namespace CCDB
                         // moved to the new name.
                         if (!string.IsNullOrEmpty(_connectionOldName))
                         {
-                            string cacheOldFileName = string.Format("{0}_cache.xml", Path.Combine(_projectPath, _connectionOldName));
-                            string cacheNewFileName = string.Format("{0}_cache.xml", Path.Combine(_projectPath, ((CCPROJECTLib.ICCBase)pObject).Name));
+                            string cacheOldFileName = string.Format("{0}_cache.xml", Path.Combine(_projectPath, _connectionOldName.ToLower()));
+                            string cacheNewFileName = string.Format("{0}_cache.xml", Path.Combine(_projectPath, ((CCPROJECTLib.ICCBase)pObject).Name.ToLower()));
                             ELRINEX.Common.Fso.RenameCacheFile(cacheOldFileName, cacheNewFileName);
                         }
 
                     }
 
                 }
-                if (type == CCPROJECTLib.ObjectChangeType.ObjectAfterDelete)
+                if (type == CCPROJECTLib.ObjectChangeType.ccObjectChangeType_Delete)
                 {
                     if (!string.IsNullOrEmpty(_connectionOldName))
                     {
@@ -594,11 +604,11 @@ namespace CCDB
                             oldValueConnection.RaiseConnectionChangedEvent(_connectionOldName, null);
                             oldValueConnection.Close();
                             this.Remove(oldValueConnection);
-                            ELRINEX.Common.Fso.DeleteCacheFile(string.Format("{0}_cache.xml", Path.Combine(_projectPath, _connectionOldName)));
+                            ELRINEX.Common.Fso.DeleteCacheFile(string.Format("{0}_cache.xml", Path.Combine(_projectPath, _connectionOldName.ToLower())));
                         }
                         else
                         {
-                            ELRINEX.Common.Fso.DeleteCacheFile(string.Format("{0}_cache.xml", Path.Combine(_projectPath, _connectionOldName)));
+                            ELRINEX.Common.Fso.DeleteCacheFile(string.Format("{0}_cache.xml", Path.Combine(_projectPath, _connectionOldName.ToLower())));
                         }
                     }
                 }

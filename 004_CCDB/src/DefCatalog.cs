@@ -11,6 +11,7 @@ namespace CCDB
         IDbProvider _connection;
         DataTableEx _catalogCollection;
         DataRowEx _catalogRecord;
+        DataDictionary _extProps = new DataDictionary();
 
         /// <summary>
         /// A standalone catalog holds a detached placeholder row named "undefined" and has no
@@ -42,9 +43,8 @@ namespace CCDB
 
         public IDataDictionary ExtProps
         {
-            // Every read returns a new, empty dictionary, so changes made through one reference
-            // are not kept.
-            get { return new DataDictionary(); }
+            // One dictionary per catalog, so changes made through one reference are kept.
+            get { return _extProps; }
         }
         #endregion
     }

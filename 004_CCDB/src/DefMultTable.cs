@@ -68,7 +68,7 @@ namespace CCDB
 		private void OpenSchemaImp(bool sort)
 		{
 			// With a closed connection the field list is left as it is, with no error.
-			if (Provider.State != ELRINEX.ConnectionState.adStateOpen)
+			if (Provider.State != ELRINEX.ConnectionState.Open)
 				return;
 			foreach (TableRecord ctable in ctables)
 			{
@@ -163,7 +163,7 @@ namespace CCDB
 				parser.RightDelimiter = Provider.RightDelimiter[0];
 			parser.Parse();
 			CCSTableRecordCollection cctables = parser.Tables;
-			if (Provider != null && Provider.State == ELRINEX.ConnectionState.adStateOpen && parser.Tables.Count > 0)
+			if (Provider != null && Provider.State == ELRINEX.ConnectionState.Open && parser.Tables.Count > 0)
 			{
 				string xcatalog = Catalog.Equals(UNDEFINED) ? null : Catalog;
 				// A schema is passed to GetTables only when every table naming a schema names the

@@ -372,7 +372,7 @@ namespace CCDB
                     ElrinexParameter par = spCommand.CreateParameter();
                     par.ParameterName = Parameters[i].Name;
                     par.ElrinexParameterDirection = ConvertToElrinexParameterDirection(Parameters[i].Direction);
-                    par.DbType = ConvertToDbType((OleDbTypes)Parameters[i].Type);
+                    par.DbType = ConvertToDbType((DBTYPEENUM)Parameters[i].Type);
                     // Size comes from the parameter's simple type, e.g. precision for numbers and
                     // max length for text.
                     par.Size = GetSize(Parameters[i]);
@@ -690,38 +690,38 @@ namespace CCDB
         /// OLE DB types with no direct DbType, such as currency, variant and COM interfaces, fall
         /// back to Object.
         /// </summary>
-        private System.Data.DbType ConvertToDbType(OleDbTypes oleDbType)
+        private System.Data.DbType ConvertToDbType(DBTYPEENUM oleDbType)
         {
             switch (oleDbType)
             {
-                case OleDbTypes.DBTYPE_I2: return System.Data.DbType.Int16;
-                case OleDbTypes.DBTYPE_I4: return System.Data.DbType.Int32;
-                case OleDbTypes.DBTYPE_R4: return System.Data.DbType.Single;
-                case OleDbTypes.DBTYPE_R8: return System.Data.DbType.Double;
-                case OleDbTypes.DBTYPE_DATE: return System.Data.DbType.Date;
-                case OleDbTypes.DBTYPE_BSTR:
-                case OleDbTypes.DBTYPE_STR:
-                case OleDbTypes.DBTYPE_WSTR: return System.Data.DbType.String;
-                case OleDbTypes.DBTYPE_BOOL: return System.Data.DbType.Boolean;
-                case OleDbTypes.DBTYPE_DECIMAL: return System.Data.DbType.Decimal;
-                case OleDbTypes.DBTYPE_UI1: return System.Data.DbType.Byte;
-                case OleDbTypes.DBTYPE_I1: return System.Data.DbType.SByte;
-                case OleDbTypes.DBTYPE_UI2: return System.Data.DbType.UInt16;
-                case OleDbTypes.DBTYPE_UI4: return System.Data.DbType.UInt32;
-                case OleDbTypes.DBTYPE_I8: return System.Data.DbType.Int64;
-                case OleDbTypes.DBTYPE_UI8: return System.Data.DbType.UInt64;
-                case OleDbTypes.DBTYPE_GUID: return System.Data.DbType.Guid;
-                case OleDbTypes.DBTYPE_NUMERIC: return System.Data.DbType.VarNumeric;
-                case OleDbTypes.DBTYPE_DBDATE: return System.Data.DbType.Date;
-                case OleDbTypes.DBTYPE_DBTIME: return System.Data.DbType.Time;
-                case OleDbTypes.DBTYPE_DBTIMESTAMP: return System.Data.DbType.DateTime;
+                case DBTYPEENUM.DBTYPE_I2: return System.Data.DbType.Int16;
+                case DBTYPEENUM.DBTYPE_I4: return System.Data.DbType.Int32;
+                case DBTYPEENUM.DBTYPE_R4: return System.Data.DbType.Single;
+                case DBTYPEENUM.DBTYPE_R8: return System.Data.DbType.Double;
+                case DBTYPEENUM.DBTYPE_DATE: return System.Data.DbType.Date;
+                case DBTYPEENUM.DBTYPE_BSTR:
+                case DBTYPEENUM.DBTYPE_STR:
+                case DBTYPEENUM.DBTYPE_WSTR: return System.Data.DbType.String;
+                case DBTYPEENUM.DBTYPE_BOOL: return System.Data.DbType.Boolean;
+                case DBTYPEENUM.DBTYPE_DECIMAL: return System.Data.DbType.Decimal;
+                case DBTYPEENUM.DBTYPE_UI1: return System.Data.DbType.Byte;
+                case DBTYPEENUM.DBTYPE_I1: return System.Data.DbType.SByte;
+                case DBTYPEENUM.DBTYPE_UI2: return System.Data.DbType.UInt16;
+                case DBTYPEENUM.DBTYPE_UI4: return System.Data.DbType.UInt32;
+                case DBTYPEENUM.DBTYPE_I8: return System.Data.DbType.Int64;
+                case DBTYPEENUM.DBTYPE_UI8: return System.Data.DbType.UInt64;
+                case DBTYPEENUM.DBTYPE_GUID: return System.Data.DbType.Guid;
+                case DBTYPEENUM.DBTYPE_NUMERIC: return System.Data.DbType.Decimal; // OLE DB NUMERIC is .NET Decimal (VarNumeric is DBTYPE_VARNUMERIC)
+                case DBTYPEENUM.DBTYPE_DBDATE: return System.Data.DbType.Date;
+                case DBTYPEENUM.DBTYPE_DBTIME: return System.Data.DbType.Time;
+                case DBTYPEENUM.DBTYPE_DBTIMESTAMP: return System.Data.DbType.DateTime;
 
-                case OleDbTypes.DBTYPE_CY:
-                case OleDbTypes.DBTYPE_IDISPATCH:
-                case OleDbTypes.DBTYPE_ERROR:
-                case OleDbTypes.DBTYPE_VARIANT:
-                case OleDbTypes.DBTYPE_IUNKNOWN:
-                case OleDbTypes.DBTYPE_UDT:
+                case DBTYPEENUM.DBTYPE_CY:
+                case DBTYPEENUM.DBTYPE_IDISPATCH:
+                case DBTYPEENUM.DBTYPE_ERROR:
+                case DBTYPEENUM.DBTYPE_VARIANT:
+                case DBTYPEENUM.DBTYPE_IUNKNOWN:
+                case DBTYPEENUM.DBTYPE_UDT:
                     break;
 
 

@@ -126,7 +126,7 @@ namespace CCDB
         public int UseSchema
         {
             get { return this.useSchema ? -1 : 0; }
-            set { this.useCustom = !(0 == value); }
+            set { this.useSchema = !(0 == value); }
         }
 
         public int FetchInfoViaSchema

@@ -3,7 +3,6 @@ using System.Data;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using CCDB.Parsers;
-using ADODB;
 using ELRINEX;
 using ELRINEX.Common;
 using ELRINEX.Xml;
@@ -175,7 +174,27 @@ namespace CCDB
 
         public void BreakConnect() { }
 
-        public void BatchExecute(string SQLScript, int Silent) { }
+        /// <summary>
+        /// Runs the script's statements one by one, split at the provider's query delimiter (";"
+        /// when none is set). With Silent set, an error is kept in Exception and the rest still run.
+        /// </summary>
+        public void BatchExecute(string SQLScript, int Silent)
+        {
+            exception = null;
+            string delimiter = string.IsNullOrEmpty(provider.QueryDelimiter) ? ";" : provider.QueryDelimiter;
+            foreach (string statement in SQLScript.Split(new[] { delimiter }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (statement.Trim().Length == 0) continue;
+                command.CommandText = statement;
+                command.CommandType = CommandType.Text;
+                try { command.ExecuteNonQuery(); }
+                catch (Exception e)
+                {
+                    exception = e;
+                    if (VariantFalse == Silent) throw;
+                }
+            }
+        }
 
         /// <summary>
         /// Closes the cursor and releases all associated resources

@@ -932,6 +932,64 @@ namespace CCDB
         bool Contains(string tableName);
     }
 
+    /// <summary>
+    /// The collections below follow IDefTables: indexer by name or position, Count, Contains.
+    /// </summary>
+    [System.Runtime.InteropServices.GuidAttribute("715e7493-d3d6-4c7b-ac25-4818ffe9ed51")]
+    public interface IDefFields
+    {
+        [System.Runtime.InteropServices.DispId(2)]
+        IDefField this[object key]{get;}
+        [System.Runtime.InteropServices.DispId(3)]
+        int Count{get;}
+        [System.Runtime.InteropServices.DispId(4)]
+        bool Contains(string fieldName);
+    }
+
+    [System.Runtime.InteropServices.GuidAttribute("7fe357f9-e35d-4806-9f7b-c609593f6abe")]
+    public interface IDefCatalogs
+    {
+        [System.Runtime.InteropServices.DispId(2)]
+        IDefCatalog this[object key]{get;}
+        [System.Runtime.InteropServices.DispId(3)]
+        int Count{get;}
+        [System.Runtime.InteropServices.DispId(4)]
+        bool Contains(string catalogName);
+    }
+
+    [System.Runtime.InteropServices.GuidAttribute("179360c6-2a3c-4f41-a2f1-4887a8bc1e17")]
+    public interface IDefSchemas
+    {
+        [System.Runtime.InteropServices.DispId(2)]
+        IDefSchema this[object key]{get;}
+        [System.Runtime.InteropServices.DispId(3)]
+        int Count{get;}
+        [System.Runtime.InteropServices.DispId(4)]
+        bool Contains(string schemaName);
+    }
+
+    [System.Runtime.InteropServices.GuidAttribute("4ad37a7e-2d51-4e3d-a325-e0fa2170daef")]
+    public interface IDefProcedures
+    {
+        [System.Runtime.InteropServices.DispId(2)]
+        IDefProcedure this[object key]{get;}
+        [System.Runtime.InteropServices.DispId(3)]
+        int Count{get;}
+        [System.Runtime.InteropServices.DispId(4)]
+        bool Contains(string procedureName);
+    }
+
+    [System.Runtime.InteropServices.GuidAttribute("f80f1ce6-a0fe-4738-b333-ee8e29a606a4")]
+    public interface IDefForeignKeys
+    {
+        [System.Runtime.InteropServices.DispId(2)]
+        IDefForeignKey this[object key]{get;}
+        [System.Runtime.InteropServices.DispId(3)]
+        int Count{get;}
+        [System.Runtime.InteropServices.DispId(4)]
+        bool Contains(string keyName);
+    }
+
     [System.Runtime.InteropServices.ComVisibleAttribute(true)]
     [System.Runtime.InteropServices.GuidAttribute("1DD096B6-5373-371F-9988-61F398293CEC")]
     public interface IDictionaryRecord

@@ -3,7 +3,6 @@ namespace CCDB
     using System;
     using System.Runtime.InteropServices;
     using System.Xml;
-    using CCDB.CCDBImplementation;
 
     /// <summary>
     /// A dual COM interface. Script clients call members by DispId, so these ids must stay unique

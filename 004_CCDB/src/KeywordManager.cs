@@ -4,6 +4,18 @@ using System.Runtime.InteropServices;
 namespace CCDB
 {
 	/// <summary>
+	/// Keyword kinds of the manager (no kind is used yet).
+	/// </summary>
+	public enum DbKeywordsTypes
+	{
+	}
+
+	[Guid("d5c7bb7e-05a3-4fd7-a4e6-1e3c1a8f2b64")]
+	public interface IKeywordManager
+	{
+	}
+
+	/// <summary>
 	/// Summary description for KeywordManager.
 	/// </summary>
 	[Guid("7473f9cd-eabe-410c-9fa3-c07505e5840f")]
@@ -59,14 +71,14 @@ namespace CCDB
 		#endregion
 
 		#region Variables
-		private CarcConnection _connection;
+		private Connection _connection;
 		#endregion
 
 		#region Properties
         /// <summary>
         /// Reference to the Carc connection
         /// </summary>
-        public CarcConnection Connection
+        public Connection Connection
         {
             get { return _connection;  }
         }

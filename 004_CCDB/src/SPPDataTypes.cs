@@ -35,50 +35,50 @@ namespace CCDB
 		public static ELRINEX.ElrinexProcParamTypes ConvertToElrinexProcParamTypes(string value)
 		{
 			if (SPPDataTypes.BigInt.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_BIGINT;
+				return ELRINEX.ElrinexProcParamTypes.BigInt;
 			if (SPPDataTypes.Bit.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_BIT;
+				return ELRINEX.ElrinexProcParamTypes.Bit;
 			if (SPPDataTypes.Char.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_CHAR;
+				return ELRINEX.ElrinexProcParamTypes.Char;
 			if (SPPDataTypes.Date.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_DATE;
+				return ELRINEX.ElrinexProcParamTypes.Date;
 			if (SPPDataTypes.DateTime.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_DATETIME;
+				return ELRINEX.ElrinexProcParamTypes.DateTime;
 			if (SPPDataTypes.Decimal.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_DECIMAL;
+				return ELRINEX.ElrinexProcParamTypes.Decimal;
 			if (SPPDataTypes.Double.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_DOUBLE;
+				return ELRINEX.ElrinexProcParamTypes.Double;
 			if (SPPDataTypes.Int.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_INT;
+				return ELRINEX.ElrinexProcParamTypes.Int;
 			if (SPPDataTypes.NChar.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_NCHAR;
+				return ELRINEX.ElrinexProcParamTypes.NChar;
 			if (SPPDataTypes.NText.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_NTEXT;
+				return ELRINEX.ElrinexProcParamTypes.NText;
 			if (SPPDataTypes.Numeric.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_NUMERIC;
+				return ELRINEX.ElrinexProcParamTypes.Numeric;
 			if (SPPDataTypes.NVarChar.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_NVARCHAR;
+				return ELRINEX.ElrinexProcParamTypes.NVarChar;
 			if (SPPDataTypes.Real.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_REAL;
+				return ELRINEX.ElrinexProcParamTypes.Real;
 			if (SPPDataTypes.RecordSet.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_RECORD_SET;
+				return ELRINEX.ElrinexProcParamTypes.RecordSet;
 			if (SPPDataTypes.SmallDateTime.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_SMALLDATETIME;
+				return ELRINEX.ElrinexProcParamTypes.SmallDateTime;
 			if (SPPDataTypes.SmallInt.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_SMALLINT;
+				return ELRINEX.ElrinexProcParamTypes.SmallInt;
 			if (SPPDataTypes.Text.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_TEXT;
+				return ELRINEX.ElrinexProcParamTypes.Text;
 			if (SPPDataTypes.Time.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_TIME;
+				return ELRINEX.ElrinexProcParamTypes.Time;
 			if (SPPDataTypes.Timestamp.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_TIMESTAMP;
+				return ELRINEX.ElrinexProcParamTypes.Timestamp;
 			if (SPPDataTypes.TinyInt.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_TINYINT;
+				return ELRINEX.ElrinexProcParamTypes.TinyInt;
 			if (SPPDataTypes.VarChar.Equals(value))
-				return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_VARCHAR;
+				return ELRINEX.ElrinexProcParamTypes.VarChar;
 			// Unknown, misspelled and null names all fall back to the same value as "RecordSet",
 			// so a caller cannot tell them apart from a real record-set parameter.
-			return ELRINEX.ElrinexProcParamTypes.ELRINEX_PPT_RECORD_SET;
+			return ELRINEX.ElrinexProcParamTypes.RecordSet;
 		}
 
 		//-----------------------

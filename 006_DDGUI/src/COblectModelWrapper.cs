@@ -2418,12 +2418,12 @@ namespace DD.GUI
 
         public string NormaliseName(string name, bool useBrackets)
         {
-            return Tools.NormalizeName(name, useBrackets ? Tools.NormalizeNameType.Brackets : Tools.NormalizeNameType.NoBrackets, "[", "]");
+            return Tools.NormalizeName(name, useBrackets ? Tools.NormalizeNameType.AddDelimiters : Tools.NormalizeNameType.RemoveDelimiters, "[", "]");
         }
 
         public string NormaliseName(string baseName, string name, bool useBrackets)
         {
-            return Tools.NormalizeName(name, useBrackets ? Tools.NormalizeNameType.Brackets : Tools.NormalizeNameType.NoBrackets, "[", "]");
+            return Tools.NormalizeName(name, useBrackets ? Tools.NormalizeNameType.AddDelimiters : Tools.NormalizeNameType.RemoveDelimiters, "[", "]");
         }
 
         public int CheckNewName(List<string> accessPath, string newValue)
@@ -3287,7 +3287,7 @@ namespace DD.GUI
             {
                 if (_ccsTranslations == null)
                 {
-                    CCProjectClass ccsProject = GetProjectObj() as CCProjectClass;
+                    ICCProject ccsProject = GetProjectObj() as ICCProject;
 
                     if (ccsProject != null)
                     {

@@ -29,7 +29,7 @@ namespace DD.GUI
         private System.Windows.Forms.ToolStripMenuItem mnuItemDelete;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripMenuItem mnuItemSelectAll;
-        private CCPROJECTLib.CCProject _project;
+        private CCPROJECTLib.ICCProject _project;
 
         protected override void Dispose(bool disposing)
         {
@@ -178,13 +178,13 @@ namespace DD.GUI
         #region Member functions
 
         /// <summary>
-        /// Only a CCPROJECTLib.CCProject replaces the stored project, and any other object keeps
+        /// Only a CCPROJECTLib.ICCProject replaces the stored project, and any other object keeps
         /// the previous one. If no project was ever stored, the editor is left untouched.
         /// </summary>
         public void SetCodeCharge(object project)
         {
-            if (project is CCPROJECTLib.CCProject)
-                _project = (CCPROJECTLib.CCProject)project;
+            if (project is CCPROJECTLib.ICCProject)
+                _project = (CCPROJECTLib.ICCProject)project;
 
             if (_project == null)
                 return;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Common.Utils;
 
 #if CCVISOR
 using AxCCEDITORLib;
@@ -525,14 +524,14 @@ namespace DD.GUI
           {
             if (straight)
             {
-              reportControl.Records[counter][0].Value = FindItemInReport(_OMWrapper.NormaliseName(_OMWrapper.DataDictionaryBase.Name, join.LeftItem.Fields[i]), 0);
+              reportControl.Records[counter][0].Value = FindItemInReport(_OMWrapper.NormaliseName(_OMWrapper.DataDictionaryBase.Name, join.LeftItem.Fields[i], false), 0);
 
-              reportControl.Records[counter][1].Value = FindItemInReport(_OMWrapper.NormaliseName(_OMWrapper.DataDictionaryBase.Name, join.RightItem.Fields[i]), 1);
+              reportControl.Records[counter][1].Value = FindItemInReport(_OMWrapper.NormaliseName(_OMWrapper.DataDictionaryBase.Name, join.RightItem.Fields[i], false), 1);
             }
             else
             {
-              reportControl.Records[counter][1].Value = FindItemInReport(_OMWrapper.NormaliseName(_OMWrapper.DataDictionaryBase.Name, join.LeftItem.Fields[i]), 1);
-              reportControl.Records[counter][0].Value = FindItemInReport(_OMWrapper.NormaliseName(_OMWrapper.DataDictionaryBase.Name, join.RightItem.Fields[i]), 0);
+              reportControl.Records[counter][1].Value = FindItemInReport(_OMWrapper.NormaliseName(_OMWrapper.DataDictionaryBase.Name, join.LeftItem.Fields[i], false), 1);
+              reportControl.Records[counter][0].Value = FindItemInReport(_OMWrapper.NormaliseName(_OMWrapper.DataDictionaryBase.Name, join.RightItem.Fields[i], false), 0);
             }
             counter++;
           }
@@ -713,7 +712,7 @@ namespace DD.GUI
         {
           int item = (int)oRecord[0].Value;
           if (item != 0)
-            joinLink.LeftItem.Fields.Add(_OMWrapper.NormaliseName(_OMWrapper.DataDictionaryBase.Name, oRecord[0].EditOptions.Constraints[item].Caption));
+            joinLink.LeftItem.Fields.Add(_OMWrapper.NormaliseName(_OMWrapper.DataDictionaryBase.Name, oRecord[0].EditOptions.Constraints[item].Caption, false));
         }
         joinLink.RightItem = new RelationItem();
         joinLink.RightItem.Fields = new List<string>();
@@ -722,7 +721,7 @@ namespace DD.GUI
         {
           int item = (int)oRecord[1].Value;
           if (item != 0)
-            joinLink.RightItem.Fields.Add(_OMWrapper.NormaliseName(_OMWrapper.DataDictionaryBase.Name, oRecord[1].EditOptions.Constraints[item].Caption));
+            joinLink.RightItem.Fields.Add(_OMWrapper.NormaliseName(_OMWrapper.DataDictionaryBase.Name, oRecord[1].EditOptions.Constraints[item].Caption, false));
         }
         if (_selectedJoin == null)
         {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DD;
 using System.Xml;
 using System.Runtime.InteropServices;
-using EVNOTRA;
 
 namespace DD.GUI
 {

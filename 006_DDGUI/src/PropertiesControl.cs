@@ -831,7 +831,7 @@ VALIDATE-CODE: XXX-XXX-XXX-XXX";
         public void endAddingProperties()
         {
             _propertyGrid.ToolBarVisible = false;
-            _propertyGrid.PropertySort = PropertySort.NoSort;
+            _propertyGrid.PropertySort = XtremePropertyGrid.PropertySort.NoSort;
             _propertyGrid.HelpVisible = true;
             _propertyGrid.HelpHeight = 50;
         }
@@ -874,7 +874,7 @@ VALIDATE-CODE: XXX-XXX-XXX-XXX";
                 return;
             }
 
-            _propertyGrid.PropertySort = PropertySort.Categorized;
+            _propertyGrid.PropertySort = XtremePropertyGrid.PropertySort.Categorized;
 
             foreach (FieldEntry field in _OMWrapper.FieldDefProperties)
             {
@@ -1784,7 +1784,7 @@ VALIDATE-CODE: XXX-XXX-XXX-XXX";
             object arg2 = null;
 
             // Dialog Path for DDDialog
-            if (dlgParent is CCPROJECTLib.CCProject)
+            if (dlgParent is CCPROJECTLib.ICCProject)
             {
                 ret = DD.GUI.Dialogs.HtmlDialogHelper.Show(ddProperty.DDDialogPath, dlgParent, arg1, arg2);
                 // Anything except a boolean true, such as a cancel or null, leaves the model

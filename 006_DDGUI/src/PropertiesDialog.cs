@@ -6,7 +6,6 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 
-using CCDBLib;
 
 using DD.GUI;
 using AxXtremePropertyGrid;
@@ -486,14 +485,14 @@ VALIDATE-CODE: XXX-XXX-XXX-XXX";
             {
                 int result = _OMWrapper.CheckNewName(new List<string>(_accessPath), _OMWrapper.NormaliseName(e.newValue, true), true);
 
-                if (result != (int)OblectModel._NameCheckResultCodes.nrcNoError)
+                if (result != (int)NewNameCheckResult.nonChangeName)
 			    {
                     switch (result)
                     {
-                        case (int)OblectModel._NameCheckResultCodes.nrcEmptyModuleLabel:
+                        case (int)NewNameCheckResult.emptyLabel:
                             MessageBox.Show(_transl.GetString("ALERT_EMPTY_LABEL").ToString());
                             break;
-                        case (int)OblectModel._NameCheckResultCodes.nrcNameExists:
+                        case (int)NewNameCheckResult.nameExists:
                             MessageBox.Show(_transl.GetString("ALERT_NAME_EXISTS").ToString());
                             break;
                         default:

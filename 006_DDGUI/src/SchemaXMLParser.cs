@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using COMObjectsWrappers;
 using Microsoft.Win32;
 
 namespace DD.GUI

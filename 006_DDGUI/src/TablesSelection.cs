@@ -352,7 +352,7 @@ namespace DD.GUI
         /// </summary>
         private CCDB.IConnection GetConnection()
         {
-            CCPROJECTLib.CCProject project = _OMWrapper.GetProjectObject() as CCPROJECTLib.CCProject;
+            CCPROJECTLib.ICCProject project = _OMWrapper.GetProjectObject() as CCPROJECTLib.ICCProject;
             if (project != null)
             {
                 project.putProperty("connection", ConnectionName);
@@ -371,7 +371,7 @@ namespace DD.GUI
         /// </summary>
         private void SaveInProject(bool showViews, bool showSyn)
         {
-            CCPROJECTLib.CCProject project = _OMWrapper.GetProjectObject() as CCPROJECTLib.CCProject;
+            CCPROJECTLib.ICCProject project = _OMWrapper.GetProjectObject() as CCPROJECTLib.ICCProject;
             if (project != null)
             {
                 CCPROJECTLib.ICCCollection collection = project.get_Collection("Connections");

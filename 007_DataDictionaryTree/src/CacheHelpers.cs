@@ -147,4 +147,34 @@ namespace DataDictionaryTree
             Second = second;
         }
     } // class Pair
+
+    /// <summary>
+    /// Pair of access paths: the new path of a moved table, then its old one.
+    /// </summary>
+    public class ListPair
+    {
+        public List<string> First;
+        public List<string> Second;
+
+        public ListPair(List<string> first, List<string> second)
+        {
+            First = first;
+            Second = second;
+        }
+    } // class ListPair
+
+    /// <summary>
+    /// Tag of a query group node: the catalog and schema it stands under.
+    /// </summary>
+    public class QueryInfo
+    {
+        public string Catalog;
+        public string Schema;
+
+        public QueryInfo(string catalog, string schema)
+        {
+            Catalog = catalog;
+            Schema = schema;
+        }
+    } // class QueryInfo
 } // namespace DataDictionaryTree

@@ -3,12 +3,7 @@ using System.Data.Common;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using CCDB;
-using Codecharge.ControlModel;
-using Codecharge.DBUtility;
-using Codecharge.Dom;
-using Codecharge.Plugin;
 using DataDictionaryTree.Database;
-using XTREMESUITECONTROLSLib;
 
 namespace DataDictionaryTree
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using CCPROJECTLib;
 using DD;
-using XtremeCommandBars;
 
 
 namespace DDDlg

@@ -288,7 +288,7 @@ namespace DDDlg
 			// twice.
 			_connectionPopupButton.CommandBar.Controls.DeleteAll();
 
-			ICCCollection connectionsArray = _object.Application.project.Collection["Connections"];
+			ICCCollection connectionsArray = _object.Application.project.get_Collection("Connections");
 
 			if (connectionsArray != null)
 			{
@@ -494,7 +494,7 @@ namespace DDDlg
 				case ID.ID_REFRESH:
                     if (ddEditor != null)
                     {
-                        ddEditor.executeCmd(CCVQBCMDID.CCVQBCMDID_Refresh, "");
+                        ddEditor.executeCmd(CCVQBCMDID.CMD_REFRESHCONNECTION, "");
                     }
 					break;
 				case ID.ID_IMPORT:
@@ -562,7 +562,7 @@ namespace DDDlg
 						return;
 					}
 
-					CCCollection connectionsArray = _object.Application.project.Collection["Connections"];
+					CCCollection connectionsArray = _object.Application.project.get_Collection("Connections");
 
                     ICCBase connection = (ICCBase)connectionsArray[index + 1]; // NOTE: count from collection form 1
 					if (connection != null)
@@ -591,8 +591,11 @@ namespace DDDlg
 		{
             // The shared wrapper leaves dialog mode before the controls are disposed. Both
             // controls drop their reference to it so that disposing them does not affect the
-            // wrapper.
-            _OMW.DialogMode = false;
+            // wrapper. Without a host object the form opened empty and has no wrapper.
+            if (_OMW != null)
+            {
+                _OMW.DialogMode = false;
+            }
 
 			timer2.Enabled = false;
 			if (ddEditor != null)

@@ -33,6 +33,18 @@ namespace DDDlg {
             }
         }
         
+        private static System.Drawing.Icon blankIcon;
+
+        /// <summary>
+        /// The icons are not in the repository (Resource.resx is empty): a blank 16x16 icon stands
+        /// in for each one.
+        /// </summary>
+        private static System.Drawing.Icon BlankIcon {
+            get {
+                return blankIcon ?? (blankIcon = System.Drawing.Icon.FromHandle(new System.Drawing.Bitmap(16, 16).GetHicon()));
+            }
+        }
+        
         /// <summary>
         ///   Overrides the current thread's CurrentUICulture property for all
         ///   resource lookups using this strongly typed resource class.
@@ -53,7 +65,7 @@ namespace DDDlg {
         internal static System.Drawing.Icon DataScheme {
             get {
                 object obj = ResourceManager.GetObject("DataScheme", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
+                return ((System.Drawing.Icon)(obj)) ?? BlankIcon;
             }
         }
         
@@ -63,7 +75,7 @@ namespace DDDlg {
         internal static System.Drawing.Icon LoadDDFrom {
             get {
                 object obj = ResourceManager.GetObject("LoadDDFrom", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
+                return ((System.Drawing.Icon)(obj)) ?? BlankIcon;
             }
         }
         
@@ -73,7 +85,7 @@ namespace DDDlg {
         internal static System.Drawing.Icon ProfilesConnection {
             get {
                 object obj = ResourceManager.GetObject("ProfilesConnection", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
+                return ((System.Drawing.Icon)(obj)) ?? BlankIcon;
             }
         }
         
@@ -83,7 +95,7 @@ namespace DDDlg {
         internal static System.Drawing.Icon relations_reset {
             get {
                 object obj = ResourceManager.GetObject("relations_reset", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
+                return ((System.Drawing.Icon)(obj)) ?? BlankIcon;
             }
         }
         
@@ -93,7 +105,7 @@ namespace DDDlg {
         internal static System.Drawing.Icon Save {
             get {
                 object obj = ResourceManager.GetObject("Save", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
+                return ((System.Drawing.Icon)(obj)) ?? BlankIcon;
             }
         }
         
@@ -103,7 +115,7 @@ namespace DDDlg {
         internal static System.Drawing.Icon SaveDDAs {
             get {
                 object obj = ResourceManager.GetObject("SaveDDAs", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
+                return ((System.Drawing.Icon)(obj)) ?? BlankIcon;
             }
         }
         
@@ -113,7 +125,7 @@ namespace DDDlg {
         internal static System.Drawing.Icon suggest {
             get {
                 object obj = ResourceManager.GetObject("suggest", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
+                return ((System.Drawing.Icon)(obj)) ?? BlankIcon;
             }
         }
         
@@ -123,7 +135,7 @@ namespace DDDlg {
         internal static System.Drawing.Icon VQB_OpenConnetions {
             get {
                 object obj = ResourceManager.GetObject("VQB_OpenConnetions", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
+                return ((System.Drawing.Icon)(obj)) ?? BlankIcon;
             }
         }
         
@@ -133,7 +145,7 @@ namespace DDDlg {
         internal static System.Drawing.Icon VQB_RefreshConnection {
             get {
                 object obj = ResourceManager.GetObject("VQB_RefreshConnection", resourceCulture);
-                return ((System.Drawing.Icon)(obj));
+                return ((System.Drawing.Icon)(obj)) ?? BlankIcon;
             }
         }
     }

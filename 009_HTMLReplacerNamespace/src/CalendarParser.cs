@@ -152,7 +152,7 @@ namespace HTMLReplacerNamespace
             CCCollection calendarStyles = _calendarComponent.get_Collection("CalendarStyles");
             for (int idx = 1; idx <= calendarStyles.Count; idx++)
             {
-                CCBase calendarStyle = calendarStyles[(object)idx];
+                CCBase calendarStyle = (CCBase)calendarStyles[idx];
                 string key = calendarStyle.getProperty("name");
                 // When two styles share a name, the first one wins. A null value is stored as an
                 // empty string, so GetStyle never returns null.
@@ -837,7 +837,7 @@ namespace HTMLReplacerNamespace
             db.SQLStatment = "SELECT * from " + _calendarComponent.getProperty("dataSource") + " WHERE format(" 
                 + _calendarComponent.getProperty("dateField") + ", 'dd_mm_yyyy')= '" + dateStr + "'";
 
-            db.ParameterType = SQLParameterType.SQLParametersNone;
+            db.ParameterType = SQLParameterType.SQLParameterFromSQL;
             db.Prepare();
             db.OpenSchemaDesign();
 

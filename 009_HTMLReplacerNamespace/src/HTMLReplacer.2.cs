@@ -29,7 +29,7 @@ namespace HTMLReplacerNamespace
 			// them to ClosePages at the end.
 			for (int pageIdx = 1; pageIdx <= ((ICCPages)((IApplication)page.Application).project.pages as ICCPages).Count; pageIdx++)
 			{
-				var projectPage = (ICCPage) (((IApplication) page.Application).project.pages as ICCPages).get_Item(pageIdx);
+				var projectPage = (ICCPage) (((IApplication) page.Application).project.pages as ICCPages)[pageIdx];
 				if (((ICCPages)((IApplication)page.Application).project.pages).get_isOpened(projectPage.Path))
 				{
 					affectedPages.Add(projectPage.Path.ToLower());
@@ -49,7 +49,7 @@ namespace HTMLReplacerNamespace
                 // keeps the exception type but resets its stack trace, which is why the trace is
                 // logged first.
                 Helpers.ClosePages(affectedPages);
-				throw ex;
+				throw;
 			}
 
             Helpers.ClosePages(affectedPages);

@@ -7,7 +7,6 @@ using System.IO;
 using System.Collections;
 using System.Text.RegularExpressions;
 using CCPROJECTLib;
-using CCDBLib;
 
 namespace HTMLReplacerNamespace {
 	[ComVisible(false),]

@@ -33,7 +33,7 @@ namespace HTMLReplacerNamespace
 
 		public static void InitTranslations()
 		{
-			string Languages = Converter.ToString(((OptionsData)Project.Application.options).get_item("Paths", "Components"));
+			string Languages = Convert.ToString(((OptionsData)Project.Application.options).get_item("Paths", "Components"));
 			Translations = Translations.GetTranslation(Languages);
 		}
 		public static List<string> NavigatorItemsForRemove {
@@ -140,7 +140,7 @@ namespace HTMLReplacerNamespace
 
 		public static ResLanguage getCurrentLanguage()
 		{
-			string lang = Converter.ToString(Project.getProperty("siteLanguage"));
+			string lang = Convert.ToString(Project.getProperty("siteLanguage"));
 			string country = "";
 
 			if (lang.IndexOf("-") != -1) {
@@ -162,7 +162,7 @@ namespace HTMLReplacerNamespace
 		{
 			string result_html = htmltofix;
 
-			string lang = Converter.ToString(Project.getProperty("siteLanguage"));
+			string lang = Convert.ToString(Project.getProperty("siteLanguage"));
 			string country = "";
 
 			if (lang.IndexOf("-") != -1) {
@@ -201,7 +201,7 @@ namespace HTMLReplacerNamespace
 					object trans_item = rlang.Translations.get_ItemByKey(r_key);
 					string transl_str = r.Value;
 					if (trans_item != null) {
-						transl_str = ((ResTranslationClass)trans_item).Value;
+						transl_str = ((IResTranslation)trans_item).Value;
 					}
 					result_html = result_html.Remove(r.Index, r.Length);
 					result_html = result_html.Insert(r.Index, transl_str);
@@ -999,7 +999,7 @@ namespace HTMLReplacerNamespace
 			// The page being edited in code mode is never regenerated. Each path is generated at
 			// most once, tracked in GeneratedPages.
 			if ((page == Project.CurrentPage) &&
-              (page.DesignMode == DesignMode.dmCode)) {
+              (page.DesignMode == DesignMode.ccDesignMode_Code)) {
 				return;
 			}
 
@@ -1133,14 +1133,14 @@ namespace HTMLReplacerNamespace
 				Logger.Log("GridParser.Parse::Unable to Open Connection '" + connectionName + "' ErrorMsg = '" + ex.Message + "'");
 				return null;
 			}
-			if (connection == null || connection.State != ObjectState.osOpen) {
+			if (connection == null || connection.State != ConnectionStates.Open) {
 				ID.WarningMsg += Translations.GetString("MESSAGE_UNABLE_TO_OPEN_CONNECTION").GetParametrizedString(connectionName) + "\r\n";
 				Logger.Log("GridParser.Parse::Unable to Open Connection '" + connectionName + "'");
 				return null;
 			}
 
 			if (componentType == "Table") {
-				SQLCreatorClass sqlCreator = (SQLCreatorClass)connections.SQLCreator;
+				ISQLCreator sqlCreator = (ISQLCreator)connections.SQLCreator;
 				sqlCreator.RowCount = pageSize;
 				sqlCreator.component = component;
 				sqlCreator.ZeroCounter();
@@ -1158,7 +1158,7 @@ namespace HTMLReplacerNamespace
 						activeResultSet = 0;
 					string activeCollection = component.getProperty("activeCollection");
 
-					connection.OpenSchema(OpenSchemaType.osProcedures);
+					connection.OpenSchema(OpenSchemaType.DBSchemaProcedures);
 
 					var store_proc = connection.Procedures[procName];
 					store_proc.OpenSchema();
@@ -1181,10 +1181,10 @@ namespace HTMLReplacerNamespace
 					Logger.Log("GridParser.Parse::end procedure open");
 				} else {
 					Logger.Log("GridParser.Parse::begin sql or table");
-					SQL sql = connection.SQL;
+					IDefSQL sql = connection.SQL;
 					query = new Query(sql);
 					sql.SQLStatment = dataSource;
-					sql.ParameterType = (componentType != "SQL" ? SQLParameterType.sptURLStyle : SQLParameterType.sptCCStyle);
+					sql.ParameterType = (componentType != "SQL" ? SQLParameterType.SQLParameterFromTable : SQLParameterType.SQLParameterFromSQL);
 					if (componentType == "SQL") {
 						CCCollection parameters_col = component.get_Collection("SQLParameters");
 
@@ -1224,21 +1224,21 @@ namespace HTMLReplacerNamespace
 		{
 			CCParameterTypes localccParameterTypes = ccType;
 			switch (localccParameterTypes) {
-				case CCParameterTypes.ptText:
+				case CCParameterTypes.CCText:
 					return "Text";
-				case CCParameterTypes.ptInteger:
+				case CCParameterTypes.CCInteger:
 					return "Integer";
-				case CCParameterTypes.ptFloat:
+				case CCParameterTypes.CCFloat:
 					return "Float";
-				case CCParameterTypes.ptSingle:
+				case CCParameterTypes.CCSingle:
 					return "Single";
-				case CCParameterTypes.ptDate:
-				case CCParameterTypes.ptDateTime:
-				case CCParameterTypes.ptTime:
+				case CCParameterTypes.CCDate:
+				case CCParameterTypes.CCDateTime:
+				case CCParameterTypes.CCTime:
 					return "Date";
-				case CCParameterTypes.ptBoolean:
+				case CCParameterTypes.CCBoolean:
 					return "Boolean";
-				case CCParameterTypes.ptMemo:
+				case CCParameterTypes.CCMemo:
 					return "Memo";
 				default:
 					return "Text";

@@ -414,7 +414,7 @@ namespace HTMLReplacerNamespace
                         }
                     }
 
-                    attrSource = Helpers.FormatDefaultValue(attrSource);
+                    attrSource = Helpers.FormatDefaultValue(attrSource, "", "");
 
                     menuItem.Attributes.Add(attribute.Key, attrSource);
                 }

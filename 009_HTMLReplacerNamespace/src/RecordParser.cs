@@ -35,7 +35,7 @@ namespace HTMLReplacerNamespace {
 
         // The COM components collection is 1-based, so the loop runs from 1 to Count inclusive.
         for(int i = 1; i <= _recordComponent.components.Count; i++) {
-          var child = _recordComponent.components[i];
+          var child = (CCComponent)_recordComponent.components[i];
           // Child positions are absolute, while the text starts at the record's startIdx.
           // Subtracting gives offsets into this text, e.g. record 100 and child 130..150 give
           // 30..50.
@@ -48,7 +48,7 @@ namespace HTMLReplacerNamespace {
               }
               default: {
                   var childStr = _componentStr.Substring(child.startIdx - startIdx, child.endIdx - child.startIdx);
-                  string parseResult = ControlParser.Parse(child, childStr, Helpers.GetComponentPage(_recordComponent), null, false);
+                  string parseResult = ControlParser.Parse(child, childStr, (CCComponent)Helpers.GetComponentPage(_recordComponent), null, false);
                   // Without record data, every placeholder is cleared instead of filled.
                   if(dbRecord.Count != 0) {
                     string fieldSource = child.getProperty("fieldSource");

@@ -476,7 +476,7 @@ namespace HTMLReplacerNamespace
                 return;
             }
             CCDB.IConnection connection =    null;
-            CCDB.IConnections connections =  Helpers.Project.connections;
+            CCDB.IConnections connections =  (CCDB.IConnections)Helpers.Project.connections;
             try
             {
                 // The connection name is put on the shared project object because Open reads it
@@ -551,7 +551,7 @@ namespace HTMLReplacerNamespace
             }
             // The statement is sent as interpolated text, so any value in it is already part of
             // the SQL string.
-            mySQL.ParameterType =           CCDB.SQLParameterType.spINTERPOLATED;
+            mySQL.ParameterType =           CCDB.SQLParameterType.SQLParameterFromSQL;
             mySQL.Prepare();
             mySQL.OpenSchemaDesign();
             mySQL.MoveFirst();

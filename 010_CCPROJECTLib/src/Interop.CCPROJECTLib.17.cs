@@ -83,6 +83,10 @@ namespace CCPROJECTLib
         event _ICCPageEvents_GetHTMLInterfaceEventHandler GetHTMLInterface;
     }
 
+    /// <summary>
+    /// Not declared in these files: rebuilt from its sink helper, with the IID its event provider
+    /// looks up; the DispIds follow the helper's order.
+    /// </summary>
     [ComImport, Guid("50894826-1570-44E4-9007-E7558A0FAA4A"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface _ICCFileSystemEvents
     {
@@ -126,6 +130,10 @@ namespace CCPROJECTLib
     public interface CCSThemeVariations : ICCSThemeVariations { }
     [ComImport, Guid("5B4F4D6A-25D6-4862-8FD7-CB23808A5DDF"), CoClass(typeof(CCSThemesClass))]
     public interface CCSThemes : ICCSThemes { }
+    /// <summary>
+    /// Not declared in these files: rebuilt from the members of CCBaseClass. Its IID is not
+    /// known here, so it is no ComImport interface.
+    /// </summary>
     [InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface ICCBase
     {
@@ -162,7 +170,6 @@ namespace CCPROJECTLib
         CCProject project { get; }
     }
 
-    [CoClass(typeof(CCBaseClass))]
     public interface CCBase : ICCBase { }
     [ComImport, Guid("A9AD0923-F372-4EF8-A852-7AC4C1B0C175"), CoClass(typeof(CCCollectionClass))]
     public interface CCCollection : ICCCollection { }
@@ -186,6 +193,10 @@ namespace CCPROJECTLib
     public interface ObjectCreator : IObjectCreator { }
     [ComImport, Guid("C17A5B49-87DE-4612-9157-B78CEA650834"), CoClass(typeof(ResLanguageClass))]
     public interface ResLanguage : IResLanguage { }
+    /// <summary>
+    /// Not declared in these files: rebuilt from the members of ResTranslationsClass. Its IID is not
+    /// known here, so it is no ComImport interface.
+    /// </summary>
     [InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface IResTranslations
     {
@@ -204,7 +215,6 @@ namespace CCPROJECTLib
         ResTranslation get_ItemByKey([In, MarshalAs(UnmanagedType.BStr)] string sKey);
     }
 
-    [CoClass(typeof(ResTranslationsClass))]
     public interface ResTranslations : IResTranslations { }
     [ComImport, Guid("919E467E-5519-465E-8E02-A42CF848E59A"), CoClass(typeof(ResourcesClass))]
     public interface Resources : IResources, IResourcesEvents_Event { }

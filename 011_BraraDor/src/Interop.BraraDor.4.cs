@@ -87,6 +87,10 @@ namespace BraraDor
         event _IDesignWindowEvents_OnExecCommandEventHandler OnExecCommand;
     }
 
+    /// <summary>
+    /// Not declared in these files: rebuilt from its sink helper, with the IID its event provider
+    /// looks up; the DispIds follow the helper's order.
+    /// </summary>
     [ComImport, Guid("7E940FD2-ECB0-4080-AA94-6B1719D14F53"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface _ICCSDiagramFileEvents
     {
@@ -97,6 +101,10 @@ namespace BraraDor
     {
     }
 
+    /// <summary>
+    /// Not declared in these files: rebuilt from its sink helper, with the IID its event provider
+    /// looks up; the DispIds follow the helper's order.
+    /// </summary>
     [ComImport, Guid("6F662F2D-5EA6-43E5-9616-8B763997D952"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface ICCSFilesEvents
     {
@@ -116,6 +124,10 @@ namespace BraraDor
         event ICCSFilesEvents_OnChangePathEventHandler OnChangePath;
     }
 
+    /// <summary>
+    /// Not declared in these files: rebuilt from its sink helper, with the IID its event provider
+    /// looks up; the DispIds follow the helper's order.
+    /// </summary>
     [ComImport, Guid("D6234310-A2A8-46D0-87B0-218C9C386304"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface _ICCSTemplateFileEvents
     {
@@ -126,6 +138,10 @@ namespace BraraDor
     {
     }
 
+    /// <summary>
+    /// Not declared in these files: rebuilt from its sink helper, with the IID its event provider
+    /// looks up; the DispIds follow the helper's order.
+    /// </summary>
     [ComImport, Guid("1E30A072-C205-4637-B8EF-44D3507193DD"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface _ICCSPageXMLFileEvents
     {
@@ -154,6 +170,10 @@ namespace BraraDor
     public interface CCSXMLFile : ICCSFile, ICCSFileEvents_Event { }
     [ComImport, Guid("E2EA18E0-1E64-4036-88F8-90B305D2A66F"), CoClass(typeof(CCToolBoxClass))]
     public interface CCToolBox : ICCToolBox { }
+    /// <summary>
+    /// Not declared in these files: rebuilt from the members of DatabaseClass. Its IID is not
+    /// known here, so it is no ComImport interface.
+    /// </summary>
     [InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface IDatabase
     {
@@ -166,7 +186,6 @@ namespace BraraDor
         string Name { [return: MarshalAs(UnmanagedType.BStr)] get; }
     }
 
-    [CoClass(typeof(DatabaseClass))]
     public interface Database : IDatabase { }
     [ComImport, Guid("12D90A59-DD1B-444C-BCF4-B03559A652C6"), CoClass(typeof(DesignWindowClass))]
     public interface DesignWindow : IDesignWindow, _IDesignWindowEvents_Event { }

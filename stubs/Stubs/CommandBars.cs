@@ -252,6 +252,7 @@ namespace XtremeCommandBars
                 var page = new TabPage(f.Text);
                 new TabControlItem(page) { Handle = f.Handle.ToInt32() };
                 f.TextChanged += (s, e) => page.Text = f.Text;
+                f.FormClosed += (s, e) => _tabs.TabPages.Remove(page);
                 _tabs.TabPages.Insert(NewTabPosition == XTPWorkspaceNewTabPosition.xtpWorkspaceNewTabLeftMost ? 0 : _tabs.TabCount, page);
             }
             foreach (TabPage page in _tabs.TabPages)

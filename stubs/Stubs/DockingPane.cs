@@ -20,20 +20,43 @@ namespace XtremeDockingPane
         public int Id { get; internal set; }
         public PaneOptions Options { get; set; }
 
-        /// <summary>The hosted window: setting it moves that window (a form is made a child) into the pane.</summary>
+        private Control _window;
+
+        /// <summary>The hosted window: setting it moves that window into the pane. A form is made a child; an MDI
+        /// parent form (which must stay top level) is kept borderless over the pane's area, following it.</summary>
         public int Handle
         {
-            get { return Panel.Controls.Count > 0 ? Panel.Controls[0].Handle.ToInt32() : 0; }
+            get { return _window?.Handle.ToInt32() ?? 0; }
             set
             {
                 Control window = Control.FromHandle((IntPtr)value);
                 if (window == null) return;
-                if (window is Form form) { form.TopLevel = false; form.FormBorderStyle = FormBorderStyle.None; }
+                _window = window;
+                var form = window as Form;
+                if (form != null && form.IsMdiContainer) { Float(form); return; }
+                if (form != null) { form.TopLevel = false; form.FormBorderStyle = FormBorderStyle.None; }
                 Panel.Controls.Clear();
                 window.Dock = DockStyle.Fill;
                 Panel.Controls.Add(window);
                 window.Show();
             }
+        }
+
+        private void Float(Form window)
+        {
+            window.FormBorderStyle = FormBorderStyle.None;
+            window.ShowInTaskbar = false;
+            window.StartPosition = FormStartPosition.Manual;
+            Form host = Panel.FindForm();
+            EventHandler place = (s, e) => { if (!window.IsDisposed) window.Bounds = Panel.RectangleToScreen(Panel.ClientRectangle); };
+            EventHandler show = (s, e) => { if (!window.IsDisposed) { window.Owner = host; place(s, e); window.Show(); } };
+            Panel.SizeChanged += place;
+            Panel.VisibleChanged += (s, e) => { if (!window.IsDisposed) window.Visible = Panel.Visible; };
+            if (host == null) return;
+            host.Move += place;
+            host.Resize += place;
+            host.FormClosed += (s, e) => window.Close();
+            if (host.Visible) show(host, EventArgs.Empty); else host.Shown += show;
         }
     }
 }

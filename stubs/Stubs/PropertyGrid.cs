@@ -207,19 +207,12 @@ namespace AxXtremePropertyGrid
                 RequestEdit?.Invoke(this, a);
                 e.Cancel = item == null || item.IsCategory || item.ReadOnly || (item.Flags & PropertyItemFlags.EditBox) == 0 || a.cancel;
             };
-            _view.CellValidating += (s, e) =>
-            {
-                PropertyGridItem item = ItemAt(e.RowIndex);
-                string text = Convert.ToString(e.FormattedValue);
-                if (_filling || e.ColumnIndex != 1 || item == null || !_view.IsCurrentCellInEditMode || text == Convert.ToString(item.Value)) return;
-                if (!Accept(item, text)) { _view.CancelEdit(); CancelEdit?.Invoke(this, new _DPropertyGridEvents_CancelEditEvent(item)); }
-            };
-            // Applied after the grid has left its edit, since ValueChanged handlers may rebuild the rows.
+            // Checked and applied after the grid has left its edit, since the edit events' handlers may rebuild the rows.
             _view.CellEndEdit += (s, e) =>
             {
                 PropertyGridItem item = ItemAt(e.RowIndex);
                 string text = Convert.ToString(_view.Rows[e.RowIndex].Cells[1].Value);
-                if (item != null && text != Convert.ToString(item.Value)) BeginInvoke((Action)(() => Apply(item, text)));
+                if (item != null && text != Convert.ToString(item.Value)) BeginInvoke((Action)(() => Commit(item, text)));
             };
             _view.CellContentClick += (s, e) => { if (e.ColumnIndex == 2) ButtonClick(ItemAt(e.RowIndex), e.RowIndex); };
             _view.SelectionChanged += (s, e) =>
@@ -380,6 +373,13 @@ namespace AxXtremePropertyGrid
             return !after.cancel;
         }
 
+        private void Commit(PropertyGridItem item, string text)
+        {
+            if (Accept(item, text)) { Apply(item, text); return; }
+            ShowValue(item);
+            CancelEdit?.Invoke(this, new _DPropertyGridEvents_CancelEditEvent(item));
+        }
+
         private void Apply(PropertyGridItem item, string text)
         {
             item.Value = text;
@@ -397,7 +397,7 @@ namespace AxXtremePropertyGrid
             if ((item.Flags & PropertyItemFlags.ComboButton) == 0) return;
             var menu = new ContextMenuStrip();
             foreach (PropertyGridItemConstraint c in item.Constraints)
-                menu.Items.Add(c.Caption, null, (s, e) => { if (Accept(item, ((ToolStripItem)s).Text)) Apply(item, ((ToolStripItem)s).Text); });
+                menu.Items.Add(c.Caption, null, (s, e) => Commit(item, ((ToolStripItem)s).Text));
             Rectangle cell = _view.GetCellDisplayRectangle(1, row, false);
             menu.Show(_view, new Point(cell.Left, cell.Bottom));
         }

@@ -398,7 +398,7 @@ namespace AxXtremeReportControl
         public ReportNavigator Navigator { get; }
         public ReportPaintManager PaintManager { get; }
         public ImageManagerIcons Icons { get; } = new ImageManagerIcons();
-        public bool EditOnClick { get; set; }
+        public bool EditOnClick { get; set; } = true;
         public bool ShowRowFocus { get; set; } = true;
         public bool EditMode => _view.IsCurrentCellInEditMode;
         public int hWnd => Handle.ToInt32();
@@ -444,9 +444,9 @@ namespace AxXtremeReportControl
             foreach (ReportRecord r in records) _rows.List.Add(new ReportRow { Index = _rows.List.Count, Record = r });
             _view.Rows.Clear();
             _view.RowCount = _rows.Count;
-            _filling--;
             ReportRow again = _rows.List.Find(r => r.Record == focused);
             if (again != null) MoveTo(again.Index, null);
+            _filling--;
             _view.Invalidate();
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for the host's SQL creator type library (SQLCREATORLib): builds a component's SELECT statement
-// from its XML (data source or join tables, Fields, TableParameters with design-time values, orderBy).
+// from its XML (dataSource or JoinTables/JoinLinks, Fields, TableParameters with design-time values, orderBy);
+// a collection is either a plural element holding the items or the item elements themselves.
 using System;
 using System.Collections.Generic;
 using System.Xml;
@@ -33,12 +34,12 @@ namespace SQLCREATORLib
                 root = doc.DocumentElement;
             }
             var tables = new List<string>();
-            foreach (XmlElement t in root.SelectNodes("JoinTables/*"))
+            foreach (XmlElement t in Items(root, "JoinTable"))
                 if (!tables.Contains(t.GetAttribute("tableName"))) tables.Add(t.GetAttribute("tableName"));
             if (tables.Count == 0) tables.Add(root.GetAttribute("dataSource"));
 
             var fields = new List<string>();
-            foreach (XmlElement f in root.SelectNodes("Fields/*"))
+            foreach (XmlElement f in Items(root, "Field"))
             {
                 string name = f.GetAttribute("fieldName");
                 if (tables.Count > 1 && f.HasAttribute("tableName")) name = f.GetAttribute("tableName") + "." + name;
@@ -48,10 +49,10 @@ namespace SQLCREATORLib
             string sql = "SELECT " + (fields.Count > 0 ? string.Join(", ", fields) : "*") + " FROM " + string.Join(", ", tables);
 
             var where = new List<string>();
-            foreach (XmlElement l in root.SelectNodes("JoinLinks/*"))
+            foreach (XmlElement l in Items(root, "JoinLink"))
                 where.Add(l.GetAttribute("tableLeft") + "." + l.GetAttribute("fieldLeft") + " = " + l.GetAttribute("tableRight") + "." + l.GetAttribute("fieldRight"));
             string cond = "";
-            foreach (XmlElement p in root.SelectNodes("TableParameters/*"))
+            foreach (XmlElement p in Items(root, "TableParameter"))
             {
                 string c = Condition(p);
                 if (c == null) continue;
@@ -63,6 +64,18 @@ namespace SQLCREATORLib
             if (where.Count > 0) sql += " WHERE " + string.Join(" AND ", where);
             if (root.GetAttribute("orderBy").Length > 0) sql += " ORDER BY " + root.GetAttribute("orderBy");
             return sql;
+        }
+
+        /// <summary>The elements of a collection: children named like its item, or the children of its plural element.</summary>
+        private static IEnumerable<XmlElement> Items(XmlElement root, string item)
+        {
+            foreach (XmlNode n in root.ChildNodes)
+            {
+                if (!(n is XmlElement e)) continue;
+                if (string.Equals(e.Name, item, StringComparison.OrdinalIgnoreCase)) yield return e;
+                else if (string.Equals(e.Name, item + "s", StringComparison.OrdinalIgnoreCase))
+                    foreach (XmlNode c in e.ChildNodes) if (c is XmlElement ce) yield return ce;
+            }
         }
 
         // A parameter without a design-time value has nothing to compare with, so it is left out.

@@ -138,15 +138,7 @@ namespace AxXtremeSuiteControls
         public TabControlItem Item(int index) => index >= 0 && index < _tabs.TabCount ? (TabControlItem)_tabs.TabPages[index].Tag : null;
         public TabControlItem Selected => (TabControlItem)_tabs.SelectedTab?.Tag;
 
-        public int SelectedItem
-        {
-            get { return _tabs.SelectedIndex; }
-            set
-            {
-                if (_tabs.SelectedIndex == value && value >= 0) SelectedChanged?.Invoke(this, new _DTabControlEvents_SelectedChangedEvent(Selected));
-                else _tabs.SelectedIndex = value;
-            }
-        }
+        public int SelectedItem { get { return _tabs.SelectedIndex; } set { _tabs.SelectedIndex = value; } }
 
         public TabControlItem InsertItem(int index, string caption, int hWnd, int image)
         {

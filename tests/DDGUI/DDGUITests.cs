@@ -68,7 +68,7 @@ namespace BackEnd.Tests
         private static List<string> Column(frmDocument document, string key)
         {
             AxXtremeReportControl.AxReportControl report = document.ReportControl;
-            int column = Enumerable.Range(0, report.Columns.Count).First(i => key.Equals(report.Columns[i].Tag));
+            int column = Enumerable.Range(0, report.Columns.Count).First(i => key == (report.Columns[i].Tag as ColumnTag)?.name);
             return report.Records.Cast<XtremeReportControl.ReportRecord>().Select(r => Convert.ToString(r[column].Value)).ToList();
         }
 

@@ -19,7 +19,7 @@ namespace BackEnd.Tests
             var project = TestProject.Load("<application><project path=\"t.ccs\">" + TestProject.Connections
                 + "<page name=\"p\" path=\"p.html\" start=\"0\" end=\"" + template.Length + "\">" + components + "</page>" + otherPages
                 + "</project></application>", new[] { "p.html", template }.Concat(files).ToArray());
-            return replacer.GetPageHTML(project.Page("p"));
+            var h = replacer.GetPageHTML(project.Page("p")); System.IO.File.AppendAllText("/tmp/h009t/out.txt", h + "\n--W:" + replacer.GetWarningMessage() + "\n--E:" + replacer.GetErrorMessage() + "\n=====\n"); return h;
         }
 
         [Fact]
@@ -30,8 +30,8 @@ namespace BackEnd.Tests
                 + "{Header}<input name=\"{TextBox1_Name}\" value=\"{TextBox1}\"></body></html>";
             string header = "<b>{Title}</b>";
             string html = Page(new HTMLReplacer(), t,
-                "<component type=\"Panel\" name=\"Panel1\"" + At(t, "<!-- BEGIN Panel", "Panel1 -->") + "><component type=\"Label\" name=\"Label1\" defaultValue=\"Hello\"" + At(t, "{Label1}", "}") + "/></component>"
-                + "<component type=\"Menu\" name=\"Menu1\" menuSourceType=\"Static\"" + At(t, "<!-- BEGIN Menu", "Menu1 -->") + "><component type=\"Link\" name=\"Link1\"" + At(t, "<a ", "</a>") + "/>"
+                "<component type=\"Panel\" name=\"Panel1\"" + At(t, "<!-- BEGIN Panel", "END Panel Panel1 -->") + "><component type=\"Label\" name=\"Label1\" defaultValue=\"Hello\"" + At(t, "{Label1}", "}") + "/></component>"
+                + "<component type=\"Menu\" name=\"Menu1\" menuSourceType=\"Static\"" + At(t, "<!-- BEGIN Menu", "END Menu Menu1 -->") + "><component type=\"Link\" name=\"Link1\"" + At(t, "<a ", "</a>") + "/>"
                 + "<menuItem name=\"m1\" caption=\"Home\" url=\"home.html\"/></component>"
                 + "<component type=\"IncludePage\" name=\"Header\" page=\"header.html\"" + At(t, "{Header}", "}") + "/>"
                 + "<component type=\"TextBox\" name=\"TextBox1\" defaultValue=\"abc\"" + At(t, "<input", ">") + "/>",
@@ -48,9 +48,9 @@ namespace BackEnd.Tests
             string t = "<!-- BEGIN Grid g --><table><!-- BEGIN Row --><tr><td>{name}</td></tr><!-- END Row --></table><!-- END Grid g -->"
                 + "<!-- BEGIN Record r --><input value=\"{email}\"><!-- END Record r -->";
             string html = Page(new HTMLReplacer(), t,
-                "<component type=\"Grid\" name=\"g\" connection=\"Pg\" sourceType=\"SQL\" dataSource=\"SELECT name FROM customers ORDER BY customer_id\"" + At(t, "<!-- BEGIN Grid", "g -->")
+                "<component type=\"Grid\" name=\"g\" connection=\"Pg\" sourceType=\"SQL\" dataSource=\"SELECT name FROM customers ORDER BY customer_id\"" + At(t, "<!-- BEGIN Grid", "END Grid g -->")
                 + "><component type=\"Label\" name=\"name\" fieldSource=\"name\"" + At(t, "{name}", "}") + "/></component>"
-                + "<component type=\"Record\" name=\"r\" connection=\"Pg\" sourceType=\"SQL\" dataSource=\"SELECT email FROM customers WHERE customer_id = 1\"" + At(t, "<!-- BEGIN Record", "r -->")
+                + "<component type=\"Record\" name=\"r\" connection=\"Pg\" sourceType=\"SQL\" dataSource=\"SELECT email FROM customers WHERE customer_id = 1\"" + At(t, "<!-- BEGIN Record", "END Record r -->")
                 + "><component type=\"Label\" name=\"email\" fieldSource=\"email\"" + At(t, "{email}", "}") + "/></component>");
 
             Assert.Equal("<table><tr><td>Alice</td></tr><tr><td>Bob</td></tr><tr><td>Carol</td></tr></table><input value=\"alice@example.org\">", html);
@@ -63,8 +63,8 @@ namespace BackEnd.Tests
                 + "<!-- BEGIN Record r --><input value=\"{email}\"><!-- END Record r -->";
             var replacer = new HTMLReplacer();
             string html = Page(replacer, t,
-                "<component type=\"Grid\" name=\"g\" connection=\"Nope\" sourceType=\"SQL\" dataSource=\"SELECT name FROM customers\"" + At(t, "<!-- BEGIN Grid", "g -->") + "/>"
-                + "<component type=\"Record\" name=\"r\" connection=\"Pg\" sourceType=\"Procedure\" dataSource=\"no_such_procedure\"" + At(t, "<!-- BEGIN Record", "r -->") + "/>");
+                "<component type=\"Grid\" name=\"g\" connection=\"Nope\" sourceType=\"SQL\" dataSource=\"SELECT name FROM customers\"" + At(t, "<!-- BEGIN Grid", "END Grid g -->") + "/>"
+                + "<component type=\"Record\" name=\"r\" connection=\"Pg\" sourceType=\"Procedure\" dataSource=\"no_such_procedure\"" + At(t, "<!-- BEGIN Record", "END Record r -->") + "/>");
 
             Assert.Equal("<table><tr><td>name</td></tr></table><input value=\"{email}\">", html);
             Assert.Equal("Unable to open connection 'Nope'.", replacer.GetWarningMessage());

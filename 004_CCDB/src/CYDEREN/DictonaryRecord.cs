@@ -1,3 +1,5 @@
+using CCDB;
+
 namespace CYDEREN
 {
     /// <summary>

@@ -9,23 +9,23 @@ namespace CCDB.ConvertingTools
         {
             switch (t)
             {
-                case ElrinexSimpleTypes.DbSmallInt:
+                case ElrinexSimpleTypes.CCInteger:
                     return CCParameterTypes.CCInteger;
-                case ElrinexSimpleTypes.DbReal:
+                case ElrinexSimpleTypes.CCFloat:
                     return CCParameterTypes.CCFloat;
-                case ElrinexSimpleTypes.DbString:
+                case ElrinexSimpleTypes.CCText:
                     return CCParameterTypes.CCText;
-                case ElrinexSimpleTypes.DbDateTime:
+                case ElrinexSimpleTypes.CCDateTime:
                     return CCParameterTypes.CCDateTime;
-                case ElrinexSimpleTypes.DbMemo:
+                case ElrinexSimpleTypes.CCMemo:
                     return CCParameterTypes.CCMemo;
-                case ElrinexSimpleTypes.DbBoolean:
+                case ElrinexSimpleTypes.CCBoolean:
                     return CCParameterTypes.CCBoolean;
-                case ElrinexSimpleTypes.DbSingle:
+                case ElrinexSimpleTypes.CCSingle:
                     return CCParameterTypes.CCSingle;
-                case ElrinexSimpleTypes.DbDate:
+                case ElrinexSimpleTypes.CCDate:
                     return CCParameterTypes.CCDate;
-                case ElrinexSimpleTypes.DbTime:
+                case ElrinexSimpleTypes.CCTime:
                     return CCParameterTypes.CCTime;
                 default:
                     return CCParameterTypes.CCMemo;
@@ -36,164 +36,164 @@ namespace CCDB.ConvertingTools
         {
             switch (t)
             {
-                case ElrinexProcParamTypes.DbInteger:
+                case ElrinexProcParamTypes.BigInt:
                     return CCParameterTypes.CCInteger;
-                case ElrinexProcParamTypes.DbBoolean:
+                case ElrinexProcParamTypes.Bit:
                     return CCParameterTypes.CCBoolean;
-                case ElrinexProcParamTypes.DbChar:
+                case ElrinexProcParamTypes.Char:
                     return CCParameterTypes.CCText;
-                case ElrinexProcParamTypes.DbDateTime:
+                case ElrinexProcParamTypes.DateTime:
                     return CCParameterTypes.CCDateTime;
-                case ElrinexProcParamTypes.DbDecimal:
+                case ElrinexProcParamTypes.Decimal:
                     return CCParameterTypes.CCFloat;
-                case ElrinexProcParamTypes.DbNumeric:
+                case ElrinexProcParamTypes.Numeric:
                     return CCParameterTypes.CCInteger;
-                case ElrinexProcParamTypes.DbDouble:
+                case ElrinexProcParamTypes.Double:
                     return CCParameterTypes.CCFloat;
-                case ElrinexProcParamTypes.DbInt32:
+                case ElrinexProcParamTypes.Int:
                     return CCParameterTypes.CCInteger;
-                case ElrinexProcParamTypes.DbImage:
+                case ElrinexProcParamTypes.NChar:
                     return CCParameterTypes.CCText;
-                case ElrinexProcParamTypes.DbMemo:
+                case ElrinexProcParamTypes.NVarChar:
                     return CCParameterTypes.CCText;
-                case ElrinexProcParamTypes.DbNText:
+                case ElrinexProcParamTypes.NText:
                     return CCParameterTypes.CCText;
-                case ElrinexProcParamTypes.DbSingle:
+                case ElrinexProcParamTypes.Real:
                     return CCParameterTypes.CCSingle;
-                case ElrinexProcParamTypes.DbSmallDateTime:
+                case ElrinexProcParamTypes.SmallDateTime:
                     return CCParameterTypes.CCDateTime;
-                case ElrinexProcParamTypes.DbInt16:
+                case ElrinexProcParamTypes.SmallInt:
                     return CCParameterTypes.CCInteger;
-                case ElrinexProcParamTypes.DbString:
+                case ElrinexProcParamTypes.VarChar:
                     return CCParameterTypes.CCText;
-                case ElrinexProcParamTypes.DbTime:
+                case ElrinexProcParamTypes.Time:
                     return CCParameterTypes.CCTime;
-                case ElrinexProcParamTypes.DbSByte:
+                case ElrinexProcParamTypes.TinyInt:
                     return CCParameterTypes.CCInteger;
-                case ElrinexProcParamTypes.DbText:
+                case ElrinexProcParamTypes.Text:
                     return CCParameterTypes.CCText;
-                case ElrinexProcParamTypes.DbDate:
+                case ElrinexProcParamTypes.Date:
                     return CCParameterTypes.CCDate;
-                case ElrinexProcParamTypes.DbTimeStamp:
+                case ElrinexProcParamTypes.Timestamp:
                     return CCParameterTypes.CCTime;
-                case ElrinexProcParamTypes.DbBLOB:
+                case ElrinexProcParamTypes.RecordSet:
                     return CCParameterTypes.CCMemo;
                 default:
                     return CCParameterTypes.CCMemo;
             }
         }
 
-        public static OleDbTypes ToOleDbTypes(System.Data.DbType t)
+        public static DBTYPEENUM ToOleDbTypes(System.Data.DbType t)
         {
             switch (t)
             {
                 case System.Data.DbType.AnsiString:
-                    return OleDbTypes.DBTYPE_STR;
+                    return DBTYPEENUM.DBTYPE_STR;
                 case System.Data.DbType.AnsiStringFixedLength:
-                    return OleDbTypes.DBTYPE_STR;
+                    return DBTYPEENUM.DBTYPE_STR;
                 case System.Data.DbType.Binary:
-                    return OleDbTypes.DBTYPE_ARRAY;
+                    return DBTYPEENUM.DBTYPE_ARRAY;
                 case System.Data.DbType.Boolean:
-                    return OleDbTypes.DBTYPE_BOOL;
+                    return DBTYPEENUM.DBTYPE_BOOL;
                 case System.Data.DbType.Byte:
-                    return OleDbTypes.DBTYPE_UI1;
+                    return DBTYPEENUM.DBTYPE_UI1;
                 case System.Data.DbType.Currency:
-                    return OleDbTypes.DBTYPE_DECIMAL;
+                    return DBTYPEENUM.DBTYPE_DECIMAL;
                 case System.Data.DbType.Date:
-                    return OleDbTypes.DBTYPE_DATE;
+                    return DBTYPEENUM.DBTYPE_DATE;
                 case System.Data.DbType.DateTime:
-                    return OleDbTypes.DBTYPE_DATE;
+                    return DBTYPEENUM.DBTYPE_DATE;
                 case System.Data.DbType.DateTime2:
-                    return OleDbTypes.DBTYPE_DATE;
+                    return DBTYPEENUM.DBTYPE_DATE;
                 case System.Data.DbType.DateTimeOffset:
-                    return OleDbTypes.DBTYPE_DATE;
+                    return DBTYPEENUM.DBTYPE_DATE;
                 case System.Data.DbType.Decimal:
-                    return OleDbTypes.DBTYPE_DECIMAL;
+                    return DBTYPEENUM.DBTYPE_DECIMAL;
                 case System.Data.DbType.Double:
-                    return OleDbTypes.DBTYPE_R8;
+                    return DBTYPEENUM.DBTYPE_R8;
                 case System.Data.DbType.Guid:
-                    return OleDbTypes.DBTYPE_GUID;
+                    return DBTYPEENUM.DBTYPE_GUID;
                 case System.Data.DbType.Int16:
-                    return OleDbTypes.DBTYPE_I2;
+                    return DBTYPEENUM.DBTYPE_I2;
                 case System.Data.DbType.Int32:
-                    return OleDbTypes.DBTYPE_I4;
+                    return DBTYPEENUM.DBTYPE_I4;
                 case System.Data.DbType.Int64:
-                    return OleDbTypes.DBTYPE_I8;
+                    return DBTYPEENUM.DBTYPE_I8;
                 case System.Data.DbType.Object:
-                    return OleDbTypes.DBTYPE_VARIANT;
+                    return DBTYPEENUM.DBTYPE_VARIANT;
                 case System.Data.DbType.SByte:
-                    return OleDbTypes.DBTYPE_I1;
+                    return DBTYPEENUM.DBTYPE_I1;
                 case System.Data.DbType.Single:
-                    return OleDbTypes.DBTYPE_R4;
+                    return DBTYPEENUM.DBTYPE_R4;
                 case System.Data.DbType.String:
-                    return OleDbTypes.DBTYPE_BSTR;
+                    return DBTYPEENUM.DBTYPE_BSTR;
                 case System.Data.DbType.StringFixedLength:
-                    return OleDbTypes.DBTYPE_BSTR;
+                    return DBTYPEENUM.DBTYPE_BSTR;
                 case System.Data.DbType.Time:
-                    return OleDbTypes.DBTYPE_DBTIME;
+                    return DBTYPEENUM.DBTYPE_DBTIME;
                 case System.Data.DbType.UInt16:
-                    return OleDbTypes.DBTYPE_UI2;
+                    return DBTYPEENUM.DBTYPE_UI2;
                 case System.Data.DbType.UInt32:
-                    return OleDbTypes.DBTYPE_UI4;
+                    return DBTYPEENUM.DBTYPE_UI4;
                 case System.Data.DbType.UInt64:
-                    return OleDbTypes.DBTYPE_UI8;
+                    return DBTYPEENUM.DBTYPE_UI8;
                 case System.Data.DbType.VarNumeric:
-                    return OleDbTypes.DBTYPE_NUMERIC;
+                    return DBTYPEENUM.DBTYPE_NUMERIC;
                 case System.Data.DbType.Xml:
-                    return OleDbTypes.DBTYPE_VARIANT;
+                    return DBTYPEENUM.DBTYPE_VARIANT;
                 default:
-                    return OleDbTypes.DBTYPE_VARIANT;
+                    return DBTYPEENUM.DBTYPE_VARIANT;
             }            
         }
 
-        public static OleDbTypes ToOleDbTypes(ElrinexProcParamTypes t)
+        public static DBTYPEENUM ToOleDbTypes(ElrinexProcParamTypes t)
         {
             switch (t)
             {
-                case ElrinexProcParamTypes.DbInteger:
-                    return OleDbTypes.DBTYPE_I8;
-                case ElrinexProcParamTypes.DbBoolean:
-                    return OleDbTypes.DBTYPE_BOOL;
-                case ElrinexProcParamTypes.DbChar:
-                    return OleDbTypes.DBTYPE_STR;
-                case ElrinexProcParamTypes.DbDateTime:
-                    return OleDbTypes.DBTYPE_DBTIMESTAMP;
-                case ElrinexProcParamTypes.DbDecimal:
-                    return OleDbTypes.DBTYPE_DECIMAL;
-                case ElrinexProcParamTypes.DbNumeric:
-                    return OleDbTypes.DBTYPE_NUMERIC;
-                case ElrinexProcParamTypes.DbDouble:
-                    return OleDbTypes.DBTYPE_R8;
-                case ElrinexProcParamTypes.DbInt32:
-                    return OleDbTypes.DBTYPE_I4;
-                case ElrinexProcParamTypes.DbImage:
-                    return OleDbTypes.DBTYPE_BSTR;
-                case ElrinexProcParamTypes.DbMemo:
-                    return OleDbTypes.DBTYPE_BSTR;
-                case ElrinexProcParamTypes.DbNText:
-                    return OleDbTypes.DBTYPE_BSTR;
-                case ElrinexProcParamTypes.DbSingle:
-                    return OleDbTypes.DBTYPE_R4;
-                case ElrinexProcParamTypes.DbSmallDateTime:
-                    return OleDbTypes.DBTYPE_DBTIMESTAMP;
-                case ElrinexProcParamTypes.DbInt16:
-                    return OleDbTypes.DBTYPE_I2;
-                case ElrinexProcParamTypes.DbString:
-                    return OleDbTypes.DBTYPE_BSTR;
-                case ElrinexProcParamTypes.DbTime:
-                    return OleDbTypes.DBTYPE_DBTIME;
-                case ElrinexProcParamTypes.DbSByte:
-                    return OleDbTypes.DBTYPE_I1;
-                case ElrinexProcParamTypes.DbText:
-                    return OleDbTypes.DBTYPE_BSTR;
-                case ElrinexProcParamTypes.DbDate:
-                    return OleDbTypes.DBTYPE_DATE;
-                case ElrinexProcParamTypes.DbTimeStamp:
-                    return OleDbTypes.DBTYPE_DBTIME;
-                case ElrinexProcParamTypes.DbBLOB:
-                    return OleDbTypes.DBTYPE_VARIANT;
+                case ElrinexProcParamTypes.BigInt:
+                    return DBTYPEENUM.DBTYPE_I8;
+                case ElrinexProcParamTypes.Bit:
+                    return DBTYPEENUM.DBTYPE_BOOL;
+                case ElrinexProcParamTypes.Char:
+                    return DBTYPEENUM.DBTYPE_STR;
+                case ElrinexProcParamTypes.DateTime:
+                    return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
+                case ElrinexProcParamTypes.Decimal:
+                    return DBTYPEENUM.DBTYPE_DECIMAL;
+                case ElrinexProcParamTypes.Numeric:
+                    return DBTYPEENUM.DBTYPE_NUMERIC;
+                case ElrinexProcParamTypes.Double:
+                    return DBTYPEENUM.DBTYPE_R8;
+                case ElrinexProcParamTypes.Int:
+                    return DBTYPEENUM.DBTYPE_I4;
+                case ElrinexProcParamTypes.NChar:
+                    return DBTYPEENUM.DBTYPE_BSTR;
+                case ElrinexProcParamTypes.NVarChar:
+                    return DBTYPEENUM.DBTYPE_BSTR;
+                case ElrinexProcParamTypes.NText:
+                    return DBTYPEENUM.DBTYPE_BSTR;
+                case ElrinexProcParamTypes.Real:
+                    return DBTYPEENUM.DBTYPE_R4;
+                case ElrinexProcParamTypes.SmallDateTime:
+                    return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
+                case ElrinexProcParamTypes.SmallInt:
+                    return DBTYPEENUM.DBTYPE_I2;
+                case ElrinexProcParamTypes.VarChar:
+                    return DBTYPEENUM.DBTYPE_BSTR;
+                case ElrinexProcParamTypes.Time:
+                    return DBTYPEENUM.DBTYPE_DBTIME;
+                case ElrinexProcParamTypes.TinyInt:
+                    return DBTYPEENUM.DBTYPE_I1;
+                case ElrinexProcParamTypes.Text:
+                    return DBTYPEENUM.DBTYPE_BSTR;
+                case ElrinexProcParamTypes.Date:
+                    return DBTYPEENUM.DBTYPE_DATE;
+                case ElrinexProcParamTypes.Timestamp:
+                    return DBTYPEENUM.DBTYPE_DBTIME;
+                case ElrinexProcParamTypes.RecordSet:
+                    return DBTYPEENUM.DBTYPE_VARIANT;
                 default:
-                    return OleDbTypes.DBTYPE_VARIANT;
+                    return DBTYPEENUM.DBTYPE_VARIANT;
             }
         }
 

@@ -172,7 +172,7 @@ namespace DD.GUI.CcsOM
 
             try
             {
-                this.connection.OpenSchema(CCDB.OpenSchemaType.opnsch_Catalogs);
+                this.connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaCatalogs);
             }
             catch (Exception ex)
             {
@@ -199,7 +199,7 @@ namespace DD.GUI.CcsOM
             {
                 // Schemas are read from the connection after opening the catalogs schema, not the
                 // schemas schema, so this list depends on what that call fills in.
-                this.connection.OpenSchema(CCDB.OpenSchemaType.opnsch_Catalogs);
+                this.connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaCatalogs);
             }
             catch (Exception ex)
             {
@@ -240,7 +240,7 @@ namespace DD.GUI.CcsOM
             {
                 this.connection.UseDelimiters = this.useDelimiters;
 
-                this.connection.OpenSchema(CCDB.OpenSchemaType.opnsch_Tables);
+                this.connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaTables);
 
                 // The collection is cleared only after OpenSchema succeeds, so an exception from
                 // OpenSchema reaches the catch block, which clears it anyway; on any failure the
@@ -451,7 +451,7 @@ namespace DD.GUI.CcsOM
 
             try
             {
-                connection.OpenSchema(CCDB.OpenSchemaType.opnsch_Tables);
+                connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaTables);
 
                 for (int nIndex = 0; nIndex < this.connection.Tables.Count; ++nIndex)
                 {
@@ -522,7 +522,7 @@ namespace DD.GUI.CcsOM
 
             try
             {
-                this.connection.OpenSchema(CCDB.OpenSchemaType.opnsch_Catalogs);
+                this.connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaCatalogs);
             }
             catch (Exception ex)
             {
@@ -542,7 +542,7 @@ namespace DD.GUI.CcsOM
 
             try
             {
-                connection.OpenSchema(CCDB.OpenSchemaType.opnsch_Schemas);
+                connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaSchematas);
             }
             catch (Exception ex)
             {
@@ -562,7 +562,7 @@ namespace DD.GUI.CcsOM
 
             try
             {
-                this.connection.OpenSchema(CCDB.OpenSchemaType.opnsch_Tables);
+                this.connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaTables);
             }
             catch (Exception ex)
             {
@@ -686,7 +686,7 @@ namespace DD.GUI.CcsOM
                 this.connection.Schema = schema != null ? schema : tmpSchema;
                 this.connection.UseDelimiters = this.useDelimiters;
 
-                this.connection.OpenSchema(CCDB.OpenSchemaType.opnsch_Tables);
+                this.connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaTables);
 
                 for (int nTableIndex = 0; nTableIndex < this.connection.Tables.Count; ++nTableIndex)
                 {
@@ -810,7 +810,7 @@ namespace DD.GUI.CcsOM
 
             try
             {
-                connection.OpenSchema(CCDB.OpenSchemaType.opnsch_Catalogs);
+                connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaCatalogs);
             }
             catch (Exception ex)
             {
@@ -975,28 +975,28 @@ namespace DD.GUI.CcsOM
                         controlSize = 50;
                         switch (col1.SimpleType)
                         {
-                            case CCDB.CCParameterTypes.ccBinary:
+                            case CCDB.CCParameterTypes.CCInteger:
                                 if (col1.NumericPrecision <= 50) controlSize = col1.NumericPrecision;
                                 break;
 
-                            case CCDB.CCParameterTypes.ccDecimal:
-                            case CCDB.CCParameterTypes.ccNumeric:
+                            case CCDB.CCParameterTypes.CCFloat:
+                            case CCDB.CCParameterTypes.CCSingle:
                                 if (col1.NumericPrecision + col1.NumericScale <= 50)
                                     controlSize = col1.NumericPrecision + col1.NumericScale;
                                 break;
 
-                            case CCDB.CCParameterTypes.ccChar:
-                            case CCDB.CCParameterTypes.ccBlob:
+                            case CCDB.CCParameterTypes.CCText:
+                            case CCDB.CCParameterTypes.CCMemo:
                                 if (col1.MaxLength <= 50) controlSize = col1.MaxLength;
                                 break;
 
-                            case CCDB.CCParameterTypes.ccDate:
-                            case CCDB.CCParameterTypes.ccTime:
-                            case CCDB.CCParameterTypes.ccTimestamp:
+                            case CCDB.CCParameterTypes.CCDate:
+                            case CCDB.CCParameterTypes.CCTime:
+                            case CCDB.CCParameterTypes.CCDateTime:
                                 if (col1.DateTimePrecision <= 50) controlSize = col1.DateTimePrecision;
                                 break;
 
-                            case CCDB.CCParameterTypes.ccBoolean:
+                            case CCDB.CCParameterTypes.CCBoolean:
                                 controlSize = 1;
                                 break;
                         }
@@ -1144,7 +1144,7 @@ namespace DD.GUI.CcsOM
                 this.connection.Schema = string.Equals(CcdbConnection.Undefined, path[1]) ? null : path[1];
                 this.connection.UseDelimiters = this.useDelimiters;
 
-                this.connection.OpenSchema(CCDB.OpenSchemaType.opnsch_Tables);
+                this.connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaTables);
 
                 CCDB.IDefTable dbTable = null;
 
@@ -1287,33 +1287,33 @@ namespace DD.GUI.CcsOM
             string nType = "Text";
             switch (ccType)
             {
-                case CCDB.CCParameterTypes.ccChar:
+                case CCDB.CCParameterTypes.CCText:
                     nType = "Text";
                     break;
 
-                case CCDB.CCParameterTypes.ccBinary:
+                case CCDB.CCParameterTypes.CCInteger:
                     nType = "Integer";
                     break;
 
-                case CCDB.CCParameterTypes.ccDecimal:
+                case CCDB.CCParameterTypes.CCFloat:
                     nType = "Float";
                     break;
 
-                case CCDB.CCParameterTypes.ccNumeric:
+                case CCDB.CCParameterTypes.CCSingle:
                     nType = "Single";
                     break;
 
-                case CCDB.CCParameterTypes.ccDate:
-                case CCDB.CCParameterTypes.ccTimestamp:
-                case CCDB.CCParameterTypes.ccTime:
+                case CCDB.CCParameterTypes.CCDate:
+                case CCDB.CCParameterTypes.CCDateTime:
+                case CCDB.CCParameterTypes.CCTime:
                     nType = "Date";
                     break;
 
-                case CCDB.CCParameterTypes.ccBoolean:
+                case CCDB.CCParameterTypes.CCBoolean:
                     nType = "Boolean";
                     break;
 
-                case CCDB.CCParameterTypes.ccBlob:
+                case CCDB.CCParameterTypes.CCMemo:
                     nType = "Memo";
                     break;
             }
@@ -1441,7 +1441,7 @@ namespace DD.GUI.CcsOM
                 newRecord.SchemaName = schemaName;
                 newRecord.TableName = tableName;
                 newRecord.ColumnName = field.Name;
-                newRecord.DbType = field.SimpleType;
+                newRecord.DbType = (CcdbDataTypes)field.SimpleType;
                 // Any nonzero value of IsPrimaryKey counts as part of the primary key.
                 newRecord.IsPrimary = (field.IsPrimaryKey == 0 ? false : true);
 

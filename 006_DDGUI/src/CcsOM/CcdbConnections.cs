@@ -155,7 +155,9 @@ namespace DD.GUI.CcsOM
             if (schemaIsOpend) return;
 
             // read schema, read tables
-            connection.OpenSchema(CCDB.OpenSchemaType.ALLCONTENT);
+            connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaCatalogs);
+            connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaSchematas);
+            connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaTables);
 
             // The connection holds schemas for all catalogs, so only those whose catalog name
             // equals this catalog's name become children.

@@ -55,7 +55,7 @@ namespace DD.GUI.CcsOM
             }
             // Loads every table of the connection, but only tables whose catalog and schema both
             // equal this schema's become children.
-            connection.OpenSchema(CCDB.OpenSchemaType.ccsOpenSchemaTables);
+            connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaTables);
             for (int i = 0; i < connection.Tables.Count; i++)
             {
                 CCDB.IDBObject obj = connection.Tables[i];

@@ -44,7 +44,7 @@ namespace DD.GUI.Dialogs
         private XtremeCommandBars.CommandBarControl btnDelete;
         private XtremeCommandBars.CommandBarControl btnMoveDown;
         private XtremeCommandBars.CommandBarControl btnMoveUp;
-        private CCPROJECTLib.CCProject _project;
+        private CCPROJECTLib.ICCProject _project;
         private readonly PropertyGridGlobalSettings _gridGlobalSettings;
         private readonly XtremeCommandBars.CommandBarsGlobalSettings _commandBarsSettings;
         public bool HelpButtonUsed = false;
@@ -141,7 +141,7 @@ namespace DD.GUI.Dialogs
             _mnuItemAddAction.Text = _OMWrapper.Translations.GetString("CM_ADD_ACTION");
             _mnuItemRemoveAction.Text = _OMWrapper.Translations.GetString("CM_REMOVE_ACTION");
 
-            _project = (CCPROJECTLib.CCProject)_OMWrapper.GetProjectObject();
+            _project = (CCPROJECTLib.ICCProject)_OMWrapper.GetProjectObject();
             _axCCEditor.SetCodeCharge(_project);
             _axCCEditor.Visible = false;
 
@@ -531,7 +531,7 @@ namespace DD.GUI.Dialogs
             _propertyGrid.Visible = true;
 
             _axCCEditor.Visible = false;
-            _propertyGrid.PropertySort = PropertySort.xtpSortCategorized;
+            _propertyGrid.PropertySort = XtremePropertyGrid.PropertySort.xtpSortCategorized;
             _gridCategory.Hidden = true;
             _axCCEditor.Clean();
 
@@ -794,7 +794,7 @@ namespace DD.GUI.Dialogs
         public void EndAdding()
         {
             _propertyGrid.ToolBarVisible = false;
-            _propertyGrid.PropertySort = PropertySort.xtpSortNoSort;
+            _propertyGrid.PropertySort = XtremePropertyGrid.PropertySort.xtpSortNoSort;
             _propertyGrid.HelpVisible = true;
             _gridCategory.Hidden = false;
         }
@@ -1546,7 +1546,7 @@ namespace DD.GUI.Dialogs
             this.panel1 = new System.Windows.Forms.Panel();
             this.axImageManager1 = new AxXtremeCommandBars.AxImageManager();
             this.axCommandBars1 = new AxXtremeCommandBars.AxCommandBars();
-            this._axCCEditor = new DD.GUI.Dialogs.CodeEditorController();
+            this._axCCEditor = new DD.GUI.CodeEditorController();
             ((System.ComponentModel.ISupportInitialize)(this._propertyGrid)).BeginInit();
             this._contextMenuStrip.SuspendLayout();
             this._cmnuAction.SuspendLayout();

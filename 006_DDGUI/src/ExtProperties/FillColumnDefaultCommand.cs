@@ -205,14 +205,14 @@ namespace DD.GUI.ExtProperties
 
                     switch (columnToCopyFrom.SimpleType)
                     {
-                        case CCDB.CCParameterTypes.ccPRM_INTEGER:
+                        case CCDB.CCParameterTypes.CCInteger:
                             if (columnToCopyFrom.NumericPrecision <= maxControlSize)
                             {
                                 maxControlSize = columnToCopyFrom.NumericPrecision;
                             }
                             break;
-                        case CCDB.CCParameterTypes.ccPRM_FLOAT:
-                        case CCDB.CCParameterTypes.ccPRM_SINGLE:
+                        case CCDB.CCParameterTypes.CCFloat:
+                        case CCDB.CCParameterTypes.CCSingle:
                             // For floating types precision and scale are added, so precision 10
                             // with scale 2 gives a size of 12.
                             if ((columnToCopyFrom.NumericPrecision + columnToCopyFrom.NumericScale) <= maxControlSize)
@@ -220,22 +220,22 @@ namespace DD.GUI.ExtProperties
                                 maxControlSize = (columnToCopyFrom.NumericPrecision + columnToCopyFrom.NumericScale);
                             }
                             break;
-                        case CCDB.CCParameterTypes.ccPRM_TEXT:
-                        case CCDB.CCParameterTypes.ccPRM_MEMO:
+                        case CCDB.CCParameterTypes.CCText:
+                        case CCDB.CCParameterTypes.CCMemo:
                             if (columnToCopyFrom.MaxLength <= maxControlSize)
                             {
                                 maxControlSize = columnToCopyFrom.MaxLength;
                             }
                             break;
-                        case CCDB.CCParameterTypes.ccPRM_DATETIME:
-                        case CCDB.CCParameterTypes.ccPRM_DATE:
-                        case CCDB.CCParameterTypes.ccPRM_TIME:
+                        case CCDB.CCParameterTypes.CCDateTime:
+                        case CCDB.CCParameterTypes.CCDate:
+                        case CCDB.CCParameterTypes.CCTime:
                             if (columnToCopyFrom.DateTimePrecision <= maxControlSize)
                             {
                                 maxControlSize = columnToCopyFrom.DateTimePrecision;
                             }
                             break;
-                        case CCDB.CCParameterTypes.ccPRM_BOOLEAN:
+                        case CCDB.CCParameterTypes.CCBoolean:
                             maxControlSize = 1;
                             break;
                         default:
@@ -296,21 +296,21 @@ namespace DD.GUI.ExtProperties
         {
             switch (ccType)
             {
-                case CCDB.CCParameterTypes.ccPRM_TEXT:
+                case CCDB.CCParameterTypes.CCText:
                     return "Text";
-                case CCDB.CCParameterTypes.ccPRM_INTEGER:
+                case CCDB.CCParameterTypes.CCInteger:
                     return "Integer";
-                case CCDB.CCParameterTypes.ccPRM_FLOAT:
+                case CCDB.CCParameterTypes.CCFloat:
                     return "Float";
-                case CCDB.CCParameterTypes.ccPRM_SINGLE:
+                case CCDB.CCParameterTypes.CCSingle:
                     return "Single";
-                case CCDB.CCParameterTypes.ccPRM_DATETIME:
-                case CCDB.CCParameterTypes.ccPRM_DATE:
-                case CCDB.CCParameterTypes.ccPRM_TIME:
+                case CCDB.CCParameterTypes.CCDateTime:
+                case CCDB.CCParameterTypes.CCDate:
+                case CCDB.CCParameterTypes.CCTime:
                     return "Date";
-                case CCDB.CCParameterTypes.ccPRM_BOOLEAN:
+                case CCDB.CCParameterTypes.CCBoolean:
                     return "Boolean";
-                case CCDB.CCParameterTypes.ccPRM_MEMO:
+                case CCDB.CCParameterTypes.CCMemo:
                     return "Memo";
 
                 // Unknown types are reported as Text, so they get a TextBox and the Text size

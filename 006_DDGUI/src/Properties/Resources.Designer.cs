@@ -49,12 +49,26 @@ namespace DD.GUI.Properties
             }
         }
 
+        private static System.Drawing.Icon blankIcon;
+
+        /// <summary>
+        /// The images are not in the repository (Resources.resx is empty): a blank 16x16 image
+        /// stands in for each one.
+        /// </summary>
+        private static System.Drawing.Icon BlankIcon
+        {
+            get
+            {
+                return blankIcon ?? (blankIcon = System.Drawing.Icon.FromHandle(new System.Drawing.Bitmap(16, 16).GetHicon()));
+            }
+        }
+
         internal static System.Drawing.Icon Add
         {
             get
             {
                 object obj = ResourceManager.GetObject("Add", resourceCulture);
-                return (System.Drawing.Icon)obj;
+                return (System.Drawing.Icon)obj ?? BlankIcon;
             }
         }
 
@@ -63,7 +77,7 @@ namespace DD.GUI.Properties
             get
             {
                 object obj = ResourceManager.GetObject("Checked", resourceCulture);
-                return (System.Drawing.Icon)obj;
+                return (System.Drawing.Icon)obj ?? BlankIcon;
             }
         }
 
@@ -72,7 +86,7 @@ namespace DD.GUI.Properties
             get
             {
                 object obj = ResourceManager.GetObject("Close", resourceCulture);
-                return (System.Drawing.Bitmap)obj;
+                return (System.Drawing.Bitmap)obj ?? new System.Drawing.Bitmap(16, 16);
             }
         }
 
@@ -81,7 +95,7 @@ namespace DD.GUI.Properties
             get
             {
                 object obj = ResourceManager.GetObject("delete", resourceCulture);
-                return (System.Drawing.Icon)obj;
+                return (System.Drawing.Icon)obj ?? BlankIcon;
             }
         }
 
@@ -90,7 +104,7 @@ namespace DD.GUI.Properties
             get
             {
                 object obj = ResourceManager.GetObject("Empty", resourceCulture);
-                return (System.Drawing.Icon)obj;
+                return (System.Drawing.Icon)obj ?? BlankIcon;
             }
         }
 
@@ -99,7 +113,7 @@ namespace DD.GUI.Properties
             get
             {
                 object obj = ResourceManager.GetObject("Exclude", resourceCulture);
-                return (System.Drawing.Icon)obj;
+                return (System.Drawing.Icon)obj ?? BlankIcon;
             }
         }
 
@@ -108,7 +122,7 @@ namespace DD.GUI.Properties
             get
             {
                 object obj = ResourceManager.GetObject("FKeyTriangle", resourceCulture);
-                return (System.Drawing.Icon)obj;
+                return (System.Drawing.Icon)obj ?? BlankIcon;
             }
         }
 
@@ -117,7 +131,7 @@ namespace DD.GUI.Properties
             get
             {
                 object obj = ResourceManager.GetObject("ForeignKey", resourceCulture);
-                return (System.Drawing.Icon)obj;
+                return (System.Drawing.Icon)obj ?? BlankIcon;
             }
         }
 
@@ -126,7 +140,7 @@ namespace DD.GUI.Properties
             get
             {
                 object obj = ResourceManager.GetObject("key", resourceCulture);
-                return (System.Drawing.Icon)obj;
+                return (System.Drawing.Icon)obj ?? BlankIcon;
             }
         }
 
@@ -135,7 +149,7 @@ namespace DD.GUI.Properties
             get
             {
                 object obj = ResourceManager.GetObject("MoveDown", resourceCulture);
-                return (System.Drawing.Icon)obj;
+                return (System.Drawing.Icon)obj ?? BlankIcon;
             }
         }
 
@@ -144,7 +158,7 @@ namespace DD.GUI.Properties
             get
             {
                 object obj = ResourceManager.GetObject("MoveUp", resourceCulture);
-                return (System.Drawing.Icon)obj;
+                return (System.Drawing.Icon)obj ?? BlankIcon;
             }
         }
 
@@ -153,7 +167,7 @@ namespace DD.GUI.Properties
             get
             {
                 object obj = ResourceManager.GetObject("transparent", resourceCulture);
-                return (System.Drawing.Icon)obj;
+                return (System.Drawing.Icon)obj ?? BlankIcon;
             }
         }
 
@@ -162,7 +176,7 @@ namespace DD.GUI.Properties
             get
             {
                 object obj = ResourceManager.GetObject("Triangle", resourceCulture);
-                return (System.Drawing.Icon)obj;
+                return (System.Drawing.Icon)obj ?? BlankIcon;
             }
         }
 
@@ -171,7 +185,7 @@ namespace DD.GUI.Properties
             get
             {
                 object obj = ResourceManager.GetObject("TriangleKey", resourceCulture);
-                return (System.Drawing.Icon)obj;
+                return (System.Drawing.Icon)obj ?? BlankIcon;
             }
         }
 
@@ -180,7 +194,7 @@ namespace DD.GUI.Properties
             get
             {
                 object obj = ResourceManager.GetObject("UnChecked", resourceCulture);
-                return (System.Drawing.Icon)obj;
+                return (System.Drawing.Icon)obj ?? BlankIcon;
             }
         }
     }

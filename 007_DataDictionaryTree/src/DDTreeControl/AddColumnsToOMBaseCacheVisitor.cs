@@ -80,27 +80,27 @@ namespace DataDictionaryTree.DDTreeControl
             int size = 50;
             switch(column.SimpleType)
             {
-                case CCDB.CCParameterTypes.ccptNumeric:
+                case CCDB.CCParameterTypes.CCInteger:
                     if (column.NumericPrecision <= 50)
                         size = column.NumericPrecision;
                     break;
-                case CCDB.CCParameterTypes.ccptDecimal:
-                case CCDB.CCParameterTypes.ccptMoney:
+                case CCDB.CCParameterTypes.CCFloat:
+                case CCDB.CCParameterTypes.CCSingle:
                     if (column.NumericPrecision + column.NumericScale <= 50)
                         size = column.NumericPrecision + column.NumericScale;
                     break;
-                case CCDB.CCParameterTypes.ccptVarchar:
-                case CCDB.CCParameterTypes.ccptUnicodeVarchar:
+                case CCDB.CCParameterTypes.CCText:
+                case CCDB.CCParameterTypes.CCMemo:
                     if (column.MaxLength <= 50)
                         size = column.MaxLength;
                     break;
-                case CCDB.CCParameterTypes.ccptDateTime:
-                case CCDB.CCParameterTypes.ccptDate:
-                case CCDB.CCParameterTypes.ccptTime:
+                case CCDB.CCParameterTypes.CCDateTime:
+                case CCDB.CCParameterTypes.CCDate:
+                case CCDB.CCParameterTypes.CCTime:
                     if (column.DateTimePrecision <= 50)
                         size = column.DateTimePrecision;
                     break;
-                case CCDB.CCParameterTypes.ccptBit:
+                case CCDB.CCParameterTypes.CCBoolean:
                     size = 1;
                     break;
             }

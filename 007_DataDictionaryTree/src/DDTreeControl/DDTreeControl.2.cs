@@ -4,12 +4,10 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using CCProject;
 using DataDictionaryTree.Database;
 using DataDictionaryTree.Model;
 using DataDictionaryTree.Properties;
 using DD.GUI;
-using CCOptions;
 using PointerNormAccessPath = System.Collections.Generic.List<string>;
 using DD.GUI.Database;
 
@@ -59,6 +57,14 @@ namespace DataDictionaryTree.DDTreeControl {
             // The schema is opened before the base is selected, so the connection wrapper and
             // dictionary loading below work on fetched metadata.
             connection.OpenSchema();
+            // The flat cache follows the selected base: its connection fills the catalog and
+            // schema lists, and its tables are read once, for the lookups by path.
+            _baseChache.SelectBase(connection.Name);
+            _baseChache.CurrentBase.CCSFile = connection.DDFile;
+            if (_baseChache.CurrentBase.Connection == null && connection.GetConnection() != null) {
+                _baseChache.CurrentBase.Connection = connection.GetConnection();
+                AddNewTablesFromBase(_baseChache.CurrentBase, false);
+            }
             bool result = OMWrapper.SelectBase(connection.Name, closeDD);
             if (result) {
                 var wrapper = new ConnectionWrapper(OMWrapper, connection);
@@ -130,15 +136,15 @@ namespace DataDictionaryTree.DDTreeControl {
                 treeView.BeginUpdate();
                 // Only a query node tagged with a cache item can be refilled; its children are
                 // cleared and built again from a freshly opened schema.
-                if (queriesNode.Tag != null && queriesNode.Tag is BaseCacheItem) {
-                    BaseCacheItem item = queriesNode.Tag as BaseCacheItem;
+                if (queriesNode.Tag != null && queriesNode.Tag is Database.BaseCacheItem) {
+                    Database.BaseCacheItem item = queriesNode.Tag as Database.BaseCacheItem;
                     queriesNode.Nodes.Clear();
                     BaseCacheVisitorShowTree visitor = new BaseCacheVisitorShowTree(treeView, queriesNode);
                     visitor.ObjectModel = OMWrapper;
                     visitor.MnuQueryItem = mnuQueryItem;
                     visitor.MnuColumnItem = _cmTableNode;
                     item.OpenSchema();
-                    foreach (BaseCacheItem child in item.Children) {
+                    foreach (Database.BaseCacheItem child in item.Children) {
                         child.Accept(visitor);
                     }
                 }
@@ -290,8 +296,8 @@ namespace DataDictionaryTree.DDTreeControl {
             if (_baseChache.CurrentBase.ChildItems == null) {
                 return true;
             }
-            _baseChache.CurrentBase.Connection.OpenSchema(CCDB.OpenSchemaType.osTables);
-            _baseChache.CurrentBase.Connection.OpenSchema(CCDB.OpenSchemaType.osColumns);
+            _baseChache.CurrentBase.Connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaTables);
+            _baseChache.CurrentBase.Connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaTables);
             foreach (BaseCacheItem catalog in _baseChache.CurrentBase.ChildItems) {
                 // Loading fails as soon as a cached catalog or schema no longer exists in the
                 // database, so a stale cache is not shown.
@@ -464,8 +470,8 @@ namespace DataDictionaryTree.DDTreeControl {
             if (node == null || node.Tag == null) {
                 return null;
             }
-            if (node.Tag is BaseCacheItem) {
-                BaseCacheItem cacheItem = node.Tag as BaseCacheItem;
+            if (node.Tag is Database.BaseCacheItem) {
+                Database.BaseCacheItem cacheItem = node.Tag as Database.BaseCacheItem;
                 string[] path = cacheItem.GetPath(false);
                 return new PointerNormAccessPath(path);
             }
@@ -487,8 +493,8 @@ namespace DataDictionaryTree.DDTreeControl {
             if (node.Level == 0 && !forAddTable) {
                 return new string[0];
             }
-            if (node.Tag != null && node.Tag is BaseCacheItem) {
-                BaseCacheItem cacheItem = node.Tag as BaseCacheItem;
+            if (node.Tag != null && node.Tag is Database.BaseCacheItem) {
+                Database.BaseCacheItem cacheItem = node.Tag as Database.BaseCacheItem;
                 return cacheItem.GetPath(false);
             }
             return new string[0];
@@ -507,8 +513,8 @@ namespace DataDictionaryTree.DDTreeControl {
             if (OMWrapper == null) {
                 return false;
             }
-            if (node.Tag is BaseCacheItem) {
-                BaseCacheItem baseCacheItem = node.Tag as BaseCacheItem;
+            if (node.Tag is Database.BaseCacheItem) {
+                Database.BaseCacheItem baseCacheItem = node.Tag as Database.BaseCacheItem;
                 // A column or table cache item is added through its parent table's path, so the
                 // whole table goes into the model, not a single column.
                 if (baseCacheItem.ParentTable != null) {
@@ -545,8 +551,8 @@ namespace DataDictionaryTree.DDTreeControl {
                 return AddTable(node);
             }
             BaseEntry addedTable = null;
-            if (node.Tag is BaseCacheItem) {
-                BaseCacheItem cacheItem = node.Tag as BaseCacheItem;
+            if (node.Tag is Database.BaseCacheItem) {
+                Database.BaseCacheItem cacheItem = node.Tag as Database.BaseCacheItem;
 
                 string[] path = cacheItem.ParentTable.GetPath(false);
                 List<string> listPath = new List<string>(path);
@@ -579,8 +585,8 @@ namespace DataDictionaryTree.DDTreeControl {
             // cache path is compared part by part before it is accepted.
             TreeNode[] nodes = treeView.Nodes.Find(path[lastItem], true);
             foreach (TreeNode node in nodes) {
-                if (node.Tag != null && node.Tag is BaseCacheItem) {
-                    BaseCacheItem cacheItem = node.Tag as BaseCacheItem;
+                if (node.Tag != null && node.Tag is Database.BaseCacheItem) {
+                    Database.BaseCacheItem cacheItem = node.Tag as Database.BaseCacheItem;
                     if (node.Name.Equals(path[lastItem])) {
                         string[] nodePath = cacheItem.GetPath(false);
                         bool equil = nodePath.Length == path.Length;
@@ -604,7 +610,7 @@ namespace DataDictionaryTree.DDTreeControl {
         /// </summary>
         /// <param name="baseCache">кэш базы данных</param>
         /// <returns></returns>
-        private TreeNode GetNode(BaseCacheItem baseCache) {
+        private TreeNode GetNode(Database.BaseCacheItem baseCache) {
             DD.GUI.Logger.Log("DataDictionaryTree.DDTreeControl.DDTreeControl.GetNode(Database.BaseCacheItem)");
             if (baseCache == null) {
                 return null;
@@ -636,8 +642,8 @@ namespace DataDictionaryTree.DDTreeControl {
             }
             TreeNode[] nodes = treeView.Nodes.Find(accessPath[accessPath.Count - 1], true);
             foreach (TreeNode node in nodes) {
-                if (node.Tag is BaseCacheItem) {
-                    BaseCacheItem cacheItem = node.Tag as BaseCacheItem;
+                if (node.Tag is Database.BaseCacheItem) {
+                    Database.BaseCacheItem cacheItem = node.Tag as Database.BaseCacheItem;
                     PointerNormAccessPath nodePath =
                         new PointerNormAccessPath(cacheItem.GetPath(false));
                     if (!nodePath.SequenceEqual(accessPath)) {
@@ -803,7 +809,15 @@ namespace DataDictionaryTree.DDTreeControl {
         /// <param name="baseItem">элемент</param>
         /// <returns></returns>
         BaseCacheItem GetItem(PointerNormAccessPath accessPath, BaseCacheItem baseItem) {
-            return null;
+            BaseCacheItem item = baseItem;
+            // The cache is walked part by part as in GetFields; a missing level gives null.
+            foreach (string part in accessPath) {
+                if (item == null || item.ChildItems == null) {
+                    return null;
+                }
+                item = item.GetChildItem(part);
+            }
+            return item;
         }
 
 
@@ -813,7 +827,7 @@ namespace DataDictionaryTree.DDTreeControl {
         /// <param name="accessPath">путь к объекту</param>
         /// <returns></returns>
         BaseCacheItem GetItem(PointerNormAccessPath accessPath) {
-            return null;
+            return GetItem(accessPath, _baseChache.CurrentBase);
         }
 
         /// <summary>

@@ -31,8 +31,8 @@ namespace DataDictionaryTree.DDTreeControl
 				DialogResult dlg = DialogResult.Yes;
 				if (!this.silent)
 				{
-					string msg = string.Format((string) this._translations.GetString((object) "ALERT_MOVE_DD_XML_MSG"), connectionForRename.XmlPath, newXmlPath);
-					string caption = (string) this._translations.GetString((object) "DATA_DICTIONARY");
+					string msg = string.Format((string) this._translations.GetString("ALERT_MOVE_DD_XML_MSG"), connectionForRename.XmlPath, newXmlPath);
+					string caption = (string) this._translations.GetString("DATA_DICTIONARY");
 					dlg = MessageBox.Show(msg, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 				}
 				if (dlg == DialogResult.Yes)
@@ -548,7 +548,7 @@ namespace DataDictionaryTree.DDTreeControl
 			OMWrapper.AfterConnectionRefresh();
 		}
 
-		private void AddNewTablesFromBase(BaseCacheItem baseItem, bool isCurrent)
+		private void AddNewTablesFromBase(DataDictionaryTree.BaseCacheItem baseItem, bool isCurrent)
 		{
 			Logger.Log("DataDictionaryTree.DDTreeControl.DDTreeControl.AddNewTablesFromBase(BaseCacheItem, bool)");
 			CCDB.IConnection con = baseItem.Connection;
@@ -561,28 +561,28 @@ namespace DataDictionaryTree.DDTreeControl
 				{
 					continue;
 				}
-				BaseCacheItem item = new BaseCacheItem();
-				item.Name = DDTreeControl.Undelimiter(table.Name, con.FieldLeftDelimiter, con.FieldRightDelimiter);
+				DataDictionaryTree.BaseCacheItem item = new DataDictionaryTree.BaseCacheItem();
+				item.Name = Undelimiter(table.Name, con.FieldLeftDelimiter, con.FieldRightDelimiter);
 				// An empty schema or catalog is stored as "undefined", so every table has a
 				// catalog and schema level in the cache.
-				item.Schema = (string.IsNullOrEmpty(table.Schema) ? "undefined" : DDTreeControl.Undelimiter(table.Schema, con.FieldLeftDelimiter, con.FieldRightDelimiter));
+				item.Schema = (string.IsNullOrEmpty(table.Schema) ? "undefined" : Undelimiter(table.Schema, con.FieldLeftDelimiter, con.FieldRightDelimiter));
 				item.Catalog = (string.IsNullOrEmpty(table.Catalog) ? "undefined" :
-					DDTreeControl.Undelimiter(table.Catalog, con.FieldLeftDelimiter, con.FieldRightDelimiter));
+					Undelimiter(table.Catalog, con.FieldLeftDelimiter, con.FieldRightDelimiter));
 				if (item.Properties == null)
 				{
 					item.Properties = new Dictionary<string, string>();
 				}
-				BaseCacheItem catalogItem = AddNewCatalog(baseItem, item.Catalog);
-				BaseCacheItem schemaItem = AddNewScheme(item.Schema, catalogItem);
+				DataDictionaryTree.BaseCacheItem catalogItem = AddNewCatalog(baseItem, item.Catalog);
+				DataDictionaryTree.BaseCacheItem schemaItem = AddNewScheme(item.Schema, catalogItem);
 				if (schemaItem.ChildItems == null)
 				{
-					schemaItem.ChildItems = new List<BaseCacheItem>();
+					schemaItem.ChildItems = new List<DataDictionaryTree.BaseCacheItem>();
 				}
 				bool isExist = false;
-				string tableKey = DDTreeControl.Undelimiter(table.Name, con.FieldLeftDelimiter, con.FieldRightDelimiter);
-				foreach (BaseCacheItem baseCacheTableItem in schemaItem.ChildItems)
+				string tableKey = Undelimiter(table.Name, con.FieldLeftDelimiter, con.FieldRightDelimiter);
+				foreach (DataDictionaryTree.BaseCacheItem baseCacheTableItem in schemaItem.ChildItems)
 				{
-					string tableName = DDTreeControl.Undelimiter(table.Name, con.FieldLeftDelimiter, con.FieldRightDelimiter);
+					string tableName = Undelimiter(table.Name, con.FieldLeftDelimiter, con.FieldRightDelimiter);
 					if (baseCacheTableItem.Name == tableName)
 					{
 						isExist = true;
@@ -662,7 +662,7 @@ namespace DataDictionaryTree.DDTreeControl
 			}
 		}
 
-		private void MergeFields(BaseCacheItem tableItem, CCDB.IDefTable tableCur, bool isCurrent, string baseName)
+		private void MergeFields(DataDictionaryTree.BaseCacheItem tableItem, CCDB.IDefTable tableCur, bool isCurrent, string baseName)
 		{
 			Logger.Log("DataDictionaryTree.DDTreeControl.DDTreeControl.MergeFields(BaseCacheItem, IDefTable, bool, string)");
 			if (tableItem.ChildItems == null)
@@ -679,11 +679,11 @@ namespace DataDictionaryTree.DDTreeControl
 			// Fields gone from the database are collected first and removed after the loop, since
 			// removing while enumerating ChildItems would throw. Custom fields are kept.
 			List<string> skeys = new List<string>();
-			foreach (BaseCacheItem fieldItem in tableItem.ChildItems)
+			foreach (DataDictionaryTree.BaseCacheItem fieldItem in tableItem.ChildItems)
 			{
 				if (!fields.Contains(fieldItem.Name))
 				{
-					if(!BaseCacheItem.IsCustom(fieldItem))
+					if(!DataDictionaryTree.BaseCacheItem.IsCustom(fieldItem))
 						skeys.Add(fieldItem.Name);
 				}
 			}
@@ -699,8 +699,8 @@ namespace DataDictionaryTree.DDTreeControl
 			for (int i = 0; i < fields.Count; i++)
 			{
 				CCDB.IDefField field = fields[i];
-				BaseCacheItem cacheFieldItem = null;
-				foreach (BaseCacheItem fieldCache in tableItem.ChildItems)
+				DataDictionaryTree.BaseCacheItem cacheFieldItem = null;
+				foreach (DataDictionaryTree.BaseCacheItem fieldCache in tableItem.ChildItems)
 				{
 					if (fieldCache.Name == field.Name)
 					{
@@ -729,7 +729,7 @@ namespace DataDictionaryTree.DDTreeControl
 					BaseEntry item = OMWrapper.InsertItemToCache(baseName, tablePath, field.Name);
 					if (!isCurrent)
 					{
-						BaseCacheItem cacheItem = tableItem.GetChildItem(field.Name);
+						DataDictionaryTree.BaseCacheItem cacheItem = tableItem.GetChildItem(field.Name);
 						ApplyPropertiesToFieldCacheItem(cacheItem, field, tableItem);
 					}
 					else if (item == null)
@@ -749,7 +749,7 @@ namespace DataDictionaryTree.DDTreeControl
 			}
 		}
 
-		private void ApplyPropertiesToOMWEntry(BaseCacheItem tableItem, CCDB.IDefField field, List<string> fieldAccessPath, string baseName)
+		private void ApplyPropertiesToOMWEntry(DataDictionaryTree.BaseCacheItem tableItem, CCDB.IDefField field, List<string> fieldAccessPath, string baseName)
 		{
 			Logger.Log("DataDictionaryTree.DDTreeControl.DDTreeControl.ApplyPropertiesToOMWEntry(BaseCacheItem, IDefField, List<string>, string)");
 			OMWrapper.ChangeProperty("ddisrequired", fieldAccessPath, field.IsNullAble == 0 ? "false" : "true", baseName, true);
@@ -761,7 +761,7 @@ namespace DataDictionaryTree.DDTreeControl
 			OMWrapper.ChangeProperty("ddforeignkey", fieldAccessPath, tableItem.ForeignKeys.ContainsKey(field.Name.ToLower()) ? "true" : "false", baseName, true);
 		}
 
-		private void SingleAddFieldNodeToTree(BaseCacheItem tableItem, TreeNode tableNode, CCDB.IDefField field, List<string> tablePath)
+		private void SingleAddFieldNodeToTree(DataDictionaryTree.BaseCacheItem tableItem, TreeNode tableNode, CCDB.IDefField field, List<string> tablePath)
 		{
 			Logger.Log("DataDictionaryTree.DDTreeControl.DDTreeControl.SingleAddFieldNodeToTree(BaseCacheItem, TreeNode, IDefField, List<string>)");
 			string nodeName = "TABLE";
@@ -776,11 +776,11 @@ namespace DataDictionaryTree.DDTreeControl
 			nsNode.ContextMenuStrip = this._cmTableNode;
 		}
 
-		private void AddNewFieldItemToCurrentBaseCache(BaseCacheItem tableItem, CCDB.IDefField field, List<string> tablePath)
+		private void AddNewFieldItemToCurrentBaseCache(DataDictionaryTree.BaseCacheItem tableItem, CCDB.IDefField field, List<string> tablePath)
 		{
 			Logger.Log("DataDictionaryTree.DDTreeControl.DDTreeControl.AddNewFieldItemToCurrentBaseCache(BaseCacheItem, IDefField, List<string>)");
-			BaseCacheItem cacheItem = new BaseCacheItem();
-			cacheItem.ChildItems = new List<BaseCacheItem>();
+			DataDictionaryTree.BaseCacheItem cacheItem = new DataDictionaryTree.BaseCacheItem();
+			cacheItem.ChildItems = new List<DataDictionaryTree.BaseCacheItem>();
 			cacheItem.Name = field.Name;
 			cacheItem.Properties = new Dictionary<string, string>();
 			cacheItem.ForeignKeys = new Dictionary<string, CCDB.IDefForeignKey>();
@@ -794,7 +794,7 @@ namespace DataDictionaryTree.DDTreeControl
 			tableItem.ChildItems.Add(cacheItem);
 		}
 
-		private static void ApplyPropertiesToFieldCacheItem(BaseCacheItem cacheFieldItem, CCDB.IDefField field, BaseCacheItem tableItem)
+		private static void ApplyPropertiesToFieldCacheItem(DataDictionaryTree.BaseCacheItem cacheFieldItem, CCDB.IDefField field, DataDictionaryTree.BaseCacheItem tableItem)
 		{
 			Logger.Log("DataDictionaryTree.DDTreeControl.DDTreeControl.ApplyPropertiesToFieldCacheItem(BaseCacheItem, IDefField, BaseCacheItem)");
 			if (cacheFieldItem == null || field == null)
@@ -813,32 +813,32 @@ namespace DataDictionaryTree.DDTreeControl
 			int size = 50;
 			switch (field.SimpleType)
 			{
-				case CCParameterTypes.CC_BOOLEAN:
+				case CCParameterTypes.CCBoolean:
 					size = 1;
 					break;
-				case CCParameterTypes.CC_DATETIME:
-				case CCParameterTypes.CC_OBJECTTIMESTAMP:
-				case CCParameterTypes.CC_TIMESTAMP:
+				case CCParameterTypes.CCDateTime:
+				case CCParameterTypes.CCDate:
+				case CCParameterTypes.CCTime:
 					if (field.DateTimePrecision <= 50)
 					{
 						size = field.DateTimePrecision;
 					}
 					break;
-				case CCParameterTypes.CC_INTEGER:
+				case CCParameterTypes.CCInteger:
 					if (field.NumericPrecision <= 50)
 					{
 						size = field.NumericPrecision;
 					}
 					break;
-				case CCParameterTypes.CC_DOUBLE:
-				case CCParameterTypes.CC_FLOAT:
+				case CCParameterTypes.CCFloat:
+				case CCParameterTypes.CCSingle:
 					if (field.NumericPrecision + field.NumericScale <= 50)
 					{
 						size = field.NumericPrecision + field.NumericScale;
 					}
 					break;
-				case CCParameterTypes.CC_CHAR:
-				case CCParameterTypes.CC_VARCHAR:
+				case CCParameterTypes.CCText:
+				case CCParameterTypes.CCMemo:
 					if (field.MaxLength <= 50)
 					{
 						size = field.MaxLength;
@@ -852,7 +852,7 @@ namespace DataDictionaryTree.DDTreeControl
 			cacheFieldItem.SetProperty("ddprimarykey", tableItem != null && tableItem.PrimaryKeys.ContainsKey(field.Name.ToLower()) ? "true" : "false");
 		}
 
-		private void SyncTableKeys(BaseCacheItem tableItem, CCDB.IDefTable defTable)
+		private void SyncTableKeys(DataDictionaryTree.BaseCacheItem tableItem, CCDB.IDefTable defTable)
 		{
 			Logger.Log("DataDictionaryTree.DDTreeControl.DDTreeControl.SyncTableKeys(BaseCacheItem, IDefTable)");
 			if (tableItem.ChildItems != null)

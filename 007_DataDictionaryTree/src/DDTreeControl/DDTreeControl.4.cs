@@ -118,9 +118,9 @@ namespace DataDictionaryTree.DDTreeControl
                 // text. Otherwise later lookups of the new name would fail.
                 node.Name = newName;
 
-                if (node.Tag != null && node.Tag is BaseCacheItem)
+                if (node.Tag != null && node.Tag is Database.BaseCacheItem)
                 {
-                    BaseCacheItem item = node.Tag as BaseCacheItem;
+                    Database.BaseCacheItem item = node.Tag as Database.BaseCacheItem;
                     item.Name = newName;
                 }
             }
@@ -300,9 +300,9 @@ namespace DataDictionaryTree.DDTreeControl
             {
                 if (treeView.Nodes.Count > 0)
                 {
-                    if (treeView.Nodes[0].Tag != null && treeView.Nodes[0].Tag is BaseCacheItem)
+                    if (treeView.Nodes[0].Tag != null && treeView.Nodes[0].Tag is Database.BaseCacheItem)
                     {
-                        BaseCacheConnection baseEntry = ((BaseCacheItem)treeView.Nodes[0].Tag).DDConnection;
+                        BaseCacheConnection baseEntry = ((Database.BaseCacheItem)treeView.Nodes[0].Tag).DDConnection;
                         if (baseEntry != null)
                         {
                             string text = OMWrapper.Save();
@@ -333,9 +333,9 @@ namespace DataDictionaryTree.DDTreeControl
                 {
                     if (treeView.Nodes.Count > 0)
                     {
-                        if (treeView.Nodes[0].Tag != null && treeView.Nodes[0].Tag is BaseCacheItem)
+                        if (treeView.Nodes[0].Tag != null && treeView.Nodes[0].Tag is Database.BaseCacheItem)
                         {
-                            BaseCacheConnection baseEntry = ((BaseCacheItem)treeView.Nodes[0].Tag).DDConnection;
+                            BaseCacheConnection baseEntry = ((Database.BaseCacheItem)treeView.Nodes[0].Tag).DDConnection;
                             if (baseEntry != null)
                             {
                                 XmlDocument doc = OMWrapper.GetXMLForBase(baseEntry.Name);
@@ -440,9 +440,9 @@ namespace DataDictionaryTree.DDTreeControl
             if (treeView != null && treeView.Nodes.Count > 0)
             {
 
-                if (treeView.Nodes[0].Tag != null && treeView.Nodes[0].Tag is BaseCacheItem)
+                if (treeView.Nodes[0].Tag != null && treeView.Nodes[0].Tag is Database.BaseCacheItem)
                 {
-                    BaseCacheConnection baseItem = ((BaseCacheItem)treeView.Nodes[0].Tag).DDConnection;
+                    BaseCacheConnection baseItem = ((Database.BaseCacheItem)treeView.Nodes[0].Tag).DDConnection;
                     _OMWrapper_QueryXMLChangedGlobal(accessPaths, baseItem);
                     baseItem.SetDataDictionaryChanges(OMWrapper.GetXMLForBase(baseItem.Name).OuterXml);
                     ReloadQueries();
@@ -450,7 +450,7 @@ namespace DataDictionaryTree.DDTreeControl
             }
         }
 
-        private void _OMWrapper_QueryXMLChangedGlobal(List<List<string>> accessPaths, BaseCacheItem baseItem)
+        private void _OMWrapper_QueryXMLChangedGlobal(List<List<string>> accessPaths, Database.BaseCacheItem baseItem)
         {
             Logger.Log("DataDictionaryTree.DDTreeControl.DDTreeControl._OMWrapper_QueryXMLChangedGlobal(List<List<string>>, BaseCacheItem)");
             if (baseItem == null || accessPaths == null)
@@ -695,9 +695,9 @@ namespace DataDictionaryTree.DDTreeControl
             if (treeView != null && treeView.Nodes.Count > 0)
             {
                 TreeNode node = treeView.Nodes[0];
-                if (node.Tag != null && node.Tag is BaseCacheItem)
+                if (node.Tag != null && node.Tag is Database.BaseCacheItem)
                 {
-                    BaseCacheItem tag = node.Tag as BaseCacheItem;
+                    Database.BaseCacheItem tag = node.Tag as Database.BaseCacheItem;
                     searchItem = tag.DDConnection;
                 }
 
@@ -830,8 +830,8 @@ namespace DataDictionaryTree.DDTreeControl
             Logger.Log("DataDictionaryTree.DDTreeControl.DDTreeControl._OMWrapper_AllTabsClosed()");
             try
             {
-                if (c != null)
-                    c();
+                if (AllDDTabsClosed != null)
+                    AllDDTabsClosed();
             }
             catch (Exception)
             {

@@ -7,7 +7,6 @@ using System.Xml;
 using DataDictionaryTree.Database;
 using DD;
 using DD.GUI;
-using DD.GUI.Services;
 using DataDictionaryTree.Database.Sync;
 
 namespace DataDictionaryTree.DDTreeControl
@@ -530,9 +529,9 @@ namespace DataDictionaryTree.DDTreeControl
         {
             if (node == null) return;
             // Only query items are removed; other nodes do nothing.
-            if (node.Tag != null && node.Tag is BaseCacheItem)
+            if (node.Tag != null && node.Tag is Database.BaseCacheItem)
             {
-                BaseCacheItem ddItem = node.Tag as BaseCacheItem;
+                Database.BaseCacheItem ddItem = node.Tag as Database.BaseCacheItem;
                 if (ddItem.IsQuery)
                 {
                     BaseCacheConnection ddConnection = ddItem.DDConnection;
@@ -568,9 +567,9 @@ namespace DataDictionaryTree.DDTreeControl
             // Every path below reaches SetDefaultCursor at the end; an early return added after
             // this line would leave the wait count raised.
             SetWaitCursor();
-            if (node.Tag != null && node.Tag is BaseCacheItem)
+            if (node.Tag != null && node.Tag is Database.BaseCacheItem)
             {
-                BaseCacheItem ddItem = node.Tag as BaseCacheItem;
+                Database.BaseCacheItem ddItem = node.Tag as Database.BaseCacheItem;
                 List<string> accessPath = GetAccessPath(node);
                 // Without force the item opens without checking whether the file can be edited;
                 // with force the file must pass IsFileEditable first.
@@ -791,9 +790,9 @@ namespace DataDictionaryTree.DDTreeControl
         private void treeView_BeforeExpand(object sender, TreeViewCancelEventArgs e)
         {
             //expanding table
-            if (e.Node.Tag != null && e.Node.Tag is BaseCacheItem)
+            if (e.Node.Tag != null && e.Node.Tag is Database.BaseCacheItem)
             {
-                BaseCacheItem ddItem = e.Node.Tag as BaseCacheItem;
+                Database.BaseCacheItem ddItem = e.Node.Tag as Database.BaseCacheItem;
                 if (!ddItem.ChildrenLoaded)
                 {
                     // Runs only when the item's children are not yet loaded; the cursor is

@@ -6,7 +6,6 @@ using System.Security.Permissions;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
-using CCDBLib;
 
 using DataDictionaryTree.Database;
 
@@ -243,11 +242,11 @@ namespace DataDictionaryTree.DDTreeControl
         }
 
         /// <summary>
-        /// Raises the click callback b, when one is attached.
+        /// Raises the click callback OnClickItem, when one is attached.
         /// </summary>
         private void OnOnClickItem()
         {
-            TreeViewItemClick click = this.b;
+            TreeViewItemClick click = this.OnClickItem;
             if (click != null)
             {
                 click();
@@ -352,9 +351,9 @@ namespace DataDictionaryTree.DDTreeControl
                     TreeView tree = menu.SourceControl as TreeView;
                     if (tree.SelectedNode != null)
                     {
-                        if (tree.SelectedNode.Tag != null && tree.SelectedNode.Tag is BaseCacheItem)
+                        if (tree.SelectedNode.Tag != null && tree.SelectedNode.Tag is Database.BaseCacheItem)
                         {
-                            BaseCacheItem item = tree.SelectedNode.Tag as BaseCacheItem;
+                            Database.BaseCacheItem item = tree.SelectedNode.Tag as Database.BaseCacheItem;
                             BaseCacheConnection session = item.DDConnection;
                             List<string> accessPath = GetAccessPath(tree.SelectedNode);
 
@@ -587,9 +586,9 @@ namespace DataDictionaryTree.DDTreeControl
             {
                 return;
             }
-            if (queriesNode.Tag != null && queriesNode.Tag is BaseCacheItem)
+            if (queriesNode.Tag != null && queriesNode.Tag is Database.BaseCacheItem)
             {
-                BaseCacheItem cacheItemQueries = queriesNode.Tag as BaseCacheItem;
+                Database.BaseCacheItem cacheItemQueries = queriesNode.Tag as Database.BaseCacheItem;
                 if (
                     cacheItemQueries.DDConnection != null &&
                     cacheItemQueries.DDConnection.DDFile != null &&
@@ -657,9 +656,9 @@ namespace DataDictionaryTree.DDTreeControl
                             OMWrapper.FireNewEntryWasAdded(new List<string>(accessPath), retValname);
                             OMWrapper.AddEntry += new DD.GUI.RetValVoidListString2Params(OMWrapper_NewEntryAdded);
 
-                            if (b != null)
+                            if (OnClickItem != null)
                             {
-                                b.Invoke();
+                                OnClickItem.Invoke();
                             }
                             
                             OMWrapper.OpenVQBForm(new List<string>(accessPathQuery), true, true);
@@ -689,9 +688,9 @@ namespace DataDictionaryTree.DDTreeControl
         {
             if (treeView != null && treeView.SelectedNode != null)
             {
-                if (treeView.SelectedNode.Tag != null && treeView.SelectedNode.Tag is BaseCacheItem)
+                if (treeView.SelectedNode.Tag != null && treeView.SelectedNode.Tag is Database.BaseCacheItem)
                 {
-                    BaseCacheItem cacheItemQueries = treeView.SelectedNode.Tag as BaseCacheItem;
+                    Database.BaseCacheItem cacheItemQueries = treeView.SelectedNode.Tag as Database.BaseCacheItem;
                     mnuQueriesGroup.Enabled = cacheItemQueries.DDConnection != null && cacheItemQueries.DDConnection.DDFile.IsEditable;
                 }
             }
@@ -761,9 +760,16 @@ namespace DataDictionaryTree.DDTreeControl
             }
         }
 
-        void _DDTreeControl.set_Bounds(Rectangle rectangle)
+        Rectangle _DDTreeControl.Bounds
         {
-            base.Bounds = rectangle;
+            get
+            {
+                return base.Bounds;
+            }
+            set
+            {
+                base.Bounds = value;
+            }
         }
 
         string _DDTreeControl.AccessibleDefaultActionDescription

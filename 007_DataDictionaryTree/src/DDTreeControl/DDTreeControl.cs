@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using CCLANGLib;
-using CCDBLib;
 using CCPROJECTLib;
 using CCOPTIONSLib;
 using System.Runtime.InteropServices;
@@ -13,7 +12,6 @@ using System.Linq.Expressions;
 using System.Reflection;
 
 using DataDictionaryTree.Database;
-using DataDictionaryTree.NamingServices;
 using DataDictionaryTree.Properties;
 using DD;
 using DD.GUI;
@@ -150,7 +148,7 @@ namespace DataDictionaryTree.DDTreeControl
         #region CLR PROPERTY GETTERS/SETTERS FOR COM INTEROP
 
         /// <summary>
-        /// ReadOnly property
+        /// The host project whose connections the tree shows
         /// </summary>
         [DispId(1610744174)]
         public CCProject CCSProject
@@ -158,6 +156,42 @@ namespace DataDictionaryTree.DDTreeControl
             get
             {
                 return _currentProject;
+            }
+            set
+            {
+                // The previous project's and options' events are unhooked first, so they no
+                // longer reach this control.
+                if (_currentProject != null)
+                {
+                    _currentProject.ObjectStateChanged -= CCProject_objectStateChanged;
+                    _currentProject.CCObjectChanged -= CCProject_CCObjectChanged;
+                    _currentProject.ProjectGenerating -= _currentProjectClass_ProjectGenerating;
+                }
+                if (_options != null)
+                {
+                    _options.Changed -= _options_Changed;
+                    _options = null;
+                }
+                _currentProject = value;
+                if (_currentProject == null)
+                {
+                    return;
+                }
+                _currentProject.ObjectStateChanged += CCProject_objectStateChanged;
+                _currentProject.CCObjectChanged += CCProject_CCObjectChanged;
+                _currentProject.ProjectGenerating += _currentProjectClass_ProjectGenerating;
+                _options = _currentProject.Application.options as OptionsData;
+                if (_options != null)
+                {
+                    _options.Changed += _options_Changed;
+                }
+                // A wrapper created earlier is bound to the new project; a new one binds it when
+                // it is created.
+                if (_OMWrapper != null)
+                {
+                    _OMWrapper.Project.WrapProject(_currentProject);
+                }
+                _translations = OMWrapper.Translations;
             }
         }
 
@@ -566,18 +600,18 @@ namespace DataDictionaryTree.DDTreeControl
             {
                 return;
             }
-            BaseCacheItem rootNode = GetCurrentBase();
+            Database.BaseCacheItem rootNode = GetCurrentBase();
             string queryName = accessPath[2];
-            BaseCacheItem queryNode = null;
+            Database.BaseCacheItem queryNode = null;
             if (rootNode != null)
             {
-                foreach (BaseCacheItem item in rootNode.Children)
+                foreach (Database.BaseCacheItem item in rootNode.Children)
                 {
                     // Queries live under the child named GROUP_CAPTION_QUERY. Only the first such
                     // group is searched, and the inner break stops at the first name match.
                     if (string.Equals(item.Name, "GROUP_CAPTION_QUERY"))
                     {
-                        foreach (BaseCacheItem child in item.Children)
+                        foreach (Database.BaseCacheItem child in item.Children)
                         {
                             if (string.Equals(child.Name, queryName))
                             {
@@ -808,11 +842,11 @@ namespace DataDictionaryTree.DDTreeControl
                 // Load and open both rebuild the connection list. Other state changes are ignored.
                 switch (newState)
                 {
-                    case ObjectState.OS_LOAD:
-                    case ObjectState.OS_OPEN:
+                    case ObjectState.ccObjectState_Loaded:
+                    case ObjectState.ccObjectState_NewCreated:
                         LoadConnections();
                         break;
-                    case ObjectState.OS_UNLOAD:
+                    case ObjectState.ccObjectState_Closed:
                         UnLoadConnections();
                         break;
                 }
@@ -847,23 +881,26 @@ namespace DataDictionaryTree.DDTreeControl
 
                     switch (changeType)
                     {
-                        case ObjectChangeType.OCT_CHILD_RENAMED:
+                        case ObjectChangeType.ccObjectChangeType_Regular:
                             Connection_RegularChange(baseObject, parentCollection);
                             break;
-                        case ObjectChangeType.OCT_RENAME:
+                        case ObjectChangeType.ccObjectChangeType_Name:
                             Connection_ChangeName(baseObject, parentCollection);
                             break;
-                        case ObjectChangeType.OCT_CHILD_REMOVED:
+                        case ObjectChangeType.ccObjectChangeType_Delete:
                             Connection_Removed(baseObject, parentCollection);
                             break;
-                        case ObjectChangeType.OCT_CHILD_ADDED:
+                        case ObjectChangeType.ccObjectChangeType_Insert:
                             Connection_InsertConnection(baseObject, parentCollection);
                             break;
                         // A rename arrives in two steps: before the rename, then the rename
                         // itself. The handlers rely on that order to pair the old name with the
                         // new one.
-                        case ObjectChangeType.OCT_BEFORE_RENAME:
+                        case ObjectChangeType.ccObjectChangeType_BeforeChangeName:
                             Connection_BeforeChangeName(baseObject, parentCollection);
+                            break;
+                        case ObjectChangeType.ccObjectChangeType_Select:
+                            Connection_Select(baseObject, parentCollection);
                             break;
                     }
                 }

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using CCDB;
 using DD.GUI;
 using DataDictionaryTree.Database;
-using DataDictionaryTree.Cache;
 using ForeignKey = DD.GUI.ForeignKeyInfo;
 using CCPROJECTLib;
 using System.Xml;
@@ -20,21 +19,21 @@ namespace DataDictionaryTree.DDTreeControl {
         private static string GetType(CCDB.CCParameterTypes ccType) {
             switch (ccType)
             {
-                case CCParameterTypes.ccText:
+                case CCParameterTypes.CCText:
                     return "Text";
-                case CCParameterTypes.ccInteger:
+                case CCParameterTypes.CCInteger:
                     return "Integer";
-                case CCParameterTypes.ccFloat:
+                case CCParameterTypes.CCFloat:
                     return "Float";
-                case CCParameterTypes.ccSingle:
+                case CCParameterTypes.CCSingle:
                     return "Single";
-                case CCParameterTypes.ccDate:
-                case CCParameterTypes.ccTime:
-                case CCParameterTypes.ccTimeStamp:
+                case CCParameterTypes.CCDate:
+                case CCParameterTypes.CCTime:
+                case CCParameterTypes.CCDateTime:
                     return "Date";
-                case CCParameterTypes.ccBool:
+                case CCParameterTypes.CCBoolean:
                     return "Boolean";
-                case CCParameterTypes.ccMemo:
+                case CCParameterTypes.CCMemo:
                     return "Memo";
                 default:
                     return "Text";
@@ -118,8 +117,8 @@ namespace DataDictionaryTree.DDTreeControl {
         private bool GetState() {
             DD.GUI.Logger.Log("DataDictionaryTree.DDTreeControl.DDTreeControl.GetState()");
             bool dirty = false;
-            if (treeView != null && treeView.Nodes.Count > 0 && treeView.Nodes[0].Tag != null && treeView.Nodes[0].Tag is BaseCacheItem) {
-                var connection = ((BaseCacheItem)treeView.Nodes[0].Tag).DDConnection;
+            if (treeView != null && treeView.Nodes.Count > 0 && treeView.Nodes[0].Tag != null && treeView.Nodes[0].Tag is Database.BaseCacheItem) {
+                var connection = ((Database.BaseCacheItem)treeView.Nodes[0].Tag).DDConnection;
                 if (connection != null && connection.DDFile != null)
                     dirty = connection.DDFile.Dirty;
             }
@@ -387,7 +386,7 @@ namespace DataDictionaryTree.DDTreeControl {
             {
                 var cur = (ICCBase)con[i];
                 if (cur.Name != baseName) continue;
-                _currentProject.Application.PropertiesWindow.ShowProperties(PropertyObject.poOptions, cur, false);
+                _currentProject.Application.PropertiesWindow.ShowProperties(PropertyObject.ccPropertyObject_Object, cur, false);
             }
         }
 
@@ -574,8 +573,8 @@ namespace DataDictionaryTree.DDTreeControl {
             // Exceptions from the resize callback are swallowed, so resizing never fails because
             // of it.
             try {
-                if (d != null)
-                    d();
+                if (ResizeTree != null)
+                    ResizeTree();
             } catch (Exception) { }
         }
 
@@ -757,8 +756,8 @@ namespace DataDictionaryTree.DDTreeControl {
                         var tree = cm.SourceControl as TreeView;
                         if (tree.SelectedNode != null) {
                             if (tree.SelectedNode.Tag != null 
-                                && tree.SelectedNode.Tag is BaseCacheItem) {
-                                var cacheItem = tree.SelectedNode.Tag as BaseCacheItem;
+                                && tree.SelectedNode.Tag is Database.BaseCacheItem) {
+                                var cacheItem = tree.SelectedNode.Tag as Database.BaseCacheItem;
                                 var cacheConnection = cacheItem.DDConnection;
                                 var selectedTableAccessPath = GetAccessPath(tree.SelectedNode);
                                 // The table is added to the view before its primary key property

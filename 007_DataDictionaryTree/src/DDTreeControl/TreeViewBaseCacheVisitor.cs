@@ -3,9 +3,6 @@ namespace DataDictionaryTree.DDTreeControl
     using System.Windows.Forms;
     using DataDictionaryTree.Database;
     using CCDB;
-    using DD.Common;
-    using DD.Common.Interop;
-    using DD.Common.Factories;
     using DD.GUI;
 
     /// <summary>

@@ -16,7 +16,7 @@ namespace DataDictionaryTree.DDTreeControl
         {
         }
 
-        protected override void VisitBase(BaseCacheItem item)
+        protected override void VisitBase(Database.BaseCacheItem item)
         {
         }
 

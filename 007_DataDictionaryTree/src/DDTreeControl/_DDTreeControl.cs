@@ -7,15 +7,11 @@ using System.Windows.Forms;
 using System.Windows.Forms.Layout;
 using AxXtremeSuiteControls;
 using CCDB;
-using CCENGINELib;
 using CCLANGLib;
 using CCOPTIONSLib;
 using CCPROJECTLib;
-using Codecharge.ControlModel;
-using Codecharge.Dom;
 using DataDictionaryTree.Database;
 using DataDictionaryTree.Database.Sync;
-using XTREMESUITECONTROLSLib;
 
 namespace DataDictionaryTree.DDTreeControl
 {

@@ -9,7 +9,6 @@ namespace DataDictionaryTree.DDTreeControl
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
 
-    [ProgId("DataDictionaryTree.DDTreeControl"), ComVisible(true), Guid("15FB3FFE-A31B-4733-A97B-EE67C1C156C1"), ComSourceInterfaces(typeof(_IOnClickEvent), typeof(_DDTreeControlEvents)), ClassInterface(ClassInterfaceType.None)]
     public partial class DDTreeControl : UserControl, _DDTreeControl
     {
         /// <summary>

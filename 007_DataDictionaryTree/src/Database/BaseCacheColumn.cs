@@ -270,27 +270,27 @@ namespace DataDictionaryTree.Database
                 // and any type not listed falls back to "Text", the same label Charset gets.
                 switch (dataType)
                 {
-                    case CCDB.CCParameterTypes.Charset:
+                    case CCDB.CCParameterTypes.CCText:
                         return "Text";
 
-                    case CCDB.CCParameterTypes.Integer:
+                    case CCDB.CCParameterTypes.CCInteger:
                         return "Integer";
 
-                    case CCDB.CCParameterTypes.Float:
+                    case CCDB.CCParameterTypes.CCFloat:
                         return "Float";
 
-                    case CCDB.CCParameterTypes.Single:
+                    case CCDB.CCParameterTypes.CCSingle:
                         return "Single";
 
-                    case CCDB.CCParameterTypes.Date:
-                    case CCDB.CCParameterTypes.DateTime:
-                    case CCDB.CCParameterTypes.Time:
+                    case CCDB.CCParameterTypes.CCDate:
+                    case CCDB.CCParameterTypes.CCDateTime:
+                    case CCDB.CCParameterTypes.CCTime:
                         return "Date";
 
-                    case CCDB.CCParameterTypes.Boolean:
+                    case CCDB.CCParameterTypes.CCBoolean:
                         return "Boolean";
 
-                    case CCDB.CCParameterTypes.Memo:
+                    case CCDB.CCParameterTypes.CCMemo:
                         return "Memo";
 
                     default:

@@ -406,7 +406,7 @@ namespace DataDictionaryTree.Database
                         connection.Schema = tablePath[1];
                     }
 
-                    connection.OpenSchema(OpenSchemaType.schemaTables);
+                    connection.OpenSchema(OpenSchemaType.DBSchemaTables);
                     for (int i = 0; i < connection.Tables.Count; i++)
                     {
                         string tableName = Undelimiter(connection.Tables[i].Name, connection.FieldLeftDelimiter,

@@ -33,7 +33,7 @@ namespace DataDictionaryTree.Database
             {
                 CCDB.IConnection dbConnection = baseCacheConnection.GetConnection();
                 // A closed or missing connection leaves the existing children untouched.
-                if (dbConnection == null || dbConnection.State != CCDB.ConnState.conn_open)
+                if (dbConnection == null || dbConnection.State != CCDB.ConnectionStates.Open)
                 {
                     return;
                 }
@@ -51,9 +51,9 @@ namespace DataDictionaryTree.Database
                     dbConnection.UseDelimiters = false;
                     // These three reads fill Catalogs, Schemas and Tables, which the loops below
                     // depend on.
-                    dbConnection.OpenSchema(OpenSchemaType.oschColumnsOnly);
-                    dbConnection.OpenSchema(OpenSchemaType.oschGetTableScheme);
-                    dbConnection.OpenSchema(OpenSchemaType.oschPrimaryKeyTree);
+                    dbConnection.OpenSchema(OpenSchemaType.DBSchemaCatalogs);
+                    dbConnection.OpenSchema(OpenSchemaType.DBSchemaSchematas);
+                    dbConnection.OpenSchema(OpenSchemaType.DBSchemaTables);
 
                     if (dbConnection.Catalogs == null)
                     {

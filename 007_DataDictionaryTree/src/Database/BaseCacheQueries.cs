@@ -1,9 +1,6 @@
 namespace DataDictionaryTree.Database
 {
     using System;
-    using DD.Common;
-    using DD.Common.Interop;
-    using DD.Database;
     using CCDB;
     using DD.GUI;
 
@@ -118,7 +115,7 @@ namespace DataDictionaryTree.Database
                 // queries.
                 Children.Clear();
                 ChildrenLoaded = true;
-                connection.OpenSchema(OpenSchemaType.osViewsAndQueries);
+                connection.OpenSchema(OpenSchemaType.DBSchemaTables);
                 for (int tableIx = 0; tableIx < connection.Tables.Count; tableIx++)
                 {
                     CCDB.IDBObject dbObj = connection.Tables[tableIx];

@@ -59,7 +59,7 @@ namespace DataDictionaryTree.Database
 			ChildrenLoaded = true;
 			Children.Clear();
 			IConnection connection = GetConnection();
-			if( connection.State != ConnectionState.Open ) return;
+			if( connection.State != CCDB.ConnectionStates.Open ) return;
 			// The connection is shared. Its catalog and schema are switched to this table's and
 			// restored in finally, even when loading fails.
 			string catalogSaved = connection.Catalog;
@@ -69,7 +69,7 @@ namespace DataDictionaryTree.Database
 				connection.Catalog = catalog;
 				connection.Schema = schema;
 
-				connection.OpenSchema( OpenSchemaType.OutTables ); // load table structure
+				connection.OpenSchema( OpenSchemaType.DBSchemaTables ); // load table structure
 
 				IDBObject item = null;
 				int count = connection.Tables.Count;

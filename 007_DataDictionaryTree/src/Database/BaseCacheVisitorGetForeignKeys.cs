@@ -51,7 +51,7 @@ namespace DataDictionaryTree.Database
             if (con != null && con.State == AdStateOpen) {
                 // The foreign key schema is opened before looking up the table so FetchForeignKeys
                 // has schema data to read from.
-                con.OpenSchema(OpenSchemaType.OpenSchemaForeignKeys);
+                con.OpenSchema(OpenSchemaType.DBSchemaTables);
                 IDBObject objTable = con.Tables[table.Name];
                 if (objTable != null && objTable is IDefTable) {
                     IDefTable objCCTable = objTable as IDefTable;

@@ -1,8 +1,6 @@
 namespace DataDictionaryTree.Database
 {
     using System.Collections.Generic;
-    using DD.Common.Interop;
-    using DD.Database;
     using CCDB;
     using DD.GUI;
 

@@ -4,9 +4,6 @@ namespace DataDictionaryTree.Database
     using System.Collections.Generic;
     using DataDictionaryTree.Database;
     using CCDB;
-    using DD.Common;
-    using DD.Common.Interop;
-    using DD.Common.Factories;
     using DD.GUI;
 
     /// <summary>
@@ -140,10 +137,10 @@ namespace DataDictionaryTree.Database
                 }
 
                 // Key schemas are opened before tables, ahead of the per-table key fetches below.
-                this.connection.OpenSchema(OpenSchemaType.osForeignKeys);
-                this.connection.OpenSchema(OpenSchemaType.osPrimaryKeys);
+                this.connection.OpenSchema(OpenSchemaType.DBSchemaTables);
+                this.connection.OpenSchema(OpenSchemaType.DBSchemaTables);
 
-                this.connection.OpenSchema(OpenSchemaType.osTables);
+                this.connection.OpenSchema(OpenSchemaType.DBSchemaTables);
                 for (int i = 0; i < this.connection.Tables.Count; i++)
                 {
                     IDBObject dbObj = this.connection.Tables[i];

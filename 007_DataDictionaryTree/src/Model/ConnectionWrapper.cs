@@ -113,7 +113,7 @@ namespace DataDictionaryTree.Model
         /// </summary>
         /// <param name="path">Path to the desired table.</param>
         /// <returns>The table's <see cref="BaseCacheItem"/> instance.</returns>
-        private BaseCacheItem GetTable(string[] path)
+        private Database.BaseCacheItem GetTable(string[] path)
         {
             BaseCacheVisitorGetElement getTableVisitor;
 
@@ -148,7 +148,7 @@ namespace DataDictionaryTree.Model
                 return false;
             }
 
-            BaseCacheItem tableItem;
+            Database.BaseCacheItem tableItem;
             BaseEntry tableEntry;
 
             tableItem = GetTable(path);

@@ -3,9 +3,6 @@ namespace DataDictionaryTree.Database.Sync
     using System.Collections.Generic;
     using DataDictionaryTree.Database;
     using CCDB;
-    using DD.Common;
-    using DD.Common.Interop;
-    using DD.Common.Factories;
 
     /// <summary>
     /// Adds a catalog entry under the named connection in the object model and exposes the created

@@ -2,8 +2,6 @@ namespace DataDictionaryTree.Database.Sync
 {
     using System;
     using DataDictionaryTree.Database;
-    using DD.Common.Interop;
-    using DD.Database;
     using CCDB;
     using DD.GUI;
     
