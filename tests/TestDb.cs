@@ -1,5 +1,8 @@
 using System;
 
+// WinForms under Mono and the shared test databases take one test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace BackEnd.Tests
 {
     /// <summary>The test databases that .ci/run starts; names come from its environment, with its defaults.</summary>

@@ -24,9 +24,7 @@ namespace CCEDITORLib
 
     public partial class CCEditorClass
     {
-        [DispId(1)]
         public virtual extern string Text { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
-        [DispId(2)]
         public virtual extern bool modified { get; set; }
         public virtual extern event _DCCEditorEvents_OnContextMenuEventHandler OnContextMenu;
         public virtual extern event _DCCEditorEvents_OnCursorPosChangedEventHandler OnCursorPosChanged;

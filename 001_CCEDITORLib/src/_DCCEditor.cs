@@ -12,9 +12,7 @@ namespace CCEDITORLib
     [ComImport, TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable), Guid("56BA160D-5D1A-4FEF-8A6C-FEC0B0B4A85A"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _DCCEditor
     {
-        [DispId(1)]
         string Text { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
-        [DispId(2)]
         bool modified { get; set; }
         [DispId(5)]
         void SetCodeCharge([MarshalAs(UnmanagedType.IUnknown)] object pCodeCharge);

@@ -111,6 +111,8 @@ namespace CCDB
             _relationshipDescovery = false;
 
             this.registryKey = new CCSRegistryKey();
+
+            InitializeDelegates ();
         }
 
         internal Connection ( DatabaseManagerEx dbm, string connectionString, String name,
@@ -153,6 +155,8 @@ namespace CCDB
             _relationshipDescovery = false;
 
             this.registryKey = new CCSRegistryKey();
+
+            InitializeDelegates ();
         }
 
         internal Connection ( string connectionString, String name,
@@ -195,6 +199,8 @@ namespace CCDB
             _relationshipDescovery = false;
 
             this.registryKey = new CCSRegistryKey();
+
+            InitializeDelegates ();
         }
         #endregion
 

@@ -24,10 +24,15 @@ namespace CCDB
         {
             Name = Read(key, "KEY_NAME");
             PKColumnName = Read(key, "PK_COLUMN_NAME");
-            FKCatalog = Read(key, "FK_TABLE_CATALOG");
-            FKSchema = Read(key, "FK_TABLE_SCHEMA");
-            FKTable = Read(key, "FK_TABLE_NAME");
             FKColumnName = Read(key, "FK_COLUMN_NAME");
+            // A foreign key row names the table it refers to in PK_TABLE_*: that is the FK side
+            // seen from the table that owns the key (FKColumnName is its own column).
+            if (key.Table.Columns.Contains("FK_COLUMN_NAME"))
+            {
+                FKCatalog = Read(key, "PK_TABLE_CATALOG");
+                FKSchema = Read(key, "PK_TABLE_SCHEMA");
+                FKTable = Read(key, "PK_TABLE_NAME");
+            }
             extProps.Initialize(key);
         }
 

@@ -1080,8 +1080,9 @@ namespace DD.GUI
 
         private void CheckDocsCount()
         {
-            // Fires only when both the form list and the diagram are empty.
-            if (_openedDocuments.Count == 0 && _dgrCont == null)
+            // Fires only when both the form list and the diagram are empty, and a wrapper is still
+            // set (the host takes it away before closing the window).
+            if (_openedDocuments.Count == 0 && _dgrCont == null && _OMWrapper != null)
             {
                 _OMWrapper.FireAllTabsClosed();
             }

@@ -161,8 +161,9 @@ namespace DDDlg
 
                 this.ddEditor.AutoSize = true;
                 this.ddEditor.AutoSizeMode = AutoSizeMode.GrowAndShrink;
-                // The editor stays hidden until it has an open tab; timer2 switches it on and off.
-                ddEditor.Visible = false;
+                // The editor is left visible so that it is created with the form and makes its
+                // editor window (a hidden control never loads); timer2 then hides it while it has
+                // no open tab and shows it again when one opens.
 
 
 
@@ -494,7 +495,15 @@ namespace DDDlg
 				case ID.ID_REFRESH:
                     if (ddEditor != null)
                     {
-                        ddEditor.executeCmd(CCVQBCMDID.CMD_REFRESHCONNECTION, "");
+                        // Only an open query builder takes the command. Otherwise the connection
+                        // itself is refreshed through the project, as the query builder's refresh
+                        // does; its ConnectionRefreshed event reloads the tree and the editor.
+                        string name = _connection.Length != 0 ? _connection : ddTreeControl1.CurrentConnection;
+                        if (!ddEditor.executeCmd(CCVQBCMDID.CMD_REFRESHCONNECTION, "") && name != null)
+                        {
+                            _object.project.putProperty("connection", name);
+                            ((CCDB.IConnections)_object.project.connections).Refresh(_object.project);
+                        }
                     }
 					break;
 				case ID.ID_IMPORT:

@@ -49,7 +49,7 @@ namespace HTMLReplacerNamespace
                 // keeps the exception type but resets its stack trace, which is why the trace is
                 // logged first.
                 Helpers.ClosePages(affectedPages);
-				throw;
+				throw ex;
 			}
 
             Helpers.ClosePages(affectedPages);

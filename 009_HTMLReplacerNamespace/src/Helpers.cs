@@ -1209,6 +1209,9 @@ namespace HTMLReplacerNamespace
 					} else {
 						sql.OpenSchema();
 					}
+					// CCDB's DefSQL keeps a failed statement's error in Exception instead of throwing it.
+					if (!string.IsNullOrEmpty(sql.Exception))
+						throw new Exception(sql.Exception);
 
 					Logger.Log("GridParser.Parse::end sql or table");
 				}

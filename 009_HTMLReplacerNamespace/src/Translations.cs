@@ -182,7 +182,7 @@ namespace HTMLReplacerNamespace
             if (String.IsNullOrEmpty(componentsPath))
             {
                 Assembly executingAssembly = Assembly.GetExecutingAssembly();
-                Module myModule = executingAssembly.ManifestModule;
+                Module myModule = executingAssembly.GetModule("HTMLReplacer.dll");
                 _folderPath = myModule.FullyQualifiedName;
                 // The folder is the DLL path with the module file name cut off, so it keeps its
                 // trailing separator.

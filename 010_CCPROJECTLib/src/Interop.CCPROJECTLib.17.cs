@@ -407,7 +407,6 @@ namespace CCPROJECTLib
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IResTranslation
     {
-        [DispId(0)]
         string Value { [return: MarshalAs(UnmanagedType.BStr)] get; [param: In, MarshalAs(UnmanagedType.BStr)] set; }
     }
 

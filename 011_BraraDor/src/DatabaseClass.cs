@@ -18,7 +18,6 @@ namespace BraraDor {
         [return: MarshalAs(UnmanagedType.BStr)]
         [DispId(2), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern string getProperty([In, MarshalAs(UnmanagedType.BStr)] string sName);
-        [DispId(3)]
         public virtual extern string Name { [return: MarshalAs(UnmanagedType.BStr)] get; }
     }
 }

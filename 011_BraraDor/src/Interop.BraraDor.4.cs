@@ -182,7 +182,6 @@ namespace BraraDor
         [return: MarshalAs(UnmanagedType.BStr)]
         [DispId(2), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         string getProperty([In, MarshalAs(UnmanagedType.BStr)] string sName);
-        [DispId(3)]
         string Name { [return: MarshalAs(UnmanagedType.BStr)] get; }
     }
 

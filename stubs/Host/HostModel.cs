@@ -5,7 +5,7 @@
 //                                                 CCOPTIONSLib/CCLANGLib stand-ins over these files), the open project
 //   <project path="example.ccs" siteLanguage="en">             Path (relative to this file), getProperty(...)
 //     <connection name="Pg" connectionType="ODBC" connectionString="BackEndPg" login="backend" password="backend"/>
-//     <page name="customers" path="customers.html">            Path = the template file
+//     <page name="customers" path="customers.html" start="0" end="950">    Path = the template file
 //       <component type="Grid" name="customers" start="120" end="900" connection="Pg">   startIdx/endIdx (-1 if absent)
 //         <component type="Label" name="name" start="300" end="306"/>
 //       </component>
@@ -72,8 +72,8 @@ namespace Host
     /// </summary>
     public class HostItem : HostObject
     {
-        protected readonly Dictionary<string, string> _properties = new Dictionary<string, string>();
-        protected readonly Dictionary<string, HostCollection> _collections = new Dictionary<string, HostCollection>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, string> _properties = new Dictionary<string, string>();
+        private readonly Dictionary<string, HostCollection> _collections = new Dictionary<string, HostCollection>(StringComparer.OrdinalIgnoreCase);
         private readonly string _kind;
 
         public HostItem(XElement element, HostItem parent, string folder)
@@ -210,7 +210,7 @@ namespace Host
         public HostFiles Files { get { return Resources.Files; } }
         public HostCollection pages { get { return get_Collection("pages"); } }
         public object connections { get; private set; }
-        public object SCAdapter { get { return null; } }
+        public HostSCAdapter SCAdapter { get; } = new HostSCAdapter();
         public object CurrentPage { get { return null; } }
 
         /// <summary>
@@ -365,6 +365,7 @@ namespace Host
     public class HostFile : HostObject
     {
         private string _content;
+        private DateTime _read;
 
         public HostFile(string path)
         {
@@ -379,19 +380,66 @@ namespace Host
 
         public string TemplateContent
         {
-            get { return _content ?? (_content = Exists ? File.ReadAllText(Path) : ""); }
-            set { _content = value; }
+            get
+            {
+                if (_content == null)
+                {
+                    _read = File.GetLastWriteTimeUtc(Path);
+                    _content = Exists ? File.ReadAllText(Path) : "";
+                }
+                return _content;
+            }
+            set { _content = value; Dirty = true; }
         }
+
+        /// <summary>
+        /// Set when the text is changed, cleared when it is saved.
+        /// </summary>
+        public bool Dirty { get; set; }
+
+        /// <summary>
+        /// True when the file on disk changed after its text was read.
+        /// </summary>
+        public bool ModifiedExternally { get { return _content != null && File.GetLastWriteTimeUtc(Path) != _read; } }
 
         public void Save()
         {
             File.WriteAllText(Path, TemplateContent);
+            _read = File.GetLastWriteTimeUtc(Path);
+            Dirty = false;
+        }
+
+        /// <summary>
+        /// Drops the text read, so that it is read from disk again.
+        /// </summary>
+        public void Load()
+        {
+            _content = null;
+            Dirty = false;
         }
 
         public void Delete()
         {
             File.Delete(Path);
             _content = null;
+        }
+    }
+
+    /// <summary>
+    /// The source control adapter of a project not under source control: every file is editable.
+    /// </summary>
+    public class HostSCAdapter : HostObject
+    {
+        protected override Type[] Serves { get { return new[] { typeof(ISCAdapter) }; } }
+
+        public void GetObjectState(object file, ref bool controlled, ref bool canEdit)
+        {
+            controlled = false;
+            canEdit = true;
+        }
+
+        public void ExecCommand(string command, ref object file, ref object options)
+        {
         }
     }
 }

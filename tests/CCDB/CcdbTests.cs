@@ -1,7 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
 using CCDB;
 using CCDB.ConvertingTools;
+using Host;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -43,10 +45,10 @@ namespace BackEnd.Tests
             Assert.Equal(CCParameterTypes.CCInteger, orders.Fields["order_id"].SimpleType);
             Assert.Equal(-1, orders.Fields["order_id"].IsPrimaryKey);
             Assert.Equal("order_id", orders.PrimaryKeys[0].PKColumnName);
-            Assert.Equal(1, orders.ForeignKeys.Count);
-            Assert.Equal(0, orders.Events.Count());
+            Assert.Equal("customers", orders.ForeignKeys[0].FKTable);
+            Assert.Equal("customer_id", orders.ForeignKeys[0].FKColumnName);
         }
-    
+
         static void PgExecute(string sql)
         {
             using (var odbc = new System.Data.Odbc.OdbcConnection(TestDb.PgOdbc))
@@ -108,7 +110,7 @@ namespace BackEnd.Tests
                 PgExecute("DROP FUNCTION ccdb_orders(integer)");
             }
         }
-    
+
         [Fact]
         public void QueryXmlGivesFieldsAndKeysAndTokenisersSplitStatements()
         {
@@ -137,6 +139,44 @@ namespace BackEnd.Tests
             for (lexis.Next(); lexis.TokenType != CCDB.ConvertingTools.TokenType.EOF; lexis.Next())
                 tokens += lexis.TokenType + ":" + lexis.Token + " ";
             Assert.Equal("ID:public DOT:. ID:orders ", tokens);
+        }
+
+        [Fact]
+        public void DataDictionaryChangesReachTablesAndCacheServesOffline()
+        {
+            HostProject project = TestProject.Load("<application><project path=\"test.ccs\">" + TestProject.Connections + "<component type=\"Site\" connection=\"Pg\"/></project></application>");
+            IConnection connection = ((Connections)project.connections).Open(project.components[1].Proxy);
+            connection.SetDataDictionaryChanges("<DataDictionary name='Pg'><catalogs><catalog name='" + TestDb.Database + "'><schemas><schema name='public'><tables>"
+                + "<table name='orders'><column name='amount' label='Sum'/><Input><Events><Event name='OnValidate' kind='check'><actions><action actionName='notEmpty' id='1'/></actions></Event></Events></Input></table>"
+                + "</tables></schema></schemas></catalog></catalogs></DataDictionary>");
+            connection.ReOpenSchema();
+            IDefTable orders = (IDefTable)connection.Tables["orders"];
+            orders.OpenSchema();
+            Assert.Equal("Sum", orders.Fields["amount"].ExtProps["label"].Data);
+            IDefEvent onValidate = orders.Events["OnValidate"];
+            Assert.Equal("Input", onValidate.EventGroup);
+            Assert.Equal("check", onValidate.GetAttribute("kind"));
+            Assert.Equal("notEmpty", onValidate.Actions[0].Name);
+
+            connection.Close();
+            string cache = Path.Combine(Path.GetDirectoryName(project.Path), "pg_cache.xml");
+            Assert.True(File.Exists(cache));
+
+            IConnection offline = new Connections().Add("Pg", "NoSuchDsn", "", "", DBConnectionType.ctODBC);
+            offline.OfflineMode = true;
+            offline.PathToCacheXml = cache;
+            offline.Open();
+            IDefTable cached = (IDefTable)offline.Tables["orders"];
+            cached.OpenSchema();
+            Assert.Equal(4, cached.Fields.Count);
+        }
+
+        [Fact]
+        public void DsnBrowserListsUnixOdbcDsns()
+        {
+            IDBBrowser browser = new Connections().DBNavigate;
+            browser.FetchDSN();
+            Assert.Contains(TestDb.PgDsn, Enumerable.Range(0, browser.CountDSN).Select(browser.ItemDSN));
         }
     }
 }

@@ -28,17 +28,23 @@ namespace BackEnd.Tests
         private static void Show(object host, Action<Form> job, string file = null)
         {
             Exception error = null;
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
+            Timer answer = new Timer { Interval = 200 }, start = new Timer { Interval = 200 };
+            answer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !(f is DDWrapForm));
+                if (dialog != null)
+                {
+                    Answer(dialog, file);
+                }
+            };
+            start.Tick += (s, e) =>
             {
                 Form form = Application.OpenForms.OfType<DDWrapForm>().FirstOrDefault();
-                Form other = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is DDWrapForm));
-                if (other != null)
+                if (form == null)
                 {
-                    Answer(other, file);
                     return;
                 }
-                timer.Stop();
+                start.Stop();
                 try
                 {
                     job(form);
@@ -47,17 +53,16 @@ namespace BackEnd.Tests
                 {
                     error = ex;
                 }
-                if (!form.IsDisposed)
-                {
-                    form.Close();
-                }
+                form.Close();
             };
-            timer.Start();
+            answer.Start();
+            start.Start();
             Assert.True(new CDDDlg().ShowDialogPtr(0, host));
-            timer.Dispose();
+            answer.Dispose();
+            start.Dispose();
             if (error != null)
             {
-                throw error;
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
             }
         }
 
@@ -66,13 +71,16 @@ namespace BackEnd.Tests
         /// </summary>
         private static void Answer(Form dialog, string file)
         {
-            ComboBox name = All<ComboBox>(dialog).FirstOrDefault();
+            Messages.Add(dialog.Text);
+            ComboBox name = All<ComboBox>(dialog).FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
             if (file != null && name != null)
             {
                 name.Text = file;
             }
-            All<Button>(dialog).First().PerformClick();
+            All<Button>(dialog).First(b => new[] { "OK", "Save", "Open" }.Contains(b.Text.Replace("&", ""))).PerformClick();
         }
+
+        private static readonly List<string> Messages = new List<string>();
 
         private static IEnumerable<T> All<T>(Control parent) where T : Control
         {
@@ -118,6 +126,114 @@ namespace BackEnd.Tests
                 Assert.Equal("Maria", Ribbon(form, ID.ID_CONNECTION_FIRST + 1).Caption);
                 Assert.Equal(new[] { "Pg", "Maria" }, All<DataDictionaryTree.DDTreeControl.DDTreeControl>(form).First().Connections);
             });
+        }
+
+        [Fact]
+        public void ChoosingAConnectionLoadsItsTables()
+        {
+            Show(Project().Proxy, form =>
+            {
+                Ribbon(form, ID.ID_CONNECTION_FIRST + 1).Execute();
+                Assert.Equal("Maria", Tree(form).Nodes[0].Text);
+                Assert.Contains(Nodes(Tree(form).Nodes), n => n.Text == "orders");
+            });
+        }
+
+        [Fact]
+        public void OpeningATableShowsItsFields()
+        {
+            Show(Project().Proxy, form =>
+            {
+                TreeNode table = Nodes(Tree(form).Nodes).First(n => n.Text == "customers");
+                table.Expand();
+                Assert.Equal(new[] { "customer_id", "name", "email", "created" }, table.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Tree(form).SelectedNode = table;
+                ((ToolStripMenuItem)typeof(DataDictionaryTree.DDTreeControl.DDTreeControl).GetField("mnuItemOpen", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .GetValue(All<DataDictionaryTree.DDTreeControl.DDTreeControl>(form).First())).PerformClick();
+                Assert.False(Editor(form).IsTabEmpty());
+            });
+        }
+
+        [Fact]
+        public void SaveAndCloseHandsBackTheDataDictionary()
+        {
+            HostProject project = Project();
+            string xml = null, connection = null;
+            project.Application.DDObjectModel = new DD.GUI.COblectModelWrapper(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "components"), null, null) { ImportFromStringHandler = (x, c) => { xml = x; connection = c; } };
+            Show(project.Proxy, form =>
+            {
+                Ribbon(form, ID.ID_SAVE_AND_CLOSE).Execute();
+                Assert.False(form.Visible);
+            });
+            Assert.Equal("Pg", connection);
+            Assert.StartsWith("<DataDictionary name=\"Pg\"", xml);
+        }
+
+        [Fact]
+        public void ExportWritesAFileAndImportReadsItBack()
+        {
+            HostProject project = Project();
+            string file = Path.Combine(Path.GetDirectoryName(project.Path), "exported.xml");
+            Messages.Clear();
+            Show(project.Proxy, form =>
+            {
+                Ribbon(form, ID.ID_CONNECTION_FIRST).Execute();
+                Ribbon(form, ID.ID_EXPORT).Execute();
+            }, file);
+            Assert.StartsWith("<DataDictionary name=\"Pg\"", File.ReadAllText(file));
+            Show(project.Proxy, form => Ribbon(form, ID.ID_IMPORT).Execute(), file);
+            Assert.Equal(file, project.getProperty("lastDDFile"));
+            Assert.Equal(new[] { "IDE_MU_ExportDDFile", "IDE_MU_ImportDDFile" }, Messages);
+        }
+
+        [Fact]
+        public void RefreshPicksUpAnAddedColumn()
+        {
+            Show(Project().Proxy, form =>
+            {
+                Ribbon(form, ID.ID_CONNECTION_FIRST).Execute();
+                Nodes(Tree(form).Nodes).First(n => n.Text == "customers").Expand();
+                Sql("ALTER TABLE customers ADD COLUMN phone varchar(20)");
+                try
+                {
+                    Ribbon(form, ID.ID_REFRESH).Execute();
+                    TreeNode table = Nodes(Tree(form).Nodes).First(n => n.Text == "customers");
+                    table.Expand();
+                    Assert.Contains(table.Nodes.Cast<TreeNode>(), n => n.Text == "phone");
+                }
+                finally
+                {
+                    Sql("ALTER TABLE customers DROP COLUMN phone");
+                }
+            });
+        }
+
+        private static void Sql(string sql)
+        {
+            using (System.Data.Odbc.OdbcConnection connection = new System.Data.Odbc.OdbcConnection(TestDb.PgOdbc))
+            {
+                connection.Open();
+                new System.Data.Odbc.OdbcCommand(sql, connection).ExecuteNonQuery();
+            }
+        }
+
+        [Fact]
+        public void TheRelationsDiagramOpens()
+        {
+            Show(Project().Proxy, form =>
+            {
+                Ribbon(form, ID.ID_RELATIONSHIP).Execute();
+                Assert.True(Editor(form).IsDataSchemeOpened());
+            });
+        }
+
+        [Fact]
+        public void AWrongHostObjectGivesTheDialogsMessageNotACrash()
+        {
+            Messages.Clear();
+            Show(null, form => Assert.Empty(All<DD.AxContainer>(form)));
+            Show("not a host object", form => { });
+            Assert.Equal(2, Messages.Count);
         }
     }
 }

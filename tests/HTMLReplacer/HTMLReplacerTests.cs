@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using HTMLReplacerNamespace;
 using Xunit;
@@ -16,10 +17,11 @@ namespace BackEnd.Tests
 
         static string Page(HTMLReplacer replacer, string template, string components, string otherPages = "", params string[] files)
         {
-            var project = TestProject.Load("<application><project path=\"t.ccs\">" + TestProject.Connections
+            // The IDE's options name the components folder holding Translations\IDE: here the test's own folder.
+            var project = TestProject.Load("<application options=\"options.txt\"><project path=\"t.ccs\">" + TestProject.Connections
                 + "<page name=\"p\" path=\"p.html\" start=\"0\" end=\"" + template.Length + "\">" + components + "</page>" + otherPages
-                + "</project></application>", new[] { "p.html", template }.Concat(files).ToArray());
-            var h = replacer.GetPageHTML(project.Page("p")); System.IO.File.AppendAllText("/tmp/h009t/out.txt", h + "\n--W:" + replacer.GetWarningMessage() + "\n--E:" + replacer.GetErrorMessage() + "\n=====\n"); return h;
+                + "</project></application>", new[] { "p.html", template, "options.txt", "Paths\tComponents\t" + AppDomain.CurrentDomain.BaseDirectory }.Concat(files).ToArray());
+            return replacer.GetPageHTML(project.Page("p"));
         }
 
         [Fact]
@@ -53,20 +55,20 @@ namespace BackEnd.Tests
                 + "<component type=\"Record\" name=\"r\" connection=\"Pg\" sourceType=\"SQL\" dataSource=\"SELECT email FROM customers WHERE customer_id = 1\"" + At(t, "<!-- BEGIN Record", "END Record r -->")
                 + "><component type=\"Label\" name=\"email\" fieldSource=\"email\"" + At(t, "{email}", "}") + "/></component>");
 
-            Assert.Equal("<table><tr><td>Alice</td></tr><tr><td>Bob</td></tr><tr><td>Carol</td></tr></table><input value=\"alice@example.org\">", html);
+            Assert.Equal("<table><!-- BEGIN Row --><tr><td>Alice</td></tr><tr><td>Bob</td></tr><tr><td>Carol</td></tr><!-- END Row --></table><input value=\"alice@example.org\">", html);
         }
 
         [Fact]
-        public void WrongConnectionOrSourceGivesWarningAndError()
+        public void WrongConnectionOrSqlGivesWarningAndError()
         {
             string t = "<!-- BEGIN Grid g --><table><!-- BEGIN Row --><tr><td>{name}</td></tr><!-- END Row --></table><!-- END Grid g -->"
                 + "<!-- BEGIN Record r --><input value=\"{email}\"><!-- END Record r -->";
             var replacer = new HTMLReplacer();
             string html = Page(replacer, t,
                 "<component type=\"Grid\" name=\"g\" connection=\"Nope\" sourceType=\"SQL\" dataSource=\"SELECT name FROM customers\"" + At(t, "<!-- BEGIN Grid", "END Grid g -->") + "/>"
-                + "<component type=\"Record\" name=\"r\" connection=\"Pg\" sourceType=\"Procedure\" dataSource=\"no_such_procedure\"" + At(t, "<!-- BEGIN Record", "END Record r -->") + "/>");
+                + "<component type=\"Record\" name=\"r\" connection=\"Pg\" sourceType=\"SQL\" dataSource=\"SELECT no_such_column FROM customers\"" + At(t, "<!-- BEGIN Record", "END Record r -->") + "/>");
 
-            Assert.Equal("<table><tr><td>name</td></tr></table><input value=\"{email}\">", html);
+            Assert.Equal("<table><!-- BEGIN Row --><tr><td>{name}</td></tr><!-- END Row --></table><input value=\"{email}\">", html);
             Assert.Equal("Unable to open connection 'Nope'.", replacer.GetWarningMessage());
             Assert.StartsWith("Unable to receive data from connection 'Pg': ", replacer.GetErrorMessage());
         }

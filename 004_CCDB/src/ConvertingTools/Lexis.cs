@@ -151,6 +151,8 @@ namespace CCDB.ConvertingTools
 
                         }
                     }
+                    // i is left on the token's last character, so the next token starts after it.
+                    i++;
                 }
                 else
                 {

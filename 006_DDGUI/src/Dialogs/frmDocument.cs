@@ -2503,6 +2503,8 @@ namespace DD.GUI.Dialogs
                 fieldInfo._fieldProperties["name"].FieldValue = fieldName;
                 record[_name_column_id].Value = _OMWrapper.NormaliseName(fieldName, true);
             }
+            // A typed name is the one the entry gets, so the record's tag follows it.
+            record.Tag = fieldInfo._fieldProperties["name"].FieldValue.ToString();
 
             // Update the property window with the selected row
             ReportRow addedRow = _reportControl.SelectedRows.Count == 0 ? _reportControl.FocusedRow :
@@ -2697,6 +2699,15 @@ namespace DD.GUI.Dialogs
         /// <param name="newFieldName">New field name</param>
         public void RenameField(string oldFieldName, string newFieldName)
         {
+            // The record's tag names the field for later edits, deletes and selection.
+            foreach (ReportRecord record in _reportControl.Records)
+            {
+                if (oldFieldName.Equals(record.Tag))
+                {
+                    record.Tag = newFieldName;
+                    break;
+                }
+            }
         }
 
         /// <summary>

@@ -33,6 +33,7 @@ namespace DataDictionaryTree.DDTreeControl {
             }
             if (comboBox.SelectedItem != null) {
                 LoadCurrentBase(comboBox.SelectedItem.ToString(), false);
+                _currentConnection = comboBox.SelectedItem.ToString();
             }
         }
 
@@ -810,12 +811,16 @@ namespace DataDictionaryTree.DDTreeControl {
         /// <returns></returns>
         BaseCacheItem GetItem(PointerNormAccessPath accessPath, BaseCacheItem baseItem) {
             BaseCacheItem item = baseItem;
-            // The cache is walked part by part as in GetFields; a missing level gives null.
-            foreach (string part in accessPath) {
-                if (item == null || item.ChildItems == null) {
+            // The cache is walked part by part as in GetFields, which reads a table's columns of
+            // the current base on first use; a missing level gives null.
+            for (int i = 0; i < accessPath.Count && item != null; i++) {
+                if (i == 3 && item.ChildItems == null && baseItem == _baseChache.CurrentBase) {
+                    GetFields(accessPath.GetRange(0, 3));
+                }
+                if (item.ChildItems == null) {
                     return null;
                 }
-                item = item.GetChildItem(part);
+                item = item.GetChildItem(accessPath[i]);
             }
             return item;
         }

@@ -180,6 +180,9 @@ namespace DataDictionaryTree.DDTreeControl
                 _currentProject.ObjectStateChanged += CCProject_objectStateChanged;
                 _currentProject.CCObjectChanged += CCProject_CCObjectChanged;
                 _currentProject.ProjectGenerating += _currentProjectClass_ProjectGenerating;
+                // The editor reads its components (TypeLib.xml, one file per control) from the
+                // components folder that ships beside the program.
+                _folderPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "components");
                 _options = _currentProject.Application.options as OptionsData;
                 if (_options != null)
                 {

@@ -348,7 +348,9 @@ namespace ELRINEX.Odbc
             }
             finally
             {
-                command.Connection.Close();
+                // Only a connection opened here is closed; one the caller opened stays open.
+                if (instantConnect)
+                    command.Connection.Close();
                 provider.CnBusy = false;
             }
         }
@@ -383,7 +385,9 @@ namespace ELRINEX.Odbc
             }
             finally
             {
-                command.Connection.Close();
+                // Only a connection opened here is closed; one the caller opened stays open.
+                if (instantConnect)
+                    command.Connection.Close();
                 provider.CnBusy = false;
             }
         }

@@ -55,6 +55,7 @@ namespace DataDictionaryTree.Database.Sync.Strategy
 
                     ISyncCommand tableMoveCommand = this.syncCommandsFactory.CreateTableMove(this.Element.AccessName, tableSourcePath, tableDestPath);
                     this.CommandQueue.Enqueue(tableMoveCommand);
+                    this.LastOperationSuccess = true;
                 }
             }    
         }
