@@ -17,7 +17,7 @@ namespace BackEnd.Tests
     public class DDTreeTests : IDisposable
     {
         private readonly HostProject _project;
-        private readonly Form _form = new Form();
+        private readonly Form _form = new Form { Width = 1000, Height = 700 };
         private readonly DDTreeControl _tree = new DDTreeControl { Dock = DockStyle.Left };
         private readonly DD.AxContainer _editor = new DD.AxContainer { Dock = DockStyle.Fill };
 
