@@ -23,7 +23,7 @@ namespace CCDB
         internal void Initialize(ELRINEX.DataRowEx row)
         {
             Clear();
-            if (null == row || null == row.ExtProps) return;
+            if (null == row.ExtProps) return;
             foreach (ELRINEX.ExtendedProperty p in row.ExtProps)
                 AppendElement(p.PropertyName, p.PropertyValue);
         }

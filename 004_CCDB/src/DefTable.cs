@@ -236,7 +236,7 @@ namespace CCDB
         {
             field.InitializeField(fieldRow, null, null, false);
             field.NameND = field.Name;
-            if (useDelimiters && null != Provider)
+            if (useDelimiters)
                 field.SetNewName(Provider.Delimiters(field.Name));
         }
 
@@ -255,7 +255,7 @@ namespace CCDB
         private string Raw(string value)
         {
             if (string.IsNullOrEmpty(value) || UNDEFINED.Equals(value)) return null;
-            return null != Provider ? Provider.UnDelimiters(value) : value;
+            return Provider.UnDelimiters(value);
         }
     }
 }

@@ -13,20 +13,15 @@ namespace CCDB
     [ProgId("CCDB5.DefTables")]
     public class DefTables : IDefTables
     {
-        private IDbProvider provider;
         private Collection<DefTable> _tables = new Collection<DefTable>();
 
-        public DefTables(IDbProvider provider)
-        {
-            this.provider = provider;
-        }
+        public DefTables(IDbProvider provider) { }
 
         /// <summary>
-        /// Points the collection and every table in it at the given provider.
+        /// Points every table in the collection at the given provider.
         /// </summary>
         public void UseConnection(IDbProvider provider)
         {
-            this.provider = provider;
             foreach (DefTable table in _tables)
                 table.Provider = provider;
         }

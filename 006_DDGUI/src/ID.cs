@@ -33,7 +33,7 @@ namespace DD.GUI
             VK_RWIN = 0x5C
         }
 
-        /// <summary>The data dictionary is read-only for new fields. Nothing turns it on.</summary>
+        /// <summary>When true, the data dictionary takes no new fields. Nothing turns it on.</summary>
         public static bool IsAddingFieldsDisabled
         {
             get { return false; }
@@ -53,9 +53,9 @@ namespace DD.GUI
         {
             switch (connectionType)
             {
-                case 1:
+                case (int)CCDB.DBConnectionType.ctODBC:
                     return "ODBC";
-                case 3:
+                case (int)CCDB.DBConnectionType.ctMySQL:
                     return "mysql_native";
                 default:
                     return "String";

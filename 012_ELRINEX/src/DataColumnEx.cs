@@ -7,13 +7,9 @@ namespace ELRINEX {
   /// Wraps a column of the DataTable behind a DataTableEx, as DataRowEx wraps its rows.
   /// </summary>
   public class DataColumnEx {
-    private DataTableEx _parent;
-    private DataTable _table;
     private DataColumn _column;
 
     internal DataColumnEx(DataTableEx parent, DataTable table, DataColumn column) {
-      _parent = parent;
-      _table = table;
       _column = column;
     }
 
@@ -21,18 +17,12 @@ namespace ELRINEX {
       get { return _column; }
     }
 
-    public DataTableEx Table {
-      get { return _parent; }
-    }
-
     public string ColumnName {
       get { return _column.ColumnName; }
-      set { _column.ColumnName = value; }
     }
 
     public string Caption {
       get { return _column.Caption; }
-      set { _column.Caption = value; }
     }
 
     public Type NativeType {

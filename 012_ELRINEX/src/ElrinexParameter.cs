@@ -67,7 +67,6 @@ namespace ELRINEX
 		public DBTYPEENUM OleDbType
 		{
 			get { return DbTypeConverter.GetOleDbTypeEnum(DbType); }
-			set { DbType = DbTypeConverter.GetDbType(value); }
 		}
 
 		public override bool IsNullable

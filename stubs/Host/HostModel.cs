@@ -228,17 +228,6 @@ namespace Host
         public event _ICCProjectEvents_ObjectStateChangedEventHandler ObjectStateChanged;
         public event _ICCProjectEvents_CCObjectChangedEventHandler CCObjectChanged;
         public event _ICCProjectEvents_ProjectGeneratingEventHandler ProjectGenerating;
-
-        /// <summary>
-        /// Raises CCObjectChanged as the IDE does when a project object changes.
-        /// </summary>
-        public void RaiseObjectChanged(HostItem item, ObjectChangeType type)
-        {
-            if (CCObjectChanged != null)
-            {
-                CCObjectChanged(item.Proxy, item.Parent == null ? null : item.Parent.Proxy, type);
-            }
-        }
     }
 
     /// <summary>

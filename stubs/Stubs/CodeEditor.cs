@@ -18,9 +18,6 @@ namespace AxCCEDITORLib
     {
         private const int COPY = 5002, CUT = 5003, DELETE = 5004, PASTE = 5032, UNDO = 5049, SELECTALL = 5035;
         private readonly TextBox _box = new TextBox { Multiline = true, AcceptsTab = true, AcceptsReturn = true, ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill };
-        private object _application;
-        private string _lang;
-        private bool _standalone;
 
         public event _DCCEditorEvents_OnContextMenuEventHandler OnContextMenu;
 
@@ -43,9 +40,10 @@ namespace AxCCEDITORLib
         public string Ctltext { get { return _box.Text; } set { _box.Text = value; _box.Modified = false; } }
         public bool modified { get { return _box.Modified; } set { _box.Modified = value; } }
 
-        public void SetCodeCharge(object application) { _application = application; }
-        public bool SetLang(string lang) { _lang = lang; return true; }
-        public void UseStandalone(bool standalone) { _standalone = standalone; }
+        // The text box has no syntax colouring, so the application, language and standalone mode change nothing.
+        public void SetCodeCharge(object application) { }
+        public bool SetLang(string lang) { return true; }
+        public void UseStandalone(bool standalone) { }
 
         public void SetSel(int start, int end, bool noScroll)
         {

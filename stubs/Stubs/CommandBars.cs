@@ -63,7 +63,6 @@ namespace XtremeCommandBars
         public int Id { get; set; }
         public string Caption { get { return Item.Text; } set { Item.Text = value; } }
         public bool Enabled { get { return Item.Enabled; } set { Item.Enabled = value; } }
-        public bool Visible { get { return Item.Visible; } set { Item.Visible = value; } }
         public bool Checked
         {
             get { return (Item as ToolStripButton)?.Checked ?? (Item as ToolStripMenuItem)?.Checked ?? false; }
@@ -99,9 +98,6 @@ namespace XtremeCommandBars
         private readonly ToolStrip _strip;
         private readonly AxXtremeCommandBars.AxCommandBars _owner;
         internal CommandBarControls(ToolStrip strip, AxXtremeCommandBars.AxCommandBars owner) { _strip = strip; _owner = owner; }
-
-        public int Count => ToList().Count;
-        public CommandBarControl this[int index] => ToList()[index - 1];
 
         /// <summary>Appends a button or a popup button; before (an index from 1) inserts it there.</summary>
         public CommandBarControl Add(XTPControlType type, int id, string caption, object before = null, object temporary = null)
@@ -154,8 +150,6 @@ namespace XtremeCommandBars
     {
         private readonly CommandBarControls _controls;
         internal RibbonGroup(CommandBarControls controls) { _controls = controls; }
-        public int Id { get; set; }
-        public string Caption { get; set; }
         public CommandBarControl Add(XTPControlType type, int id, string caption, object before = null, object temporary = null) => _controls.Add(type, id, caption, before, temporary);
     }
 
@@ -168,7 +162,7 @@ namespace XtremeCommandBars
         public RibbonGroup AddGroup(string caption, int id)
         {
             if (_strip.Items.Count > 0) _strip.Items.Add(new ToolStripSeparator());
-            return new RibbonGroup(new CommandBarControls(_strip, _owner)) { Caption = caption, Id = id };
+            return new RibbonGroup(new CommandBarControls(_strip, _owner));
         }
     }
 
@@ -225,8 +219,7 @@ namespace XtremeCommandBars
         }
         public TabPaintManager PaintManager { get; }
         public XTPWorkspaceNewTabPosition NewTabPosition { get; set; }
-        public bool GroupsEnabled { get; private set; }
-        public void EnableGroups() { GroupsEnabled = true; }
+        public void EnableGroups() { }
         public int hWnd => _tabs.Handle.ToInt32();
 
         /// <summary>The tab at a point of the form's client area, or null.</summary>
@@ -302,8 +295,7 @@ namespace AxXtremeCommandBars
 
         public CommandBarsOptions Options { get; } = new CommandBarsOptions();
         public PaintManager PaintManager { get; } = new PaintManager();
-        public bool CustomizationEnabled { get; private set; }
-        public void EnableCustomization(bool enable) { CustomizationEnabled = enable; }
+        public void EnableCustomization(bool enable) { }
 
         public ImageManagerIcons Icons
         {

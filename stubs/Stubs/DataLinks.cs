@@ -22,7 +22,7 @@ namespace ADODB
             }
         }
         public int Count => _items.Count;
-        public Property this[object index] => index is int i ? _items[i] : _items.Find(p => p.Name == (string)index);
+        public Property this[int index] => _items[index];
     }
 
     public class Connection

@@ -74,7 +74,7 @@ namespace XtremeReportControl
         public IEnumerator GetEnumerator() => _list.ToArray().GetEnumerator();
     }
 
-    public class ReportInplaceButton { public bool InsideCellButton { get; set; } public int Id { get; internal set; } }
+    public class ReportInplaceButton { public bool InsideCellButton { get; set; } }
 
     public class ReportRecordItemEditOptions
     {
@@ -87,7 +87,7 @@ namespace XtremeReportControl
         public ReportRecordItemConstraints Constraints { get; } = new ReportRecordItemConstraints();
         public ReportInplaceButton AddComboButton(bool inside)
         {
-            var b = new ReportInplaceButton { InsideCellButton = inside, Id = _buttons.Count };
+            var b = new ReportInplaceButton { InsideCellButton = inside };
             _buttons.Add(b);
             return b;
         }
@@ -234,7 +234,6 @@ namespace XtremeReportControl
     public class ReportHitTestInfo
     {
         public ReportRow Row { get; internal set; }
-        public ReportColumn Column { get; internal set; }
         public ReportRecordItem Item { get; internal set; }
     }
 
@@ -460,9 +459,7 @@ namespace AxXtremeReportControl
         public ReportHitTestInfo HitTest(int x, int y)
         {
             DataGridView.HitTestInfo hit = _view.HitTest(x, y);
-            var info = new ReportHitTestInfo { Row = hit.RowIndex >= 0 ? _rows[hit.RowIndex] : null, Column = hit.ColumnIndex >= 0 ? Columns[hit.ColumnIndex] : null };
-            info.Item = ItemAt(hit.RowIndex, hit.ColumnIndex);
-            return info;
+            return new ReportHitTestInfo { Row = hit.RowIndex >= 0 ? _rows[hit.RowIndex] : null, Item = ItemAt(hit.RowIndex, hit.ColumnIndex) };
         }
 
         public void GetElementRect(XTPReportElementRect element, ref int left, ref int top, ref int right, ref int bottom)

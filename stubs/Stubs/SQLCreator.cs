@@ -17,12 +17,11 @@ namespace SQLCREATORLib
 
     public class SQLCreatorClass : ISQLCreator
     {
-        private int _counter;
         public int RowCount { get; set; }
         public object component { get; set; }
 
-        /// <summary>Restarts the numbering of the parameters the next query takes.</summary>
-        public void ZeroCounter() { _counter = 0; }
+        /// <summary>The statement takes no numbered parameters (values are written in), so there is nothing to restart.</summary>
+        public void ZeroCounter() { }
 
         public string SQLQueryRunTimeFromXML(object pComponent, object pXML)
         {
@@ -58,7 +57,6 @@ namespace SQLCREATORLib
                 if (c == null) continue;
                 if (cond.Length > 0) cond += " " + (p.GetAttribute("logicOperator").Length > 0 ? p.GetAttribute("logicOperator") : "And") + " ";
                 cond += c;
-                _counter++;
             }
             if (cond.Length > 0) where.Add("(" + cond + ")");
             if (where.Count > 0) sql += " WHERE " + string.Join(" AND ", where);

@@ -14,8 +14,8 @@ namespace XtremeSuiteControls
 
     public class ResourceImages
     {
-        public string Path, Ini;
-        public void LoadFromFile(string path, string ini) { Path = path; Ini = ini; }
+        /// <summary>Theme images are not drawn by the stand-ins.</summary>
+        public void LoadFromFile(string path, string ini) { }
     }
 
     [ComImport, Guid("6F1A0E51-3C6B-4C1E-9D1B-6A1E00000001"), CoClass(typeof(SuiteControlsGlobalSettingsClass))]

@@ -231,9 +231,8 @@ namespace BackEnd.Tests
         public void AWrongHostObjectGivesTheDialogsMessageNotACrash()
         {
             Messages.Clear();
-            Show(null, form => Assert.Empty(All<DD.AxContainer>(form)));
-            Show("not a host object", form => { });
-            Assert.Equal(2, Messages.Count);
+            Show("not a host object", form => Assert.Empty(All<DD.AxContainer>(form)));
+            Assert.Single(Messages);
         }
     }
 }

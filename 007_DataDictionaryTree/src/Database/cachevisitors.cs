@@ -136,10 +136,6 @@ namespace DataDictionaryTree.Database
                     return;
                 }
 
-                // Key schemas are opened before tables, ahead of the per-table key fetches below.
-                this.connection.OpenSchema(OpenSchemaType.DBSchemaTables);
-                this.connection.OpenSchema(OpenSchemaType.DBSchemaTables);
-
                 this.connection.OpenSchema(OpenSchemaType.DBSchemaTables);
                 for (int i = 0; i < this.connection.Tables.Count; i++)
                 {

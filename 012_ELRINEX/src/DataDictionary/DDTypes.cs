@@ -8,7 +8,7 @@ namespace ELRINEX.DataDictionary
 	public class DDTypes
 	{
         /// <summary>
-        /// Matching is case-sensitive; unknown names and null fall back to CCString, the same as
+        /// Matching is case-sensitive; unknown names and null fall back to CCText, the same as
         /// "Text".
         /// </summary>
         public static int GetType(string ddType)

@@ -25,7 +25,7 @@ namespace ELRINEX.OleDb
 		public static bool IsFixedLength(long columnFlags)
 		{
 			// The long flags are cut to int before masking, so only the low 32 bits are tested.
-			return ((int)columnFlags & (int)DbColumnFlagsEnum.DBCOLUMNFLAGS_ISFIXEDLENGTH) == (int)DbColumnFlagsEnum.DBCOLUMNFLAGS_ISFIXEDLENGTH;
+			return ((int)columnFlags & (int)DBCOLUMNFLAGSENUM.DBCOLUMNFLAGS_ISFIXEDLENGTH) == (int)DBCOLUMNFLAGSENUM.DBCOLUMNFLAGS_ISFIXEDLENGTH;
 		}
 
 		/// <summary>
@@ -41,7 +41,7 @@ namespace ELRINEX.OleDb
 		public static bool IsNullable(long columnFlags)
 		{
 			// The result is true only when every bit of the mask is set.
-			return ((int)columnFlags & (int)DbColumnFlagsEnum.DBCOLUMNFLAGS_ISNULLABLE) == (int)DbColumnFlagsEnum.DBCOLUMNFLAGS_ISNULLABLE;
+			return ((int)columnFlags & (int)DBCOLUMNFLAGSENUM.DBCOLUMNFLAGS_ISNULLABLE) == (int)DBCOLUMNFLAGSENUM.DBCOLUMNFLAGS_ISNULLABLE;
 		}
 	
 		/// <summary>
@@ -56,7 +56,7 @@ namespace ELRINEX.OleDb
 		/// </returns>
 		public static bool IsLong(long columnFlags)
 		{
-			return ((int)columnFlags & (int)DbColumnFlagsEnum.DBCOLUMNFLAGS_ISLONG) == (int)DbColumnFlagsEnum.DBCOLUMNFLAGS_ISLONG;
+			return ((int)columnFlags & (int)DBCOLUMNFLAGSENUM.DBCOLUMNFLAGS_ISLONG) == (int)DBCOLUMNFLAGSENUM.DBCOLUMNFLAGS_ISLONG;
 		}
 	}
 }
