@@ -283,6 +283,7 @@ namespace AxXtremeCommandBars
         private ImageManagerIcons _icons;
         private CommandBar _menuBar;
         private MdiClient _mdiClient;
+        private TabWorkspace _workspace;
 
         public event _DCommandBarsEvents_ExecuteEventHandler Execute;
         public event EventHandler ResizeEvent;
@@ -325,15 +326,15 @@ namespace AxXtremeCommandBars
         public TabWorkspace ShowTabWorkspace(bool show)
         {
             Form form = _mdiClient?.Parent as Form ?? FindForm();
-            return show && form != null ? new TabWorkspace(form) : null;
+            return show && form != null ? _workspace ?? (_workspace = new TabWorkspace(form)) : null;
         }
 
-        /// <summary>The parent's client area below the bars.</summary>
+        /// <summary>The parent's client area below the bars (by their height: the parent's layout may be suspended).</summary>
         public void GetClientRect(ref int left, ref int top, ref int right, ref int bottom)
         {
             Size size = Parent?.ClientSize ?? Size;
             left = 0;
-            top = Visible && Dock == DockStyle.Top ? Bottom : 0;
+            top = Dock == DockStyle.Top ? Height : 0;
             right = size.Width;
             bottom = size.Height;
         }

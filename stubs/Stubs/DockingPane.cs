@@ -49,9 +49,12 @@ namespace XtremeDockingPane
             window.StartPosition = FormStartPosition.Manual;
             Form host = Panel.FindForm();
             EventHandler place = (s, e) => { if (!window.IsDisposed) window.Bounds = Panel.RectangleToScreen(Panel.ClientRectangle); };
-            EventHandler show = (s, e) => { if (!window.IsDisposed) { window.Owner = host; place(s, e); window.Show(); } };
+            // Placed again after the pending events: under X the host's client area may still shift on screen, with no Move.
+            EventHandler show = (s, e) => { if (!window.IsDisposed) { window.Owner = host; place(s, e); window.Show(); host.BeginInvoke(place, host, e); } };
+            EventHandler visible = (s, e) => { if (!window.IsDisposed) window.Visible = Panel.Visible; };
             Panel.SizeChanged += place;
-            Panel.VisibleChanged += (s, e) => { if (!window.IsDisposed) window.Visible = Panel.Visible; };
+            // The pane and its ancestors below the form: a move or hide of any of them moves or hides the window.
+            for (Control c = Panel; c != null && c != host; c = c.Parent) { c.LocationChanged += place; c.VisibleChanged += visible; }
             if (host == null) return;
             host.Move += place;
             host.Resize += place;
