@@ -1,6 +1,6 @@
 // Does the host's part for its entry points: builds the host stand-in from a project description (project.xml
 // beside the program unless another is named) and, by the first argument, opens the data dictionary dialog ("dd")
-// or prints the HTML of the example page ("page").
+// or prints the HTML of the description's first page ("page").
 using System;
 using System.IO;
 
@@ -24,7 +24,7 @@ namespace Example
                 return 0;
             }
             HTMLReplacerNamespace.HTMLReplacer replacer = new HTMLReplacerNamespace.HTMLReplacer();
-            Console.WriteLine(replacer.GetPageHTML(project.Page("customers")));
+            Console.WriteLine(replacer.GetPageHTML(project.Page(project.pages[1].Name)));
             Console.Error.Write(replacer.GetErrorMessage() + replacer.GetWarningMessage());
             return 0;
         }

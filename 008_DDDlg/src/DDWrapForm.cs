@@ -483,8 +483,10 @@ namespace DDDlg
 
 			if (dlg.ShowDialog(this) == DialogResult.OK)
 			{
-                // Unlike Import, an empty _connection is passed on here as it is, without falling
-                // back to the tree's current connection.
+                if (_connection.Length == 0)
+                {
+                    _connection = ddTreeControl1.CurrentConnection;
+                }
                 ddEditor.ExportDDFile(dlg.FileName, _connection);
 			}
 		}

@@ -175,11 +175,7 @@ namespace BackEnd.Tests
             HostProject project = Project();
             string file = Path.Combine(Path.GetDirectoryName(project.Path), "exported.xml");
             Messages.Clear();
-            Show(project.Proxy, form =>
-            {
-                Ribbon(form, ID.ID_CONNECTION_FIRST).Execute();
-                Ribbon(form, ID.ID_EXPORT).Execute();
-            }, file);
+            Show(project.Proxy, form => Ribbon(form, ID.ID_EXPORT).Execute(), file);
             Assert.StartsWith("<DataDictionary name=\"Pg\"", File.ReadAllText(file));
             Show(project.Proxy, form => Ribbon(form, ID.ID_IMPORT).Execute(), file);
             Assert.Equal(file, project.getProperty("lastDDFile"));
