@@ -1,6 +1,6 @@
 // Stand-in for the third-party command bars control (AxXtremeCommandBars / XtremeCommandBars): tool bars, popups and
 // ribbon tabs/groups shown as tool strips above the parent's client area, raising Execute with the clicked control
-// (its Id); an icon list by id; the MDI tab workspace as a tab strip over the MDI children.
+// (its Id); an icon list by id; the MDI tab workspace as a tab strip over the MDI children, which fill the client area.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -211,6 +211,8 @@ namespace XtremeCommandBars
             form.Controls.Add(_tabs);
             _tabs.SendToBack();
             form.MdiChildActivate += (s, e) => Sync();
+            // A child fills the client area as soon as it joins it (so it lays itself out at that size) and follows it.
+            foreach (Control c in form.Controls) if (c is MdiClient client) { client.ControlAdded += (s, e) => Fill(); client.Resize += (s, e) => Fill(); }
             _tabs.SelectedIndexChanged += (s, e) =>
             {
                 var f = _tabs.SelectedTab == null ? null : Control.FromHandle((IntPtr)((TabControlItem)_tabs.SelectedTab.Tag).Handle) as Form;
@@ -250,6 +252,14 @@ namespace XtremeCommandBars
             }
             foreach (TabPage page in _tabs.TabPages)
                 if (_form.ActiveMdiChild != null && ((TabControlItem)page.Tag).Handle == _form.ActiveMdiChild.Handle.ToInt32()) _tabs.SelectedTab = page;
+            Fill();
+        }
+
+        /// <summary>The MDI children fill the MDI client area.</summary>
+        private void Fill()
+        {
+            foreach (Control c in _form.Controls)
+                if (c is MdiClient client) foreach (Form f in _form.MdiChildren) f.Bounds = client.ClientRectangle;
         }
     }
 }

@@ -23,7 +23,8 @@ namespace XtremeDockingPane
         private Control _window;
 
         /// <summary>The hosted window: setting it moves that window into the pane. A form is made a child; an MDI
-        /// parent form (which must stay top level) is kept borderless over the pane's area, following it.</summary>
+        /// parent form (which must stay top level) is kept borderless over the pane's area, following it, and takes input
+        /// under a modal host.</summary>
         public int Handle
         {
             get { return _window?.Handle.ToInt32() ?? 0; }
@@ -49,8 +50,11 @@ namespace XtremeDockingPane
             window.StartPosition = FormStartPosition.Manual;
             Form host = Panel.FindForm();
             EventHandler place = (s, e) => { if (!window.IsDisposed) window.Bounds = Panel.RectangleToScreen(Panel.ClientRectangle); };
-            // Placed again after the pending events: under X the host's client area may still shift on screen, with no Move.
-            EventHandler show = (s, e) => { if (!window.IsDisposed) { window.Owner = host; place(s, e); window.Show(); host.BeginInvoke(place, host, e); } };
+            // A modal host's loop disables every other top-level window in the window system (Enabled still reads true).
+            EventHandler enable = (s, e) => { if (!window.IsDisposed && host.Modal) { window.Enabled = false; window.Enabled = true; } };
+            // Placed and enabled again after the pending events, once a modal loop runs: under X the host's client area may
+            // still shift on screen, with no Move.
+            EventHandler show = (s, e) => { if (!window.IsDisposed) { window.Owner = host; place(s, e); window.Show(); host.BeginInvoke(place + enable, host, e); } };
             EventHandler visible = (s, e) => { if (!window.IsDisposed) window.Visible = Panel.Visible; };
             Panel.SizeChanged += place;
             // The pane and its ancestors below the form: a move or hide of any of them moves or hides the window.

@@ -147,10 +147,29 @@ namespace BackEnd.Tests
                 TreeNode table = Nodes(Tree(form).Nodes).First(n => n.Text == "customers");
                 table.Expand();
                 Assert.Equal(new[] { "customer_id", "name", "email", "created" }, table.Nodes.Cast<TreeNode>().Select(n => n.Text));
-                Tree(form).SelectedNode = table;
-                ((ToolStripMenuItem)typeof(DataDictionaryTree.DDTreeControl.DDTreeControl).GetField("mnuItemOpen", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .GetValue(All<DataDictionaryTree.DDTreeControl.DDTreeControl>(form).First())).PerformClick();
+                Open(form, table);
                 Assert.False(Editor(form).IsTabEmpty());
+            });
+        }
+
+        private static void Open(Form form, TreeNode table)
+        {
+            Tree(form).SelectedNode = table;
+            ((ToolStripMenuItem)typeof(DataDictionaryTree.DDTreeControl.DDTreeControl).GetField("mnuItemOpen", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .GetValue(All<DataDictionaryTree.DDTreeControl.DDTreeControl>(form).First())).PerformClick();
+        }
+
+        [Fact]
+        public void AnOpenTableShowsItsPropertyGridsAndFollowsTheDialogsSize()
+        {
+            Show(Project().Proxy, form =>
+            {
+                Open(form, Nodes(Tree(form).Nodes).First(n => n.Text == "customers"));
+                Form editor = form.OwnedForms.OfType<DD.GUI.MainWindow>().Single(), table = editor.MdiChildren.Single();
+                int right = table.RectangleToScreen(table.ClientRectangle).Right;
+                Assert.All(All<AxXtremePropertyGrid.AxPropertyGrid>(table), g => Assert.InRange(g.RectangleToScreen(g.ClientRectangle).Right, 0, right));
+                form.Size = new System.Drawing.Size(form.Width + 300, form.Height + 200);
+                Assert.Equal(editor.Controls.OfType<MdiClient>().Single().ClientRectangle, table.Bounds);
             });
         }
 
