@@ -343,7 +343,7 @@ namespace AxXtremeReportControl
         private readonly ReportRows _rows = new ReportRows();
         private XTPReportCustomDraw _customDraw;
         private int _filling;
-        private bool _pushed;
+        private bool _pushed, _committing;
 
         public event _DReportControlEvents_ValueChangedEventHandler ValueChanged;
         public event _DReportControlEvents_ValueChangingEventHandler ValueChanging;
@@ -441,17 +441,18 @@ namespace AxXtremeReportControl
             if (_view.IsCurrentCellInEditMode) _view.CancelEdit();
             _rows.List.Clear();
             foreach (ReportRecord r in records) _rows.List.Add(new ReportRow { Index = _rows.List.Count, Record = r });
-            _view.Rows.Clear();
-            _view.RowCount = _rows.Count;
+            _view.RowCount = _rows.Count;  // rows kept, not cleared: a commit's handler may get here while the grid moves to one
             ReportRow again = _rows.List.Find(r => r.Record == focused);
             if (again != null) MoveTo(again.Index, null);
             _filling--;
             _view.Invalidate();
         }
 
+        /// <summary>From ValueChanged (the grid has not ended the committed edit yet) the edit starts once the grid is idle.</summary>
         public void EditItem(ReportRow row, ReportColumn column)
         {
             if (row == null) return;
+            if (_committing) { BeginInvoke((Action)(() => EditItem(row, column))); return; }
             MoveTo(row.Index, column);
             EditCurrent();
         }
@@ -548,7 +549,7 @@ namespace AxXtremeReportControl
             menu.Show(_view, new Point(cell.Left, cell.Bottom));
         }
 
-        /// <summary>ValueChanging may cancel (and may set the value itself); ValueChanged follows once the grid is idle.</summary>
+        /// <summary>ValueChanging may cancel (and may set the value itself); ValueChanged follows at once, both while the edited row is still focused and selected (the grid moves on after the commit).</summary>
         private void Commit(int row, int col, object value, bool fromText)
         {
             ReportRecordItem item = ItemAt(row, col);
@@ -558,7 +559,10 @@ namespace AxXtremeReportControl
             var changing = new _DReportControlEvents_ValueChangingEvent(r, Columns[col], item, value, false);
             ValueChanging?.Invoke(this, changing);
             if (!changing.cancel && Equals(item.Value, old)) item.Value = value;
-            BeginInvoke((Action)(() => { ValueChanged?.Invoke(this, new _DReportControlEvents_ValueChangedEvent(r, Columns[col], item)); _view.Invalidate(); }));
+            _committing = true;
+            ValueChanged?.Invoke(this, new _DReportControlEvents_ValueChangedEvent(r, Columns[col], item));
+            _committing = false;
+            _view.Invalidate();
         }
 
         private void HeaderClick(ReportColumn column)

@@ -99,15 +99,14 @@ namespace BackEnd.Tests
             }
         }
 
-        /// <summary>Types a value into a grid cell the way a user does: edit, text, leave.</summary>
+        /// <summary>Types a value into a grid cell the way a user does: edit, text, Enter (which moves to the row below).</summary>
         private static void Type(DataGridViewCell cell, string text)
         {
             DataGridView view = cell.DataGridView;
             view.CurrentCell = cell;
             view.BeginEdit(true);
             view.EditingControl.Text = text;
-            view.EndEdit();
-            Application.DoEvents();
+            Raise(view, "OnKeyDown", new KeyEventArgs(Keys.Enter));
         }
 
         /// <summary>The value cell of a property grid's item, found by the item's tag.</summary>
@@ -350,7 +349,8 @@ namespace BackEnd.Tests
             System.Xml.XmlDocument saved = new System.Xml.XmlDocument();
             saved.Load(file);
             File.Delete(file);
-            Assert.Equal("Customer number", saved.SelectSingleNode("//table[@name='customers']/column[@name='customer_id']/@ddcaption").Value);
+            // The caption is on the edited field, not on the row below it.
+            Assert.Equal(new[] { "customer_id" }, saved.SelectNodes("//table[@name='customers']/column[@ddcaption='Customer number']/@name").Cast<System.Xml.XmlNode>().Select(n => n.Value));
             Assert.NotNull(saved.SelectSingleNode("//table[@name='customers']/column[@name='email']"));
             Assert.Null(saved.SelectSingleNode("//column[@name='fax']"));
         }
