@@ -344,6 +344,7 @@ namespace AxXtremeReportControl
         private XTPReportCustomDraw _customDraw;
         private int _filling;
         private bool _pushed, _committing;
+        private ContextMenuStrip _list;
 
         public event _DReportControlEvents_ValueChangedEventHandler ValueChanged;
         public event _DReportControlEvents_ValueChangingEventHandler ValueChanging;
@@ -535,11 +536,13 @@ namespace AxXtremeReportControl
             return true;
         }
 
+        /// <summary>One list at a time: a click on another cell asks twice (the grid's mouse down, then the click).</summary>
         private void ShowList(int row, int col, ReportRecordItem item)
         {
+            if (_list != null && _list.Visible) return;
             ReportRecordItemEditOptions options = item.EditOptions;
             if (options.GetInplaceButtonCount() > 0) InplaceButtonDown?.Invoke(this, new _DReportControlEvents_InplaceButtonDownEvent(options.GetInplaceButton(0)));
-            var menu = new ContextMenuStrip();
+            var menu = _list = new ContextMenuStrip();
             foreach (ReportRecordItemConstraint c in options.Constraints)
             {
                 int data = c.Data;
