@@ -111,7 +111,7 @@ namespace CCDB
         {
             get
             {
-                return queryResult.Rows.Count > currentRow ? VariantFalse : VariantTrue;
+                return queryResult.Rows.Count > Math.Max(currentRow, 0) ? VariantFalse : VariantTrue;
             }
         }
         

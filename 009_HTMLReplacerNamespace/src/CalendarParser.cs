@@ -121,9 +121,9 @@ namespace HTMLReplacerNamespace
                         monthsCount = 3;
                         countMonthsInRow_returnValue = Math.Min(3, countMonthsInRow);
                         // The three months start with the previous month, so March shows February
-                        // to April. In January the range is clamped to start at 1, giving January
-                        // to March.
-                        firstMonth = (DateTime.Now.Month != 1) ? DateTime.Now.Month - 1 : 1;
+                        // to April. The range is clamped to the year: January shows January to
+                        // March, December October to December.
+                        firstMonth = Math.Min(Math.Max(DateTime.Now.Month - 1, 1), 10);
                         break;
                 }
 

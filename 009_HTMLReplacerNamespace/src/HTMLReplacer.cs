@@ -160,7 +160,7 @@ namespace HTMLReplacerNamespace {
 
 			// The checkbox is rendered checked whenever the formatted default is non-empty,
 			// whatever its value.
-			string defaultValue = Helpers.FormatValue(component.getProperty("defaultValue"), component.getProperty("dataType"), format);
+			string defaultValue = Helpers.FormatValue(component.getProperty("defaultValue"), format, component.getProperty("dataType"));
 
 			if (!string.IsNullOrEmpty(defaultValue)) {
 				return componentString.Replace("{" + component.Name + "}", " checked=\"" + defaultValue + "\" ");

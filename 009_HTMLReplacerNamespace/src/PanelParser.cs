@@ -95,8 +95,8 @@ namespace HTMLReplacerNamespace
 		/// <summary>
 		/// Core merge routine. masterPage is any container, either a page or a panel, and
 		/// masterPageTemplContent is that container's template text. All component indexes are
-		/// absolute, so they are shifted by contentComponent.startIdx to become offsets into this
-		/// text.
+		/// absolute, so they are shifted by contentComponent.startIdx, or by the container's own
+		/// start when it is a panel, to become offsets into this text.
 		/// </summary>
 		private static string Parse(CCComponent contentComponent, string pageTemplContent, CCComponent masterPage, string masterPageTemplContent, Dictionary<string, Dictionary<string, string>> componentInfo, List<CCComponent> contentPagesStack)
 		{
@@ -114,7 +114,7 @@ namespace HTMLReplacerNamespace
 			if (contentPagesStack == null)
 				contentPagesStack = new List<CCComponent>();
 
-			int startParsingIdx = ((ICCComponent)contentComponent).startIdx;
+			int startParsingIdx = ((ICCComponent)(masterPage is ICCPage ? contentComponent : masterPage)).startIdx;
 			// Edits are collected and applied together at the end, so the offsets of later
 			// components stay valid while earlier ones change length.
 			var replacements = new List<ReplaceInfo>();

@@ -13,9 +13,11 @@
 //   </project>
 // </application>
 //
-// Every attribute is a property (getProperty; "" when absent), "name" is Name and "type" is Type (else the element
-// name, capitalised). Child elements form collections named by the element name plus "s" (get_Collection, case
-// ignored, counted from 1): project.get_Collection("Connections"), components, pages, application.databases.
+// Every attribute is a property (getProperty; "" when absent), "name" is Name (unless "Name" names the object apart
+// from its properties, as an action's kind: <action Name="Set Row Style" name="rowStyle" styles="a;b"/>) and "type"
+// is Type (else the element name, capitalised). Child elements form collections named by the element name plus "s"
+// (get_Collection, case ignored, counted from 1): project.get_Collection("Connections"), components, pages,
+// application.databases, a component's serverEvents and their actions.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -111,7 +113,7 @@ namespace Host
         }
 
         public HostItem Parent { get; private set; }
-        public string Name { get { return getProperty("name"); } }
+        public string Name { get { return getProperty("Name").Length > 0 ? getProperty("Name") : getProperty("name"); } }
         public string Type { get; private set; }
         /// <summary>
         /// The object as the IDE serialises it: its element in the description.
@@ -249,6 +251,11 @@ namespace Host
 
         public int Count { get { return Items.Count; } }
         public HostItem this[int index] { get { return Items[index - 1]; } }
+
+        public HostItem get_ItemByIndex(int index)
+        {
+            return this[index];
+        }
 
         public IEnumerator GetEnumerator()
         {

@@ -15,11 +15,11 @@ namespace BackEnd.Tests
             return " start=\"" + start + "\" end=\"" + (template.IndexOf(end, start) + end.Length) + "\" ";
         }
 
-        static string Page(HTMLReplacer replacer, string template, string components, string otherPages = "", params string[] files)
+        static string Page(HTMLReplacer replacer, string template, string components, string otherPages = "", string pageAttributes = "", params string[] files)
         {
             // The IDE's options name the components folder holding Translations\IDE: here the test's own folder.
             var project = TestProject.Load("<application options=\"options.txt\"><project path=\"t.ccs\">" + TestProject.Connections
-                + "<page name=\"p\" path=\"p.html\" start=\"0\" end=\"" + template.Length + "\">" + components + "</page>" + otherPages
+                + "<page name=\"p\" path=\"p.html\" start=\"0\" end=\"" + template.Length + "\"" + pageAttributes + ">" + components + "</page>" + otherPages
                 + "</project></application>", new[] { "p.html", template, "options.txt", "Paths\tComponents\t" + AppDomain.CurrentDomain.BaseDirectory }.Concat(files).ToArray());
             return replacer.GetPageHTML(project.Page("p"));
         }
@@ -38,7 +38,7 @@ namespace BackEnd.Tests
                 + "<component type=\"IncludePage\" name=\"Header\" page=\"header.html\"" + At(t, "{Header}", "}") + "/>"
                 + "<component type=\"TextBox\" name=\"TextBox1\" defaultValue=\"abc\"" + At(t, "<input", ">") + "/>",
                 "<page name=\"header\" path=\"header.html\" start=\"0\" end=\"" + header.Length + "\"><component type=\"Label\" name=\"Title\" defaultValue=\"Head\"" + At(header, "{", "}") + "/></page>",
-                "header.html", header);
+                "", "header.html", header);
 
             Assert.Equal("<html><body><div id=\"Panel1\"><p>Hello</p></div><div id=\"Menu1\">\n<ul>\r\n <li><a class=\"active\"  href=\"home.html\">Home</a></li> \r\n</ul>\n</div>"
                 + "<b>Head</b><input name=\"TextBox1\" value=\"abc\"></body></html>", html);
@@ -56,6 +56,28 @@ namespace BackEnd.Tests
                 + "><component type=\"Label\" name=\"email\" fieldSource=\"email\"" + At(t, "{email}", "}") + "/></component>");
 
             Assert.Equal("<table><!-- BEGIN Row --><tr><td>Alice</td></tr><tr><td>Bob</td></tr><tr><td>Carol</td></tr><!-- END Row --></table><input value=\"alice@example.org\">", html);
+        }
+
+        [Fact]
+        public void MasterPagePanelRowStylesEmptyGridAndCheckBoxDefaultAreFilled()
+        {
+            string t = "<!-- BEGIN Panel Body --><!-- BEGIN Grid g --><!-- BEGIN Row --><tr {g:rowStyle}><td>{name}</td></tr><!-- END Row --><!-- END Grid g -->"
+                + "<!-- BEGIN Grid e --><!-- BEGIN Row --><td>{email}</td><!-- END Row -->{e_TotalRecords}<!-- END Grid e --><input type=\"checkbox\" {c}><!-- END Panel Body -->";
+            string mp = "<body>{Content}<!-- BEGIN Panel Footer --><p>{Copy}</p><!-- END Panel Footer --></body>";
+            string html = Page(new HTMLReplacer(), t,
+                "<component type=\"Panel\" name=\"Body\" contentPlaceholder=\"Content\"" + At(t, "<!-- BEGIN Panel", "END Panel Body -->") + ">"
+                + "<component type=\"Grid\" name=\"g\" connection=\"Pg\" sourceType=\"SQL\" dataSource=\"SELECT name FROM customers WHERE customer_id &lt; 3 ORDER BY customer_id\" wizardAltRecordType=\"style\"" + At(t, "<!-- BEGIN Grid g", "END Grid g -->")
+                + "><component type=\"Label\" name=\"name\" fieldSource=\"name\"" + At(t, "{name}", "}") + "/>"
+                + "<serverEvent name=\"BeforeShowRow\"><action Name=\"Set Row Style\" name=\"rowStyle\" styles=\"odd;even\"/></serverEvent></component>"
+                + "<component type=\"Grid\" name=\"e\" connection=\"Pg\" sourceType=\"SQL\" dataSource=\"SELECT email FROM customers WHERE customer_id = 0\"" + At(t, "<!-- BEGIN Grid e", "END Grid e -->")
+                + "><component type=\"Label\" name=\"email\" fieldSource=\"email\"" + At(t, "{email}", "}") + "/></component>"
+                + "<component type=\"CheckBox\" name=\"c\" dataType=\"Boolean\" defaultValue=\"1\"" + At(t, "<input", ">") + "/></component>",
+                "<page name=\"mp\" path=\"mp.html\" start=\"0\" end=\"" + mp.Length + "\"><component type=\"ContentPlaceholder\" name=\"Content\"" + At(mp, "{Content}", "}") + "/>"
+                + "<component type=\"Panel\" name=\"Footer\"" + At(mp, "<!-- BEGIN", "END Panel Footer -->") + "><component type=\"Label\" name=\"Copy\" defaultValue=\"(c) Us\"" + At(mp, "{Copy}", "}") + "/></component></page>",
+                " masterPage=\"mp.html\"", "mp.html", mp);
+
+            Assert.Equal("<body><!-- BEGIN Row --><tr class=\"odd\"><td>Alice</td></tr><tr class=\"even\"><td>Bob</td></tr><!-- END Row --><!-- BEGIN Row --><!-- END Row -->0"
+                + "<input type=\"checkbox\"  checked=\"True\" ><div id=\"Footer\"><p>(c) Us</p></div></body>", html);
         }
 
         [Fact]
