@@ -285,7 +285,7 @@ namespace HTMLReplacerNamespace
                             {
                                 // The column key is the normalized "table.column" when a table
                                 // source is set, matching the names used in the SELECT list.
-                                string tablePrefix =  component.getProperty("fieldTableSource") != null ? component.getProperty("fieldTableSource") + "." : "";
+                                string tablePrefix =  !String.IsNullOrEmpty(component.getProperty("fieldTableSource")) ? component.getProperty("fieldTableSource") + "." : "";
                                 string fieldSource =  tablePrefix + component.getProperty("fieldSource");
                                 fieldSource =       Helpers.NormalizeName(fieldSource);
                                 // Each column is registered once, even when several labels show
@@ -574,11 +574,12 @@ namespace HTMLReplacerNamespace
                     for (int m = 0; m < columnNamesByOrder.Count; m++)
                     {
                         dataLine.Add(columnNamesByOrder[m], defFields[m].Value);
-                        // A column feeding report totals passes each row value to those counters
-                        // here, so they accumulate during the load.
-                        if (_fieldsCountersTotal.ContainsKey(columnNamesByOrder[m]))
+                        // A selected column passes each row value to the report totals registered
+                        // under its name in _fields, which the SELECT list follows in order, so they
+                        // accumulate during the load.
+                        if (m < _fields.Count)
                         {
-                            foreach (int k in _fieldsCountersTotal[columnNamesByOrder[m]])
+                            foreach (int k in _fieldsCountersTotal[_fields[m]])
                             {
                                 if (k != -1)
                                 {
@@ -937,14 +938,16 @@ namespace HTMLReplacerNamespace
                                 {
                                     newLabelHtml =      newLabelHtml.Replace("{" + labelComponent.Name + "}", "");
                                 }
+                                // The counters are keyed by the column's name in the SELECT list.
+                                string fieldName =      Helpers.NormalizeName((!String.IsNullOrEmpty(labelComponent.getProperty("fieldTableSource")) ? labelComponent.getProperty("fieldTableSource") + "." : "") + fieldSource);
                                 if (dataLine.ContainsKey(fieldSource))
                                 {
-                                    if (_fields.Contains(fieldSource))
+                                    if (_fields.Contains(fieldName))
                                     {
                                         // The row value goes to the counter at each stored
                                         // position in every group's dictionary; groups with fewer
                                         // counters than that position are skipped.
-                                        foreach (int index in _fieldsCounters[fieldSource])
+                                        foreach (int index in _fieldsCounters[fieldName])
                                         {
                                             if (index != -1)
                                             {

@@ -94,5 +94,28 @@ namespace BackEnd.Tests
             Assert.Equal("Unable to open connection 'Nope'.", replacer.GetWarningMessage());
             Assert.StartsWith("Unable to receive data from connection 'Pg': ", replacer.GetErrorMessage());
         }
+
+        [Fact]
+        public void ReportShowsGroupedRowsWithSumsOverMySqlNative()
+        {
+            string t = "<!-- BEGIN Report r --><table><!-- BEGIN Section c_Header --><tr><td>{id}</td><td></td></tr><!-- END Section c_Header -->"
+                + "<!-- BEGIN Section Detail --><tr><td></td><td>{amount}</td></tr><!-- END Section Detail -->"
+                + "<!-- BEGIN Section c_Footer --><tr><td></td><td>{s}</td></tr><!-- END Section c_Footer -->"
+                + "<!-- BEGIN Section Report_Footer --><tr><td>{n}</td><td>{t}</td></tr><!-- END Section Report_Footer --></table><!-- END Report r -->";
+            Func<string, string, string> section = (name, labels) => "<component type=\"Section\" name=\"" + name + "\"" + At(t, "<!-- BEGIN Section " + name, "END Section " + name + " -->") + ">" + labels + "</component>";
+            Func<string, string, string> label = (name, more) => "<component type=\"ReportLabel\" name=\"" + name + "\" fieldSourceType=\"DBColumn\" " + more + At(t, "{" + name + "}", "}") + "/>";
+            string amount = "fieldSource=\"amount\" fieldTableSource=\"orders\" ";
+            string html = Page(new HTMLReplacer(), t,
+                "<component type=\"Report\" name=\"r\" connection=\"My\" dataSource=\"orders\" orderBy=\"order_id\" pageSizeLimit=\"100\" linesPerWebPage=\"40\"" + At(t, "<!-- BEGIN Report", "END Report r -->") + ">"
+                + "<reportGroup name=\"c\" sqlField=\"customer_id\"/>" + section("c_Header", label("id", "fieldSource=\"customer_id\"")) + section("Detail", label("amount", amount))
+                + section("c_Footer", label("s", amount + "function=\"Sum\" resetAt=\"c\"")) + section("Report_Footer", label("n", "fieldSource=\"customer_id\" function=\"Count\" resetAt=\"Report\"") + label("t", amount + "function=\"Sum\" resetAt=\"Report\"")) + "</component>",
+                "<connection name=\"My\" connectionType=\"mysql_native\" connectionString=\"127.0.0.1;Port=3306;Database=" + TestDb.Database + "\" login=\"" + TestDb.User + "\" password=\"" + TestDb.Password + "\"/>");
+
+            Assert.Equal("<!-- BEGIN Report r --><table><!-- BEGIN Section c_Header --><tr><td>1</td><td></td></tr><!-- END Section c_Header -->"
+                + "<!-- BEGIN Section Detail --><tr><td></td><td>25.50</td></tr><!-- END Section Detail --><!-- BEGIN Section Detail --><tr><td></td><td>4.50</td></tr><!-- END Section Detail -->"
+                + "<!-- BEGIN Section c_Footer --><tr><td></td><td>30</td></tr><!-- END Section c_Footer --><!-- BEGIN Section c_Header --><tr><td>2</td><td></td></tr><!-- END Section c_Header -->"
+                + "<!-- BEGIN Section Detail --><tr><td></td><td>100.00</td></tr><!-- END Section Detail --><!-- BEGIN Section c_Footer --><tr><td></td><td>100</td></tr><!-- END Section c_Footer -->"
+                + "<!-- BEGIN Section Report_Footer --><tr><td>3</td><td>130</td></tr><!-- END Section Report_Footer --></table><!-- END Report r -->", html);
+        }
     }
 }
