@@ -8,7 +8,7 @@ namespace CCDB.ConvertingTools
     internal class Lexis
     {
         private const string QUOTES = "\"'";
-        private const string LETTERS = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyzАБВГДЕЁЖЗИЙКЛМНОПРСТУФЦЧШЩЬЫЪЭЮЯабвгдеёжзийклмнопрстуфхцчшщьыъэюя";
+        private const string LETTERS = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyzАБВГДЕЁЖЗИЙКЛМНОПРСТУФХЦЧШЩЬЫЪЭЮЯабвгдеёжзийклмнопрстуфхцчшщьыъэюя";
         private const string NUMBERS = "1234567890";
         private const string DOT = ".";
         private const string OPERATOR = "=";
@@ -76,6 +76,8 @@ namespace CCDB.ConvertingTools
                                         m_state = 9;    //SEPA
                                     if (OPERATOR.Contains(m_input[i].ToString()))
                                         m_state = 10;   //OPER
+                                    if (m_state == 0)
+                                        i++;    // skip unlisted character
                                 }
                                 break;
 
@@ -123,6 +125,7 @@ namespace CCDB.ConvertingTools
 
                             case 6: //EOS
                                 m_tokenType = TokenType.EOF;
+                                m_token = null;
                                 m_state = -1;
                                 break;
 
