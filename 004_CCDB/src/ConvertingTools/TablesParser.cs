@@ -159,7 +159,8 @@ namespace CCDB.ConvertingTools {
 
                 // Drops the trailing RECORD pushed at END, so the last entry is added once by the
                 // Add after the loop. This relies on at least one ID having been read. With empty
-                // input, idStack is empty at this Pop.
+                // input, idStack is empty and the output is left empty.
+                if (idStack.Count == 0) return;
                 idStack.Pop();
                 tableName cTable = new tableName();
 
