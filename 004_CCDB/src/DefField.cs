@@ -117,7 +117,7 @@ namespace CCDB {
                 // OriginalName is set only when the row carries the OriginalTableName extended
                 // property, for example "Orders.Id". Otherwise it stays empty.
                 if (null != elrinexField.ExtProps && elrinexField.ExtProps.Contains(OriginalTableNameExtProp))
-                    origName = parent + "." + name;
+                    origName = System.Convert.ToString(elrinexField.ExtProps[OriginalTableNameExtProp]) + "." + name;
 
                 if (!System.DBNull.Value.Equals(elrinexField["ALIAS"]))
                     alias = (string)elrinexField["ALIAS"];
