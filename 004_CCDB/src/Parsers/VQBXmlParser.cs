@@ -223,10 +223,12 @@ namespace CCDB.Parsers
             catch (Exception ex)
             {
                 ((DefFields)defTable.Fields).Clear();
-                // On any failure the fields are cleared so that no partial list remains, and the
-                // error is only traced, not rethrown.
+                ((DefForeignKeys)defTable.PrimaryKeys).Clear();
+                // On any failure the fields and primary keys are cleared so that no partial list
+                // remains, and the error is traced and rethrown.
                 traceSource.TraceEvent(TraceEventType.Error, 0, ex.Message);
                 traceSource.Flush();
+                throw;
             }
         }
 
