@@ -582,7 +582,10 @@ namespace DD.GUI
                 {
                     // Detaches the node from its tree and clears the slot. The key stays in the
                     // list with a null value.
-                    node.ParentNode.RemoveChild(node);
+                    if (node.ParentNode != null)
+                    {
+                        node.ParentNode.RemoveChild(node);
+                    }
                     EventsList[key] = null;
                 }
             }
