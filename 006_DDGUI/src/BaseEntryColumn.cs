@@ -22,7 +22,7 @@ namespace DD.GUI
             PropertyCollectionItem ddiscustom = new PropertyCollectionItem();
             ddiscustom.addedBySync = false;
             ddiscustom.value = bool.TrueString.ToLower();
-            Properties.AddValue("ddiscustom", ddiscustom);
+            Properties.AddValue("ddiscustom", ddiscustom.value);
         }
 
         public override void AcceptVisitor(IBaseEntryVisitor visitor)
