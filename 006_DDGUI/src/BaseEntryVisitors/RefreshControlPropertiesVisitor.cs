@@ -144,9 +144,9 @@ namespace DD.GUI.BaseEntryVisitors
             {
                 return;
             }
-            // Setting the field directly bypasses the property setter, so the fill command keeps
-            // the connection it was given earlier.
-            this.connection = project.Connections[connection.AccessName];
+            // Setting through the property setter keeps the fill command on the same
+            // connection as the visitor.
+            this.Connection = project.Connections[connection.AccessName];
             if (this.connection != null && children != null)
             {
                 foreach (BaseEntry childEntry in children)
