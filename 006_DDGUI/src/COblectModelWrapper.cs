@@ -1359,7 +1359,7 @@ namespace DD.GUI
             if (entry != null)
                 return entry;
 
-            entry = GetEntry(parentAccessPath);
+            entry = GetEntry(baseName, parentAccessPath);
             if (entry == null)
                 return null;
 
@@ -1554,7 +1554,11 @@ namespace DD.GUI
             bool isCurrentBase = _dataDictionaryBase.Name == baseName;
 
             if (!_basesCache.ContainsKey(baseName))
+            {
+                if (!tmpSynching)
+                    _synching = false;
                 return;
+            }
 
             DictionaryDataBase baseDD = _basesCache[baseName];
 
@@ -4222,7 +4226,7 @@ namespace DD.GUI
 
 
             DdVisitors.ResetBaseEntryVisitor visitor = new DdVisitors.ResetBaseEntryVisitor(aPath.ToArray());
-            visitor.Reset(_dataDictionaryBase.Base);
+            visitor.Reset(_basesCache[baseName].Base);
 
             XmlAttribute nameAttr = visitor.DDXml.FirstChild.Attributes.Append(visitor.DDXml.CreateAttribute("name"));
 
