@@ -354,8 +354,8 @@ namespace DD.GUI
         /// </summary>
         public void Reload()
         {
-            // A missing or unreadable file leaves the content empty; the read error is logged and
-            // not thrown. Subscribers are notified in every case.
+            // A missing file leaves the content empty. An unreadable file keeps the current
+            // content; the read error is logged and not thrown, and subscribers are not notified.
             string path = Path;
             String content = String.Empty;
             
@@ -369,6 +369,7 @@ namespace DD.GUI
             catch (Exception ex)
             {
                 Logger.Write(ex);
+                return;
             }
             
             ccsFile.TemplateContent = content;
