@@ -130,14 +130,14 @@ namespace DD.GUI
                     return;
                 }
                 // Делаем выборку только Components/Component, как корневого объекта
-                if (xml.FirstChild != null && xml.FirstChild.Name.Equals(ControlsConfigXml.TagComponent))
+                if (xml.DocumentElement != null && xml.DocumentElement.Name.Equals(ControlsConfigXml.TagComponent))
                 {
-                    if (xml.FirstChild.Attributes[TagAttributeName] != null)
-                        ComponentName = xml.FirstChild.Attributes[TagAttributeName].Value;
+                    if (xml.DocumentElement.Attributes[TagAttributeName] != null)
+                        ComponentName = xml.DocumentElement.Attributes[TagAttributeName].Value;
 
                     // Sections may come in any order and repeat; unknown child elements are
                     // skipped.
-                    foreach (XmlNode node in xml.FirstChild.ChildNodes)
+                    foreach (XmlNode node in xml.DocumentElement.ChildNodes)
                     {
                         // Грузим обработчики событий
                         if (node.Name.Equals(TagEvents))
