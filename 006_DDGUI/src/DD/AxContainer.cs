@@ -552,12 +552,14 @@ namespace DD
         [DispId(1610744202)]
         public void RelationsSuggest()
         {
-            ddWnd.DataScheme.DiagramContainer.BuildSuggestRelations();
+            if (ddWnd != null)
+                ddWnd.DataScheme.DiagramContainer.BuildSuggestRelations();
         }
         [DispId(1610744203)]
         public void RelationsReset()
         {
-            ddWnd.DataScheme.DiagramContainer.ResetRelations();
+            if (ddWnd != null)
+                ddWnd.DataScheme.DiagramContainer.ResetRelations();
         }
         #endregion
     }
