@@ -299,8 +299,12 @@ namespace DD.GUI
       }
 
       _isLoading = false;
-      if (bRightTableSelectedItemFound == false)
+      if (bRightTableSelectedItemFound == false || bLeftTableSelectedItemFound == false)
+      {
+        comboBoxLeftTable.SelectedIndex = 0;
+        comboBoxRightTable.SelectedIndex = 0;
         return;
+      }
       if (bLeftTableSelectedItemFound == true)
       {
         comboBoxLeftTable.SelectedItem = oldLeftTableSelectedItem;
@@ -520,6 +524,8 @@ namespace DD.GUI
           if (!straight && !reversed)
             break;
           int counter = 0;
+          if (reportControl.Records.Count < join.LeftItem.Fields.Count)
+            AddRows(join.LeftItem.Fields.Count - reportControl.Records.Count);
           for (int i = 0; i < join.LeftItem.Fields.Count; i++)
           {
             if (straight)
@@ -751,7 +757,17 @@ namespace DD.GUI
       }
 
       if (reportControl.Records.Count - e.row.Index < 3)
+      {
+        List<object[]> values = new List<object[]>();
+        foreach (XtremeReportControl.ReportRecord oRecord in reportControl.Records)
+          values.Add(new object[] { oRecord[0].Value, oRecord[1].Value });
         AddRows(3 - (reportControl.Records.Count - e.row.Index));
+        for (int i = 0; i < values.Count; i++)
+        {
+          reportControl.Records[i][0].Value = values[i][0];
+          reportControl.Records[i][1].Value = values[i][1];
+        }
+      }
     }
 
     private void DataSchemeForm_FormClosing(object sender, FormClosingEventArgs e)
