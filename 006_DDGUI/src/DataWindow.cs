@@ -681,6 +681,10 @@ namespace DD.GUI
 
             // Get the source
             ScrolledListBox lboxSource = (ScrolledListBox)e.Data.GetData(typeof(ScrolledListBox));
+            if (lboxSource == null)
+            {
+                return;
+            }
             if (lboxSource == DataView)
             {
                 // Example: this means you tried to drag a foreign key inside its own data window
