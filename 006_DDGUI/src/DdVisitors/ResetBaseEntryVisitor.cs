@@ -64,14 +64,14 @@ namespace DD.GUI.DdVisitors
 
             XmlNode removed = null;
 
-            // Only a document whose first node is DataDictionary gets a removed section. Otherwise
+            // Only a document whose root element is DataDictionary gets a removed section. Otherwise
             // this returns null, and the XML writing in Iterate then has no parent element to
             // append to.
-            if (ddXml.FirstChild.Name.Equals(tagDataDictionary))
+            if (ddXml.DocumentElement != null && ddXml.DocumentElement.Name.Equals(tagDataDictionary))
             {
                 bool wasRemoved = false;
                 // If several "removed" children exist, the last one is used.
-                foreach (XmlNode xmlNode in ddXml.FirstChild.ChildNodes)
+                foreach (XmlNode xmlNode in ddXml.DocumentElement.ChildNodes)
                 {
                     if (xmlNode.Name.Equals(tagRemoved))
                     {
@@ -82,7 +82,7 @@ namespace DD.GUI.DdVisitors
 
                 if (!wasRemoved)
                 {
-                    removed = ddXml.FirstChild.AppendChild(ddXml.CreateElement(tagRemoved));
+                    removed = ddXml.DocumentElement.AppendChild(ddXml.CreateElement(tagRemoved));
                 }
             }
 
