@@ -98,7 +98,9 @@ namespace DD.GUI.Dialogs {
 
         public DialogParameters(Dictionary<string, string> dictionary)
         {
-            ddProperties = new Dictionary<string, string>(dictionary);
+            ddProperties = new Dictionary<string, string>();
+            foreach (KeyValuePair<string, string> pair in dictionary)
+                this[pair.Key] = pair.Value;
         }
 
         public void Clear()
