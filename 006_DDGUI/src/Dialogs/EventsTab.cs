@@ -311,7 +311,7 @@ namespace DD.GUI.Dialogs
                 int index = 0;
 
                 TreeNodeCollection rootNodes = _treeView.Nodes;
-                if (!_useRoot)
+                if (_useRoot)
                 {
                     TreeNode inputNode = _treeView.Nodes[index];
                     inputNode.Name = INPUT_NODE_NAME;
@@ -681,7 +681,7 @@ namespace DD.GUI.Dialogs
                     }
                 default:
                     {
-                        TypeItem typeItem = TypesController.GetCCSType(actionParameter.DDListSource);
+                        TypeItem typeItem = TypesController.GetCCSType(source);
                         if (typeItem != null)
                         {
                             foreach (KeyValuePair<string, TypeValueItem> valueItem in typeItem.ListOfValues)
