@@ -664,7 +664,7 @@ namespace DD.GUI.Dialogs.Wrappers
             OnWrappedKeyDown(e);
             if (e != null)
             {
-                KeyEventArgs args = new KeyEventArgs(Keys.None);
+                KeyEventArgs args = new KeyEventArgs((Keys)e.keyCode | Control.ModifierKeys);
                 this.OnKeyDown(args);
             }
         }
@@ -674,7 +674,7 @@ namespace DD.GUI.Dialogs.Wrappers
             OnWrappedKeyUp(e);
             if (e != null)
             {
-                KeyEventArgs args = new KeyEventArgs(Keys.None);
+                KeyEventArgs args = new KeyEventArgs((Keys)e.keyCode | Control.ModifierKeys);
                 this.OnKeyUp(args);
             }
         }
@@ -690,8 +690,7 @@ namespace DD.GUI.Dialogs.Wrappers
             int clicks = 1;
             int delta = 0;
             System.Drawing.Point loc = new System.Drawing.Point();
-            loc.X = this.Bounds.X;
-            loc.Y = this.Bounds.Y;
+            loc = this.PointToClient(Control.MousePosition);
             MouseEventArgs args = new MouseEventArgs(MouseButtons.Right, clicks, loc.X, loc.Y, delta);
             this.OnMouseClick(args);
         }
@@ -862,6 +861,7 @@ namespace DD.GUI.Dialogs.Wrappers
         {
             this.DeinitializeEvents();
             this.axPropertyGrid1.Dispose();
+            this.Dispose();
         }
 
         #endregion
