@@ -1438,7 +1438,7 @@ namespace DD.GUI.Dialogs
                     // check state right away.
                     _reportControl.UpdateRecord(_reportControl.Records[recordIndex], true);
                     AxXtremeReportControl._DReportControlEvents_ValueChangedEvent valEvent = new AxXtremeReportControl._DReportControlEvents_ValueChangedEvent
-                                                                                                       (_reportControl.Rows[recordIndex], _reportControl.Columns[columnID], item);
+                                                                                                       (_reportControl.FocusedRow, _reportControl.Columns[columnID], item);
                     Report_ValueChanged(sender, valEvent);
                 }
             }
@@ -2238,7 +2238,8 @@ namespace DD.GUI.Dialogs
                     {
                         if (fieldValue.FieldValue != null)
                         {
-                            item.Icon = bool.Parse(fieldValue.FieldValue.ToString()) ? cCOLUMN_CHECKED : cCOLUMN_UNCHECKED;
+                            item.Checked = bool.Parse(fieldValue.FieldValue.ToString());
+                            item.Icon = item.Checked ? cCOLUMN_CHECKED : cCOLUMN_UNCHECKED;
                         }
                         else
                         {
@@ -3290,7 +3291,8 @@ namespace DD.GUI.Dialogs
                     {
                         if (fieldValue.FieldValue != null)
                         {
-                            item.Icon = bool.Parse(fieldValue.FieldValue.ToString()) ? cCOLUMN_CHECKED : cCOLUMN_UNCHECKED;
+                            item.Checked = bool.Parse(fieldValue.FieldValue.ToString());
+                            item.Icon = item.Checked ? cCOLUMN_CHECKED : cCOLUMN_UNCHECKED;
                         }
                         else
                         {
@@ -3321,6 +3323,10 @@ namespace DD.GUI.Dialogs
                     }
                 }
             }
+
+            // The edit row, removed above with the other unknown tags, is appended again as the
+            // last record.
+            AddEditRow();
 
             // The rows are only changed here. ConnectionRefreshEnd sorts them because of this
             // flag.
