@@ -38,7 +38,7 @@ namespace DD.GUI
         /// <param name="connectionName">name of the connection</param>
         public void Initialize(IProject project, string connectionName)
         {
-            if (this.project == null)
+            if (project == null)
             {
                 throw new ArgumentNullException("project");
             }
