@@ -69,9 +69,11 @@ namespace DD.GUI
             // Runs the load setup directly so the menu bar, MDI client binding and tab workspace
             // exist before the keyboard hook is installed and the window is registered.
             mainFor_OnLoad(this, null);
-            // Every constructed window overwrites the shared hook ID, so the ID always refers to
-            // the most recent installation.
-            _hookID = SetHook(_proc);
+            // The keyboard hook is shared by all windows and is installed only by the first one.
+            if (_hookID == IntPtr.Zero)
+            {
+                _hookID = SetHook(_proc);
+            }
             _mainWindows.Add(this);
             frmDocumentSettings = new DD.GUI.Settings.FrmDocumentSettings();
         }
@@ -504,9 +506,16 @@ namespace DD.GUI
             if (!closeCurrentBase())
             {
                 e.Cancel = true;
+                return;
             }
-            // Removes the keyboard hook stored in the shared ID, which is the one installed last.
-            IUser32.UnhookWindowsHookEx(_hookID);
+            // Removes this window from the shared list. The shared keyboard hook is removed when the
+            // last window closes.
+            _mainWindows.Remove(this);
+            if (_mainWindows.Count == 0 && _hookID != IntPtr.Zero)
+            {
+                IUser32.UnhookWindowsHookEx(_hookID);
+                _hookID = IntPtr.Zero;
+            }
         }
 
         /// <summary>
