@@ -53,6 +53,11 @@ namespace DD.GUI
             Point bottomPoint   = this.FindLocationInRegion(bottomRectangle, tableWidth, tableHeight);
             Point rightPoint    = this.FindLocationInRegion(rightRectangle, tableWidth, tableHeight);
 
+            if (bottomPoint.X == -1 || bottomPoint.Y == -1)
+                return rightPoint;
+            if (rightPoint.X == -1 || rightPoint.Y == -1)
+                return bottomPoint;
+
             // Определим оптимальный способ расположения окна
             int tableBottom = rightPoint.X + tableWidth - parRectangle.Width;
             int tableRight  = bottomPoint.Y + tableHeight - parRectangle.Height;
