@@ -421,14 +421,14 @@ VALIDATE-CODE: XXX-XXX-XXX-XXX";
 
         /// <summary>
         /// Drops a removed datasource from the propertyName choice list and clears the value if it
-        /// held that name. Work is done only when the paths first differ at index 3.
+        /// held that name. Work is done only when the paths differ at index 2, the datasource name.
         /// </summary>
         void RemoveConstraint(List<string> accessPath, string propertyName)
         {
             for (int i = 0; i < accessPath.Count; i++)
             {
                 if (accessPath[i] != _accessPath[i])
-                    if (i == 3)
+                    if (i == 2)
                     {
                         Item datasourceItem = findItem(propertyName);
                         if (datasourceItem == null)
