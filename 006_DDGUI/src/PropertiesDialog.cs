@@ -52,7 +52,7 @@ namespace DD.GUI
 
 		    // Defaults to "TABLE" when the entry has no ddtabletype. The type decides hidden
 		    // properties and whether the name is read-only.
-		    if (_entry.Properties != null && _entry.Properties.ContainsKey("ddtabletype") &&
+		    if (_entry != null && _entry.Properties != null && _entry.Properties.ContainsKey("ddtabletype") &&
 		        _entry.Properties["ddtabletype"].value != null)
 		    {
 		        _tableType = _entry.Properties["ddtabletype"].value.ToString();
@@ -404,7 +404,7 @@ VALIDATE-CODE: XXX-XXX-XXX-XXX";
             foreach (FieldEntry field in _OMWrapper.TableDefProperties)
             {
                 value = (field.FieldValue != null) ? field.FieldValue.ToString() : "";
-                if (_entry.Properties.ContainsKey(field.Key))
+                if (_entry.Properties != null && _entry.Properties.ContainsKey(field.Key))
                     if (_entry.Properties[field.Key].value != null)
                         value = _entry.Properties[field.Key].value.ToString();
                 insertProperty( field, value );                
@@ -449,9 +449,9 @@ VALIDATE-CODE: XXX-XXX-XXX-XXX";
             if (e.item.Tag == null)
                 return;
 
-			// Value is cast to string, so only text-valued items are expected here. A null value
-			// becomes "".
-			string fieldValue = (string)e.item.Value ?? "";
+			// Value is converted to string, so number and boolean items are passed on as text,
+			// booleans in lower case as the model stores them. A null value becomes "".
+			string fieldValue = e.item.Value is bool ? e.item.Value.ToString().ToLower() : (e.item.Value ?? "").ToString();
 			string strPropertyName = e.item.Tag.ToString().ToLower();
 
             string fieldTypeName = _OMWrapper.GetTableProperty(strPropertyName).FieldType;
@@ -804,6 +804,8 @@ VALIDATE-CODE: XXX-XXX-XXX-XXX";
             this._axPropertyGrid.Size = new System.Drawing.Size(244, 53);
             this._axPropertyGrid.TabIndex = 4;
             this._axPropertyGrid.InplaceButtonDown += new AxXtremePropertyGrid._DPropertyGridEvents_InplaceButtonDownEventHandler(this._axPropertyGrid_InplaceButtonDown);
+            this._axPropertyGrid.ValueChanged += new AxXtremePropertyGrid._DPropertyGridEvents_ValueChangedEventHandler(this._axPropertyGrid_ValueChanged);
+            this._axPropertyGrid.AfterEdit += new AxXtremePropertyGrid._DPropertyGridEvents_AfterEditEventHandler(this._axPropertyGrid_AfterEdit);
             // 
             // btnInput
             // 
