@@ -349,7 +349,7 @@ namespace DD.GUI
 
         private static bool CheckRelation(Relation relation, string tbl, string fld, string itemName)
         {
-            if(relation[itemName].TableName.Equals(tbl, StringComparison.OrdinalIgnoreCase))
+            if(relation[itemName].TableName != null && relation[itemName].TableName.Equals(tbl, StringComparison.OrdinalIgnoreCase))
                 foreach(string str in relation[itemName].Fields)
                     if (str.Equals(fld, StringComparison.OrdinalIgnoreCase))
                         return true;
