@@ -181,7 +181,7 @@ namespace DD.GUI
 
                             collection.Add(attributes);
 
-                            if (itemNode.Attributes[TagAttributeValue] != null)
+                            if ((list != null) && (itemNode.Attributes[TagAttributeValue] != null))
                             {
                                 string itemName = itemNode.Attributes[TagAttributeName].Value;
                                 string itemValue = itemNode.Attributes[TagAttributeValue].Value;
