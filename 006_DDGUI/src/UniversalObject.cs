@@ -99,11 +99,11 @@ namespace DD.GUI
             doc.XmlResolver = null;
             doc.Load(schemaDBTemplates);
 
-            // Uses the first child as the Database element, so a leading XML declaration or
-            // comment would be taken instead.
-            if (doc.FirstChild != null)//scheme:Database
+            // Uses the root element as the Database element, skipping any leading XML declaration
+            // or comment.
+            if (doc.DocumentElement != null)//scheme:Database
             {
-                XmlNode nodeDatabase = doc.FirstChild;
+                XmlNode nodeDatabase = doc.DocumentElement;
                 if (nodeDatabase.Attributes != null)
                 {
                     UniversalObject databaseInfo = new UniversalObject();
@@ -281,6 +281,8 @@ namespace DD.GUI
                 {
                     foreach (XmlNode nodeListItem in nodeList.ChildNodes)
                     {
+                        if (nodeListItem.NodeType != XmlNodeType.Element)
+                            continue;
                         TypeValueItem typeItem = new TypeValueItem();
                         foreach (XmlAttribute attribute in nodeListItem.Attributes)
                         {
@@ -298,8 +300,8 @@ namespace DD.GUI
                             }
                         }
 
-                        // Every child node is read as an item, so comment or text nodes with null
-                        // Attributes would throw here.
+                        // Only element child nodes are read as items; comment and text nodes are
+                        // skipped above.
                         newType.ListOfValues.Add(typeItem.Name, typeItem);
                     }
                     _schemeTypes.Add(newType.Name, newType);
