@@ -65,11 +65,14 @@ namespace DD.GUI
         {
             // The wrapper events are detached first. Otherwise the wrapper would keep calling into
             // a disposed control.
-            _OMWrapper.RemoveRelation -= new RetValVoidStringParam(_OMWrapper_RemoveRelation);
-            _OMWrapper.AddNewRelation -= new OnAddRelation(_OMWrapper_AddNewRelation);
-            _OMWrapper.EntryRemoved -= new RetValVoidListStringParams(_OMWrapper_EntryRemoved);
-            _OMWrapper.ChangeRelation -= new OnChangeRelation(_OMWrapper_ChangeRelation);
-            _OMWrapper.TableLoaded -= new RetValVoidListParam(_OMWrapper_TableLoaded);
+            if (_OMWrapper != null)
+            {
+                _OMWrapper.RemoveRelation -= new RetValVoidStringParam(_OMWrapper_RemoveRelation);
+                _OMWrapper.AddNewRelation -= new OnAddRelation(_OMWrapper_AddNewRelation);
+                _OMWrapper.EntryRemoved -= new RetValVoidListStringParams(_OMWrapper_EntryRemoved);
+                _OMWrapper.ChangeRelation -= new OnChangeRelation(_OMWrapper_ChangeRelation);
+                _OMWrapper.TableLoaded -= new RetValVoidListParam(_OMWrapper_TableLoaded);
+            }
             if (disposing)
             {
                 if (components != null)
@@ -206,9 +209,9 @@ namespace DD.GUI
                 string leftTableName = joinLink.LeftItem.ListBox.GetParentForm().TableName;
                 string rightTableName = joinLink.RightItem.ListBox.GetParentForm().TableName;
                 if ((string.Equals(leftTableName, accessPath[2], StringComparison.OrdinalIgnoreCase) && 
-                    string.Equals(leftFieldName, accessPath[3], StringComparison.OrdinalIgnoreCase)) ||
+                    (accessPath.Count < 4 || string.Equals(leftFieldName, accessPath[3], StringComparison.OrdinalIgnoreCase))) ||
                     (string.Equals(rightTableName, accessPath[2], StringComparison.OrdinalIgnoreCase) &&
-                    string.Equals(rightFieldName, accessPath[3], StringComparison.OrdinalIgnoreCase)))
+                    (accessPath.Count < 4 || string.Equals(rightFieldName, accessPath[3], StringComparison.OrdinalIgnoreCase))))
                 {
                     // Stepping the index back after RemoveAt keeps the element that moved into
                     // slot i from being skipped.
@@ -449,7 +452,7 @@ namespace DD.GUI
             {
                 // Stored positions only count when both Width and Height are positive. Otherwise
                 // Placement chooses a free location from the computed window size.
-                return new Point(p.X + this.Location.X, p.Y + this.Location.Y);
+                return new Point(p.X + this.DisplayRectangle.X, p.Y + this.DisplayRectangle.Y);
             }
             else
             {
