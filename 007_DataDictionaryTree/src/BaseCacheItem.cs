@@ -99,7 +99,7 @@ namespace DataDictionaryTree
         {
             get {
                 if (_queriesXML != null) {
-                    return _queriesXML.InnerXml;
+                    return _queriesXML.OuterXml;
                 } else {
                     return null;
                 }
