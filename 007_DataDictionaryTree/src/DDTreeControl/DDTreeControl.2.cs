@@ -233,7 +233,7 @@ namespace DataDictionaryTree.DDTreeControl {
                                             // and the columns can be loaded when it is opened.
                                             if (table.ChildItems != null) {
                                                 foreach (BaseCacheItem column in table.ChildItems) {
-                                                    Dictionary<string, string> prop = GetProperties(DD.GUI.COblectModelWrapper.AccessPath(table.Catalog, table.Schema, table.Name, column.Name));
+                                                    Dictionary<string, string> prop = GetProperties(DD.GUI.COblectModelWrapper.AccessPath(table.Catalog, table.Schema, table.Name, column.Name)) ?? new Dictionary<string, string>();
                                                     string img = "field";
                                                     // A column that is both a primary and a foreign key
                                                     // gets the foreign key icon, because that check runs
