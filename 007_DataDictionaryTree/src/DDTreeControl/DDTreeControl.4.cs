@@ -571,6 +571,8 @@ namespace DataDictionaryTree.DDTreeControl
             }
             // End remove
             _lockSaving = true;
+            try
+            {
 
 
             for (int i = 0; i < table.Fields.Count; i++)
@@ -610,7 +612,11 @@ namespace DataDictionaryTree.DDTreeControl
                     }
             }
             UpdateQueryInTree(accessPath, table);
-            _lockSaving = false;
+            }
+            finally
+            {
+                _lockSaving = false;
+            }
         }
 
         private void SetCurrentChanges()
