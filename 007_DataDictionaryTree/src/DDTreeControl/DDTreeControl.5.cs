@@ -573,7 +573,7 @@ namespace DataDictionaryTree.DDTreeControl
                 List<string> accessPath = GetAccessPath(node);
                 // Without force the item opens without checking whether the file can be edited;
                 // with force the file must pass IsFileEditable first.
-                if (ddItem.Editable && ddItem.DDConnection != null && (!force || IsFileEditable(ddItem.DDConnection.DDFile.CcsFile, force)))
+                if (ddItem.Editable && ddItem.DDConnection != null && (!force || (ddItem.DDConnection.DDFile != null && IsFileEditable(ddItem.DDConnection.DDFile.CcsFile, force))))
                 {
                     if (force)
                     {
