@@ -691,7 +691,7 @@ namespace DataDictionaryTree.DDTreeControl
                 if (treeView.SelectedNode.Tag != null && treeView.SelectedNode.Tag is Database.BaseCacheItem)
                 {
                     Database.BaseCacheItem cacheItemQueries = treeView.SelectedNode.Tag as Database.BaseCacheItem;
-                    mnuQueriesGroup.Enabled = cacheItemQueries.DDConnection != null && cacheItemQueries.DDConnection.DDFile.IsEditable;
+                    mnuQueriesGroup.Enabled = cacheItemQueries.DDConnection != null && cacheItemQueries.DDConnection.DDFile != null && cacheItemQueries.DDConnection.DDFile.IsEditable;
                 }
             }
         }
