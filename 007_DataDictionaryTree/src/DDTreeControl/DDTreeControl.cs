@@ -312,6 +312,10 @@ namespace DataDictionaryTree.DDTreeControl
                     _OMWrapper.IsFileEditable = null;
                     _OMWrapper.SetDDChangesDelegate = null;
                     _OMWrapper.SetDDChangesDelegate2Params = null;
+                    _OMWrapper.ImportHandler = null;
+                    _OMWrapper.ExportHandler = null;
+                    _OMWrapper.ExportToStringHandler = null;
+                    _OMWrapper.ImportFromStringHandler = null;
                     #endregion
 
                     _OMWrapper.RefreshTreeDelegate = null;
@@ -353,6 +357,10 @@ namespace DataDictionaryTree.DDTreeControl
                     _OMWrapper.CanCloseDD = CanCloseDD;
                     _OMWrapper.GetProjectObj = GetProjectObject;
                     _OMWrapper.CollapseNode = CollapseTreeNode;
+                    _OMWrapper.ImportHandler = OMWrapper_ImportFile;
+                    _OMWrapper.ExportHandler = OMWrapper_ExportFile;
+                    _OMWrapper.ExportToStringHandler = OMWrapper_ExportString;
+                    _OMWrapper.ImportFromStringHandler = OMWrapper_ImportFromString;
                     _OMWrapper.AllTabsClosed = _OMWrapper_AllTabsClosed;
                     #endregion
                     #region FIELDS TO CALL BACK HOST PROJECT
