@@ -107,6 +107,10 @@ namespace DataDictionaryTree.DDTreeControl {
                 return false;
             var path = accessPath.ToArray();
             var visitorGetElement = new BaseCacheVisitorGetElement(path);
+            BaseCacheConnection currentConnection = GetCurrentBase();
+            if (currentConnection == null)
+                return false;
+            currentConnection.Accept(visitorGetElement);
             return visitorGetElement.Element != null && visitorGetElement.Element.ChildrenLoaded;
         }
 
@@ -130,8 +134,10 @@ namespace DataDictionaryTree.DDTreeControl {
             DD.GUI.Logger.Log("DataDictionaryTree.DDTreeControl.DDTreeControl.LoadCacheFromCOM()");
             // After a rename the COM load is skipped once, and the flag is cleared so that the
             // next call loads again.
-            if (_baseChache.WasRenamed)
+            if (_baseChache.WasRenamed) {
+                _baseChache.WasRenamed = false;
                 return;
+            }
             LoadCacheRecursive(_baseChache.CurrentBase, new List<string>(), null);
             _baseChache.WasRenamed = false;
         }
