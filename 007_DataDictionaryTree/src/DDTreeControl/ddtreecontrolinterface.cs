@@ -90,9 +90,8 @@ namespace DataDictionaryTree.DDTreeControl
             }
             else
             {
-                // At the end, returns true only when no node was ever reached (empty collection
-                // after Reset); otherwise false stops the loop.
-                return CurrentNode == null;
+                // At the end, returns false so the loop stops.
+                return false;
             }
 
             return (null == CurrentNode) ? false : true;
