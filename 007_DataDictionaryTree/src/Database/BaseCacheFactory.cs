@@ -78,8 +78,8 @@ namespace DataDictionaryTree.Database
                         baseCacheConnection.Children.Add(ddCatalog);
                     }
 
-                    // The guard tests Schema while the loop reads Schemas.
-                    if (dbConnection.Schema == null)
+                    // The guard tests the same Schemas collection that the loop reads.
+                    if (dbConnection.Schemas == null)
                     {
                         return;
                     }
