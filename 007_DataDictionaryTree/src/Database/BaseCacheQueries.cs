@@ -5,7 +5,7 @@ namespace DataDictionaryTree.Database
     using DD.GUI;
 
     /// <summary>
-    /// Group of queries under a catalog and schema; it starts marked loaded but empty until
+    /// Group of queries under a catalog and schema; it starts marked not loaded and empty until
     /// OpenSchema runs.
     /// </summary>
     internal class BaseCacheQueries : BaseCacheItem
@@ -18,7 +18,7 @@ namespace DataDictionaryTree.Database
         public BaseCacheQueries(BaseCacheItem parent, string catalog, string schema)
         {
             this.parent = parent;
-            ChildrenLoaded = true;
+            ChildrenLoaded = false;
             Name = ElementName;
             this.catalog = catalog;
             this.schema = schema;
