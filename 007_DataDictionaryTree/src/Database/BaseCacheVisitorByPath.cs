@@ -268,7 +268,7 @@ namespace DataDictionaryTree.Database
             }
 
             visitStack.Pop();
-            vRightCatalog = false;
+            vRightColumn = false;
         }
 
         public override void Visit(BaseCacheConnection connection)
