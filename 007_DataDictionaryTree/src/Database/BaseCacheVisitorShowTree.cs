@@ -267,7 +267,7 @@ namespace DataDictionaryTree.Database
             string tablesName = tables.Name;
             // When translations exist, the translated string replaces the category name as both
             // node key and text.
-            if (ObjectModel.Translations != null)
+            if (ObjectModel != null && ObjectModel.Translations != null)
             {
                 tablesName = (string)omw.Translations.GetString(tables.Name);
             }
