@@ -48,7 +48,7 @@ namespace DataDictionaryTree.Database.Commands
             }
             // The old child nodes are cleared before the refill so that repeated expansion does
             // not produce duplicate nodes.
-            node.BeginEdit();
+            tree.BeginUpdate();
             node.Nodes.Clear();
 
             BaseCacheVisitorShowTree vt = new BaseCacheVisitorShowTree(this.tree, this.node);
@@ -58,8 +58,8 @@ namespace DataDictionaryTree.Database.Commands
             {
                 bc.Accept(vt);
             }
-            // Passing false ends the edit without cancelling it.
-            node.EndEdit(false);
+            // Redrawing resumes once the children are filled.
+            tree.EndUpdate();
         }
         #endregion
     }
