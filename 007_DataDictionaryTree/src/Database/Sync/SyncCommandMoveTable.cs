@@ -151,7 +151,7 @@ namespace DataDictionaryTree.Database.Sync
                 tableParentPath.Add(this.tableName);
 
                 // The table's own path is the source path plus the table name.
-                DD.GUI.BaseEntry tableParentEntry = om.GetEntry(tableParentPath);
+                DD.GUI.BaseEntry tableParentEntry = om.GetEntry(this.baseName, tableParentPath);
                 if (tableParentEntry != null)
                 {
                     //0.создание схемы
