@@ -73,14 +73,14 @@ namespace DataDictionaryTree.Database.Sync
             List<string> annPath = new List<string>(path);
 
             // The parent is looked up by the full path, while the table to remove is looked up
-            // under the first two path elements plus Table. If either lookup fails, nothing is
+            // under the full path plus Table. If either lookup fails, nothing is
             // removed and no error is raised.
             BaseEntry foundBase = om.GetEntry(annPath);
 
             if (foundBase != null)
             {
-                string[] oldPath = { path[0], path[1], Table};
-                List<string> oldAnnPath = new List<string>(oldPath);
+                List<string> oldAnnPath = new List<string>(path);
+                oldAnnPath.Add(Table);
                 BaseEntry oldTable = om.GetEntry(oldAnnPath);
                 if (oldTable != null)
                 {
