@@ -270,7 +270,7 @@ namespace DDDlg
 		{
 			// An empty connection means the tree's current connection is used, and that choice is
 			// kept in _connection.
-			if (_connection.Length == 0)
+			if (string.IsNullOrEmpty(_connection))
 			{
 				_connection = ddTreeControl1.CurrentConnection;
 			}
@@ -446,7 +446,7 @@ namespace DDDlg
 				{
 					_object.Application.project.putProperty("lastDDFile", dlg.FileName);
 
-                    if (_connection.Length == 0)
+                    if (string.IsNullOrEmpty(_connection))
                     {
                         _connection = ddTreeControl1.CurrentConnection;
                     }
