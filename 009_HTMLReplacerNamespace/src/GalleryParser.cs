@@ -693,7 +693,7 @@ namespace HTMLReplacerNamespace
             // Ceiling division. For example, 45 records at 20 per page gives (45+19)/20 = 3 pages.
             // _totalCount is only set by GetRowsWithData, so it must run before this method for
             // the count to be real.
-            int totalPages = (_totalCount + _itemsPerPage - 1) / _itemsPerPage;
+            int totalPages = _itemsPerPage == 0 ? 0 : (_totalCount + _itemsPerPage - 1) / _itemsPerPage;
             // With no records, 0 pages would be shown, so at least one page is reported.
             if(totalPages == 0){
                 totalPages = 1;
@@ -844,12 +844,13 @@ namespace HTMLReplacerNamespace
                 }
             }
             query.CloseRecordset();
-            if (itemsLeft != 0)
+            int filledRows = pageSize - itemsLeft;
+            if (rows.Count > filledRows)
             {
                 // Drops unused template rows from the end. Page size 20 with 7 records leaves
-                // itemsLeft 13, so the last 13 copies are removed. This count is by records, not
-                // by template pairs.
-                rows.RemoveRange(rows.Count - itemsLeft, itemsLeft);
+                // 7 filled rows, so the remaining 13 copies are removed. Only filled rows are
+                // kept, even when the templates were built in pairs.
+                rows.RemoveRange(filledRows, rows.Count - filledRows);
             }
 
             ReplaceRowPlaceHolders(rows);
