@@ -530,7 +530,8 @@ namespace HTMLReplacerNamespace
       resultStr = resultStr.Replace("{" + _gridComponent.Name + "_TotalRecords}", _totalCount.ToString());
       // Ceiling division. For example, 45 records at 20 per page gives (45+19)/20 = 3 pages, and
       // zero records still shows 1 page.
-      int totalPages = (_totalCount + _itemsPerPage - 1) / _itemsPerPage;
+      int perPage = Math.Max(_itemsPerPage, 1);
+      int totalPages = (_totalCount + perPage - 1) / perPage;
       if (totalPages == 0)
       {
         totalPages = 1;
