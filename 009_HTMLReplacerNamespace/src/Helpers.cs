@@ -85,7 +85,7 @@ namespace HTMLReplacerNamespace
 			if (mp_path.Contains("{CCS_PathToMasterPage}")) {
 				string project_folder = GetFolderName(Project.Path);
 				string raw_design_folder = Project.getProperty("designFolder");
-				string design_folder = raw_design_folder.TrimEnd('\\').TrimEnd('/') ?? "";
+				string design_folder = (raw_design_folder ?? "").TrimEnd('\\').TrimEnd('/');
 				string raw_def_design = Project.getProperty("defaultDesign") ?? "";
 
 				string def_design;
@@ -149,6 +149,14 @@ namespace HTMLReplacerNamespace
 			}
 
 			ResLanguage rlang = Project.Resources.Languages.get_ItemByLangAndCountry(lang, country);
+			if ((rlang == null) && (!string.IsNullOrEmpty(country)))
+				rlang = Project.Resources.Languages.get_ItemByLangAndCountry(lang, "");
+
+			if (rlang == null)
+				rlang = Project.Application.Resources.Languages.get_ItemByLangAndCountry(lang, country);
+
+			if ((rlang == null) && (!string.IsNullOrEmpty(country)))
+				rlang = Project.Application.Resources.Languages.get_ItemByLangAndCountry(lang, "");
 
 			return rlang;
 		}
@@ -744,10 +752,12 @@ namespace HTMLReplacerNamespace
 						continue;
 				}
 
-				// Without a condition, the position of the sub-format decides: the first applies
+				// Without a condition, a lone sub-format applies to every value. Otherwise the
+				// position of the sub-format decides: the first applies
 				// to positive values, the second to negative, the third to zero. The fourth never
 				// matches here, so a value falling through all of them yields null.
-				if ((scTypeSubFormat == 0 && MatchCondition("$ > 0", value, typeData)) ||
+				if (arrSFCounts == 1 ||
+                    (scTypeSubFormat == 0 && MatchCondition("$ > 0", value, typeData)) ||
                     (scTypeSubFormat == 1 && MatchCondition("$ < 0", value, typeData)) ||
                     (scTypeSubFormat == 2 && MatchCondition("$ == 0", value, typeData)))//hide characters for type_subformat = 3
 					return tokenizedValue;
@@ -1326,18 +1336,18 @@ namespace HTMLReplacerNamespace
 			//generate the comparison operator
 			query_condition += parseWhereConditionType(item.getProperty("searchConditionType"), item.getProperty("parameterSource"));
 
-			//unless it is the last parameter generate the logic operator
-			if (items[items.Count] != item) {
-				query_condition += (item.getProperty("logicOperator") + " ");
-			}
-
 			//add close brackets
 			if (!string.IsNullOrEmpty(item.getProperty("rightBrackets"))) {
-				// Closing brackets are appended after the operator and opening brackets prefixed,
+				// Closing brackets are appended before the operator and opening brackets prefixed,
 				// which mirrors the designer's bracket counts.
 				int brackets_count = int.Parse(item.getProperty("rightBrackets"));
 				if (brackets_count > 0)
 					query_condition += (new string(')', brackets_count));
+			}
+
+			//unless it is the last parameter generate the logic operator
+			if (items[items.Count] != item) {
+				query_condition += (" " + item.getProperty("logicOperator") + " ");
 			}
 
 			//add open brackets
