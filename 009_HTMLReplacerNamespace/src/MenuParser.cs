@@ -188,8 +188,8 @@ namespace HTMLReplacerNamespace
             }
 
             // When no item is marked active, the first anchor gets class="active"; if the result
-            // has no "<a", IndexOf returns -1 and the insert lands at index 1.
-            if (result.IndexOf("class=\"active\"") == -1)
+            // has no "<a", nothing is inserted.
+            if (result.IndexOf("class=\"active\"") == -1 && result.IndexOf("<a") != -1)
             {
                 result = result.Insert(result.IndexOf("<a") + 2, " class=\"active\" ");
             }
@@ -496,7 +496,7 @@ namespace HTMLReplacerNamespace
 
             result = firstPartStr + result + lastPartStr;
 
-            if (result.IndexOf("class=\"active\"") == -1)
+            if (result.IndexOf("class=\"active\"") == -1 && result.IndexOf("<a") != -1)
             {
                 result = result.Insert(result.IndexOf("<a") + 2, " class=\"active\" ");
             }
