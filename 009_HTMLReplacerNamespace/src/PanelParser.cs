@@ -80,7 +80,8 @@ namespace HTMLReplacerNamespace
 			}
             // Self-reference is checked here as well, because nested calls reach this method
             // without going through the top-level check.
-            if (Helpers.GetComponentPage(contentComponent).Path.ToLower() == masterPage.Path.ToLower())
+            ICCPage contentPage = Helpers.GetComponentPage(contentComponent);
+            if (contentPage != null && contentPage.Path.ToLower() == masterPage.Path.ToLower())
             {
                 ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_INVALID_PATH_PAGE_REFFERS_TO_ITSELF").GetParametrizedString(((ICCComponent)contentComponent).Name, ((ICCComponent)contentComponent).Type) + "\r\n";
                 return ParseWithoutMP(contentComponent, pageTemplContent, componentInfo);
