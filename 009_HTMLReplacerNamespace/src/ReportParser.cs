@@ -720,7 +720,8 @@ namespace HTMLReplacerNamespace
                                             // one written.
                                             for (int k = groupItemindex - 1; k >= 0; k--)
                                             {
-                                                if (prevDataLine[groupKeys[k]] != dataLine[groupKeys[k]])
+                                                string outerFieldSource =   groupKeys[k].Contains(".") ? groupKeys[k].Split('.')[1] : groupKeys[k];
+                                                if (prevDataLine[outerFieldSource] != dataLine[outerFieldSource])
                                                 {
                                                     isHeaderWithGroupBreak =    false;
                                                     break;
@@ -734,7 +735,7 @@ namespace HTMLReplacerNamespace
                                                     // From the group that changed onward, GetFooter is
                                                     // called for it and every later (inner) group; each
                                                     // call resets those counters, and each result
-                                                    // replaces groupFooterStr rather than adding to it.
+                                                    // is placed before the footers already collected.
                                                     if (groupIterem.Value + "_Header" == component.Name)
                                                     {
                                                         string lowGroupFieldSource =  groupIterem.Key;
@@ -749,10 +750,10 @@ namespace HTMLReplacerNamespace
                                                     }
                                                     if (isFirst)
                                                     {
-                                                        groupFooterStr =            GetFooter(groupIterem.Value);
-                                                        // A footer that fills the page gets a page break
-                                                        // straight after it, and the line count for the new
-                                                        // page restarts.
+                                                        groupFooterStr =            GetFooter(groupIterem.Value) + groupFooterStr;
+                                                        // Once the page is full, a page break follows the
+                                                        // footers collected so far, and the line count for
+                                                        // the new page restarts.
                                                         if (_isPrintView && counter >= _linesCount)
                                                         {
                                                             counter =               1;
@@ -869,9 +870,9 @@ namespace HTMLReplacerNamespace
                                                       if (!String.IsNullOrEmpty(fieldName))
                                                         break;
                                                 } 
-                                                if (!String.IsNullOrEmpty(fieldName) && _fieldsCounters[fieldName].Count != 0)
+                                                if (!String.IsNullOrEmpty(fieldName) && _fieldsCountersTotal.ContainsKey(fieldName) && _fieldsCountersTotal[fieldName].Count != 0)
                                                 {
-                                                    int totalIndex = _fieldsCounters[fieldName][0];
+                                                    int totalIndex = _fieldsCountersTotal[fieldName][0];
 
                                                     List<string> totalKeys = new List<string>(_totalCounter.Keys);
                                                     footerNewVal = _counter[resetAt][component.Name].GetPersent(_totalCounter[totalKeys[totalIndex]].Sum);
@@ -970,11 +971,12 @@ namespace HTMLReplacerNamespace
                         case "Image":
                         case "ImageLink":
                             string fieldSourceSpecial = labelComponent.getProperty("fieldSource");
+                            string imageValue =         (fieldSourceSpecial != null && dataLine.ContainsKey(fieldSourceSpecial)) ? dataLine[fieldSourceSpecial] : fieldSourceSpecial;
                             string format =             labelComponent.getProperty("format");
-                            newLabelHtml =              newLabelHtml.Replace("{" + labelComponent.Name + "}", Helpers.FormatValue(dataLine[fieldSourceSpecial], format, labelComponent.getProperty("dataType")));
+                            newLabelHtml =              newLabelHtml.Replace("{" + labelComponent.Name + "}", Helpers.FormatValue(imageValue, format, labelComponent.getProperty("dataType")));
                             // The same value fills the image's text placeholder and its _Src
                             // placeholder.
-                            newLabelHtml =              newLabelHtml.Replace("{" + labelComponent.Name + "_Src}", Helpers.FormatValue(dataLine[fieldSourceSpecial], format, labelComponent.getProperty("dataType")));
+                            newLabelHtml =              newLabelHtml.Replace("{" + labelComponent.Name + "_Src}", Helpers.FormatValue(imageValue, format, labelComponent.getProperty("dataType")));
                             break;
                         case "Sorter":
                             // Sorters left in detail rows are the reverse case of ParseSection:
