@@ -99,12 +99,13 @@ namespace ELRINEX.Cache
 			if (string.IsNullOrEmpty(eventGroupName))
 				return null;
 
+			// If the name is already present the stored group is returned instead.
+			if (dictionaryEventGroups.ContainsKey(eventGroupName))
+				return dictionaryEventGroups[eventGroupName] as CacheNodeEventGroup;
+
 			// Si no existe, lo crea y lo agrega.
-			// Si existe, no hace nada
 			CacheNodeEventGroup child = new CacheNodeEventGroup();
 			child.Name = eventGroupName;
-			// If the name is already present the returned group is detached: it is not stored and
-			// is never saved.
 			AddNodeEventGroup(child);
 			return child;
 		}
@@ -205,9 +206,11 @@ namespace ELRINEX.Cache
 				// Native type
 				else if (string.Equals(DataTablesTemplates.COLUMN_NATIVE_TYPE, attrib.Name))
 				{
-					// Type.GetType with false returns null for an unknown type name, and a null
-					// value stored here makes the next SaveToXML throw when it calls ToString.
-					metadata.Add(attrib.Name, Type.GetType(attrib.Value, false));
+					// Type.GetType with false returns null for an unknown type name; such a
+					// value is not stored.
+					Type nativeType = Type.GetType(attrib.Value, false);
+					if (nativeType != null)
+						metadata.Add(attrib.Name, nativeType);
 				}
 
 					// bool
