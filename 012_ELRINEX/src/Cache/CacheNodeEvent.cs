@@ -128,6 +128,7 @@ namespace ELRINEX.Cache
 			if (row == null) { return; }
 
 			metadata.Clear();
+			extprops.Clear();
 
 			foreach (DataColumnEx column in row.Table.Columns)
 			{
@@ -148,8 +149,7 @@ namespace ELRINEX.Cache
 			{
 				foreach (ExtendedProperty ep in row.ExtProps)
 				{
-					// Extended properties are appended without clearing, so calling SaveRow twice
-					// duplicates them.
+					// Extended properties replace any saved earlier, since the list is cleared above.
 					extprops.Add(new KeyValuePair<string, string>(ep.PropertyName, ep.PropertyValue));
 				}
 			}
