@@ -326,9 +326,12 @@ namespace ELRINEX.Cache
                 return;
             }
             CacheNode action;
-            // ACTION_NAME is not checked for the column or for a null value; if it is missing, the
-            // lookup throws, and if it is null, the cast gives null and the dictionary lookup
-            // throws.
+            // A row is skipped when the ACTION_NAME column is missing or its value is null.
+            if (!this.data.Columns.Contains("ACTION_NAME") ||
+                DBNull.Value.Equals(this.currentRow["ACTION_NAME"]))
+            {
+                return;
+            }
             if (nodeTableEvent.DictionaryActions.ContainsKey(
                 (string)this.currentRow["ACTION_NAME"]))
             {
