@@ -860,7 +860,7 @@ namespace ELRINEX.Common
             Exception exception = null;
             GetMetadataCompletedEventArgs e;
 
-            if (!TaskCanceled(asyncOp.UserSuppliedState))
+            if (!KeyedTaskCanceled(asyncOp))
             {
                 try
                 {
@@ -884,6 +884,9 @@ namespace ELRINEX.Common
             }
             else
             {
+                lock (userStateToLifetime.SyncRoot)
+                    userStateToLifetime.Remove(asyncOp.UserSuppliedState);
+
                 e = new GetMetadataCompletedEventArgs(
                     result,
                     exception,
@@ -2858,6 +2861,15 @@ namespace ELRINEX.Common
         {
             // Warning: THIS IS NOT THREADSAFE
             return (asyncOp == null) || (asyncOp.UserSuppliedState != taskId);
+        }
+
+        /// <summary>
+        /// Reports a keyed task as cancelled when its id is no longer registered to this operation.
+        /// </summary>
+        private bool KeyedTaskCanceled(AsyncOperation operation)
+        {
+            lock (userStateToLifetime.SyncRoot)
+                return userStateToLifetime[operation.UserSuppliedState] != operation;
         }
 
         #endregion
