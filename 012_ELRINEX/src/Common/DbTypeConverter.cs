@@ -49,7 +49,7 @@ namespace ELRINEX.Common
                 case OdbcType.Text: return OleDbType.Char;
                 case OdbcType.Time: return OleDbType.DBTime;
                 // TinyInt is mapped to the unsigned OLE DB byte. GetOleDbTypeEnum(OdbcType)
-                // instead gives the signed DBTYPE_I1 for the same input.
+                // likewise gives the unsigned DBTYPE_UI1 for the same input.
                 case OdbcType.TinyInt: return OleDbType.UnsignedTinyInt;
                 case OdbcType.UniqueIdentifier: return OleDbType.Guid;
                 case OdbcType.VarBinary: return OleDbType.Binary;
@@ -83,7 +83,7 @@ namespace ELRINEX.Common
                 case OleDbType.DBDate: return OdbcType.Date;
                 case OleDbType.DBTime: return OdbcType.Time;
                 case OleDbType.DBTimeStamp: return OdbcType.DateTime;
-                case OleDbType.Date: return OdbcType.Timestamp;
+                case OleDbType.Date: return OdbcType.DateTime;
                 case OleDbType.Decimal: return OdbcType.Decimal;
                 case OleDbType.Double: return OdbcType.Double;
                 case OleDbType.Empty: return OdbcType.Binary;
@@ -146,10 +146,9 @@ namespace ELRINEX.Common
                     return !isLong ? ElrinexSimpleTypes.CCText : ElrinexSimpleTypes.CCMemo;
                 case DBTYPEENUM.DBTYPE_BOOL:
                     return ElrinexSimpleTypes.CCBoolean;
-                // DECIMAL maps to CCSingle while NUMERIC and CY map to CCFloat, so the two exact
-                // numeric codes end up as different simple types.
+                // DECIMAL, NUMERIC and CY all map to CCFloat.
                 case DBTYPEENUM.DBTYPE_DECIMAL:
-                    return ElrinexSimpleTypes.CCSingle;
+                    return ElrinexSimpleTypes.CCFloat;
                 case DBTYPEENUM.DBTYPE_UI1:
                     return ElrinexSimpleTypes.CCInteger;
                 case DBTYPEENUM.DBTYPE_I1:
@@ -187,8 +186,7 @@ namespace ELRINEX.Common
 
         /// <summary>
         /// Maps ODBC codes to native OLE DB type codes. This does not always agree with
-        /// ToOleDbType. TinyInt becomes the signed I1 here and NVarChar becomes BSTR, whereas
-        /// ToOleDbType gives UnsignedTinyInt and WChar.
+        /// ToOleDbType. NVarChar becomes BSTR here, whereas ToOleDbType gives WChar.
         /// </summary>
         public static DBTYPEENUM GetOleDbTypeEnum(OdbcType odbcType)
         {
@@ -237,7 +235,7 @@ namespace ELRINEX.Common
                 case OdbcType.Timestamp:
                     return DBTYPEENUM.DBTYPE_BYTES;
                 case OdbcType.TinyInt:
-                    return DBTYPEENUM.DBTYPE_I1;
+                    return DBTYPEENUM.DBTYPE_UI1;
                 case OdbcType.UniqueIdentifier:
                     return DBTYPEENUM.DBTYPE_GUID;
                 // VarBinary maps to DBTYPE_ARRAY while Binary and Image map to DBTYPE_BYTES.
@@ -324,8 +322,7 @@ namespace ELRINEX.Common
 
         /// <summary>
         /// Native code for each OleDbType member. Some entries differ from the member's own name.
-        /// DBTime gives DBTYPE_DATE, IUnknown gives VARIANT, and LongVarWChar and VarWChar give the
-        /// ANSI DBTYPE_STR.
+        /// IUnknown gives VARIANT.
         /// </summary>
         public static DBTYPEENUM GetOleDbTypeEnum(OleDbType oleDbType)
         {
@@ -346,7 +343,7 @@ namespace ELRINEX.Common
                 case OleDbType.DBDate:
                     return DBTYPEENUM.DBTYPE_DBDATE;
                 case OleDbType.DBTime:
-                    return DBTYPEENUM.DBTYPE_DATE;
+                    return DBTYPEENUM.DBTYPE_DBTIME;
                 case OleDbType.DBTimeStamp:
                     return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
                 case OleDbType.Date:
@@ -374,7 +371,7 @@ namespace ELRINEX.Common
                 case OleDbType.LongVarChar:
                     return DBTYPEENUM.DBTYPE_STR;
                 case OleDbType.LongVarWChar:
-                    return DBTYPEENUM.DBTYPE_STR;
+                    return DBTYPEENUM.DBTYPE_WSTR;
                 case OleDbType.Numeric:
                     return DBTYPEENUM.DBTYPE_NUMERIC;
                 case OleDbType.PropVariant:
@@ -400,7 +397,7 @@ namespace ELRINEX.Common
                 case OleDbType.VarNumeric:
                     return DBTYPEENUM.DBTYPE_VARNUMERIC;
                 case OleDbType.VarWChar:
-                    return DBTYPEENUM.DBTYPE_STR;
+                    return DBTYPEENUM.DBTYPE_WSTR;
                 case OleDbType.Variant:
                     return DBTYPEENUM.DBTYPE_VARIANT;
                 case OleDbType.WChar:
