@@ -8,14 +8,14 @@ namespace ELRINEX.DBMS
     internal static class Ansi92Queries
     {
         /// <summary>
-        /// Replaces each single quote with an HTML character reference: O'Hare becomes
-        /// O&amp;#39;Hare. Null input returns null.
+        /// Doubles each single quote for use in an ANSI 92 string literal: O'Hare becomes
+        /// O''Hare. Null input returns null.
         /// </summary>
         public static string Escape(string s)
         {
             if (s != null)
             {
-                return s.Replace("'", "&#39;");
+                return s.Replace("'", "''");
             }
             return null;
         }
