@@ -30,13 +30,13 @@ namespace ELRINEX.DBMS
 		public const String GetTablesQueryC =
 			"SELECT * FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_CATALOG = '{0}'";
 		/// <summary>
-		/// The tables and views filters use TABLE_SCHEM for the schema, while the columns filters
-		/// use TABLE_SCHEMA. Each name must match the column in the view being queried.
+		/// The tables, views and columns filters use TABLE_SCHEMA for the schema, while the system
+		/// tables filters use TABLE_SCHEM. Each name must match the column in the view being queried.
 		/// </summary>
 		public const String GetTablesQueryS =
-			"SELECT * FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_SCHEM = '{0}'";
+			"SELECT * FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_SCHEMA = '{0}'";
 		public const String GetTablesQueryCS =
-			"SELECT * FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_CATALOG = '{0}' AND TABLE_SCHEM = '{1}'";
+			"SELECT * FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_CATALOG = '{0}' AND TABLE_SCHEMA = '{1}'";
 
 		public const String GetSystemTablesQuery =
 			"SELECT * FROM INFORMATION_SCHEMA.SYSTEM_TABLES";
@@ -55,9 +55,9 @@ namespace ELRINEX.DBMS
 		public const String GetViewsQueryC =
 			"SELECT * FROM INFORMATION_SCHEMA.VIEWS WHERE TABLE_CATALOG = '{0}'";
 		public const String GetViewsQueryS =
-			"SELECT * FROM INFORMATION_SCHEMA.VIEWS WHERE TABLE_SCHEM = '{0}'";
+			"SELECT * FROM INFORMATION_SCHEMA.VIEWS WHERE TABLE_SCHEMA = '{0}'";
 		public const String GetViewsQueryCS =
-			"SELECT * FROM INFORMATION_SCHEMA.VIEWS WHERE TABLE_CATALOG = '{0}' AND TABLE_SCHEM = '{1}'";
+			"SELECT * FROM INFORMATION_SCHEMA.VIEWS WHERE TABLE_CATALOG = '{0}' AND TABLE_SCHEMA = '{1}'";
 
 		public const String GetColumnsQuery =
 			"SELECT * FROM INFORMATION_SCHEMA.COLUMNS";
@@ -78,8 +78,8 @@ namespace ELRINEX.DBMS
 
 		/// <summary>
 		/// The constraint join matches on name only, so identically named constraints in different
-		/// schemas could pair up. The unqualified TABLE_CATALOG, TABLE_SCHEMA and TABLE_NAME in the
-		/// restrictions below may be ambiguous, because both joined views have those columns.
+		/// schemas could pair up. The TABLE_CATALOG, TABLE_SCHEMA and TABLE_NAME in the restrictions
+		/// below are qualified with TABLE_CONSTRAINTS, because both joined views have those columns.
 		/// </summary>
 		public const String GetPrimaryKeysQuery =
 			"SELECT " +
@@ -91,16 +91,16 @@ namespace ELRINEX.DBMS
 			"ON TABLE_CONSTRAINTS.CONSTRAINT_NAME = KEY_COLUMN_USAGE.CONSTRAINT_NAME " +
 			"WHERE CONSTRAINT_TYPE = 'PRIMARY KEY'";
 		private const String GetPrimaryKeysCatalogRestriction =
-			" AND TABLE_CATALOG = '{0}'";
+			" AND TABLE_CONSTRAINTS.TABLE_CATALOG = '{0}'";
 		private const String GetPrimaryKeysSchemaRestriction =
-			" AND TABLE_SCHEMA = '{0}'";
+			" AND TABLE_CONSTRAINTS.TABLE_SCHEMA = '{0}'";
 		private const String GetPrimaryKeysTableRestriction =
-			" AND TABLE_NAME = '{0}'";
+			" AND TABLE_CONSTRAINTS.TABLE_NAME = '{0}'";
 
 		/// <summary>
-		/// One row per referencing column. Each FK column joins every column of the referenced key,
-		/// so an n-column key gives n times n rows, for example 4 rows for a 2-column key, because
-		/// no column positions are matched.
+		/// One row per referencing column. Each FK column joins the column of the referenced key at
+		/// the matching position, so an n-column key gives n rows, for example 2 rows for a 2-column
+		/// key.
 		/// </summary>
 		public const String GetForeignKeysQuery =
 			"SELECT " + 
@@ -129,7 +129,8 @@ namespace ELRINEX.DBMS
 			"INNER JOIN INFORMATION_SCHEMA.KEY_COLUMN_USAGE PK_COLUMNS " +
 			"ON PK_CONSTRAINTS.CONSTRAINT_NAME = PK_COLUMNS.CONSTRAINT_NAME AND " +
 			"PK_CONSTRAINTS.CONSTRAINT_SCHEMA = PK_COLUMNS.CONSTRAINT_SCHEMA AND " +
-			"PK_CONSTRAINTS.CONSTRAINT_CATALOG = PK_COLUMNS.CONSTRAINT_CATALOG " +
+			"PK_CONSTRAINTS.CONSTRAINT_CATALOG = PK_COLUMNS.CONSTRAINT_CATALOG AND " +
+			"FK_COLUMNS.POSITION_IN_UNIQUE_CONSTRAINT = PK_COLUMNS.ORDINAL_POSITION " +
 			"WHERE FK_CONSTRAINTS.CONSTRAINT_TYPE = 'FOREIGN KEY'";
 		/// <summary>
 		/// These filter on the referencing side; the referenced table is not restricted.
