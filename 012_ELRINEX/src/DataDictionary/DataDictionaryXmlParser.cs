@@ -263,7 +263,7 @@ namespace ELRINEX.DataDictionary
         }
 
 		/// <summary>
-		/// The table row is filled but never added to _tables. All attributes, name included, go
+		/// The table row is filled and added to _tables. All attributes, name included, go
 		/// into the table's extended-property entry.
 		/// </summary>
 		void ParseTable(XmlNode nodeTable, string strCatalogName, string strSchemaName)
@@ -277,6 +277,7 @@ namespace ELRINEX.DataDictionary
             row[0] = strCatalogName;
             row[1] = strSchemaName;
             row[2] = strTableName;
+            _tables.Rows.Add(row);
 
             DataDictionaryEntery entery = new TableDataDictionaryEntery(null, strCatalogName, strSchemaName, strTableName);
             foreach (XmlAttribute attribute in nodeTable.Attributes)
