@@ -185,21 +185,22 @@ namespace ELRINEX
         public void Sort(string columnName)
         {
             DataRowEx[] rows = new DataRowEx[_rows.Count];
-            string[] sortColumnValeus = new string[_rows.Count];
+            object[] sortColumnValeus = new object[_rows.Count];
             int counter = 0;
             foreach (DataRowEx row in _rows)
             {
                 rows[counter] = _rows[counter];
-                // Values are compared as strings, so numbers sort by text, for example 10 before
-                // 9; a null cell value would throw on ToString.
-                sortColumnValeus[counter] = _rows[counter][columnName].ToString();
+                // Values are compared by their own type, so numbers and dates sort by value; empty
+                // cells sort first and values that cannot be compared are compared as text.
+                object value = _rows[counter][columnName];
+                sortColumnValeus[counter] = value is IComparable ? value : (value == DBNull.Value ? null : value.ToString());
 
                 counter++;
             }
 
             _rows.Clear();
 
-            // Array.Sort with keys and items reorders rows alongside their string keys; equal keys
+            // Array.Sort with keys and items reorders rows alongside their keys; equal keys
             // may not keep their earlier order.
             Array.Sort(sortColumnValeus, rows);
 
