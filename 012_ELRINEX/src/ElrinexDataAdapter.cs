@@ -208,7 +208,8 @@ namespace ELRINEX
 
 			try
 			{
-				Native.Fill(startRec, maxRec, tableEx);
+				tableEx.Clear();
+				Native.Fill(startRec, maxRec - startRec, tableEx);
 			}
 			catch (Exception)
 			{
@@ -216,7 +217,8 @@ namespace ELRINEX
 				{
 					CommonTools.TryToFixConnection(Native.SelectCommand.Connection);
 				}
-				Native.Fill(tableEx);
+				tableEx.Clear();
+				Native.Fill(startRec, maxRec - startRec, tableEx);
 			}
 
 			dataTable.Wrap(tableEx);
