@@ -166,9 +166,8 @@ namespace ELRINEX
 
         protected override void RemoveItem(int index)
         {
-            // Removes the name from the index even when the item removed is a duplicate that the
-            // index does not point to.
-            if (this.dictionary.ContainsKey(this[index].PropertyName))
+            // Removes the name from the index only when the index points to the item removed.
+            if (this.dictionary.ContainsKey(this[index].PropertyName) && this.dictionary[this[index].PropertyName] == this[index])
             {
                 this.dictionary.Remove(this[index].PropertyName);
             }
@@ -178,13 +177,24 @@ namespace ELRINEX
 
         protected override void SetItem(int index, ExtendedProperty item)
         {
+            ExtendedProperty old = null;
             if ((index < this.Count) &&(this.dictionary.ContainsKey(this[index].PropertyName)))
             {
+               old = this.dictionary[this[index].PropertyName];
                this.dictionary.Remove(this[index].PropertyName);
             }
             // Add throws when another item already has the new name, and this happens before the
             // list is changed.
-            this.dictionary.Add(item.PropertyName, item);            
+            try
+            {
+                this.dictionary.Add(item.PropertyName, item);
+            }
+            catch (ArgumentException)
+            {
+                if (old != null)
+                    this.dictionary[old.PropertyName] = old;
+                throw;
+            }
             base.SetItem(index, item);
         }
     }
