@@ -231,7 +231,7 @@ namespace ELRINEX.MySqlNative {
         private void PrepareParameters() {
             // After Prepare, parameters are already bound; adding them again would duplicate them
             // in the driver collection.
-            if (prepared) {
+            if (prepared && CommandType != CommandType.Text) {
                 return;
             }
             // For any CommandType other than these three, no parameters are bound.
@@ -239,10 +239,11 @@ namespace ELRINEX.MySqlNative {
                 case CommandType.StoredProcedure:
                 case CommandType.TableDirect:
                     // Stored procedures and table-direct commands pass parameters through by name
-                    // without touching the text; repeated calls add the same wrapped parameters
-                    // again.
+                    // without touching the text; parameters already bound are not added again.
                     foreach (ElrinexParameter p in Parameters) {
-                        command.Parameters.Add(p.WrappedParameter);
+                        if (!command.Parameters.Contains(p.WrappedParameter)) {
+                            command.Parameters.Add(p.WrappedParameter);
+                        }
                     }
                     break;
                 case CommandType.Text:
@@ -255,9 +256,6 @@ namespace ELRINEX.MySqlNative {
         /// Подготавливает параметры запроса, задающегося текстом
         /// </summary>
         private void PrepareParametersForSQL() {
-            if (prepared) {
-                return;
-            }
             // Keyed by first occurrence position; if two parameters map to the same position, only
             // the first one enumerated is kept.
             Dictionary<int, ElrinexParameter> parameters = new Dictionary<int, ElrinexParameter>();
