@@ -151,7 +151,8 @@ namespace ELRINEX.MySqlNative
         public override ElrinexDataReader ExecuteReader()
         {
             // prepara o sql 
-            command.CommandText = sql;
+            if (!prepared)
+                command.CommandText = sql;
 
             // prepara os parametros
             PrepareParameters();
@@ -175,7 +176,8 @@ namespace ELRINEX.MySqlNative
         {
             // The behavior argument is not forwarded, so the MySQL reader always runs with the
             // default behavior.
-            command.CommandText = sql;
+            if (!prepared)
+                command.CommandText = sql;
             PrepareParameters();
             MySqlDataReader reader = command.ExecuteReader();
             return new MySqlElrinexDataReader(reader, (MySqlNativeElrinexProvider)provider, typeDictionary);
@@ -188,10 +190,11 @@ namespace ELRINEX.MySqlNative
         /// <returns></returns>
         public override int ExecuteNonQuery()
         {
-            // CommandText is copied from the sql field before every execution because
-            // PrepareParameters rewrites command.CommandText with ?name markers, and the stored
-            // SQL must keep its {name} placeholders.
-            command.CommandText = this.sql;
+            // CommandText is copied from the sql field before every execution of an unprepared
+            // command because PrepareParameters rewrites command.CommandText with ?name markers,
+            // and the stored SQL must keep its {name} placeholders.
+            if (!prepared)
+                command.CommandText = this.sql;
             PrepareParameters();
             return command.ExecuteNonQuery();
         }
@@ -345,7 +348,8 @@ namespace ELRINEX.MySqlNative
         /// </summary>
         public override object ExecuteScalar()
         {
-            command.CommandText = sql;
+            if (!prepared)
+                command.CommandText = sql;
             PrepareParameters();
             return command.ExecuteScalar();
         }
@@ -357,6 +361,8 @@ namespace ELRINEX.MySqlNative
         /// </summary>
         public override void Prepare()
         {
+            command.CommandText = sql;
+
             // prepara os parametros 
             PrepareParameters();
 
@@ -383,8 +389,7 @@ namespace ELRINEX.MySqlNative
                     case CommandType.TableDirect:
                         // podemos hackear o uso de tabelas para criar selects   
                     case CommandType.StoredProcedure:
-                        // Each call adds new MySqlParameter objects without clearing the old ones,
-                        // so repeated executions accumulate parameters.
+                        // Each call clears the old MySqlParameter objects before adding new ones.
                         PrepareParameterForDirectTable();
                         break;
 
@@ -401,6 +406,7 @@ namespace ELRINEX.MySqlNative
         private void PrepareParameterForDirectTable()
         {
             string commandText = command.CommandText;
+            command.Parameters.Clear();
             foreach (ElrinexParameter p in Parameters)
             {
                 MySqlParameter parameter = new MySqlParameter();
