@@ -49,28 +49,29 @@ namespace ELRINEX.MySqlNative
                 return;
             }
 
-            // The paging clause is added only when the text has no "LIMIT" anywhere, including in
-            // identifiers or literals. The change stays on the command, so later calls will not
-            // add it again with new bounds.
-            if (!this.SelectCommand.CommandText.Contains("LIMIT"))
+            // The paging clause is added only when maxRec is not zero and the text has no "LIMIT"
+            // anywhere, in any case, including in identifiers or literals.
+            string cmdTxt = this.SelectCommand.CommandText;
+            int adapterStartRec = startRec;
+            if (maxRec != 0 && cmdTxt.IndexOf("LIMIT", StringComparison.OrdinalIgnoreCase) < 0)
             {
-                string cmdTxt = this.SelectCommand.CommandText;
                 if (cmdTxt.EndsWith(";"))
                 {
                     cmdTxt = cmdTxt.Substring(0, cmdTxt.Length - 1);
                 }
                 // For example, startRec 20 and maxRec 10 give " LIMIT 20,10".
                 cmdTxt += String.Format(" LIMIT {0},{1}", startRec, maxRec);
-                this._dataAdapter.SelectCommand.CommandText = cmdTxt;
+                adapterStartRec = 0;
             }
+            this._dataAdapter.SelectCommand.CommandText = cmdTxt;
 
             DataTable dtNative = dataTable.UnWrap();
             
             try
             {
-                // The adapter also receives startRec and skips that many rows of the result. With
-                // the LIMIT added above, both offsets are applied.
-                this._dataAdapter.Fill(startRec, maxRec, dtNative);
+                // The adapter skips startRec rows of the result itself only when no LIMIT was
+                // added above.
+                this._dataAdapter.Fill(adapterStartRec, maxRec, dtNative);
             }
             catch (Exception)
             {
@@ -80,7 +81,7 @@ namespace ELRINEX.MySqlNative
                 {
                     CommonTools.TryToFixConnection(this.Native.SelectCommand.Connection);
                 }
-                this._dataAdapter.Fill(startRec, maxRec, dtNative);
+                this._dataAdapter.Fill(adapterStartRec, maxRec, dtNative);
             }
             // The native table is wrapped back only after a successful fill.
             dataTable.Wrap(dtNative);
