@@ -63,14 +63,14 @@ namespace ELRINEX.MySqlNative
             {
                 var dataTypes = context.GetDataTypes();
 
-                // The catalog argument is passed in the second restriction slot and the other
-                // slots are null; the schema and table arguments are not used as restrictions.
-                var dataColumns = context.GetSchema("Columns", new string[] { null, catalog, null });
+                // The schema argument (or the catalog when no schema is given) is passed in the
+                // second restriction slot and the table argument in the third.
+                var dataColumns = context.GetSchema("Columns", new string[] { null, schema ?? catalog, table });
                 FillTable(dataColumns, dataTypes, columns);
 
                 // View columns are appended after table columns into the same destination table,
                 // so a column reported by both collections gives two rows.
-                var dataViewColumns = context.GetSchema("ViewColumns", new string[] { null, catalog, null });
+                var dataViewColumns = context.GetSchema("ViewColumns", new string[] { null, schema ?? catalog, table });
                 FillTable(dataViewColumns, dataTypes, columns);
             }
             catch (Exception error)
