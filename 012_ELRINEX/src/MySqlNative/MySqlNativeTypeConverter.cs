@@ -87,8 +87,8 @@ namespace ELRINEX.MySqlNative
 			case MySqlDbType.Geometry:
 				return DBTYPEENUM.DBTYPE_VECTOR;
 			case MySqlDbType.Int24:
-				// Int24 maps to the 2-byte code although its values need 3 bytes.
-				return DBTYPEENUM.DBTYPE_I2;
+				// Int24 maps to the 4-byte code since its values need 3 bytes.
+				return DBTYPEENUM.DBTYPE_I4;
 			case MySqlDbType.Int32:
 			case MySqlDbType.Year:
 			case MySqlDbType.Enum:
@@ -113,14 +113,16 @@ namespace ELRINEX.MySqlNative
 			case MySqlDbType.LongText:
 				return DBTYPEENUM.DBTYPE_WSTR;
 			case MySqlDbType.Time:
-			case MySqlDbType.Timestamp:
-				// Timestamp maps to a time code here while ToSimpleType treats it as date-time.
 				return DBTYPEENUM.DBTYPE_DBTIME;
+			case MySqlDbType.Timestamp:
+				// Timestamp maps to a date-time code, as ToSimpleType treats it.
+				return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
 			case MySqlDbType.UByte:
 				return DBTYPEENUM.DBTYPE_UI1;
 			case MySqlDbType.UInt16:
-			case MySqlDbType.UInt24:
 				return DBTYPEENUM.DBTYPE_UI2;
+			case MySqlDbType.UInt24:
+				return DBTYPEENUM.DBTYPE_UI4;
 			case MySqlDbType.UInt32:
 				return DBTYPEENUM.DBTYPE_UI4;
 			case MySqlDbType.UInt64:
