@@ -68,13 +68,19 @@ namespace ELRINEX.MySqlNative
 
                         case ElrinexSimpleTypes.CCInteger:
                         case ElrinexSimpleTypes.CCBoolean:
-                            if (sourceRow.Table.Columns.Contains("NumericPrecision") && !DBNull.Value.Equals(sourceRow["ColumnSize"]))
+                            // MySql.Data gives integer and bit columns a NumericPrecision of 0, so
+                            // the column size is taken.
+                            if (sourceRow.Table.Columns.Contains("ColumnSize") && !DBNull.Value.Equals(sourceRow["ColumnSize"]))
                                 destRow["NUMERIC_PRECISION"] = Convert.ToInt32(sourceRow["ColumnSize"]);
                             break;
 
                         case ElrinexSimpleTypes.CCFloat:
                         case ElrinexSimpleTypes.CCSingle:
-                            if (sourceRow.Table.Columns.Contains("NumericPrecision") && !DBNull.Value.Equals(sourceRow["ColumnSize"]))
+                            // MySql.Data fills NumericPrecision for decimals only; float and double
+                            // give 0 there and keep the column size.
+                            if (sourceRow.Table.Columns.Contains("NumericPrecision") && !DBNull.Value.Equals(sourceRow["NumericPrecision"]) && Convert.ToInt32(sourceRow["NumericPrecision"]) > 0)
+                                destRow["NUMERIC_PRECISION"] = Convert.ToInt32(sourceRow["NumericPrecision"]);
+                            else if (sourceRow.Table.Columns.Contains("ColumnSize") && !DBNull.Value.Equals(sourceRow["ColumnSize"]))
                                 destRow["NUMERIC_PRECISION"] = Convert.ToInt32(sourceRow["ColumnSize"]);
 
                             if (sourceRow.Table.Columns.Contains("NumericScale") && !DBNull.Value.Equals(sourceRow["NumericScale"]))
