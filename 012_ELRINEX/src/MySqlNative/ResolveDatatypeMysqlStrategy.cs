@@ -20,13 +20,16 @@ namespace ELRINEX.MySqlNative
         public override void ReadType(DataRow field)
         {
             bool isNullable;
-            // Only the literal strings "True"/"False" (any case) are parsed; a value such as "YES"
-            // fails TryParse and IsNullable stays as it was.
+            // The strings "True"/"False" and "YES"/"NO" (any case) are parsed; any other value
+            // leaves IsNullable as it was.
             if (field.Table.Columns.Contains("IS_NULLABLE") 
-                && !DBNull.Value.Equals(field["IS_NULLABLE"])
-                && bool.TryParse((string)field["IS_NULLABLE"], out isNullable))
+                && !DBNull.Value.Equals(field["IS_NULLABLE"]))
             {
-                IsNullable = isNullable;
+                string nullableText = (string)field["IS_NULLABLE"];
+                if (bool.TryParse(nullableText, out isNullable))
+                    IsNullable = isNullable;
+                else if ("YES".Equals(nullableText, StringComparison.OrdinalIgnoreCase) || "NO".Equals(nullableText, StringComparison.OrdinalIgnoreCase))
+                    IsNullable = "YES".Equals(nullableText, StringComparison.OrdinalIgnoreCase);
             }
 
             if (field.Table.Columns.Contains("DATA_TYPE") && !DBNull.Value.Equals(field["DATA_TYPE"]))
@@ -151,8 +154,6 @@ namespace ELRINEX.MySqlNative
                 case MySqlDbType.Int24:
                 case MySqlDbType.Int32:
                 case MySqlDbType.Int64:
-                // ENUM is grouped with the integers here, not with the text types.
-                case MySqlDbType.Enum:
                 case MySqlDbType.UByte:
                 case MySqlDbType.UInt16:
                 case MySqlDbType.UInt24:
@@ -173,6 +174,8 @@ namespace ELRINEX.MySqlNative
                 case MySqlDbType.Float:
                     return (ElrinexSimpleTypes.CCFloat);
                 case MySqlDbType.String:
+                // ENUM is grouped with the text types here, since its values are text labels.
+                case MySqlDbType.Enum:
                 case MySqlDbType.VarChar:
                 case MySqlDbType.VarString:
                 case MySqlDbType.TinyText:
