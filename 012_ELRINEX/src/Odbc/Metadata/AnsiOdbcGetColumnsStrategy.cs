@@ -217,11 +217,10 @@ namespace ELRINEX.Odbc.Metadata {
 		}
 		
 		private Object GetCharOctetLength(DataRow sourceRow) {
-			// The octet length is read from the size column, not from the character octet length
-			// column.
-			return DBNull.Value.Equals(sourceRow[OdbcColumnsNames.COLUMN_SIZE]) ?
+			// The octet length is read from the character octet length column.
+			return DBNull.Value.Equals(sourceRow[OdbcColumnsNames.COLUMN_CHAR_OCTET_LENGTH]) ?
 				(Object)DBNull.Value :
-				Convert.ToInt64(sourceRow[OdbcColumnsNames.COLUMN_SIZE]);
+				Convert.ToInt64(sourceRow[OdbcColumnsNames.COLUMN_CHAR_OCTET_LENGTH]);
 		}
 		
 		private Object GetCharacterMaxLength(DataRow sourceRow) {
