@@ -98,6 +98,10 @@ namespace ELRINEX.Odbc.Metadata
 
       FillTables(dataTableTables, outTable);
 
+      if(!showViews && !showSystemViews) {
+        return outTable;
+      }
+
       try {
         // A failure while fetching views keeps the tables already added and returns them.
         dataTableTables = context.GetSchema(OdbcColumnsNames.VIEWS_COLLECTION, new string[] { catalog, schema });
@@ -123,6 +127,11 @@ namespace ELRINEX.Odbc.Metadata
       }
 
       foreach(DataRow sourceRow in sourceTable.Rows) {
+        if(sourceRow != null
+          && ((!showViews && Object.Equals(OdbcColumnsNames.TT_VIEW, sourceRow[OdbcColumnsNames.TABLE_TYPE]))
+            || (!showSystemViews && Object.Equals(OdbcColumnsNames.TT_SYSTEMVIEW, sourceRow[OdbcColumnsNames.TABLE_TYPE])))) {
+          continue;
+        }
         if(IsValidSR(sourceRow)) {
           DataRowEx row = destTable.NewRow();
           destTable.Rows.Add(row);
