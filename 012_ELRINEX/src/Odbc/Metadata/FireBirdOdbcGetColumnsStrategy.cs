@@ -91,6 +91,7 @@ namespace ELRINEX.Odbc.Metadata
 						drElrinex["COLUMN_HAS_DEFAULT"] = GetHasDefault(row);
 
 						//conditional parameters				
+						if (!DBNull.Value.Equals(drElrinex["CCS_TYPE"]))
 						switch ((ElrinexSimpleTypes)drElrinex["CCS_TYPE"])
 						{
 							case ElrinexSimpleTypes.CCInteger:
