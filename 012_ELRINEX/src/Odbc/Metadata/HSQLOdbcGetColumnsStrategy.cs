@@ -280,9 +280,9 @@ namespace ELRINEX.Odbc.Metadata
 		{
 			if ( DBNull.Value.Equals( sourceRow["IS_NULLABLE"] ) )
 				return ( DBNull.Value );
-			// Nullable only when the text equals the provider's true literal exactly; any other
+			// Nullable only when the text equals "YES" exactly; any other
 			// non-null text counts as not nullable.
-			return ( object.Equals( sourceRow["IS_NULLABLE"], OdbcMetaDataColumnNames.BooleanTrueLiteral ) );
+			return ( object.Equals( sourceRow["IS_NULLABLE"], "YES" ) );
 		}
 
 		private	object GetOrdinalPosition( DataRow sourceRow )
