@@ -124,6 +124,7 @@ namespace ELRINEX.Odbc.Metadata
                 #endregion
 
                 #region Process views requests
+                if (ShowViews)
                 try
                 {
                     // A fresh DataTable is used for each query so that columns from the previous
@@ -156,8 +157,8 @@ namespace ELRINEX.Odbc.Metadata
 
                 #region Process system tables requests
 
-                // ShowViews and ShowSystemViews are not read here; all three queries run whatever
-                // those flags hold.
+                // The system tables query runs whatever ShowSystemViews holds: its rows are
+                // tables, which ShowSystemTables governs, not views.
                 try
                 {
                     table = new DataTable();
