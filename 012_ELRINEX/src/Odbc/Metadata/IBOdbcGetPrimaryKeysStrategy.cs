@@ -119,15 +119,14 @@ namespace ELRINEX.Odbc.Metadata
 				DataTable indexes;
 
 				try {
-					// Indexes are requested with the caller's table filter, not with the current
-					// row's table name, so with a null filter the index list may span several
-					// tables.
+					// Indexes are requested with the current row's table name, so the index list
+					// belongs to this table only.
 					indexes = this.context.GetSchema(
 							OdbcColumnsNames.INDEXES_COLLECTION,
 							new string[] {
 								catalog,
 								schema,
-								table
+								(string)tableRow[PkTableName]
 						});
 				} catch (Exception ex) {
 					Logger.WriteError(0, ex);
