@@ -84,9 +84,8 @@ namespace ELRINEX.Odbc.Metadata
 				try
 				{
 					DataTableEx dataTypes = Context.GetDataTypes();
-					// The Indexes query receives the schema as passed, which may still be
-					// undefined, while the Columns query uses the resolved schema.
-					DataTable dtIndexes = context.GetSchema(INDEXES_COLLECTION, new string[] {catalog, schema, table});
+					// The Indexes query and the Columns query both use the resolved schema.
+					DataTable dtIndexes = context.GetSchema(INDEXES_COLLECTION, new string[] {catalog, realSchema, table});
 					DataTable dbColumns = context.GetSchema(TablesCollection, new string[] {catalog, realSchema, table});					
 					ParseColumns(results, dbColumns, realSchema, dtIndexes, dataTypes);
 				}
