@@ -49,6 +49,8 @@ namespace ELRINEX.Odbc.Metadata
             try
             {
                 DataTableEx dtPrimaryKeys = DataTablesTemplates.CreatePrimaryKeys();
+                if (schema == Undefined)
+                    schema = null;
                 DataTable buffer = context.GetSchema(PrimaryKeyCollection, new string[] { catalog, schema, table });
 
                 // With no schema given, the catalog of the table is used as the schema.
