@@ -156,8 +156,11 @@ namespace ELRINEX.Odbc.Metadata
                         case ElrinexSimpleTypes.CCTime:
                             // Date and time precision is taken from the precision column and
                             // converted to Int64.
-                            destRow["DATE_TIME_PRECISION"] =
-                                Convert.ToInt64(sourceRow[OdbcColumnsNames.ORACLE_COLUMN_PRECISION]);
+                            if (!System.DBNull.Value.Equals(sourceRow[OdbcColumnsNames.ORACLE_COLUMN_PRECISION]))
+                            {
+                                destRow["DATE_TIME_PRECISION"] =
+                                    Convert.ToInt64(sourceRow[OdbcColumnsNames.ORACLE_COLUMN_PRECISION]);
+                            }
                             break;
                         case ElrinexSimpleTypes.CCBoolean:
                             destRow["NUMERIC_PRECISION"] = 1;
