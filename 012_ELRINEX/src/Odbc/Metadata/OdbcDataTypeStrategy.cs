@@ -280,7 +280,7 @@ namespace ELRINEX.Odbc.Metadata
             switch ((OdbcType)odbcProviderDbType)
             {
                 case OdbcType.BigInt: return DBTYPEENUM.DBTYPE_I8;
-                case OdbcType.Binary: return DBTYPEENUM.DBTYPE_ARRAY;
+                case OdbcType.Binary: return DBTYPEENUM.DBTYPE_BYTES;
                 case OdbcType.Bit: return DBTYPEENUM.DBTYPE_BOOL;
                 case OdbcType.Char: return DBTYPEENUM.DBTYPE_STR;
                 case OdbcType.Date: return DBTYPEENUM.DBTYPE_DBDATE;
@@ -294,7 +294,7 @@ namespace ELRINEX.Odbc.Metadata
                 case OdbcType.NVarChar: return DBTYPEENUM.DBTYPE_BSTR;
                 case OdbcType.Numeric: return DBTYPEENUM.DBTYPE_NUMERIC;
                 case OdbcType.Real: return DBTYPEENUM.DBTYPE_R4;
-                case OdbcType.SmallDateTime: return DBTYPEENUM.DBTYPE_DBTIME;
+                case OdbcType.SmallDateTime: return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
                 case OdbcType.SmallInt: return DBTYPEENUM.DBTYPE_I2;
                 case OdbcType.Text: return DBTYPEENUM.DBTYPE_STR;
                 case OdbcType.Time: return DBTYPEENUM.DBTYPE_DBTIME;
