@@ -74,12 +74,10 @@ namespace ELRINEX.Odbc.Metadata
                 return;
             }
 
-            // Any null among type name, size, scale or radix leaves the destination row untouched,
+            // A null type name or size leaves the destination row untouched,
             // not even the data type is set.
             bool invalidSource = DBNull.Value.Equals(sourceRow[DC_TYPE_NAME])
-                || DBNull.Value.Equals(sourceRow[DC_COLUMN_SIZE])
-                || DBNull.Value.Equals(sourceRow[DC_NUMERIC_SCALE])
-                || DBNull.Value.Equals(sourceRow["NUM_PREC_RADIX"]);
+                || DBNull.Value.Equals(sourceRow[DC_COLUMN_SIZE]);
             if (invalidSource)
             {
                 return;
@@ -92,22 +90,23 @@ namespace ELRINEX.Odbc.Metadata
                 return;
             }
 
+            int providerTypeValue = -1;
             try
             {
                 OdbcType providerType = (OdbcType)dtRow[DataTypeProvider];
-                // The data type column holds the DbType as an int; the later casts depend on that.
+                providerTypeValue = (int)providerType;
+                // The data type column holds the DbType as an int.
                 destRow[DC_DATA_TYPE] = (int)TypeConverter.ToDbType(providerType);
             }
             catch
             {
-                // Falls back to Object if the cached provider type cannot be cast or converted;
-                // this stores the enum, not an int, which the int cast below relies on unboxing.
+                // Falls back to Object if the cached provider type cannot be cast or converted.
                 destRow[DC_DATA_TYPE] = DbType.Object;
             }
 
-            // The OdbcType switch below is fed the converted DbType number, so the mapping depends
-            // on the two enums sharing numeric values.
-            destRow["CCS_TYPE"] = this.ToProcParamType((int)destRow[DC_DATA_TYPE]);
+            // The OdbcType switch below is fed the cached provider type; unknown values map to
+            // RecordSet.
+            destRow["CCS_TYPE"] = this.ToProcParamType(providerTypeValue);
             // Each category fills only its own size column; the others stay unset.
             switch ((ElrinexProcParamTypes)destRow["CCS_TYPE"])
             {
@@ -119,9 +118,8 @@ namespace ELRINEX.Odbc.Metadata
                 case ElrinexProcParamTypes.Int:
                 case ElrinexProcParamTypes.SmallInt:
                 case ElrinexProcParamTypes.TinyInt:
-                    // Precision for integer and numeric types is taken from the radix column, not
-                    // from the column size.
-                    destRow["NUMERIC_PRECISION"] = Convert.ToInt64(sourceRow["NUM_PREC_RADIX"]);
+                    // Precision for integer and numeric types is taken from the column size.
+                    destRow["NUMERIC_PRECISION"] = Convert.ToInt64(sourceRow[DC_COLUMN_SIZE]);
                     break;
                 case ElrinexProcParamTypes.Bit:
                     // Bit always gets precision 1 whatever the source says.
@@ -138,9 +136,12 @@ namespace ELRINEX.Odbc.Metadata
                 case ElrinexProcParamTypes.Decimal:
                 case ElrinexProcParamTypes.Double:
                 case ElrinexProcParamTypes.Real:
-                    destRow["NUMERIC_PRECISION"] = Convert.ToInt64(sourceRow["NUM_PREC_RADIX"]);
+                    destRow["NUMERIC_PRECISION"] = Convert.ToInt64(sourceRow[DC_COLUMN_SIZE]);
                     // Scale is stored as Int32 while precision and lengths are Int64.
-                    destRow["NUMERIC_SCALE"] = Convert.ToInt32(sourceRow[DC_NUMERIC_SCALE]);
+                    if (!DBNull.Value.Equals(sourceRow[DC_NUMERIC_SCALE]))
+                    {
+                        destRow["NUMERIC_SCALE"] = Convert.ToInt32(sourceRow[DC_NUMERIC_SCALE]);
+                    }
                     break;
                 case ElrinexProcParamTypes.SmallDateTime:
                 case ElrinexProcParamTypes.Timestamp:
