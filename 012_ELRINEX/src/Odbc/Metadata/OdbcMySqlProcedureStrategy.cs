@@ -37,7 +37,7 @@ namespace ELRINEX.Odbc.Metadata
 
 			// Get data table from provider.
 			System.Data.DataTable procTable =
-				Provider.GetSchema("procedures", new string[] { null, schema });
+				Provider.GetSchema("procedures", new string[] { catalog, schema });
 
 			// Prepare result table.
 			DataTableEx resultTable = DataTablesTemplates.CreateProcedures();
