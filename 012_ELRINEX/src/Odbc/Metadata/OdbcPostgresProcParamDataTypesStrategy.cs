@@ -64,11 +64,10 @@ namespace ELRINEX.Odbc.Metadata
             if (dataTypeRow != null && !DBNull.Value.Equals(dataTypeRow[OdbcColumnsNames.PG_DATATYPES_PROVIDER_DB_TYPE]))
             {
 
-                // The provider type is cast both to OdbcType for DC_DATA_TYPE and to DbType inside
-                // ToProcParamType, so the same integer is read under two different enums.
+                // The provider type is an OdbcType; it is converted to DbType before ToProcParamType.
                 int typeId = (int)dataTypeRow[OdbcColumnsNames.PG_DATATYPES_PROVIDER_DB_TYPE];
                 destRow[DC_DATA_TYPE] = ToDbType((OdbcType)typeId);
-                destRow["CCS_TYPE"] = ToProcParamType(typeId);
+                destRow["CCS_TYPE"] = ToProcParamType((int)ToDbType((OdbcType)typeId));
 
                 // CCS_TYPE holds a ElrinexProcParamTypes value but is switched on as ElrinexSimpleTypes,
                 // so the cases match by the numeric values the two enums share.
@@ -87,10 +86,10 @@ namespace ELRINEX.Odbc.Metadata
                     case (ElrinexSimpleTypes.CCFloat):
                     case (ElrinexSimpleTypes.CCSingle):
                         {
-                            // NUMERIC_PRECISION is filled from NUM_PREC_RADIX rather than from a
-                            // precision column.
-                            if (!DBNull.Value.Equals(sourceRow["NUM_PREC_RADIX"]))
-                                destRow["NUMERIC_PRECISION"] = Convert.ToInt32(sourceRow["NUM_PREC_RADIX"]);
+                            // NUMERIC_PRECISION is filled from the column size, which holds the
+                            // precision for numeric types.
+                            if (!DBNull.Value.Equals(sourceRow[DC_COLUMN_SIZE]))
+                                destRow["NUMERIC_PRECISION"] = Convert.ToInt32(sourceRow[DC_COLUMN_SIZE]);
                             if (!DBNull.Value.Equals(sourceRow[DC_NUMERIC_SCALE]))
                                 destRow["NUMERIC_SCALE"] = Convert.ToInt32(sourceRow[DC_NUMERIC_SCALE]);
                             break;
