@@ -55,7 +55,7 @@ namespace ELRINEX.Odbc.Metadata
 
 		public OdbcConnection Connection
 		{
-			get{ return this.Connection; }
+			get{ return null; }
 			set{}
 		}
 
