@@ -53,7 +53,7 @@ namespace ELRINEX.Odbc.Metadata
 			// Create command to get foreign keys information.
 			ElrinexCommand com = context.CreateCommand();
 			// The query returns rows for every foreign key it finds; this method's catalog, schema
-			// and table arguments are never applied to it.
+			// and table arguments are applied to the rows below.
 			com.CommandText = OdbcColumnsNames.PG_FOREIGN_KEY_QUERY;
 			com.CommandType = CommandType.Text;
 
@@ -94,7 +94,10 @@ namespace ELRINEX.Odbc.Metadata
 					!System.DBNull.Value.Equals(row[OdbcColumnsNames.PG_PK_TABLE_NAME])
 					&& !System.DBNull.Value.Equals(row[OdbcColumnsNames.PG_PK_COLUMN_NAME])
 					&& !System.DBNull.Value.Equals(row[OdbcColumnsNames.PG_FK_TABLE_NAME])
-					&& !System.DBNull.Value.Equals(row[OdbcColumnsNames.PG_FK_COLUMN_NAME]);
+					&& !System.DBNull.Value.Equals(row[OdbcColumnsNames.PG_FK_COLUMN_NAME])
+					&& MatchesFilter(catalog, row[OdbcColumnsNames.PG_FK_CATALOG_NAME])
+					&& MatchesFilter(schema, row[OdbcColumnsNames.PG_FK_SCHEMA_NAME])
+					&& MatchesFilter(table, row[OdbcColumnsNames.PG_FK_TABLE_NAME]);
 
 				// Filter records.
 				if (validate)
@@ -151,6 +154,13 @@ namespace ELRINEX.Odbc.Metadata
 			}
 
 			return infoTable;
+		}
+
+		private static bool MatchesFilter(string filter, object value)
+		{
+			return string.IsNullOrEmpty(filter)
+				|| System.DBNull.Value.Equals(value)
+				|| filter == Convert.ToString(value);
 		}
 	}
 }
