@@ -46,7 +46,7 @@ namespace ELRINEX.Odbc.Metadata
 			}
 			catch (Exception e)
 			{
-				return null;
+				return result;
 			}
 		}
 
