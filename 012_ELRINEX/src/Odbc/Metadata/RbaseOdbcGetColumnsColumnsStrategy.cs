@@ -202,11 +202,11 @@ namespace ELRINEX.Odbc.Metadata
                                 {
                                     case ElrinexSimpleTypes.CCFloat:
                                     case ElrinexSimpleTypes.CCSingle:
-                                        if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.RB_COLUMN_NUM_PREC_RADIX]))
+                                        if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.RB_COLUMN_NUM_PRECISION]))
                                         {
-                                            // NUMERIC_PRECISION is taken from the radix column,
-                                            // not from the precision column.
-                                            destrow["NUMERIC_PRECISION"] = Convert.ToInt32(sourceRow[OdbcColumnsNames.RB_COLUMN_NUM_PREC_RADIX]);
+                                            // NUMERIC_PRECISION is taken from the precision
+                                            // column, not from the radix column.
+                                            destrow["NUMERIC_PRECISION"] = Convert.ToInt32(sourceRow[OdbcColumnsNames.RB_COLUMN_NUM_PRECISION]);
                                         }
                                         if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.RB_COLUMN_NUM_SCALE]))
                                         {
@@ -214,9 +214,9 @@ namespace ELRINEX.Odbc.Metadata
                                         }
                                         break;
                                     case ElrinexSimpleTypes.CCInteger:
-                                        if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.RB_COLUMN_NUM_PREC_RADIX]))
+                                        if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.RB_COLUMN_NUM_PRECISION]))
                                         {
-                                            destrow["NUMERIC_PRECISION"] = Convert.ToInt32(sourceRow[OdbcColumnsNames.RB_COLUMN_NUM_PREC_RADIX]);
+                                            destrow["NUMERIC_PRECISION"] = Convert.ToInt32(sourceRow[OdbcColumnsNames.RB_COLUMN_NUM_PRECISION]);
                                         }
                                         break;
                                     case ElrinexSimpleTypes.CCText:
