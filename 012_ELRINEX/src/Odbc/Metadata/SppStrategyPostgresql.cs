@@ -12,14 +12,14 @@ namespace ELRINEX.Odbc.Metadata
 	internal class SppStrategyPostgresql : OdbcProcedureParametersStrategy
 	{	
 		/// <summary>
-		/// Values of the ODBC COLUMN_TYPE column as this class reads them; 4 has no member here and
+		/// Values of the ODBC COLUMN_TYPE column as this class reads them; 3 has no member here and
 		/// ends up as Unknown.
 		/// </summary>
 		private enum ParameterTypes : short
 		{
 			Input = 1,
-			Output = 2,
-			InputOutput = 3,
+			Output = 4,
+			InputOutput = 2,
 			ReturnValue = 5
 		}
 		private const string RETURN_VALUE = "@RETURN_VALUE";
@@ -102,8 +102,8 @@ namespace ELRINEX.Odbc.Metadata
 			case ElrinexProcParamTypes.Int:
 			case ElrinexProcParamTypes.SmallInt:
 			case ElrinexProcParamTypes.TinyInt:
-				// NUMERIC_PRECISION is taken from NUM_PREC_RADIX, not COLUMN_SIZE.
-				destRow["NUMERIC_PRECISION"] = Convert.IsDBNull(sourceRow["NUM_PREC_RADIX"]) ? Convert.DBNull : Convert.ToInt64(sourceRow["NUM_PREC_RADIX"]);
+				// NUMERIC_PRECISION is taken from COLUMN_SIZE, not NUM_PREC_RADIX.
+				destRow["NUMERIC_PRECISION"] = Convert.IsDBNull(sourceRow["COLUMN_SIZE"]) ? Convert.DBNull : Convert.ToInt64(sourceRow["COLUMN_SIZE"]);
 				break;
 			case ElrinexProcParamTypes.Bit:
 				// A bit always gets precision 1, whatever the driver reports.
@@ -129,7 +129,7 @@ namespace ELRINEX.Odbc.Metadata
 			case ElrinexProcParamTypes.Numeric:
 			case ElrinexProcParamTypes.Double:
 			case ElrinexProcParamTypes.Real:
-				destRow["NUMERIC_PRECISION"] = Convert.IsDBNull(sourceRow["NUM_PREC_RADIX"]) ? Convert.DBNull : Convert.ToInt64(sourceRow["NUM_PREC_RADIX"]);
+				destRow["NUMERIC_PRECISION"] = Convert.IsDBNull(sourceRow["COLUMN_SIZE"]) ? Convert.DBNull : Convert.ToInt64(sourceRow["COLUMN_SIZE"]);
 				destRow["NUMERIC_SCALE"] = Convert.IsDBNull(sourceRow["DECIMAL_DIGITS"]) ? Convert.DBNull : Convert.ToInt32(sourceRow["DECIMAL_DIGITS"]);
 				break;
 			}
