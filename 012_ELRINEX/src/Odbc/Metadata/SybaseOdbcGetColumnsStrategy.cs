@@ -350,9 +350,9 @@ namespace ELRINEX.Odbc.Metadata
         /// </summary>
         private object GetCharOctetLength(DataRow fieldRow)
         {
-            if (!DBNull.Value.Equals(fieldRow[SybaseColumnsSizeColumn]))
-                return Convert.ToInt64(fieldRow[SybaseColumnsSizeColumn]);
-            return fieldRow[SybaseColumnsSizeColumn];
+            if (!DBNull.Value.Equals(fieldRow[SybaseColumnsCharOctetLengthColumn]))
+                return Convert.ToInt64(fieldRow[SybaseColumnsCharOctetLengthColumn]);
+            return fieldRow[SybaseColumnsCharOctetLengthColumn];
         }
 
         /// <summary>
