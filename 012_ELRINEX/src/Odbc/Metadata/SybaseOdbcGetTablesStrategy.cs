@@ -179,8 +179,8 @@ namespace ELRINEX.Odbc.Metadata
 			{
 				ParseTables(tablesTable, tablesList);
 			}
-			// Views come from a separate collection and are always added; ShowViews and
-			// ShowSystemViews are not consulted.
+			// Views come from a separate collection; ShowViews and ShowSystemViews decide in
+			// ParseTables whether view and system view rows are added.
 			DataTable viewsTable = context.GetSchema(OdbcColumnsNames.VIEWS_COLLECTION, new string[] { catalog, schema});
 			if (CheckSourceTable(viewsTable))
 			{
@@ -208,7 +208,10 @@ namespace ELRINEX.Odbc.Metadata
 										!DBNull.Value.Equals(rawRow[SybaseSchemaColumn]) &&
 										!DBNull.Value.Equals(rawRow[SybaseTableNameColumn]) &&
 										!DBNull.Value.Equals(rawRow[SybaseTableTypeColumn]);
-				if(rowIsCorrect)
+				object rowType = GetType(rawRow);
+				if(rowIsCorrect &&
+					(showViews || !object.Equals(rowType, ElrinexTableTypes.View)) &&
+					(showSystemViews || !object.Equals(rowType, ElrinexTableTypes.SystemView)))
 				{
 					DataRowEx nativeRow = destTable.NewRow();
 					// The row is added before its values are set, so the row is already in the
