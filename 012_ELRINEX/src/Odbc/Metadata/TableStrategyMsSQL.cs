@@ -33,7 +33,7 @@ namespace ELRINEX.Odbc.Metadata
     public override DataTableEx GetTables(string catalog, string schema)
     {
       DataTableEx result = DataTablesTemplates.CreateTables();
-      // An absent or closed connection gives an empty table, but a query failure below gives null.
+      // An absent or closed connection gives an empty table, and so does a query failure below.
       if (Connection == null || Connection.State != System.Data.ConnectionState.Open)
         return result;
 
@@ -51,7 +51,7 @@ namespace ELRINEX.Odbc.Metadata
       }
       catch (Exception e)
       {
-        return null;
+        return DataTablesTemplates.CreateTables();
       }
     }
 
