@@ -64,7 +64,7 @@ namespace ELRINEX.Odbc
 
 		public override CommandType CommandType { get { return command.CommandType; } set { command.CommandType = value; } }
 
-		protected override System.Data.Common.DbConnection DbConnection { get { return connection; } set { if (value is OdbcConnection) connection = (OdbcConnection)value; } }
+		protected override System.Data.Common.DbConnection DbConnection { get { return connection; } set { if (value is OdbcConnection) { connection = (OdbcConnection)value; command.Connection = connection; } } }
 
 		protected override System.Data.Common.DbTransaction DbTransaction { get { return command.Transaction; } set { if (value is OdbcTransaction) command.Transaction = (OdbcTransaction)value; } }
 
@@ -136,7 +136,29 @@ namespace ELRINEX.Odbc
 		public override int ExecuteNonQuery()
 		{
 			if (!prepared) PrepareCommand();
-			return command.ExecuteNonQuery();
+			int result = command.ExecuteNonQuery();
+			CopyOutputParameters();
+			return result;
+		}
+
+		/// <summary>
+		/// Перенести выходные значения в параметры вызывающего
+		/// </summary>
+		private void CopyOutputParameters()
+		{
+			if (this.CommandType != CommandType.StoredProcedure) return;
+			int index = 0;
+			foreach (ElrinexParameter parameter in this.Parameters)
+			{
+				if ((parameter.Direction == ParameterDirection.Input) ||
+					(parameter.Direction == ParameterDirection.InputOutput) ||
+					(parameter.Direction == ParameterDirection.Output))
+				{
+					if (parameter.Direction != ParameterDirection.Input && index < command.Parameters.Count)
+						parameter.Value = command.Parameters[index].Value;
+					index++;
+				}
+			}
 		}
 
 		/// <summary>
@@ -146,7 +168,9 @@ namespace ELRINEX.Odbc
 		public override object ExecuteScalar()
 		{
 			if (!prepared) PrepareCommand();
-			return command.ExecuteScalar();
+			object result = command.ExecuteScalar();
+			CopyOutputParameters();
+			return result;
 		}
 
 		/// <summary>
