@@ -156,9 +156,9 @@ namespace ELRINEX.Odbc
 
         private void AddParameter(ElrinexParameter lp)
         {
-            // Null or unnamed entries are skipped here, yet PrepareCommand still counts them when
+            // Null entries are skipped here, yet PrepareCommand still counts them when
             // writing placeholders.
-            if (lp == null || String.IsNullOrEmpty(lp.ParameterName))
+            if (lp == null)
             {
                 return;
             }
@@ -195,7 +195,7 @@ namespace ELRINEX.Odbc
                 case DbType.StringFixedLength:
                     return String.Empty;
                 case DbType.Binary:
-                    return String.Empty;
+                    return DBNull.Value;
                 case DbType.Boolean:
                     return false;
                 case DbType.Byte:
@@ -220,7 +220,7 @@ namespace ELRINEX.Odbc
                 case DbType.Time:
                     return DateTime.Now;
                 case DbType.Guid:
-                    return String.Empty;
+                    return DBNull.Value;
                 case DbType.Object:
                     return String.Empty;
                 case DbType.Xml:
@@ -358,6 +358,7 @@ namespace ELRINEX.Odbc
 
             // Text type is needed because the call escape syntax is built by hand above.
             this.command.CommandType = CommandType.Text;
+            this.command.Connection = this.connection;
 
         }
     }
