@@ -317,7 +317,7 @@ namespace ELRINEX.Odbc
 				case  DBTYPEENUM.DBTYPE_I2:
 					return OdbcType.Int;
 				case DBTYPEENUM.DBTYPE_I4:
-					return OdbcType.BigInt;
+					return OdbcType.Int;
 				case DBTYPEENUM.DBTYPE_R4:
 					return OdbcType.Real;
 				case DBTYPEENUM.DBTYPE_R8:
