@@ -25,9 +25,9 @@ namespace ELRINEX.OleDb.Metadata
 			DataTableEx result = DataTablesTemplates.CreateForeignKeys();
 			try
 			{
-				// Filters by catalog and schema only; the table argument is not used, so all
-				// foreign keys in the schema come back.
-				string[] restrictionValues = new string[] { catalog, schema };
+				// Filters on the referencing side: FK_TABLE_CATALOG, FK_TABLE_SCHEMA and
+				// FK_TABLE_NAME are the fourth to sixth slots (the first three name the referenced table).
+				string[] restrictionValues = new string[] { null, null, null, catalog, schema, table };
 				System.Data.DataTable buffer;
 				lock (Connection)
 				{
