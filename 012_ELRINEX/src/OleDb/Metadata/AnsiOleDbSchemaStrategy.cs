@@ -83,10 +83,11 @@ namespace ELRINEX.OleDb.Metadata
                     newRow["SCHEMA_NAME"] = row[OleDbConst.SCHEMA_NAME];
                 }
                 if (raw.Columns.Contains(OleDbConst.SCHEMA_OWNER) &&
-                    !row[OleDbConst.SCHEMA_OWNER].Equals(DBNull.Value))
+                    !row[OleDbConst.SCHEMA_OWNER].Equals(DBNull.Value) &&
+                    (!raw.Columns.Contains(OleDbConst.SCHEMA_NAME) ||
+                     row[OleDbConst.SCHEMA_NAME].Equals(DBNull.Value)))
                 {
-                    // When present, the owner overwrites SCHEMA_NAME, so the owner wins over the
-                    // schema name.
+                    // The owner is used as SCHEMA_NAME only when the schema name is missing.
                     newRow["SCHEMA_NAME"] = (string)row[OleDbConst.SCHEMA_OWNER];
                 }
                 dataTableEx.Rows.Add(newRow);
