@@ -79,7 +79,7 @@ namespace ELRINEX.OleDb.Metadata
 			this.provider = provider;
 			this.connection = connection;
 
-			Initialize( this.dataTypesDictionary );
+			Initialize( dataTypesDictionary );
 		}
 
 		/// <summary>
@@ -197,7 +197,7 @@ namespace ELRINEX.OleDb.Metadata
 
 				case OleDbType.Currency:	
 					
-					return ElrinexProcParamTypes.Int;
+					return ElrinexProcParamTypes.Decimal;
 
 				case OleDbType.Date:
 				case OleDbType.DBDate:
@@ -289,7 +289,7 @@ namespace ELRINEX.OleDb.Metadata
 					return typeof(char);
 
 				case OleDbType.Currency    :
-					return typeof(float);
+					return typeof(decimal);
 
 				case OleDbType.DBDate   :
 				case OleDbType.DBTime  :
@@ -444,7 +444,7 @@ namespace ELRINEX.OleDb.Metadata
 					return DbType.SByte;
 
 				case OleDbType.UnsignedBigInt  :
-					return DbType.Byte;
+					return DbType.UInt64;
 
 				case OleDbType.UnsignedInt :
 					return DbType.UInt32;
