@@ -377,11 +377,12 @@ namespace ELRINEX.OleDb.Metadata
                 case OleDbType.DBDate:
                     return ElrinexSimpleTypes.CCDate;
 
-                // DBTimeStamp and Filetime map to CCTime, not CCDateTime, so the CCDateTime branch
-                // in FillDataType is never reached from this mapping.
-                case OleDbType.DBTime:
+                // DBTimeStamp and Filetime hold both a date and a time, so they map to CCDateTime.
                 case OleDbType.DBTimeStamp:
                 case OleDbType.Filetime:
+                    return ElrinexSimpleTypes.CCDateTime;
+
+                case OleDbType.DBTime:
                     return ElrinexSimpleTypes.CCTime;
 
                 #endregion
