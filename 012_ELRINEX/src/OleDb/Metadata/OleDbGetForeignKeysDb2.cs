@@ -66,6 +66,8 @@ namespace  ELRINEX.OleDb.Metadata
 		    	// The caller's restrictions are shifted three places right so they apply to the
 		    	// foreign-key table columns of the Foreign_Keys schema; for example a two-item
 		    	// array becomes five items with the first three null.
+		    	if (restrictions == null)
+		    		restrictions = new string[0];
 		    	string[] restr = new string[restrictions.Length+3];
 		    	Array.Copy(restrictions, 0, restr, 3, restrictions.Length);
 		    	DataTable sourceTableForeignKeys = OleDbProvider.GetOleDbSchema(OleDbSchemaGuid.Foreign_Keys, restr);
@@ -76,8 +78,7 @@ namespace  ELRINEX.OleDb.Metadata
 			}
 			catch (Exception ex)
 			{
-				// Any failure, including a null restrictions array, is logged and an empty
-				// foreign-key table is returned.
+				// Any failure is logged and an empty foreign-key table is returned.
 				Logger.WriteError(LogMessage.ERROR_GetMetadata, ex);
 				return resultTable;
 			}
