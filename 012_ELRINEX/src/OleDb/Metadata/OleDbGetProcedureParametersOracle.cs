@@ -308,7 +308,7 @@ namespace ELRINEX.OleDb.Metadata {
 		/// </summary>
 		private object GetHasDefault(DataRow sourceRow) {
 			if(!Convert.IsDBNull(sourceRow[PARAMETER_HASDEFAULT]))
-				return Object.Equals(FalseValue,sourceRow[PARAMETER_HASDEFAULT]);
+				return !Object.Equals(FalseValue,sourceRow[PARAMETER_HASDEFAULT]);
 			else return Convert.DBNull;
 		}
 		
