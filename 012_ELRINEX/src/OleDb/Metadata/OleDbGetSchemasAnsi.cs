@@ -88,12 +88,11 @@ namespace ELRINEX.OleDb.Metadata
                     dataRowEx["SCHEMA_NAME"] = row[OleDbConst.SCHEMA_NAME];
                 }
 
-                // The owner, when present, overwrites SCHEMA_NAME, because it is written after the
-                // schema name.
+                // The owner, when present, is written to its own SCHEMA_OWNER column.
                 if (raw.Columns.Contains(OleDbConst.SCHEMA_OWNER)
                     && !row[OleDbConst.SCHEMA_OWNER].Equals(DBNull.Value))
                 {
-                    dataRowEx["SCHEMA_NAME"] = (string)row[OleDbConst.SCHEMA_OWNER];
+                    dataRowEx["SCHEMA_OWNER"] = (string)row[OleDbConst.SCHEMA_OWNER];
                 }
 
                 result.Rows.Add(dataRowEx);
