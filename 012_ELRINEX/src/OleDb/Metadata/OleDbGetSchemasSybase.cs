@@ -94,7 +94,8 @@ namespace ELRINEX.OleDb.Metadata
                 if (!System.DBNull.Value.Equals(destRow["CATALOG_NAME"]) &&
                     !System.DBNull.Value.Equals(catalogName))
                 {
-                    isExisted |= object.Equals(destRow["CATALOG_NAME"], catalogName);
+                    isExisted |= object.Equals(
+                        OleDbProvider.UnDelimiters((string)destRow["CATALOG_NAME"]), catalogName);
                 }
                 else
                 {
@@ -105,7 +106,8 @@ namespace ELRINEX.OleDb.Metadata
 
                 // The schema test resets the flag for this row, so a catalog match alone never
                 // counts.
-                isExisted &= object.Equals(destRow["SCHEMA_NAME"], schemaName);
+                isExisted &= !System.DBNull.Value.Equals(destRow["SCHEMA_NAME"]) &&
+                    object.Equals(OleDbProvider.UnDelimiters((string)destRow["SCHEMA_NAME"]), schemaName);
 
 
                 if (isExisted)
