@@ -28,10 +28,10 @@ namespace ELRINEX.OleDb.Metadata
 		#region " ole db specified area "
 		
 		/// <summary>
-		/// This is a new method that hides the base one rather than overriding it, so calls made
-		/// through the base type still map AdDate to CCDate.
+		/// Overrides the base mapping, so calls made through the base type also map AdDate
+		/// to CCDateTime.
 		/// </summary>
-		protected ElrinexSimpleTypes ConvertToSimpleType(int p, long size)
+		protected override ElrinexSimpleTypes ConvertToSimpleType(int p, long size)
 		{
 			if (p==(int)MetadataDataTypes.AdDate)
 			{
