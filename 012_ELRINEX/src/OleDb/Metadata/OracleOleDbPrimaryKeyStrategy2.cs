@@ -52,9 +52,9 @@ namespace ELRINEX.OleDb.Metadata
                     newRow["PK_TABLE_SCHEMA"] = row[OleDbConst.ORACLE_NATIVE_PK_TABLE_SCHEMA];
                     newRow["PK_TABLE_NAME"] = row[OleDbConst.ORACLE_NATIVE_PK_TABLE_NAME];
                     newRow["PK_COLUMN_NAME"] = row[OleDbConst.ORACLE_NATIVE_PK_COLUMN_NAME];
-                    // KEY_NAME receives the column name rather than a constraint name, so several
-                    // key columns of one table get distinct KEY_NAME values.
-                    newRow["KEY_NAME"] = row[OleDbConst.ORACLE_NATIVE_PK_COLUMN_NAME];
+                    // KEY_NAME receives the constraint name, so all key columns of one table share
+                    // one KEY_NAME value.
+                    newRow["KEY_NAME"] = row["PK_NAME"];
                     // Every reported key is marked enabled; this source gives no enabled state to
                     // copy.
                     newRow["ENABLED"] = true;
