@@ -62,8 +62,11 @@ namespace ELRINEX.OleDb
         protected override ElrinexDataReader ExecuteElrinexDataReader(CommandBehavior behavior)
         {
             // The stored text still holds the {name} tags; it is copied over the inner command
-            // each time so a rewrite from an earlier run is not rewritten again.
-            this.oledbCommand.CommandText = sql;
+            // each time, unless prepared, so a rewrite from an earlier run is not rewritten again.
+            if (!this.prepared)
+            {
+                this.oledbCommand.CommandText = sql;
+            }
             this.PrepareParameters();
 
             try
@@ -73,9 +76,8 @@ namespace ELRINEX.OleDb
             }
             catch (OleDbException)
             {
-                // Provider errors from this path return null instead of throwing, so callers must
-                // check the reader.
-                return null;
+                // Provider errors from this path are passed on to the caller.
+                throw;
             }
             catch
             {
@@ -85,7 +87,10 @@ namespace ELRINEX.OleDb
 
         public override ElrinexDataReader ExecuteReader()
         {
-            oledbCommand.CommandText = sql;
+            if (!this.prepared)
+            {
+                oledbCommand.CommandText = sql;
+            }
             this.PrepareParameters();
 
             try
@@ -101,7 +106,10 @@ namespace ELRINEX.OleDb
 
         public override ElrinexDataReader ExecuteReader(System.Data.CommandBehavior behavior)
         {
-            this.oledbCommand.CommandText = sql;
+            if (!this.prepared)
+            {
+                this.oledbCommand.CommandText = sql;
+            }
             this.PrepareParameters();
 
             try
@@ -111,9 +119,9 @@ namespace ELRINEX.OleDb
             }
             catch (OleDbException)
             {
-                // Same as the protected overload: an OleDbException gives null, unlike the
-                // parameterless ExecuteReader, which rethrows.
-                return null;
+                // Same as the protected overload: an OleDbException is passed on, as in the
+                // parameterless ExecuteReader.
+                throw;
             }
             catch
             {
@@ -215,14 +223,20 @@ namespace ELRINEX.OleDb
 
         public override int ExecuteNonQuery()
         {
-            this.oledbCommand.CommandText = sql;
+            if (!this.prepared)
+            {
+                this.oledbCommand.CommandText = sql;
+            }
             this.PrepareParameters();
             return this.oledbCommand.ExecuteNonQuery();
         }
 
         public override object ExecuteScalar()
         {
-            this.oledbCommand.CommandText = sql;
+            if (!this.prepared)
+            {
+                this.oledbCommand.CommandText = sql;
+            }
             this.PrepareParameters();
             return this.oledbCommand.ExecuteScalar();
         }
@@ -249,10 +263,11 @@ namespace ELRINEX.OleDb
 
                     case CommandType.TableDirect:
 
+                        // The inner collection is cleared first, so calling this again on an
+                        // unprepared command does not add the same parameters a second time.
+                        this.oledbCommand.Parameters.Clear();
                         foreach (ElrinexParameter parameter in Parameters)
                         {
-                            // The inner collection is not cleared here, so calling this again on
-                            // an unprepared command adds the same parameters a second time.
                             this.oledbCommand.Parameters.Add(parameter.WrappedParameter);
                         }
 
