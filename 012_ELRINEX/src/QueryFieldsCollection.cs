@@ -152,8 +152,8 @@ namespace ELRINEX
                     // Each flag adds the next level up: needSchema adds the catalog and needTable
                     // the schema. E.g. two fields "id" in table "t" in schemas "a" and "b" give
                     // "a.t.id" and "b.t.id".
-                    if (needSchema) result += (string)p.CatalogName + SEPARATOR;
-                    if (needTable) result += (string)p.SchemaName + SEPARATOR;
+                    if (needSchema) result += Convert.ToString(p.CatalogName) + SEPARATOR;
+                    if (needTable) result += Convert.ToString(p.SchemaName) + SEPARATOR;
                     result += (string)p.TableName + SEPARATOR + (string)p.ColumnName;
                     {
                         string fullPath = DBPathParser.GenQueryFieldPath(Schema, Catalog, QueryName, (string)p.TableName, (string)p.OriginalName);
