@@ -147,11 +147,12 @@ namespace ELRINEX.Resultset
             {
                 return this[ElrinexEvent.DESCRIPTION];
             }
-            // The setters write to _attributes, not to the dictionary that the getters read, so a
-            // set value is not returned by the getter.
+            // The setters write to _attributes and to the dictionary that the getters read, so a
+            // set value is returned by the getter.
             set
             {
                 this._attributes[ElrinexEvent.DESCRIPTION] = value;
+                this[ElrinexEvent.DESCRIPTION] = value;
             }
         }
 
@@ -167,6 +168,7 @@ namespace ELRINEX.Resultset
             set
             {
                 this._attributes[ElrinexEvent.CAPTION] = value;
+                this[ElrinexEvent.CAPTION] = value;
             }
         }
 
@@ -182,6 +184,7 @@ namespace ELRINEX.Resultset
             set
             {
                 this._attributes[ElrinexEvent.TYPE] = value;
+                this[ElrinexEvent.TYPE] = value;
             }
         }
 
