@@ -134,10 +134,9 @@ namespace ELRINEX.Xml
                 if (value is XmlDocument)
                 {
                     parametersXml = (XmlDocument)value;
-                    // FirstChild is used as the root, so an XML declaration or comment before
-                    // DataDictionary makes ParseDataDictionary reject the node and Read fills
-                    // nothing.
-                    nodeToParse = parametersXml.FirstChild;
+                    // The document element is used as the root, so an XML declaration or comment
+                    // before DataDictionary is skipped.
+                    nodeToParse = parametersXml.DocumentElement;
                 }
                 else if (value is XmlNode)
                 {
@@ -151,7 +150,7 @@ namespace ELRINEX.Xml
                     // Loading a string replaces the content of the current document, which may be
                     // one passed in earlier; values of any other type are ignored.
                     parametersXml.LoadXml((string)value);
-                    nodeToParse = parametersXml.FirstChild;
+                    nodeToParse = parametersXml.DocumentElement;
                 }
             }
         }
@@ -617,13 +616,13 @@ namespace ELRINEX.Xml
         {
             if (string.Equals(TagEvents, nodeEvents.Name))
             {
-                // Casting every child to XmlElement throws InvalidCastException on comments or
-                // text nodes inside Events.
-                foreach (XmlElement nodeEvent in nodeEvents.ChildNodes)
+                // Only element children are parsed; comments or text nodes inside Events are
+                // skipped.
+                foreach (XmlNode nodeEvent in nodeEvents.ChildNodes)
                 {
-                    if (string.Equals(TagEvent, nodeEvent.Name))
+                    if (nodeEvent is XmlElement && string.Equals(TagEvent, nodeEvent.Name))
                     {
-                        ParseTableEvent(nodeEvent, strCatalogName, strSchemaName, strTableName, strEventGroup);
+                        ParseTableEvent((XmlElement)nodeEvent, strCatalogName, strSchemaName, strTableName, strEventGroup);
                     }
                 }
             }
@@ -652,15 +651,15 @@ namespace ELRINEX.Xml
 
             // Actions are parsed before this event row is added, so action rows come before their
             // event row.
-            foreach (XmlElement nodeAction in nodeEvent.ChildNodes)
+            foreach (XmlNode nodeAction in nodeEvent.ChildNodes)
             {
                 if (string.Equals(TagActions, nodeAction.Name.ToLower()))
                 {
-                    foreach (XmlElement childNode in nodeAction.ChildNodes)
+                    foreach (XmlNode childNode in nodeAction.ChildNodes)
                     {
-                        if (string.Equals(TagAction, childNode.Name.ToLower()))
+                        if (childNode is XmlElement && string.Equals(TagAction, childNode.Name.ToLower()))
                         {
-                            ParseTableAction(childNode, strCatalogName, strSchemaName, strTableName, strEventGroup, eventName);
+                            ParseTableAction((XmlElement)childNode, strCatalogName, strSchemaName, strTableName, strEventGroup, eventName);
                         }
                     }
                 }
