@@ -47,7 +47,7 @@ namespace ELRINEX.Xml {
           case ElrinexProcParamTypes.Timestamp:
             return DbType.Time;
           case ElrinexProcParamTypes.TinyInt:
-            return DbType.SByte;
+            return DbType.Byte;
           case ElrinexProcParamTypes.VarChar:
             return DbType.String;
           case ElrinexProcParamTypes.Date:
