@@ -1682,11 +1682,12 @@ namespace ELRINEX.Xml
 
 			ElrinexCommand cmd = this.provider.CreateCommand();
 			DataTableEx dt = new DataTableEx();
+			ELRINEX.Common.ElrinexDataReader reader = null;
 			try
 			{
 				cmd.CommandText = sql;
 				cmd.CommandType = CommandType.Text;
-				ELRINEX.Common.ElrinexDataReader reader = (ELRINEX.Common.ElrinexDataReader)cmd.ExecuteReader();
+				reader = (ELRINEX.Common.ElrinexDataReader)cmd.ExecuteReader();
 				reader.FillTableData(dt);
 				
 			}
@@ -1694,6 +1695,15 @@ namespace ELRINEX.Xml
 			{
 				// If the query fails, no column matches and DATA_TYPE and CCS_TYPE stay unset.
 				dt.Columns.Clear();
+			}
+			finally
+			{
+				if (reader != null)
+				{
+					reader.Close();
+					reader.Dispose();
+				}
+				cmd.Dispose();
 			}
 			foreach(DataColumnEx column in dt.Columns)
 			{
