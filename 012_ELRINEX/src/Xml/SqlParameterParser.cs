@@ -74,9 +74,9 @@ namespace ELRINEX.Xml
                 if (value is XmlDocument)
                 {
                     parametersXml = (XmlDocument)value;
-                    // Parsing starts at the first child of the document, so only that node and its
-                    // descendants are searched.
-                    nodeToParse = parametersXml.FirstChild;
+                    // Parsing starts at the root element of the document, so only that element and
+                    // its descendants are searched.
+                    nodeToParse = parametersXml.DocumentElement;
                 }
                 else if (value is XmlNode)
                 {
@@ -90,7 +90,7 @@ namespace ELRINEX.Xml
                     parametersXml.XmlResolver = null;
                     parametersXml.LoadXml((string)value);
                     // Values of any other type are ignored and the previous XML is kept.
-                    nodeToParse = parametersXml.FirstChild;
+                    nodeToParse = parametersXml.DocumentElement;
                 }
             }
         }
