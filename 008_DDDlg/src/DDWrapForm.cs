@@ -483,7 +483,7 @@ namespace DDDlg
 
 			if (dlg.ShowDialog(this) == DialogResult.OK)
 			{
-                if (_connection.Length == 0)
+                if (string.IsNullOrEmpty(_connection))
                 {
                     _connection = ddTreeControl1.CurrentConnection;
                 }
@@ -500,7 +500,7 @@ namespace DDDlg
                         // Only an open query builder takes the command. Otherwise the connection
                         // itself is refreshed through the project, as the query builder's refresh
                         // does; its ConnectionRefreshed event reloads the tree and the editor.
-                        string name = _connection.Length != 0 ? _connection : ddTreeControl1.CurrentConnection;
+                        string name = !string.IsNullOrEmpty(_connection) ? _connection : ddTreeControl1.CurrentConnection;
                         if (!ddEditor.executeCmd(CCVQBCMDID.CMD_REFRESHCONNECTION, "") && name != null)
                         {
                             _object.project.putProperty("connection", name);
