@@ -562,8 +562,8 @@ namespace HTMLReplacerNamespace
     private List<string> GetRowsWithData(Query query, int pageSize
       , string row, string altRow, Dictionary<string, GridInfoItem> dataInfo)
     {
-      // backPageSize counts the template slots still unfilled. Whatever remains at the end is
-      // trimmed from the row list.
+      // backPageSize counts the records still to fill. The slots past the filled ones are
+      // trimmed from the row list at the end.
       int backPageSize = pageSize;
       query.MoveFirst();
       List<string> fieldList = new List<string>();
@@ -689,10 +689,11 @@ namespace HTMLReplacerNamespace
       }
       query.CloseRecordset();
 
-      if (backPageSize != 0)
+      int filledRows = pageSize - backPageSize;
+      if (rows.Count > filledRows)
       {
         // Clear unused rows
-        rows.RemoveRange(rows.Count - backPageSize, backPageSize);
+        rows.RemoveRange(filledRows, rows.Count - filledRows);
       }
 
       ReplaceRowPlaceHolders(rows);
