@@ -81,6 +81,24 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void GridAndGalleryFillAnOddPageOfAltRowsAndTakePageSizeZero()
+        {
+            // g and y: alternate rows on a page of 3; z and x: page size 0. y and x are galleries.
+            Func<string, string> alt = g => "<!-- BEGIN Grid " + g + " --><!-- BEGIN Row --><tr><td>{" + g + "}</td></tr><!-- END Row --><!-- BEGIN AltRow --><tr class=\"alt\"><td>{Alt_" + g + "}</td></tr><!-- END AltRow --><!-- END Grid " + g + " -->";
+            Func<string, string> one = g => "<!-- BEGIN Grid " + g + " --><!-- BEGIN Row --><td>{" + g + "}</td><!-- END Row --><!-- END Grid " + g + " -->";
+            string t = alt("g") + alt("y") + one("z") + one("x");
+            Func<string, string> label = name => "<component type=\"Label\" name=\"" + name + "\" fieldSource=\"name\"" + At(t, "{" + name + "}", "}") + "/>";
+            Func<string, string, string, string> grid = (g, more, labels) => "<component type=\"Grid\" name=\"" + g + "\" connection=\"Pg\" sourceType=\"SQL\" dataSource=\"SELECT name FROM customers ORDER BY customer_id\" "
+                + more + At(t, "<!-- BEGIN Grid " + g, "END Grid " + g + " -->") + ">" + labels + "</component>";
+            string alternate = "defaultPageSize=\"3\" wizardAltRecordType=\"controls\" wizardAltRecord=\"true\"", gallery = " wizardGridType=\"Gallery\"";
+            string html = Page(new HTMLReplacer(), t, grid("g", alternate, label("g") + label("Alt_g")) + grid("y", alternate + gallery, label("y") + label("Alt_y"))
+                + grid("z", "defaultPageSize=\"0\"", label("z")) + grid("x", "defaultPageSize=\"0\"" + gallery, label("x")));
+
+            string rows = "<!-- BEGIN Row --><tr><td>Alice</td></tr><tr class=\"alt\"><td>Bob</td></tr><tr><td>Carol</td></tr>";
+            Assert.Equal(rows + rows + "<!-- BEGIN Row --><!-- END Row --><!-- BEGIN Row --><!-- END Row -->", html);
+        }
+
+        [Fact]
         public void WrongConnectionOrSqlGivesWarningAndError()
         {
             string t = "<!-- BEGIN Grid g --><table><!-- BEGIN Row --><tr><td>{name}</td></tr><!-- END Row --></table><!-- END Grid g -->"
