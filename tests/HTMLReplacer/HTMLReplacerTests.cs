@@ -135,5 +135,34 @@ namespace BackEnd.Tests
                 + "<!-- BEGIN Section Detail --><tr><td></td><td>100.00</td></tr><!-- END Section Detail --><!-- BEGIN Section c_Footer --><tr><td></td><td>100</td></tr><!-- END Section c_Footer -->"
                 + "<!-- BEGIN Section Report_Footer --><tr><td>3</td><td>130</td></tr><!-- END Section Report_Footer --></table><!-- END Report r -->", html);
         }
+
+        [Fact]
+        public void ReportWithNestedGroupsClosesBothGroupsAndTakesPercentOfTheReportTotal()
+        {
+            string t = "<!-- BEGIN Report r --><table><!-- BEGIN Section c_Header --><tr><td>{id}</td><td></td><td></td></tr><!-- END Section c_Header -->"
+                + "<!-- BEGIN Section o_Header --><tr><td></td><td>{oid}</td><td></td></tr><!-- END Section o_Header -->"
+                + "<!-- BEGIN Section Detail --><tr><td></td><td></td><td>{amount}</td></tr><!-- END Section Detail -->"
+                + "<!-- BEGIN Section o_Footer --><tr><td></td><td></td><td>{os}</td></tr><!-- END Section o_Footer -->"
+                + "<!-- BEGIN Section c_Footer --><tr><td></td><td></td><td>{cs} {cp}</td></tr><!-- END Section c_Footer -->"
+                + "<!-- BEGIN Section Report_Footer --><tr><td>{n}</td><td></td><td>{t}</td></tr><!-- END Section Report_Footer --></table><!-- END Report r -->";
+            Func<string, string, string> section = (name, labels) => "<component type=\"Section\" name=\"" + name + "\"" + At(t, "<!-- BEGIN Section " + name, "END Section " + name + " -->") + ">" + labels + "</component>";
+            Func<string, string, string> label = (name, more) => "<component type=\"ReportLabel\" name=\"" + name + "\" fieldSourceType=\"DBColumn\" " + more + At(t, "{" + name + "}", "}") + "/>";
+            string amount = "fieldSource=\"amount\" fieldTableSource=\"orders\" ";
+            string html = Page(new HTMLReplacer(), t,
+                "<component type=\"Report\" name=\"r\" connection=\"My\" dataSource=\"orders\" pageSizeLimit=\"100\" linesPerWebPage=\"40\"" + At(t, "<!-- BEGIN Report", "END Report r -->") + ">"
+                + "<reportGroup name=\"c\" sqlField=\"orders.customer_id\"/><reportGroup name=\"o\" sqlField=\"order_id\"/>"
+                + section("c_Header", label("id", "fieldSource=\"customer_id\"")) + section("o_Header", label("oid", "fieldSource=\"order_id\"")) + section("Detail", label("amount", amount))
+                + section("o_Footer", label("os", amount + "function=\"Sum\" resetAt=\"o\"")) + section("c_Footer", label("cs", amount + "function=\"Sum\" resetAt=\"c\"") + label("cp", amount + "function=\"Sum\" resetAt=\"c\" percentOf=\"Report\""))
+                + section("Report_Footer", label("n", "fieldSource=\"customer_id\" function=\"Count\" resetAt=\"Report\"") + label("t", amount + "function=\"Sum\" resetAt=\"Report\"")) + "</component>",
+                "<connection name=\"My\" connectionType=\"mysql_native\" connectionString=\"127.0.0.1;Port=3306;Database=" + TestDb.Database + "\" login=\"" + TestDb.User + "\" password=\"" + TestDb.Password + "\"/>");
+
+            Func<string, string, string> line = (name, cells) => "<!-- BEGIN Section " + name + " --><tr>" + cells + "</tr><!-- END Section " + name + " -->";
+            Assert.Equal("<!-- BEGIN Report r --><table>" + line("c_Header", "<td>1</td><td></td><td></td>") + line("o_Header", "<td></td><td>10</td><td></td>") + line("Detail", "<td></td><td></td><td>25.50</td>")
+                + line("o_Footer", "<td></td><td></td><td>25.5</td>") + line("o_Header", "<td></td><td>11</td><td></td>") + line("Detail", "<td></td><td></td><td>4.50</td>")
+                + line("o_Footer", "<td></td><td></td><td>4.5</td>") + line("c_Footer", "<td></td><td></td><td>30 23.0769230769231</td>")
+                + line("c_Header", "<td>2</td><td></td><td></td>") + line("o_Header", "<td></td><td>12</td><td></td>") + line("Detail", "<td></td><td></td><td>100.00</td>")
+                + line("o_Footer", "<td></td><td></td><td>100</td>") + line("c_Footer", "<td></td><td></td><td>100 76.9230769230769</td>")
+                + line("Report_Footer", "<td>3</td><td></td><td>130</td>") + "</table><!-- END Report r -->", html);
+        }
     }
 }
