@@ -45,6 +45,16 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void StaticMenuWithoutItemsKeepsItsMarkup()
+        {
+            string t = "<!-- BEGIN Menu Menu1 --><ul><!-- BEGIN Item --><li><a href=\"{Link1_Src}\">{Link1}</a></li><!-- END Item --></ul><!-- END Menu Menu1 -->";
+            string html = Page(new HTMLReplacer(), t,
+                "<component type=\"Menu\" name=\"Menu1\" menuSourceType=\"Static\"" + At(t, "<!-- BEGIN Menu", "END Menu Menu1 -->") + "><component type=\"Link\" name=\"Link1\"" + At(t, "<a ", "</a>") + "/></component>");
+
+            Assert.Equal("<div id=\"Menu1\">\n<ul></ul>\n</div>", html);
+        }
+
+        [Fact]
         public void GridAndRecordShowRowsOfThePgDatabase()
         {
             string t = "<!-- BEGIN Grid g --><table><!-- BEGIN Row --><tr><td>{name}</td></tr><!-- END Row --></table><!-- END Grid g -->"
