@@ -112,6 +112,15 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void QueryFieldsKeepTheirOriginalTableName()
+        {
+            IConnection connection = OpenPg(new Connections());
+            IDefTable query = connection.GetQuery("undefined", "public", "<Query name='ord' sourceType='Table'><JoinTables><Table tableName='orders' schemaName='public'/></JoinTables>"
+                + "<Fields><Field fieldName='*'/></Fields></Query>");
+            Assert.Equal("orders.order_id", query.Fields["order_id"].OriginalName);
+        }
+
+        [Fact]
         public void QueryXmlGivesFieldsAndKeysAndTokenisersSplitStatements()
         {
             IConnection connection = OpenPg(new Connections());
