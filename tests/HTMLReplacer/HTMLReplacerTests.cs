@@ -109,6 +109,17 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void GridFormatsZeroAndNegativeValuesWithALoneSubFormat()
+        {
+            string t = "<!-- BEGIN Grid g --><!-- BEGIN Row --><td>{d}</td><!-- END Row --><!-- END Grid g -->";
+            string html = Page(new HTMLReplacer(), t,
+                "<component type=\"Grid\" name=\"g\" connection=\"Pg\" sourceType=\"SQL\" dataSource=\"SELECT amount - 25.5 AS d FROM orders ORDER BY order_id\"" + At(t, "<!-- BEGIN Grid", "END Grid g -->")
+                + "><component type=\"Label\" name=\"d\" fieldSource=\"d\" dataType=\"Float\" format=\"0.00\"" + At(t, "{d}", "}") + "/></component>");
+
+            Assert.Equal("<!-- BEGIN Row --><td>0.00</td><td>-21.00</td><td>74.50</td><!-- END Row -->", html);
+        }
+
+        [Fact]
         public void WrongConnectionOrSqlGivesWarningAndError()
         {
             string t = "<!-- BEGIN Grid g --><table><!-- BEGIN Row --><tr><td>{name}</td></tr><!-- END Row --></table><!-- END Grid g -->"
