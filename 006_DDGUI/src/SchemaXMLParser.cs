@@ -182,9 +182,8 @@ namespace DD.GUI
             xmlDocument.XmlResolver = null;
             xmlDocument.Load(strFileName);
 
-            // Takes the first child as the root. An XML declaration or a leading comment would be
-            // taken as the root instead.
-            XmlNode root = xmlDocument.FirstChild;
+            // Takes the root element, so an XML declaration or a leading comment is skipped.
+            XmlNode root = xmlDocument.DocumentElement;
 
             if (root.HasChildNodes)
             {
@@ -443,7 +442,7 @@ namespace DD.GUI
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.XmlResolver = null;
             xmlDocument.Load(path);
-            XmlNode component = xmlDocument.FirstChild;
+            XmlNode component = xmlDocument.DocumentElement;
             string controlName = component.Attributes.GetNamedItem("name").Value;
             item.Value = component.Attributes.GetNamedItem("name").Value;
             item.Name = component.Attributes.GetNamedItem("caption").Value;
@@ -733,7 +732,7 @@ namespace DD.GUI
             {
                 return;
             }
-            XmlNode component = xmlDocument.FirstChild;
+            XmlNode component = xmlDocument.DocumentElement;
             XmlNodeList xmlPropNodesWithGroup = null;
             Dictionary<string, DDEvent> eventsPerContol = new Dictionary<string, DDEvent>();
             if (component.HasChildNodes)
