@@ -373,13 +373,14 @@ namespace DD.GUI
             Position pos = _OMWrapper.GetPosition(_accessPath);
             if(pos != null)
             {
-                // A stored position with a size is relative to the container, so the container's
-                // location is added. A position without a size keeps only the location and falls
-                // through to the computed size.
+                // A stored position with a size is relative to the container's display area, so
+                // the container's DisplayRectangle offset is added, as SaveLayout subtracts it. A
+                // position without a size keeps only the location and falls through to the
+                // computed size.
                 if(pos.Width > 0 && pos.Height > 0)
                 {
                     DiagramContainer dc = (DiagramContainer)Parent;
-                    SetBounds(pos.X + dc.Location.X, pos.Y + dc.Location.Y, pos.Width, pos.Height);
+                    SetBounds(pos.X + dc.DisplayRectangle.X, pos.Y + dc.DisplayRectangle.Y, pos.Width, pos.Height);
                     return;
                 }
                 else
