@@ -211,6 +211,24 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void ACheckedFieldPropertyTogglesOffAndARefreshKeepsTheRowThatAddsAField()
+        {
+            AddTable(Customers);
+            List<string> email = new List<string>(Customers) { "email" };
+            _om.ChangeProperty("ddisrequired", email, "true");
+            frmDocument document = Open(Customers);
+
+            // Space on a check column that loaded checked unchecks it.
+            Grid(document).CurrentCell = Grid(document).Rows[2].Cells[ColumnOf(document, "ddisrequired")];
+            Raise(Grid(document), "OnKeyDown", new KeyEventArgs(Keys.Space));
+            Assert.Equal("false", _om.GetEntry(email).Properties["ddisrequired"].value.ToString().ToLower());
+
+            _om.BeforeConnectionRefresh();
+            _om.AfterConnectionRefresh();
+            Assert.Equal(new[] { "customer_id", "name", "email", "created", "" }, Column(document, "name"));
+        }
+
+        [Fact]
         public void FieldsAreAddedRenamedSortedDeletedAndKeyed()
         {
             AddTable(Customers);
