@@ -113,7 +113,7 @@ namespace DataDictionaryTree.DDTreeControl
             }
             else
             {
-                return CurrentNode == null;
+                return false;
             }
 
             return (null == CurrentNode) ? false : true;
