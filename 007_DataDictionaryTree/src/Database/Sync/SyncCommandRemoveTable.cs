@@ -75,13 +75,13 @@ namespace DataDictionaryTree.Database.Sync
             // The parent is looked up by the full path, while the table to remove is looked up
             // under the full path plus Table. If either lookup fails, nothing is
             // removed and no error is raised.
-            BaseEntry foundBase = om.GetEntry(annPath);
+            BaseEntry foundBase = om.GetEntry(baseName, annPath);
 
             if (foundBase != null)
             {
                 List<string> oldAnnPath = new List<string>(path);
                 oldAnnPath.Add(Table);
-                BaseEntry oldTable = om.GetEntry(oldAnnPath);
+                BaseEntry oldTable = om.GetEntry(baseName, oldAnnPath);
                 if (oldTable != null)
                 {
                     foundBase.RemoveChild(oldTable);
