@@ -167,5 +167,31 @@ namespace BackEnd.Tests
             Assert.Equal("true", props["ddforeignkey"]);
             Assert.Equal("false", props["ddprimarykey"]);
         }
+
+        /// <summary>
+        /// Pg2 (same database) is not on display when its dictionary, changed outside, is refreshed: the sync moves
+        /// and removes tables in Pg2's own dictionary.
+        /// </summary>
+        [Fact]
+        public void RefreshOfAConnectionNotOnDisplaySyncsItsOwnDictionary()
+        {
+            string dd = "<DataDictionary name=\"Pg2\"><catalogs><catalog name=\"backend_test\"><schemas><schema name=\"moved\"><tables>"
+                + "<table name=\"customers\" ddoriginname=\"customers\"/><table name=\"gone\" ddoriginname=\"gone\"/>"
+                + "</tables></schema></schemas></catalog></catalogs></DataDictionary>";
+            HostProject project = TestProject.Load("<application><project path=\"test.ccs\">"
+                + TestProject.Connections.Replace("\"Maria\"", "\"Pg2\"").Replace(TestDb.MariaDsn, TestDb.PgDsn) + "</project></application>");
+            using (DDTreeTests tree = new DDTreeTests(project))
+            {
+                string file = tree.File("Pg2_DataDictionary.xml");
+                System.IO.File.WriteAllText(file, dd);
+                System.IO.File.SetLastWriteTime(file, DateTime.Now.AddMinutes(1));
+                project.putProperty("connection", "Pg2");
+                ((CCDB.IConnections)project.connections).Open(project.Proxy).Refresh();
+                Assert.Equal("Pg", tree._tree.CurrentConnection);
+                Assert.NotNull(tree._tree.OMWrapper.GetEntry("Pg2", Path("customers")));
+                Assert.Null(tree._tree.OMWrapper.GetEntry("Pg2", new List<string> { "backend_test", "moved", "customers" }));
+                Assert.Null(tree._tree.OMWrapper.GetEntry("Pg2", new List<string> { "backend_test", "moved", "gone" }));
+            }
+        }
     }
 }
