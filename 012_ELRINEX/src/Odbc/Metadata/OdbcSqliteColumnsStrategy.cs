@@ -245,7 +245,7 @@ namespace ELRINEX.Odbc.Metadata
 				case OdbcType.BigInt:
 					return DBTYPEENUM.DBTYPE_I8;
 				case OdbcType.Binary:
-					return DBTYPEENUM.DBTYPE_ARRAY;
+					return DBTYPEENUM.DBTYPE_BYTES;
 				case OdbcType.Bit:
 					return DBTYPEENUM.DBTYPE_BOOL;
 				case OdbcType.Char:
@@ -271,8 +271,7 @@ namespace ELRINEX.Odbc.Metadata
 				case OdbcType.Real:
 					return DBTYPEENUM.DBTYPE_R4;
 				case OdbcType.SmallDateTime:
-					// SmallDateTime maps to DBTYPE_DBTIME, the same as Time, not to a timestamp.
-					return DBTYPEENUM.DBTYPE_DBTIME;
+					return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
 				case OdbcType.SmallInt:
 					return DBTYPEENUM.DBTYPE_I2;
 				case OdbcType.Text:
