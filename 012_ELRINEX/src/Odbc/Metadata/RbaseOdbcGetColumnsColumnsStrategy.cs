@@ -152,7 +152,7 @@ namespace ELRINEX.Odbc.Metadata
                                     else
                                     {
                                         // Any other type name without a provider type is treated
-                                        // as binary, which later maps to DBTYPE_ARRAY and the
+                                        // as binary, which later maps to DBTYPE_BYTES and the
                                         // CCMemo simple type.
                                         odbcProviderDbType = (int)OdbcType.Binary;
                                     }
@@ -317,7 +317,7 @@ namespace ELRINEX.Odbc.Metadata
                 case OdbcType.BigInt:
                     return DBTYPEENUM.DBTYPE_I8;
                 case OdbcType.Binary:
-                    return DBTYPEENUM.DBTYPE_ARRAY;
+                    return DBTYPEENUM.DBTYPE_BYTES;
                 case OdbcType.Bit:
                     return DBTYPEENUM.DBTYPE_BOOL;
                 case OdbcType.Char:
@@ -345,9 +345,7 @@ namespace ELRINEX.Odbc.Metadata
                 case OdbcType.Real:
                     return DBTYPEENUM.DBTYPE_R4;
                 case OdbcType.SmallDateTime:
-                    // SmallDateTime maps to a time code here, while ToSimpleType treats it as
-                    // CCDateTime.
-                    return DBTYPEENUM.DBTYPE_DBTIME;
+                    return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
                 case OdbcType.SmallInt:
                     return DBTYPEENUM.DBTYPE_I2;
                 case OdbcType.Text            :
