@@ -223,7 +223,7 @@ namespace ELRINEX.Odbc.Metadata {
                 case OdbcType.BigInt:
                     return DBTYPEENUM.DBTYPE_I8;
                 case OdbcType.Binary:
-                    return DBTYPEENUM.DBTYPE_ARRAY;
+                    return DBTYPEENUM.DBTYPE_BYTES;
                 case OdbcType.Bit:
                     return DBTYPEENUM.DBTYPE_BOOL;
                 case OdbcType.Char:
@@ -248,10 +248,8 @@ namespace ELRINEX.Odbc.Metadata {
                     return DBTYPEENUM.DBTYPE_NUMERIC;
                 case OdbcType.Real:
                     return DBTYPEENUM.DBTYPE_R4;
-                // SmallDateTime maps to a time type here while ToSimpleType treats it as
-                // CCDateTime.
                 case OdbcType.SmallDateTime:
-                    return DBTYPEENUM.DBTYPE_DBTIME;
+                    return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
                 case OdbcType.SmallInt:
                     return DBTYPEENUM.DBTYPE_I2;
                 case OdbcType.Text:
