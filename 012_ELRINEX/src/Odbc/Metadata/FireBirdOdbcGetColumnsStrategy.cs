@@ -422,7 +422,7 @@ namespace ELRINEX.Odbc.Metadata
 				case OdbcType.Real:
 					return DBTYPEENUM.DBTYPE_R4;
 				case OdbcType.SmallDateTime:
-					return DBTYPEENUM.DBTYPE_DBDATE;
+					return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
 				case OdbcType.SmallInt:
 					return DBTYPEENUM.DBTYPE_I2;
 				case OdbcType.Text:
@@ -436,7 +436,7 @@ namespace ELRINEX.Odbc.Metadata
 				case OdbcType.UniqueIdentifier:
 					return DBTYPEENUM.DBTYPE_GUID;
 				case OdbcType.VarBinary:
-					return DBTYPEENUM.DBTYPE_ARRAY;
+					return DBTYPEENUM.DBTYPE_BYTES;
 				case OdbcType.VarChar:
 					return DBTYPEENUM.DBTYPE_STR; 
 				default:
