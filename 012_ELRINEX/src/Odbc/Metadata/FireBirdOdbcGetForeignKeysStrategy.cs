@@ -110,7 +110,7 @@ namespace ELRINEX.Odbc.Metadata
 						ON r.rdb$index_name = fki.rdb$index_name 
 						INNER JOIN rdb$ref_constraints ON r.rdb$constraint_name = rdb$ref_constraints.rdb$constraint_name 
 						INNER JOIN rdb$relation_constraints AS pkc ON rdb$ref_constraints.rdb$const_name_uq = pkc.rdb$constraint_name 
-						INNER JOIN rdb$index_segments AS pki ON pkc.rdb$index_name = pki.rdb$index_name 
+						INNER JOIN rdb$index_segments AS pki ON pkc.rdb$index_name = pki.rdb$index_name AND fki.rdb$field_position = pki.rdb$field_position 
 						WHERE r.rdb$constraint_type = 'FOREIGN KEY' 
 						AND r.rdb$relation_name = '{0}'",
 						actualTable[OdbcColumnsNames.TABLE_NAME].ToString().Replace("'", "''")
