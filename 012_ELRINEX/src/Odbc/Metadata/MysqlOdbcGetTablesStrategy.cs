@@ -92,9 +92,9 @@ namespace ELRINEX.Odbc.Metadata
                 DataTable sourceTable = context.GetSchema(
                     OdbcMetaDataCollectionNames.Tables, null);
                 ParseTables(sourceTable, data);
-                // When AllowReqViewCollection is false, only the Tables collection is read.
-                // ShowViews and ShowSystemViews are not read here.
-                if (allowReqViewCollection)
+                // When AllowReqViewCollection is false, or neither ShowViews nor ShowSystemViews is
+                // set, only the Tables collection is read.
+                if (allowReqViewCollection && (showViews || showSystemViews))
                 {
                     sourceTable = context.GetSchema(
                         OdbcMetaDataCollectionNames.Views, null);
