@@ -211,9 +211,9 @@ namespace ELRINEX.Odbc.Metadata {
 		}
 		
 		private Object GetNumPrec(DataRow sourceRow) {
-			return DBNull.Value.Equals(sourceRow[OdbcColumnsNames.COLUMN_NUMERIC_PRECISION]) ?
+			return DBNull.Value.Equals(sourceRow[OdbcColumnsNames.COLUMN_SIZE]) ?
 				(Object)DBNull.Value :
-				Convert.ToInt32(sourceRow[OdbcColumnsNames.COLUMN_NUMERIC_PRECISION]);
+				Convert.ToInt32(sourceRow[OdbcColumnsNames.COLUMN_SIZE]);
 		}
 		
 		private Object GetCharOctetLength(DataRow sourceRow) {
