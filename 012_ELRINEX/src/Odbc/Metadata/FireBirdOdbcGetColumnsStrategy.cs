@@ -95,9 +95,6 @@ namespace ELRINEX.Odbc.Metadata
 						switch ((ElrinexSimpleTypes)drElrinex["CCS_TYPE"])
 						{
 							case ElrinexSimpleTypes.CCInteger:
-								// Precision is taken from NUM_PREC_RADIX, not COLUMN_SIZE, so the
-								// stored value is the radix of the number (for example 10), not
-								// its digit count.
 								drElrinex["NUMERIC_PRECISION"] = GetNumericPrecision(row);								
 								break;
 							case ElrinexSimpleTypes.CCFloat:
@@ -203,10 +200,10 @@ namespace ELRINEX.Odbc.Metadata
 		{
 			try
 			{
-				if (DBNull.Value.Equals(sourceRow[NUM_PREC_RADIX]))
-					return sourceRow[NUM_PREC_RADIX];
+				if (DBNull.Value.Equals(sourceRow[COLUMN_SIZE]))
+					return sourceRow[COLUMN_SIZE];
 				else
-					return Convert.ToInt32(sourceRow[NUM_PREC_RADIX]);
+					return Convert.ToInt32(sourceRow[COLUMN_SIZE]);
 			}
 			catch
 			{
