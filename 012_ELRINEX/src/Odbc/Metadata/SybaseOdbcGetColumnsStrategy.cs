@@ -335,14 +335,13 @@ namespace ELRINEX.Odbc.Metadata
         }
 
         /// <summary>
-        /// Gets num prec radix from source table columns.
+        /// Gets numeric precision from the column size of source table columns.
         /// </summary>
         private object GetNumPrec(DataRow fieldRow)
         {
-            // NUM_PREC_RADIX is Int16 in the source and is widened to int.
-            if (!DBNull.Value.Equals(fieldRow[SybaseColumnsNumPrecRadix]))
-                return Convert.ToInt32(fieldRow[SybaseColumnsNumPrecRadix]);
-            return fieldRow[SybaseColumnsNumPrecRadix];
+            if (!DBNull.Value.Equals(fieldRow[SybaseColumnsSizeColumn]))
+                return Convert.ToInt32(fieldRow[SybaseColumnsSizeColumn]);
+            return fieldRow[SybaseColumnsSizeColumn];
         }
 
         /// <summary>
