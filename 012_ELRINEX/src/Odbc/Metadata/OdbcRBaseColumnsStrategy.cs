@@ -138,12 +138,9 @@ namespace ELRINEX.Odbc.Metadata {
                                 switch ((ElrinexSimpleTypes)newRow["CCS_TYPE"]) {
                                     case ElrinexSimpleTypes.CCFloat:
                                     case ElrinexSimpleTypes.CCSingle:
-                                        if (!DBNull.Value.Equals(r[OdbcColumnsNames.RB_COLUMN_NUM_PREC_RADIX])) {
-                                            // For float, single and integer types the precision is
-                                            // taken from the radix column, not the precision
-                                            // column.
+                                        if (!DBNull.Value.Equals(r[OdbcColumnsNames.RB_COLUMN_NUM_PRECISION])) {
                                             newRow["NUMERIC_PRECISION"]
-                                                        = Convert.ToInt32(r[OdbcColumnsNames.RB_COLUMN_NUM_PREC_RADIX]);
+                                                        = Convert.ToInt32(r[OdbcColumnsNames.RB_COLUMN_NUM_PRECISION]);
                                         }
                                         if (!DBNull.Value.Equals(r[OdbcColumnsNames.RB_COLUMN_NUM_SCALE])) {
                                             newRow["NUMERIC_SCALE"]
@@ -151,9 +148,9 @@ namespace ELRINEX.Odbc.Metadata {
                                         }
                                         break;
                                     case ElrinexSimpleTypes.CCInteger:
-                                        if (!DBNull.Value.Equals(r[OdbcColumnsNames.RB_COLUMN_NUM_PREC_RADIX])) {
+                                        if (!DBNull.Value.Equals(r[OdbcColumnsNames.RB_COLUMN_NUM_PRECISION])) {
                                             newRow["NUMERIC_PRECISION"]
-                                                        = Convert.ToInt32(r[OdbcColumnsNames.RB_COLUMN_NUM_PREC_RADIX]);
+                                                        = Convert.ToInt32(r[OdbcColumnsNames.RB_COLUMN_NUM_PRECISION]);
                                         }
                                         break;
                                     case ElrinexSimpleTypes.CCText:
