@@ -159,9 +159,9 @@ namespace ELRINEX.Odbc.Metadata
                                         case ElrinexProcParamTypes.SmallInt:
                                         case ElrinexProcParamTypes.TinyInt:
                                             {
-                                                if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.FB_PARAM_NUM_PREC_RADIX]))
+                                                if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.FB_PARAM_COLUMN_SIZE]))
                                                 {
-                                                    destRow[DataTablesTemplates.COLUMN_NUMERIC_PRECISION] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_NUM_PREC_RADIX]);
+                                                    destRow[DataTablesTemplates.COLUMN_NUMERIC_PRECISION] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_COLUMN_SIZE]);
                                                 }
                                             }
                                             break;
@@ -169,13 +169,13 @@ namespace ELRINEX.Odbc.Metadata
                                         case ElrinexProcParamTypes.Double:
                                         case ElrinexProcParamTypes.Real:
                                             {
-                                                if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.FB_PARAM_NUM_PREC_RADIX]))
+                                                if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.FB_PARAM_COLUMN_SIZE]))
                                                 {
                                                     // This value can be overwritten straight away below:
-                                                    // when both the radix column and the decimal digits
+                                                    // when both the size column and the decimal digits
                                                     // column are present, NUMERIC_PRECISION ends up
                                                     // holding the decimal digits.
-                                                    destRow[DataTablesTemplates.COLUMN_NUMERIC_PRECISION] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_NUM_PREC_RADIX]);
+                                                    destRow[DataTablesTemplates.COLUMN_NUMERIC_PRECISION] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_COLUMN_SIZE]);
                                                 }
 
                                                 if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.FB_PARAM_DECIMAL_DIGITS]))
