@@ -64,5 +64,30 @@ namespace BackEnd.Tests
                 p.Dispose();
             }
         }
+
+        // PostgreSQL through ODBC: the driver's parameter kinds (2 input-output, 4 output) keep
+        // their direction.
+        [Fact]
+        public void PgOutputParameterDirections()
+        {
+            using (var odbc = new System.Data.Odbc.OdbcConnection(TestDb.PgOdbc))
+            {
+                odbc.Open();
+                new System.Data.Odbc.OdbcCommand("CREATE FUNCTION elrinex_split(p_in integer, INOUT p_io integer, OUT p_out integer)"
+                    + " AS 'SELECT p_io, p_in' LANGUAGE sql", odbc).ExecuteNonQuery();
+                IDbProvider p = Open(ConnectionType.Odbc, TestDb.PgOdbc);
+                try
+                {
+                    DataTableEx parameters = p.GetProcedureParameters(TestDb.Database, "public", "elrinex_split");
+                    Assert.Equal("p_in:Input,p_io:InputOutput,p_out:Output", string.Join(",", parameters.Rows
+                        .Select(r => r["PROC_PARAMETER_NAME"] + ":" + (ElrinexParameterDirection)r["PROC_PARAMETER_DIRECTION"]).OrderBy(s => s)));
+                }
+                finally
+                {
+                    p.Dispose();
+                    new System.Data.Odbc.OdbcCommand("DROP FUNCTION elrinex_split(integer, integer)", odbc).ExecuteNonQuery();
+                }
+            }
+        }
     }
 }
