@@ -51,6 +51,48 @@ namespace BackEnd.Tests
             Assert.Equal("Alice,Bob", ElrinexMetadataTests.Column(set.Tables[0], "name"));
         }
 
+        // Over MySqlNative a prepared text command still gets its {name} tags rewritten, a stored
+        // procedure runs twice with the same parameters, and the adapter pages from startRec once.
+        [Fact]
+        public void MySqlNativePreparedCommandProcedureAndPagedFill()
+        {
+            IDbProvider p = ElrinexMetadataTests.Open(ConnectionType.MySqlNative, TestDb.MySql);
+            try
+            {
+                ElrinexCommand cmd = p.CreateCommand();
+                cmd.CommandText = "SELECT order_id FROM orders WHERE customer_id = {cust} ORDER BY order_id";
+                cmd.Parameters.Add(new ElrinexParameter { ParameterName = "cust", DbType = DbType.Int32, Value = 1 });
+                cmd.Prepare();
+                DataTableEx rows = new DataTableEx();
+                using (var reader = cmd.ExecuteReader())
+                    reader.FillTableData(rows);
+                Assert.Equal("10,11", ElrinexMetadataTests.Column(rows, "order_id"));
+
+                ElrinexCommand proc = p.CreateCommand();
+                proc.CommandText = "order_total";
+                proc.CommandType = CommandType.StoredProcedure;
+                proc.Parameters.Add(new ElrinexParameter { ParameterName = "p_customer_id", DbType = DbType.Int32, Value = 1 });
+                proc.Parameters.Add(new ElrinexParameter { ParameterName = "p_total", DbType = DbType.Decimal, Direction = ParameterDirection.Output });
+                proc.ExecuteNonQuery();
+                proc.ExecuteNonQuery();
+
+                ElrinexDataAdapter adapter = p.CreateDataAdapter();
+                ElrinexCommand select = p.CreateCommand();
+                select.CommandText = "SELECT order_id FROM orders ORDER BY order_id";
+                adapter.SelectCommand = select;
+                DataTableEx all = new DataTableEx();
+                adapter.Fill(0, 0, all);
+                Assert.Equal("10,11,12", ElrinexMetadataTests.Column(all, "order_id"));
+                DataTableEx page = new DataTableEx();
+                adapter.Fill(1, 1, page);
+                Assert.Equal("11", ElrinexMetadataTests.Column(page, "order_id"));
+            }
+            finally
+            {
+                p.Dispose();
+            }
+        }
+
         // Open passes the driver's error on after tracing it; the provider stays closed.
         [Theory]
         [InlineData(ConnectionType.Odbc, "DSN=NoSuchDsn;")]
