@@ -680,9 +680,10 @@ namespace ELRINEX.MySqlNative
 
         try
         {
-          // The restriction order here differs from the other collections. The catalog argument
-          // sits in the second slot and the procedure name in the third.
-          schemaTable = GetSchemaNatural("Procedure Parameters", new string[] { null, catalog, procedure });
+          // The restriction order here differs from the other collections. The schema argument
+          // (or the catalog when no schema is given) sits in the second slot and the procedure
+          // name in the third.
+          schemaTable = GetSchemaNatural("Procedure Parameters", new string[] { null, schema ?? catalog, procedure });
         }
         catch (ArgumentException)
         {

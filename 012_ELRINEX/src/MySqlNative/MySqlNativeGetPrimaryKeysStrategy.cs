@@ -72,9 +72,10 @@ namespace ELRINEX.MySqlNative
 
             try
             {
-                // The restriction array's first slot is left null and the catalog is passed in the
-                // second slot, the one the schema column is copied from below.
-                reqTable = context.GetSchema("IndexColumns", new string[] { null, catalog, table });
+                // The restriction array's first slot is left null and the schema (or the catalog
+                // when no schema is given) is passed in the second slot, the one the schema column
+                // is copied from below.
+                reqTable = context.GetSchema("IndexColumns", new string[] { null, schema ?? catalog, table });
             }
             catch
             {
