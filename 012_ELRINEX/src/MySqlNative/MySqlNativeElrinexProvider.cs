@@ -208,7 +208,6 @@ namespace ELRINEX.MySqlNative
         case MySqlDbType.Decimal:
         case MySqlDbType.NewDecimal:
         case MySqlDbType.Byte:
-        case MySqlDbType.Enum:
         case MySqlDbType.Int16:
         case MySqlDbType.Int24:
         case MySqlDbType.Int32:
@@ -234,6 +233,8 @@ namespace ELRINEX.MySqlNative
             return ElrinexSimpleTypes.CCDateTime;
           }
         case MySqlDbType.String:
+        // Enum values are text labels, so Enum is classed with the text types.
+        case MySqlDbType.Enum:
         case MySqlDbType.VarChar:
         case MySqlDbType.VarString:
         case MySqlDbType.TinyText:
@@ -1014,16 +1015,16 @@ namespace ELRINEX.MySqlNative
         case MySqlDbType.Date: return DBTYPEENUM.DBTYPE_DATE;
         case MySqlDbType.DateTime: return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
         case MySqlDbType.Time: return DBTYPEENUM.DBTYPE_DBTIME;
-        case MySqlDbType.Timestamp: return DBTYPEENUM.DBTYPE_DBTIME;
+        case MySqlDbType.Timestamp: return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
         case MySqlDbType.Decimal:
         case MySqlDbType.NewDecimal: return DBTYPEENUM.DBTYPE_DECIMAL;
         case MySqlDbType.Double: return DBTYPEENUM.DBTYPE_R8;
         case MySqlDbType.Int16: return DBTYPEENUM.DBTYPE_I2;
         case MySqlDbType.Float: return DBTYPEENUM.DBTYPE_R4;
         case MySqlDbType.Guid: return DBTYPEENUM.DBTYPE_GUID;
-        // Enum is mapped as a 2-byte integer, in line with the CCInteger mapping used elsewhere.
-        case MySqlDbType.Enum: return DBTYPEENUM.DBTYPE_I2;
-        case MySqlDbType.Int24: return DBTYPEENUM.DBTYPE_I2;
+        // Enum values are text labels, so Enum is mapped as a string.
+        case MySqlDbType.Enum: return DBTYPEENUM.DBTYPE_BSTR;
+        case MySqlDbType.Int24: return DBTYPEENUM.DBTYPE_I4;
         case MySqlDbType.Int32: return DBTYPEENUM.DBTYPE_I4;
         case MySqlDbType.Int64: return DBTYPEENUM.DBTYPE_I8;
         case MySqlDbType.Newdate: return DBTYPEENUM.DBTYPE_DATE;
@@ -1035,7 +1036,7 @@ namespace ELRINEX.MySqlNative
         case MySqlDbType.Geometry: return DBTYPEENUM.DBTYPE_ARRAY;
         case MySqlDbType.UByte: return DBTYPEENUM.DBTYPE_UI1;
         case MySqlDbType.UInt16: return DBTYPEENUM.DBTYPE_UI2;
-        case MySqlDbType.UInt24: return DBTYPEENUM.DBTYPE_UI2;
+        case MySqlDbType.UInt24: return DBTYPEENUM.DBTYPE_UI4;
         case MySqlDbType.UInt32: return DBTYPEENUM.DBTYPE_UI4;
         case MySqlDbType.UInt64: return DBTYPEENUM.DBTYPE_UI8;
         case MySqlDbType.Binary: return DBTYPEENUM.DBTYPE_ARRAY;
@@ -1078,7 +1079,7 @@ namespace ELRINEX.MySqlNative
         case MySqlDbType.Double: return ElrinexSimpleTypes.CCFloat;
         case MySqlDbType.Float: return ElrinexSimpleTypes.CCFloat;
         case MySqlDbType.Guid: return ElrinexSimpleTypes.CCText;
-        case MySqlDbType.Enum: return ElrinexSimpleTypes.CCInteger;
+        case MySqlDbType.Enum: return ElrinexSimpleTypes.CCText;
         case MySqlDbType.Int16: return ElrinexSimpleTypes.CCInteger;
         case MySqlDbType.Int24:
         case MySqlDbType.Int32: return ElrinexSimpleTypes.CCInteger;

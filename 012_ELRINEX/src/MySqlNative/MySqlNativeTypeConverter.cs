@@ -28,7 +28,6 @@ namespace ELRINEX.MySqlNative
 			case MySqlDbType.UInt24:
 			case MySqlDbType.UInt32:
 			case MySqlDbType.UInt64:
-			case MySqlDbType.Enum:
 				// Unsigned 64-bit and 32-bit values share the same integer code, so values above
 				// the signed range are not told apart here.
 				return ElrinexSimpleTypes.CCInteger;
@@ -46,6 +45,7 @@ namespace ELRINEX.MySqlNative
 			case MySqlDbType.Double:
 				return ElrinexSimpleTypes.CCFloat;
 			case MySqlDbType.String: // поля типов CHAR, NCHAR
+			case MySqlDbType.Enum:
 			case MySqlDbType.VarChar:
 			case MySqlDbType.VarString:
 			case MySqlDbType.TinyText:
@@ -91,7 +91,6 @@ namespace ELRINEX.MySqlNative
 				return DBTYPEENUM.DBTYPE_I4;
 			case MySqlDbType.Int32:
 			case MySqlDbType.Year:
-			case MySqlDbType.Enum:
 				return DBTYPEENUM.DBTYPE_I4;
 			case MySqlDbType.Int64:
 				return DBTYPEENUM.DBTYPE_I8;
@@ -105,6 +104,7 @@ namespace ELRINEX.MySqlNative
 			case MySqlDbType.Set:
 				return DBTYPEENUM.DBTYPE_ARRAY;
 			case MySqlDbType.String:
+			case MySqlDbType.Enum:
 			case MySqlDbType.VarChar:
 			case MySqlDbType.VarString:
 			case MySqlDbType.TinyText:

@@ -47,9 +47,6 @@ namespace ELRINEX.MySqlNative
                 case MySqlDbType.Int24:
                 case MySqlDbType.Int32:
                 case MySqlDbType.Int64:
-                // Enum is grouped with the integers, so enum columns get the CCInteger simple
-                // type.
-                case MySqlDbType.Enum:
                 case MySqlDbType.UByte:
                 case MySqlDbType.UInt16:
                 case MySqlDbType.UInt24:
@@ -67,6 +64,7 @@ namespace ELRINEX.MySqlNative
                         return ElrinexSimpleTypes.CCDate;
                     }
                 case MySqlDbType.DateTime:
+                case MySqlDbType.Timestamp:
                     {
                         return ElrinexSimpleTypes.CCDateTime;
                     }
@@ -80,6 +78,8 @@ namespace ELRINEX.MySqlNative
                         return ElrinexSimpleTypes.CCFloat;
                     }
                 case MySqlDbType.String:
+                // Enum values are text labels, so enum columns are text.
+                case MySqlDbType.Enum:
                 case MySqlDbType.VarChar:
                 case MySqlDbType.VarString:
                 case MySqlDbType.TinyText:
@@ -98,8 +98,6 @@ namespace ELRINEX.MySqlNative
                         return ElrinexSimpleTypes.CCText;
                     }
                 case MySqlDbType.Time:
-                // Timestamp maps to CCTime, not CCDateTime, so it gets the time-only simple type.
-                case MySqlDbType.Timestamp:
                     {
                         return ElrinexSimpleTypes.CCTime;
                     }
