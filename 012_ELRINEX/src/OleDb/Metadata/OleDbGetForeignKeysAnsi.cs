@@ -69,6 +69,8 @@ namespace ELRINEX.OleDb.Metadata
             string[] modifiedRestrictions;
             try
             {
+                if (restrictions == null)
+                    restrictions = new string[0];
                 // We have to add a null filter in order the oledb provider not
                 // complains about wrong number of restrictions
                 modifiedRestrictions = new string[Math.Min(restrictions.Length, 3)];
@@ -84,8 +86,8 @@ namespace ELRINEX.OleDb.Metadata
             }
             catch (Exception ex)
             {
-                // Any failure, including a null restrictions array, is logged and yields whatever
-                // rows were parsed so far rather than an exception.
+                // Any failure is logged and yields whatever rows were parsed so far rather than an
+                // exception.
                 Logger.WriteError(0, ex);
                 return result;
             }
