@@ -593,8 +593,8 @@ namespace ELRINEX.OleDb
         /// <returns>Тип данных, в том виде, в котором его ожидает увидеть ELRINEX.</returns>
         private ElrinexProcParamTypes ConvertToProcParamType(int p)
         {
-            // Unknown type codes map to Text. Binary maps to RecordSet, and Currency and all
-            // unsigned integer kinds map to Int.
+            // Unknown type codes map to Text. Binary maps to RecordSet, Currency to Decimal, and
+            // all unsigned integer kinds map to Int.
             switch (p)
             {
                 case (int)OleDbType.BSTR:
@@ -608,7 +608,7 @@ namespace ELRINEX.OleDb
                 case (int)OleDbType.Char:
                     return ElrinexProcParamTypes.Char;
                 case (int)OleDbType.Currency:
-                    return ElrinexProcParamTypes.Int;
+                    return ElrinexProcParamTypes.Decimal;
                 case (int)OleDbType.Date:
                 case (int)OleDbType.DBDate:
                     return ElrinexProcParamTypes.Date;
