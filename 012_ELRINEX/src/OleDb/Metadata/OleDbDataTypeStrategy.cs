@@ -405,7 +405,7 @@ namespace ELRINEX.OleDb.Metadata
 					return DbType.Object;
 
 				case OleDbType.Filetime  :
-					return DbType.Time;
+					return DbType.DateTime;
 
 				case OleDbType.Guid  :
 					return DbType.Guid;
@@ -551,8 +551,8 @@ namespace ELRINEX.OleDb.Metadata
 					return DBTYPEENUM.DBTYPE_ERROR;
 
 				case OleDbType.Filetime:
-					// Filetime is stored under the time code.
-					return DBTYPEENUM.DBTYPE_DBTIME;
+					// Filetime holds a date and a time, so it is stored under the date-time code.
+					return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
 
 				case OleDbType.Guid:
 					return DBTYPEENUM.DBTYPE_GUID;
