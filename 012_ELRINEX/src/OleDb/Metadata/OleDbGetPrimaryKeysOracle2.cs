@@ -70,8 +70,8 @@ namespace ELRINEX.OleDb.Metadata
                     destRow["PK_TABLE_SCHEMA"] = sourceRow[OleDbConst.ORACLE_NATIVE_PK_TABLE_SCHEMA];
                     destRow["PK_TABLE_NAME"] = sourceRow[OleDbConst.ORACLE_NATIVE_PK_TABLE_NAME];
                     destRow["PK_COLUMN_NAME"] = sourceRow[OleDbConst.ORACLE_NATIVE_PK_COLUMN_NAME];
-                    // The column name is also used as the key name.
-                    destRow["KEY_NAME"] = sourceRow[OleDbConst.ORACLE_NATIVE_PK_COLUMN_NAME];
+                    // The constraint name is the key name, so all key columns of one table share it.
+                    destRow["KEY_NAME"] = sourceRow["PK_NAME"];
                     // Every key is reported as enabled.
                     destRow["ENABLED"] = true;
 
