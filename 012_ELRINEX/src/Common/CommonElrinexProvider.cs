@@ -911,7 +911,7 @@ namespace ELRINEX.Common
             Exception exception = null;
             GetMetadataCompletedEventArgs e;
 
-            if (!TaskCanceled(asyncOp.UserSuppliedState))
+            if (!KeyedTaskCanceled(asyncOp))
             {
                 try
                 {
@@ -933,6 +933,9 @@ namespace ELRINEX.Common
             }
             else
             {
+                lock (userStateToLifetime.SyncRoot)
+                    userStateToLifetime.Remove(asyncOp.UserSuppliedState);
+
                 e = new GetMetadataCompletedEventArgs(
                     result,
                     exception,
@@ -954,7 +957,7 @@ namespace ELRINEX.Common
             Exception exception = null;
             GetMetadataCompletedEventArgs e;
 
-            if (!TaskCanceled(asyncOp.UserSuppliedState))
+            if (!KeyedTaskCanceled(asyncOp))
             {
                 try
                 {
@@ -976,6 +979,9 @@ namespace ELRINEX.Common
             }
             else
             {
+                lock (userStateToLifetime.SyncRoot)
+                    userStateToLifetime.Remove(asyncOp.UserSuppliedState);
+
                 e = new GetMetadataCompletedEventArgs(
                     result,
                     exception,
@@ -997,7 +1003,7 @@ namespace ELRINEX.Common
             Exception exception = null;
             GetMetadataCompletedEventArgs e;
 
-            if (!TaskCanceled(asyncOp.UserSuppliedState))
+            if (!KeyedTaskCanceled(asyncOp))
             {
                 try
                 {
@@ -1019,6 +1025,9 @@ namespace ELRINEX.Common
             }
             else
             {
+                lock (userStateToLifetime.SyncRoot)
+                    userStateToLifetime.Remove(asyncOp.UserSuppliedState);
+
                 e = new GetMetadataCompletedEventArgs(
                     result,
                     exception,
@@ -1040,7 +1049,7 @@ namespace ELRINEX.Common
             Exception exception = null;
             GetMetadataCompletedEventArgs e;
 
-            if (!TaskCanceled(asyncOp.UserSuppliedState))
+            if (!KeyedTaskCanceled(asyncOp))
             {
                 try
                 {
@@ -1062,6 +1071,9 @@ namespace ELRINEX.Common
             }
             else
             {
+                lock (userStateToLifetime.SyncRoot)
+                    userStateToLifetime.Remove(asyncOp.UserSuppliedState);
+
                 e = new GetMetadataCompletedEventArgs(
                     result,
                     exception,
