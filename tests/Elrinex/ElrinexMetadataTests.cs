@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using ELRINEX;
 using Xunit;
 
@@ -88,6 +89,26 @@ namespace BackEnd.Tests
                     new System.Data.Odbc.OdbcCommand("DROP FUNCTION elrinex_split(integer, integer)", odbc).ExecuteNonQuery();
                 }
             }
+        }
+
+        // Keyed background requests run on their own, with no catalogs, schemas or tables request
+        // pending.
+        [Fact]
+        public void KeyedAsyncRequestsGiveRows()
+        {
+            IDbProvider p = Open(ConnectionType.Odbc, TestDb.PgOdbc);
+            var procedures = new TaskCompletionSource<GetMetadataCompletedEventArgs>();
+            var columns = new TaskCompletionSource<GetMetadataCompletedEventArgs>();
+            p.GetProceduresCompleted += (s, e) => procedures.TrySetResult(e);
+            p.GetColumnsCompleted += (s, e) => columns.TrySetResult(e);
+            p.GetProcedureAsync("procedures", TestDb.Database, "public");
+            p.GetColumnsAsync("columns", TestDb.Database, "public", "orders");
+            Assert.True(Task.WaitAll(new Task[] { procedures.Task, columns.Task }, 30000));
+            p.Dispose();
+            Assert.False(procedures.Task.Result.Cancelled);
+            Assert.Contains("order_total", Column(procedures.Task.Result.Result, "PROCEDURE_NAME").Split(','));
+            Assert.False(columns.Task.Result.Cancelled);
+            Assert.Equal("amount,customer_id,note,order_id", Column(columns.Task.Result.Result, "COLUMN_NAME"));
         }
     }
 }
