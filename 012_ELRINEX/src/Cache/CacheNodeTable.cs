@@ -185,6 +185,11 @@ namespace ELRINEX.Cache
                 return null;
             }
 
+            if (dictionaryEventGroups.ContainsKey(eventGroupName))
+            {
+                return dictionaryEventGroups[eventGroupName] as CacheNodeEventGroup;
+            }
+
             CacheNodeEventGroup eventGroup = new CacheNodeEventGroup();
             eventGroup.Name = eventGroupName;
             AddNodeEventGroup(eventGroup);
