@@ -312,16 +312,16 @@ namespace ELRINEX.Xml
                 {
                     provider.Open();
                 }
-                if (queryXml != null && queryXml.FirstChild != null)
+                if (queryXml != null && queryXml.DocumentElement != null)
                 {
-					// Only the document's first child is examined. It must be either a "queries"
+					// Only the document's root element is examined. It must be either a "queries"
 					// element wrapping several "Query" elements or a single "Query" element;
 					// anything else is silently ignored.
-					if (string.Equals(queryXml.FirstChild.Name, TagQueries)) 
+					if (string.Equals(queryXml.DocumentElement.Name, TagQueries)) 
 					{
-						if (queryXml.FirstChild.ChildNodes != null)
+						if (queryXml.DocumentElement.ChildNodes != null)
 						{
-							foreach (System.Xml.XmlNode node in queryXml.FirstChild.ChildNodes)
+							foreach (System.Xml.XmlNode node in queryXml.DocumentElement.ChildNodes)
 							{
 								if(string.Equals(node.Name, TagQueriy))
 								{
@@ -330,9 +330,9 @@ namespace ELRINEX.Xml
 							}
 						}
 					}
-					else if(string.Equals(queryXml.FirstChild.Name, TagQueriy))
+					else if(string.Equals(queryXml.DocumentElement.Name, TagQueriy))
 					{
-						this.ParseQueries(queryXml.FirstChild);
+						this.ParseQueries(queryXml.DocumentElement);
 					}							
                 } 
                 if (savedState != ConnectionState.Open)
