@@ -41,5 +41,24 @@ namespace BackEnd.Tests
             DataRowEx fk = parser.ForeignKeys.Rows.Single();
             Assert.Equal("orders.note -> customers.name", fk["FK_TABLE_NAME"] + "." + fk["FK_COLUMN_NAME"] + " -> " + fk["PK_TABLE_NAME"] + "." + fk["PK_COLUMN_NAME"]);
         }
+
+        // Parsers read a document that opens with an XML declaration and holds comments.
+        [Fact]
+        public void ParsersReadDocumentsWithDeclarationAndComments()
+        {
+            IDbProvider p = ElrinexMetadataTests.Open(ConnectionType.Odbc, TestDb.PgOdbc);
+            DataDictionaryXmlParser dd = new DataDictionaryXmlParser(p);
+            dd.DataDictionaryXml = "<?xml version='1.0'?><!-- saved --><DataDictionary name='Pg'><catalogs><catalog name='" + TestDb.Database
+                + "'><schemas><schema name='public'><tables><table name='orders'><inputEvents><Events><!-- checks --><Event name='OnValidate'/></Events>"
+                + "</inputEvents></table></tables></schema></schemas></catalog></catalogs></DataDictionary>";
+            dd.Read();
+            QueryParser query = new QueryParser(p) { Catalog = TestDb.Database, Schema = "public" };
+            query.QueryXml = "<?xml version='1.0'?><queries><Query name='big' sourceType='SQL'><dataSource><![CDATA[SELECT order_id FROM orders]]></dataSource></Query></queries>";
+            query.Read();
+            p.Dispose();
+            Assert.Equal("orders", ElrinexMetadataTests.Column(dd.Tables, "TABLE_NAME"));
+            Assert.Equal("OnValidate", ElrinexMetadataTests.Column(dd.TableEvents, "EVENT_NAME"));
+            Assert.Equal("big", ElrinexMetadataTests.Column(query.Query, "TABLE_NAME"));
+        }
     }
 }
