@@ -60,5 +60,21 @@ namespace BackEnd.Tests
             Assert.Equal("OnValidate", ElrinexMetadataTests.Column(dd.TableEvents, "EVENT_NAME"));
             Assert.Equal("big", ElrinexMetadataTests.Column(query.Query, "TABLE_NAME"));
         }
+
+        // An expression field gets its type from a query that leaves the connection free for the
+        // next command; a decimal stays a double-precision type.
+        [Fact]
+        public void QueryParserTypesExpressionFieldAndFreesConnection()
+        {
+            IDbProvider p = ElrinexMetadataTests.Open(ConnectionType.MySqlNative, TestDb.MySql);
+            QueryParser parser = new QueryParser(p) { Schema = TestDb.Database };
+            parser.QueryXml = "<Query name='q' sourceType='Table'><JoinTables><Table tableName='orders' schemaName='" + TestDb.Database + "'/></JoinTables>"
+                + "<Fields><Field fieldName='amount * 2' alias='twice' isExpression='true'/></Fields></Query>";
+            parser.Read();
+            DataSetEx set = new SelectQueryExecuter { Provider = p }.Execute("SELECT name FROM customers WHERE customer_id = 1");
+            p.Dispose();
+            Assert.Equal((int)ElrinexSimpleTypes.CCFloat, (int)parser.QueryFields.Rows.Single(r => "twice".Equals(r["ALIAS"]))["CCS_TYPE"]);
+            Assert.Equal("Alice", ElrinexMetadataTests.Column(set.Tables[0], "name"));
+        }
     }
 }
