@@ -39,8 +39,7 @@ namespace ELRINEX.MySqlNative
 				return ElrinexSimpleTypes.CCDateTime;
 			case MySqlDbType.Decimal:
 			case MySqlDbType.NewDecimal:
-				// Decimal maps to the single code, not to a decimal one.
-				return ElrinexSimpleTypes.CCSingle;
+				return ElrinexSimpleTypes.CCFloat;
 			case MySqlDbType.Float:
 			case MySqlDbType.Double:
 				return ElrinexSimpleTypes.CCFloat;

@@ -41,14 +41,12 @@ namespace ELRINEX.Odbc
 				case OdbcType.DateTime:
 				case OdbcType.SmallDateTime:
 					return ElrinexSimpleTypes.CCDateTime;
-				// Decimal and Numeric are mapped to CCInteger here, so fractional parts are not
-				// shown by the simple type.
-				case OdbcType.Decimal:
 				case OdbcType.Int:
 				case OdbcType.SmallInt:
 				case OdbcType.TinyInt:
-				case OdbcType.Numeric:
 					return ElrinexSimpleTypes.CCInteger;
+				case OdbcType.Decimal:
+				case OdbcType.Numeric:
 				case OdbcType.Double:
 				case OdbcType.Real:
 					return ElrinexSimpleTypes.CCFloat;
