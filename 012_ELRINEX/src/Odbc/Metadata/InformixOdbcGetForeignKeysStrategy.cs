@@ -130,8 +130,7 @@ namespace ELRINEX.Odbc.Metadata
 
 					DR["PK_TABLE_CATALOG"] = GetTableCatalog();
 					DR["PK_TABLE_SCHEMA"] = GetPKTableSchema(FK);
-					// Despite its name, GetPKTableCatalog returns the referenced table name.
-					DR["PK_TABLE_NAME"] = GetPKTableCatalog(FK);
+					DR["PK_TABLE_NAME"] = GetPKTableName(FK);
 					DR["PK_COLUMN_NAME"] = GetPKColumnName(FK);
 					DR["KEY_NAME"] = FK[FKName];
 					DR["ENABLED"] = true;
@@ -169,7 +168,7 @@ namespace ELRINEX.Odbc.Metadata
 			return this.context.Delimiters((string)sourceRow[PKColumn]);
 		}
 
-		private object GetPKTableCatalog(DataRow sourceRow)
+		private object GetPKTableName(DataRow sourceRow)
 		{
 			return this.context.Delimiters((string)sourceRow[PKTable]);
 		}

@@ -90,15 +90,12 @@ namespace ELRINEX.Odbc.Metadata
         return;
       }
 
-      // The helper returns true when the source table has a string owner column, so the negation
-      // stops on a table of the wrong shape.
-      if(!IsInvalidST(sourceTable)) {
+      if(!IsValidST(sourceTable)) {
         return;
       }
 
       foreach(DataRow sourceRow in sourceTable.Rows) {
-        // The helper returns true for usable rows, meaning rows with a non-null owner.
-        if(IsInvalidSR(sourceRow)) {
+        if(IsValidSR(sourceRow)) {
           DataRowEx row = destTable.NewRow();
           destTable.Rows.Add(row);
 
@@ -109,13 +106,13 @@ namespace ELRINEX.Odbc.Metadata
       }
     }
 
-    private bool IsInvalidSR(DataRow sourceRow)
+    private bool IsValidSR(DataRow sourceRow)
     {
       return (sourceRow != null)
         && !DBNull.Value.Equals(sourceRow[SchemaNameColumn]);
     }
 
-    private bool IsInvalidST(DataTable sourceTable)
+    private bool IsValidST(DataTable sourceTable)
     {
       return (sourceTable != null)
         && sourceTable.Columns.Contains(SchemaNameColumn)
