@@ -112,15 +112,15 @@ namespace ELRINEX.Cache
             extprops.Clear();
 
             //Store all data fields of row
-            Boolean valert;
+            Boolean canAdd;
             foreach (DataColumnEx column in row.Table.Columns)
             {
-                valert = !DBNull.Value.Equals(row[column]) &&
+                canAdd = !DBNull.Value.Equals(row[column]) &&
                          !String.Equals("CATALOG_NAME", column.ColumnName) &&
                          !String.Equals("SCHEMA_NAME", column.ColumnName) &&
                          !String.Equals("TABLE_NAME", column.ColumnName) &&
                          !String.Equals("COLUMN_NAME", column.ColumnName);
-                if (valert)
+                if (canAdd)
                     metadata.Add(column.ColumnName, row[column]);
             }
 

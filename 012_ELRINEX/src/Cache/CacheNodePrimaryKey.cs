@@ -134,15 +134,15 @@ namespace ELRINEX.Cache
             metadata.Clear();
             extprops.Clear();
 
-            Boolean valert;
+            Boolean canAdd;
             //Store all data fields of row
             foreach (DataColumnEx column in row.Table.Columns)
             {
-                valert = !DBNull.Value.Equals(row[column]) &&
+                canAdd = !DBNull.Value.Equals(row[column]) &&
                          !String.Equals("PK_TABLE_CATALOG", column.ColumnName) &&
                          !String.Equals("PK_TABLE_SCHEMA", column.ColumnName) &&
                          !String.Equals("PK_TABLE_NAME", column.ColumnName);
-                if (valert)
+                if (canAdd)
                     metadata.Add(column.ColumnName, row[column]);
             }
 
