@@ -98,51 +98,51 @@ namespace ELRINEX.Odbc.Metadata
 				return;
 			}
 			
-			foreach(System.Data.DataRow sourceTable in buffer.Rows)
+			foreach(System.Data.DataRow sourceRow in buffer.Rows)
 			{
-				if(!System.DBNull.Value.Equals(sourceTable[TABLE_NAME]))
+				if(!System.DBNull.Value.Equals(sourceRow[TABLE_NAME]))
 				{
-					DataRowEx destTable = dtTables.NewRow();
-					string tableName = (string)sourceTable[TABLE_NAME];
-					destTable[TABLE_NAME] = tableName;
+					DataRowEx destRow = dtTables.NewRow();
+					string tableName = (string)sourceRow[TABLE_NAME];
+					destRow[TABLE_NAME] = tableName;
 				
 				
 					// A missing, null or unknown TABLE_TYPE becomes Table, so every added row
 					// carries a type.
-					if(buffer.Columns.Contains(TABLE_TYPE) && !System.DBNull.Value.Equals(sourceTable[TABLE_TYPE]))
+					if(buffer.Columns.Contains(TABLE_TYPE) && !System.DBNull.Value.Equals(sourceRow[TABLE_TYPE]))
 					{
-						if(TYPE_TABLE.Equals(sourceTable[TABLE_TYPE]))
+						if(TYPE_TABLE.Equals(sourceRow[TABLE_TYPE]))
 						{
-							destTable[TABLE_TYPE] = ElrinexTableTypes.Table;
+							destRow[TABLE_TYPE] = ElrinexTableTypes.Table;
 						}
-						else if(TYPE_VIEW.Equals(sourceTable[TABLE_TYPE]))
+						else if(TYPE_VIEW.Equals(sourceRow[TABLE_TYPE]))
 						{
-							destTable[TABLE_TYPE] = ElrinexTableTypes.View;
+							destRow[TABLE_TYPE] = ElrinexTableTypes.View;
 						}
-						else if(TYPE_SYSTEM_TABLE.Equals(sourceTable[TABLE_TYPE]))
+						else if(TYPE_SYSTEM_TABLE.Equals(sourceRow[TABLE_TYPE]))
 						{
-							destTable[TABLE_TYPE] = ElrinexTableTypes.SystemTable;
+							destRow[TABLE_TYPE] = ElrinexTableTypes.SystemTable;
 						}
-						else if(TYPE_SYSTEM_VIEW.Equals(sourceTable[TABLE_TYPE]))
+						else if(TYPE_SYSTEM_VIEW.Equals(sourceRow[TABLE_TYPE]))
 						{
-							destTable[TABLE_TYPE] = ElrinexTableTypes.SystemView;
+							destRow[TABLE_TYPE] = ElrinexTableTypes.SystemView;
 						}
 						else
 						{
-							destTable[TABLE_TYPE] = ElrinexTableTypes.Table;
+							destRow[TABLE_TYPE] = ElrinexTableTypes.Table;
 						}
 					}
 					else
 					{
-						destTable[TABLE_TYPE] = ElrinexTableTypes.Table;
+						destRow[TABLE_TYPE] = ElrinexTableTypes.Table;
 					}
 				
-					if(buffer.Columns.Contains(TABLE_DESCRIPTION) && !System.DBNull.Value.Equals(sourceTable[TABLE_DESCRIPTION]))
+					if(buffer.Columns.Contains(TABLE_DESCRIPTION) && !System.DBNull.Value.Equals(sourceRow[TABLE_DESCRIPTION]))
 					{
-						destTable["DESCRIPTION"] = sourceTable[TABLE_DESCRIPTION];
+						destRow["DESCRIPTION"] = sourceRow[TABLE_DESCRIPTION];
 					}
 
-					dtTables.Rows.Add(destTable);
+					dtTables.Rows.Add(destRow);
 				}
 			}
 		}
