@@ -1289,16 +1289,15 @@ namespace DD.GUI
 
         private void contextMenu_Opening(object sender, CancelEventArgs e)
         {
-            // PointToClient gives client coordinates, despite the variable's name. The link end
-            // points are in the same coordinates.
-            Point posScreen = this.PointToClient(Control.MousePosition);
+            // The link end points are in the same coordinates.
+            Point posClient = this.PointToClient(Control.MousePosition);
 
             // check if user has clicked to the relation
             foreach (JoinLink joinLink in _joinLinks)
             {
                 // When a link is under the mouse, only Remove Relation is offered. The link is
                 // kept in Tag so the click handler can use it.
-                if (PointLiesOnLine(joinLink.LeftPoint, joinLink.RightPoint, posScreen))
+                if (PointLiesOnLine(joinLink.LeftPoint, joinLink.RightPoint, posClient))
                 {
                     mnuAddTable.Visible = false;
                     mnuAddAll.Visible = false;
@@ -1328,8 +1327,8 @@ namespace DD.GUI
             mnuRemoveRelation.Visible = false;
 
             // check if user selected some table
-            posScreen.X = posScreen.X - this.DisplayRectangle.X;
-            posScreen.Y = posScreen.Y - this.DisplayRectangle.Y;
+            posClient.X = posClient.X - this.DisplayRectangle.X;
+            posClient.Y = posClient.Y - this.DisplayRectangle.Y;
 
             List<Position> positions = _OMWrapper.GetPositions();
             foreach (Position position in positions)
@@ -1337,7 +1336,7 @@ namespace DD.GUI
                 if (TableIsOpened(position.TableName))
                 {
                     Rectangle rectangle = new Rectangle(position.X, position.Y, position.Width, position.Height);
-                    if (rectangle.Contains(posScreen))
+                    if (rectangle.Contains(posClient))
                     {
                         // do not open the context menu in case the selection is on other table
                         e.Cancel = true;
