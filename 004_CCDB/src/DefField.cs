@@ -541,8 +541,8 @@ namespace CCDB {
                 return name;
             }
         }
-        public void SetNewName(string __MIDL_0011) {
-            name = __MIDL_0011;
+        public void SetNewName(string newName) {
+            name = newName;
         }
         public int UsingAlias {
             get {

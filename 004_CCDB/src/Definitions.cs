@@ -510,12 +510,8 @@ namespace CCDB
         {
             get;
         }
-        /// <summary>
-        /// The parameter name is kept from an interface-definition declaration; renaming it does
-        /// not affect COM callers.
-        /// </summary>
         [System.Runtime.InteropServices.DispId(24)]
-        void SetNewName(string __MIDL_0011);
+        void SetNewName(string newName);
         [System.Runtime.InteropServices.DispId(25)]
         int UsingAlias
         {
