@@ -98,8 +98,7 @@ namespace ELRINEX.Odbc
 			if (!prepared) PrepareCommand();
 			System.Data.DataTable dataTypes = connection.GetSchema("DataTypes");
 			OdbcDataReader dataReader = command.ExecuteReader(behavior);
-			OdbcElrinexDataReader adapter = new OdbcElrinexDataReader((OdbcElrinexProvider)provider, dataReader, dataTypes);
-			return adapter;
+			return new OdbcElrinexDataReader((OdbcElrinexProvider)provider, dataReader, dataTypes);
 		}
 
 		/// <summary>
@@ -111,8 +110,7 @@ namespace ELRINEX.Odbc
 			if (!prepared) PrepareCommand();
 			System.Data.DataTable dataTypes = connection.GetSchema("DataTypes");
 			OdbcDataReader dataReader = command.ExecuteReader();
-			OdbcElrinexDataReader adapter = new OdbcElrinexDataReader((OdbcElrinexProvider)provider, dataReader, dataTypes);
-			return adapter;
+			return new OdbcElrinexDataReader((OdbcElrinexProvider)provider, dataReader, dataTypes);
 		}
 
 		/// <summary>
@@ -125,8 +123,7 @@ namespace ELRINEX.Odbc
 			if (!prepared) PrepareCommand();
 			System.Data.DataTable dataTypes = connection.GetSchema("DataTypes");
 			OdbcDataReader dataReader = command.ExecuteReader(behavior);
-			OdbcElrinexDataReader adapter = new OdbcElrinexDataReader((OdbcElrinexProvider)provider, dataReader, dataTypes);
-			return adapter;
+			return new OdbcElrinexDataReader((OdbcElrinexProvider)provider, dataReader, dataTypes);
 		}
 
 		/// <summary>
@@ -200,8 +197,7 @@ namespace ELRINEX.Odbc
 		public override ElrinexParameter CreateParameter()
 		{
 			OdbcParameter internalparam = command.CreateParameter();
-			ElrinexParameter result = new ElrinexParameter(internalparam);
-			return result;
+			return new ElrinexParameter(internalparam);
 		}
 
 		/// <summary>

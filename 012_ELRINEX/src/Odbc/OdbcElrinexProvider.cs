@@ -1084,8 +1084,7 @@ namespace ELRINEX.Odbc
 					this.getTablesStrategy.ShowSystemViews = base.ShowSystemViews;
 					this.getTablesStrategy.ShowViews = base.ShowViews;
 					
-					DataTableEx tables = getTablesStrategy.GetTables(catalog, schema);
-					return tables;
+					return getTablesStrategy.GetTables(catalog, schema);
 				}
 				return null;
 			}

@@ -138,8 +138,7 @@ namespace ELRINEX.OleDb {	// ADO.Net data providers share the same namespace
 			OleDbDataReader reader = command.ExecuteReader(behavior);
 			FillOutputParameters();
 
-			OledbElrinexDataReader result = new OledbElrinexDataReader(provider, command.Connection, reader);
-			return result;
+			return new OledbElrinexDataReader(provider, command.Connection, reader);
 		}
 
 		/// <inheritdoc />

@@ -19,7 +19,7 @@ namespace ELRINEX.Resultset
 
         IElrinexDictionary IElrinexDictionaryCollection.this[int i]
         {
-            get { IElrinexDictionary result = this[i]; return result; }
+            get { return this[i]; }
         }
 
         System.Collections.Generic.IEnumerator<IElrinexDictionary> System.Collections.Generic.IEnumerable<IElrinexDictionary>.GetEnumerator()
@@ -32,8 +32,7 @@ namespace ELRINEX.Resultset
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            IEnumerator<ElrinexEvent> enumerator = this.GetEnumerator();
-            return enumerator;
+            return this.GetEnumerator();
         }
 
         #endregion

@@ -399,8 +399,7 @@ namespace ELRINEX.Odbc.Metadata
 		{
 			try
 			{
-				System.Data.DataTable dt = Connection.GetSchema(INDEXES_COLLECTION, new string[]{catalog, schema, table});
-				return dt;
+				return Connection.GetSchema(INDEXES_COLLECTION, new string[]{catalog, schema, table});
 			}
 			catch
 			{

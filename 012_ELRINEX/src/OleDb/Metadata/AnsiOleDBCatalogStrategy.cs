@@ -45,8 +45,7 @@ namespace ELRINEX.OleDb.Metadata
             try
             {
                 DataTable raw = Connection.GetOleDbSchemaTable(OleDbSchemaGuid.Catalogs, null);
-                DataTableEx dataTableEx = PrepareCatalogs(raw);
-                return dataTableEx;
+                return PrepareCatalogs(raw);
             }
             //Перехватываем исключения ведущие к сбоям в приложении
             catch

@@ -44,8 +44,7 @@ namespace ELRINEX.OleDb.Metadata
                 {
                     // Passing null as the restriction returns all schemata.
                     DataTable raw = Connection.GetOleDbSchemaTable(OleDbSchemaGuid.Schemata, null);
-                    DataTableEx dataTableEx = PrepareSchemes(raw);
-                    return dataTableEx;
+                    return PrepareSchemes(raw);
                 }
                 //Перехватываем исключения ведущие к сбоям в приложении
                 catch

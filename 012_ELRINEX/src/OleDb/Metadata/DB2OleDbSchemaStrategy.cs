@@ -33,8 +33,7 @@ namespace ELRINEX.OleDb.Metadata
 			}
 			catch(Exception)
 			{
-				DataTableEx dt = DataTablesTemplates.CreateSchemes();
-				return dt;
+				return DataTablesTemplates.CreateSchemes();
 			}
 			finally
 			{

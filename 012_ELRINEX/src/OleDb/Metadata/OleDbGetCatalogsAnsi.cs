@@ -26,8 +26,7 @@ namespace ELRINEX.OleDb.Metadata
             {
                 DataTable raw = OleDbProvider.GetOleDbSchema(OleDbSchemaGuid.Catalogs, null);
 
-                DataTableEx cat = PrepareCatalogs(raw);
-                return cat;
+                return PrepareCatalogs(raw);
             }
             catch ( System.Exception e)
             {

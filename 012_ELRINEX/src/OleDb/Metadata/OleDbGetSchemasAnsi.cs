@@ -50,8 +50,7 @@ namespace ELRINEX.OleDb.Metadata
                     System.Data.DataTable raw = OleDbProvider.GetOleDbSchema(
                         System.Data.OleDb.OleDbSchemaGuid.Schemata, null);
 
-                    DataTableEx prepared = PrepareSchemes(raw);
-                    return prepared;
+                    return PrepareSchemes(raw);
                 }
                 catch
                 {
