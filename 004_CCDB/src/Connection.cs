@@ -538,8 +538,7 @@ namespace CCDB
         {
             get
             {
-                DefSQL result = new DefSQL(_provider, _pBase);
-                return result;
+                return new DefSQL(_provider, _pBase);
             }
         }
 

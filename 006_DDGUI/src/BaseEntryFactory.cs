@@ -57,8 +57,7 @@ namespace DD.GUI
         // Connection base entry
         public static BaseEntry InstanceBaseEntryConnection()
         {
-            BaseEntryConnection base_entry = new BaseEntryConnection();
-            return base_entry;
+            return new BaseEntryConnection();
         }
 
         /// <summary>
@@ -67,8 +66,7 @@ namespace DD.GUI
         /// </summary>
         public static BaseEntry InstanceBaseEntryConnection(IProject project)
         {
-            BaseEntryConnection base_entry = new BaseEntryConnection(project);
-            return base_entry;
+            return new BaseEntryConnection(project);
         }
         // Catalog base entry
         public static BaseEntry InstanceBaseEntryCatalog()
@@ -117,8 +115,7 @@ namespace DD.GUI
 
         public static BaseEntry InstanceBaseEntryColumn()
         {
-            BaseEntryColumn base_entry_column = new BaseEntryColumn();
-            return base_entry_column;
+            return new BaseEntryColumn();
         }
 
         /// <summary>

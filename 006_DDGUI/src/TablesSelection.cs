@@ -359,8 +359,7 @@ namespace DD.GUI
                 CCDB.IConnections connections = project.connections as CCDB.IConnections;
                 if (connections == null)
                     return null;
-                CCDB.IConnection conn = connections.Open(project);
-                return conn;
+                return connections.Open(project);
             }
             return null;    
         }

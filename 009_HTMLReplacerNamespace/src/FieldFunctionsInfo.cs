@@ -168,8 +168,7 @@ namespace HTMLReplacerNamespace
       provider.NumberDecimalSeparator = ".";
       provider.NumberGroupSeparator = ",";
       provider.NumberDecimalDigits = 10;
-      string val = Convert.ToString(num, provider);
-      return val;
+      return Convert.ToString(num, provider);
     }
   }
 }

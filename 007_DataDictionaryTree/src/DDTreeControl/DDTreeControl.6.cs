@@ -568,8 +568,7 @@ namespace DataDictionaryTree.DDTreeControl
                 int handle;
                 IntPtr parentHandle = this.ParentForm.Handle;
                 handle = parentHandle.ToInt32();
-                int parentHandle2 = (int)DD.GUI.ID.GetWindow((uint)handle, GW_OWNER);
-                return parentHandle2;
+                return (int)DD.GUI.ID.GetWindow((uint)handle, GW_OWNER);
                 
             }
             return treeView.Handle.ToInt32();

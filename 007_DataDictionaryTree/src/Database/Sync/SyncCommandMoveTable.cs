@@ -113,8 +113,7 @@ namespace DataDictionaryTree.Database.Sync
             {
                 return null;
             }
-            SyncCommandGetSchema replaceSchemaCommand = new SyncCommandGetSchema(destPath[0], destPath[1], this.baseName, om);
-            return replaceSchemaCommand;
+            return new SyncCommandGetSchema(destPath[0], destPath[1], this.baseName, om);
         }
 
         public void Execute()
