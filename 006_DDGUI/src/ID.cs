@@ -231,16 +231,16 @@ namespace DD.GUI
             {
                 switch (msg)
                 {
-                    case 0x300:
+                    case API.WM_CUT:
                         edit.Cut();
                         break;
-                    case 0x301:
+                    case API.WM_COPY:
                         edit.Copy();
                         break;
-                    case 0x302:
+                    case API.WM_PASTE:
                         edit.Paste();
                         break;
-                    case 0x304:
+                    case API.WM_UNDO:
                         edit.Undo();
                         break;
                 }

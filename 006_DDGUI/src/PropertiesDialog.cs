@@ -559,8 +559,8 @@ VALIDATE-CODE: XXX-XXX-XXX-XXX";
         {
             // The grid's HWND is walked down two levels with GetWindow command 5 to reach an inner
             // child window, and that handle is published for MainWindow.
-            uint winHandle = ID.GetWindow((uint)_axPropertyGrid.hWnd, 5);
-            winHandle = ID.GetWindow(winHandle, 5);
+            uint winHandle = ID.GetWindow((uint)_axPropertyGrid.hWnd, API.GW_CHILD);
+            winHandle = ID.GetWindow(winHandle, API.GW_CHILD);
 
             MainWindow.PropertyGridHandle = (int)winHandle;
 

@@ -1497,7 +1497,7 @@ namespace DD.GUI.Dialogs
         {
             if (m.Msg == 0x7d0)
             {
-                uint res = ID.GetWindow(_axCCEditor.EditorHandle, 5);
+                uint res = ID.GetWindow(_axCCEditor.EditorHandle, API.GW_CHILD);
                 uint focus = ID.GetFocus();
                 if (focus == res)
                 {
@@ -1505,7 +1505,7 @@ namespace DD.GUI.Dialogs
                     if (m.WParam == (IntPtr)37 || m.WParam == (IntPtr)38 || m.WParam == (IntPtr)39 || m.WParam == (IntPtr)40)
                     {
                         MainWindow.SendMsg = false;
-                        ID.SendMessage((int)res, 0x00000100, (int)m.WParam, 1);
+                        ID.SendMessage((int)res, API.WM_KEYDOWN, (int)m.WParam, 1);
                     }
                 }
             }

@@ -1606,9 +1606,9 @@ namespace DD.GUI.Dialogs
                             {
                                 case cLEFT_ARROW_KEY:
                                 case cRIGHT_ARROW_KEY:
-                                    // 0x100 is WM_KEYDOWN. lParam 1 sets a repeat count of one, so
+                                    // lParam 1 sets a repeat count of one, so
                                     // the editor moves its caret by a single character.
-                                    ID.SendMessage(edit, 0x100u, (int)m.WParam, 1);
+                                    ID.SendMessage(edit, API.WM_KEYDOWN, (int)m.WParam, 1);
                                     break;
 
                                 case cC_KEY:
@@ -1927,7 +1927,7 @@ namespace DD.GUI.Dialogs
                                     break;
 
                                 default:
-                                    ID.SendMessage((int)focusHWND, 0x100u, (int)m.WParam, 1);
+                                    ID.SendMessage((int)focusHWND, API.WM_KEYDOWN, (int)m.WParam, 1);
                                     break;
                             }
                         }
@@ -3029,7 +3029,7 @@ namespace DD.GUI.Dialogs
                 return;
             }
 
-            uint hGrid = ID.GetWindow((uint)_reportControl.Handle.ToInt32(), 5 /*GW_CHILD*/);
+            uint hGrid = ID.GetWindow((uint)_reportControl.Handle.ToInt32(), GW_CHILD);
 
             if (hGrid != 0)
             {
