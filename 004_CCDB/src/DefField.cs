@@ -235,7 +235,7 @@ namespace CCDB {
         /// </summary>
         internal void InitializeSpParameter(XmlNode sppNode, string procedureName) {
             if ((null != sppNode) && string.Equals(sppNode.Name, ConvertingTools.XmlKeywords.SPP_PARAMETER)) {
-                ELRINEX.ElrinexProcParamTypes paramDataType = (ELRINEX.ElrinexProcParamTypes)ELRINEX.ElrinexProcParamTypes.VarChar;
+                ELRINEX.ElrinexProcParamTypes paramDataType = ELRINEX.ElrinexProcParamTypes.VarChar;
 
                 bool bDesignDefValue = false;
 
@@ -259,7 +259,7 @@ namespace CCDB {
                             paramDataType = (ELRINEX.ElrinexProcParamTypes)ELRINEX.ElrinexProcParamTypes.Parse(typeof(ELRINEX.ElrinexProcParamTypes), attribute.Value);
                         }
                         catch {
-                            paramDataType = (ELRINEX.ElrinexProcParamTypes)ELRINEX.ElrinexProcParamTypes.VarChar;
+                            paramDataType = ELRINEX.ElrinexProcParamTypes.VarChar;
                         }
                     }
                     else if (string.Equals(attribute.Name, ConvertingTools.XmlKeywords.SPP_NUMERIC_PRECISION)) {

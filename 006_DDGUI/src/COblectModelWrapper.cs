@@ -3858,7 +3858,7 @@ namespace DD.GUI
             // Each matching relation fills five consecutive slots: left table, left field, right
             // table, right field, name. The array is sized for five slots per relation and every
             // unordered pair of listed tables is tested. Slots that are not filled stay null.
-            Array res = (Array)Array.CreateInstance(typeof(string), _dataDictionaryBase.Relations.Count * 5);
+            Array res = Array.CreateInstance(typeof(string), _dataDictionaryBase.Relations.Count * 5);
 
             if (_dataDictionaryBase.Relations != null)
             {

@@ -822,7 +822,7 @@ namespace DD.GUI
         info.cbSize = (uint)Marshal.SizeOf(info);
         API.GetGUIThreadInfo(0, out info);
         int focusHandle = (int)info.hwndFocus;
-        uint hwndChildAfter = API.GetWindow((uint)reportControl.hWnd, (uint)API.GW_CHILD);
+        uint hwndChildAfter = API.GetWindow((uint)reportControl.hWnd, API.GW_CHILD);
         if (focusHandle == reportControl.InplaceEditHwnd || reportControl.hWnd == focusHandle || focusHandle == hwndChildAfter)
         {
           if (reportControl.InplaceEditHwnd != 0)

@@ -213,7 +213,7 @@ namespace DDDlg
 				ribbonBar.EnableFrameTheme();
 
 				XtremeCommandBars.RibbonTab tabMain = ribbonBar.InsertTab(0, Translate("IDE_MU_TabVQB"));
-				tabMain.Id = (int)ID.ID_TAB;
+				tabMain.Id = ID.ID_TAB;
 
 				// save group
 				XtremeCommandBars.RibbonGroup groupMain = tabMain.Groups.AddGroup(Translate("IDE_MU_GroupVQBSave"), ID.ID_GROUP_SAVE);

@@ -1659,7 +1659,7 @@ namespace DD.GUI.Dialogs
                                     // is re-posted to this control as message 0x7D0 and the flag
                                     // is cleared, so the second delivery takes the navigation path
                                     // below.
-                                    if ((int)(((int)m.WParam)) == cENTER_KEY && MainWindow.SendMsg == true)
+                                    if ((int)m.WParam == cENTER_KEY && MainWindow.SendMsg == true)
                                     {
                                         ID.PostMessage(this.Handle.ToInt32(), 0x7D0, (int)m.WParam, 0);
                                         MainWindow.SendMsg = false;
@@ -1857,12 +1857,12 @@ namespace DD.GUI.Dialogs
                         {
                             // Without an open editor only left and right are handled, and they
                             // move between cells.
-                            if ((int)(((int)m.WParam)) == cLEFT_ARROW_KEY && !IsReportEmpty)
+                            if ((int)m.WParam == cLEFT_ARROW_KEY && !IsReportEmpty)
                             {
                                 _reportControl.Navigator.MoveLeft(false, false);
                             }
 
-                            if ((int)(((int)m.WParam)) == cRIGHT_ARROW_KEY && !IsReportEmpty)
+                            if ((int)m.WParam == cRIGHT_ARROW_KEY && !IsReportEmpty)
                             {
                                 _reportControl.Navigator.MoveRight(false, false);
                             }
