@@ -21,7 +21,7 @@ namespace ELRINEX
 			{
 				if (value != null)
 				{
-					this.Native.DeleteCommand = (DbCommand)value.Unwrap();
+					this.Native.DeleteCommand = value.Unwrap();
 					_deleteCommand = value;
 				}
 				else
@@ -38,7 +38,7 @@ namespace ELRINEX
 			{
 				if (value != null)
 				{
-					this.Native.InsertCommand = (DbCommand)value.Unwrap();
+					this.Native.InsertCommand = value.Unwrap();
 					_insertCommand = value;
 				}
 				else
@@ -55,7 +55,7 @@ namespace ELRINEX
 			{
 				if (value != null)
 				{
-					this.Native.SelectCommand = (DbCommand)value.Unwrap();
+					this.Native.SelectCommand = value.Unwrap();
 					_selectCommand = value;
 				}
 				else
@@ -72,7 +72,7 @@ namespace ELRINEX
 			{
 				if (value != null)
 				{
-					this.Native.UpdateCommand = (DbCommand)value.Unwrap();
+					this.Native.UpdateCommand = value.Unwrap();
 					_updateCommand = value;
 				}
 				else

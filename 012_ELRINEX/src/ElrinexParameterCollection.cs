@@ -80,7 +80,7 @@ namespace ELRINEX
 			}
 			set 
 			{
-				SetParameter(index, (DbParameter)value);
+				SetParameter(index, value);
 			}
 			
 		}
@@ -94,7 +94,7 @@ namespace ELRINEX
 			}
 			set 
 			{
-				SetParameter(parameterName, (DbParameter)value);
+				SetParameter(parameterName, value);
 			}
 		}
 		

@@ -1266,7 +1266,7 @@ namespace ELRINEX.Xml
 							// rethrown.
 							try
 							{
-								reader = (ELRINEX.Common.ElrinexDataReader)cmd.ExecuteReader();
+								reader = cmd.ExecuteReader();
 								if (reader != null)
 								{
 									FillFieldsFromResultset(reader.GetSchemaTable(), queryFields);
@@ -1337,7 +1337,7 @@ namespace ELRINEX.Xml
 						command.CommandType = System.Data.CommandType.Text;
 
 						// fill the query fields
-						ELRINEX.Common.ElrinexDataReader reader = (ELRINEX.Common.ElrinexDataReader)command.ExecuteReader();
+						ELRINEX.Common.ElrinexDataReader reader = command.ExecuteReader();
 						try
 						{
 							DataTableEx dataTable = reader.GetSchemaTable();
@@ -1475,7 +1475,7 @@ namespace ELRINEX.Xml
                         System.Xml.XmlNodeList parameters = nodeQuery.SelectNodes("SPParameters/SPParameter");
                         this.ReadSpParameters(parameters, command);
 
-						ELRINEX.Common.ElrinexDataReader reader = (ELRINEX.Common.ElrinexDataReader)command.ExecuteReader();
+						ELRINEX.Common.ElrinexDataReader reader = command.ExecuteReader();
 						try
 						{
 							// Collects the column layout of every result set the procedure
@@ -1687,7 +1687,7 @@ namespace ELRINEX.Xml
 			{
 				cmd.CommandText = sql;
 				cmd.CommandType = CommandType.Text;
-				reader = (ELRINEX.Common.ElrinexDataReader)cmd.ExecuteReader();
+				reader = cmd.ExecuteReader();
 				reader.FillTableData(dt);
 				
 			}

@@ -239,7 +239,7 @@ namespace ELRINEX.Odbc.Metadata {
 		private Object GetSimpleType(DataRow dataTypeRow) {
 			// A missing provider type or long flag makes the column a memo, the widest text kind.
 			return DBNull.Value.Equals(dataTypeRow[OdbcColumnsNames.TYPE_PROVIDER]) || DBNull.Value.Equals(dataTypeRow[OdbcColumnsNames.TYPE_IS_LONG]) ?
-				(Object)ElrinexSimpleTypes.CCMemo :
+				ElrinexSimpleTypes.CCMemo :
 				OdbcTypeConverter.ToSimpleType((OdbcType)dataTypeRow[OdbcColumnsNames.TYPE_PROVIDER], (Boolean)dataTypeRow[OdbcColumnsNames.TYPE_IS_LONG]);
 		}
 

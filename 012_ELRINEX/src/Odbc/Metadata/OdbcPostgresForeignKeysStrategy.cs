@@ -102,12 +102,12 @@ namespace ELRINEX.Odbc.Metadata
                     newForeignKeyRow = dataTableFK.NewRow();
 
                     //PK
-                    if (!DBNull.Value.Equals((object)OdbcColumnsNames.PG_PK_CATALOG_NAME))
+                    if (!DBNull.Value.Equals(OdbcColumnsNames.PG_PK_CATALOG_NAME))
                     {
                         newForeignKeyRow["PK_TABLE_CATALOG"]    = value[OdbcColumnsNames.PG_PK_CATALOG_NAME];
                     }
 
-                    if (!DBNull.Value.Equals((object)OdbcColumnsNames.PG_PK_SCHEMA_NAME))
+                    if (!DBNull.Value.Equals(OdbcColumnsNames.PG_PK_SCHEMA_NAME))
                     {
                         newForeignKeyRow["PK_TABLE_SCHEMA"]     = value[OdbcColumnsNames.PG_PK_SCHEMA_NAME];
                     }
@@ -119,12 +119,12 @@ namespace ELRINEX.Odbc.Metadata
                     newForeignKeyRow["ENABLED"]                 = true;
 
                     //FK
-                    if (!DBNull.Value.Equals((object)OdbcColumnsNames.PG_FK_CATALOG_NAME))
+                    if (!DBNull.Value.Equals(OdbcColumnsNames.PG_FK_CATALOG_NAME))
                     {
                         newForeignKeyRow["FK_TABLE_CATALOG"]    = value[OdbcColumnsNames.PG_FK_CATALOG_NAME];
                     }
 
-                    if (!DBNull.Value.Equals((object)OdbcColumnsNames.PG_FK_SCHEMA_NAME))
+                    if (!DBNull.Value.Equals(OdbcColumnsNames.PG_FK_SCHEMA_NAME))
                     {
                         newForeignKeyRow["FK_TABLE_SCHEMA"]     = value[OdbcColumnsNames.PG_FK_SCHEMA_NAME];
                     }

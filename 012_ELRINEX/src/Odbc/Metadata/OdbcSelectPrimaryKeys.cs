@@ -105,7 +105,7 @@ namespace ELRINEX.Odbc.Metadata
                         {
                             if (metaReader != null)
                             {
-                                ((IDisposable)metaReader).Dispose();
+                                metaReader.Dispose();
                             }
                         }
                     }
@@ -124,7 +124,7 @@ namespace ELRINEX.Odbc.Metadata
                     // The command is disposed on every path, including the continue.
                     if (command != null)
                     {
-                        ((IDisposable)command).Dispose();
+                        command.Dispose();
                     }
                 }
             }

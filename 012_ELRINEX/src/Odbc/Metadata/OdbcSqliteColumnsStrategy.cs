@@ -138,7 +138,7 @@ namespace ELRINEX.Odbc.Metadata
 										!System.DBNull.Value.Equals(row[ColumnDataType])  ;
 				if(columnRowIsValid )
 				{
-					DataRowEx destRow = (DataRowEx) destTable.NewRow();
+					DataRowEx destRow = destTable.NewRow();
 					destRow[ColumnTableName] =  row[ColumnTableName];
 					destRow[ColumnName]      =  row[ColumnName];
 					// The cast assumes the driver returns ORDINAL_POSITION as Int16; a different
@@ -180,33 +180,33 @@ namespace ELRINEX.Odbc.Metadata
 										// the fields set so far.
 										continue;
 									}
-									destRow["NUMERIC_PRECISION"] = (int) Convert.ToInt32(row[ColumnSize]);
+									destRow["NUMERIC_PRECISION"] = Convert.ToInt32(row[ColumnSize]);
 									break;
 								case ElrinexSimpleTypes.CCFloat:
 								case ElrinexSimpleTypes.CCSingle:
 									if(!System.DBNull.Value.Equals(row[ColumnSize]))
 									{
-										destRow["NUMERIC_PRECISION"] = (int) Convert.ToInt32(row[ColumnSize]);
+										destRow["NUMERIC_PRECISION"] = Convert.ToInt32(row[ColumnSize]);
 									}
 									
 									if(System.DBNull.Value.Equals(row[ColumnDecimalDigits]))
 									{
 										continue;
 									}
-									destRow["NUMERIC_SCALE"]     = (int) Convert.ToInt32(row[ColumnDecimalDigits]);
+									destRow["NUMERIC_SCALE"]     = Convert.ToInt32(row[ColumnDecimalDigits]);
 									break;
 								case ElrinexSimpleTypes.CCText:
 								case ElrinexSimpleTypes.CCMemo:
 									if(!System.DBNull.Value.Equals(row[ColumnBufferLength]))
 									{
-										destRow["MAX_LENGTH"] = (long) Convert.ToInt64(row[ColumnBufferLength]);
+										destRow["MAX_LENGTH"] = Convert.ToInt64(row[ColumnBufferLength]);
 									}
 									
 									if(System.DBNull.Value.Equals(row[ColumnCharacterOctetLength]))
 									{
 										continue;
 									}
-									destRow["OCTET_LENGTH"]    = (long) Convert.ToInt64(row[ColumnCharacterOctetLength]);
+									destRow["OCTET_LENGTH"]    = Convert.ToInt64(row[ColumnCharacterOctetLength]);
 									break;
 								case ElrinexSimpleTypes.CCDateTime:
 								case ElrinexSimpleTypes.CCDate:
@@ -215,7 +215,7 @@ namespace ELRINEX.Odbc.Metadata
 									{
 										continue;
 									}
-									destRow["DATE_TIME_PRECISION"] = (long)Convert.ToInt64(row[ColumnSize]);
+									destRow["DATE_TIME_PRECISION"] = Convert.ToInt64(row[ColumnSize]);
 									break;
 								case ElrinexSimpleTypes.CCBoolean:
 									// A boolean always gets precision 1, regardless of

@@ -51,7 +51,7 @@ namespace ELRINEX.Odbc.Metadata
 				throw new InvalidOperationException("Connection state is " + context.State.ToString());
 
 			DataTableEx schemes = DataTablesTemplates.CreateSchemes();
-            ElrinexCommand cmd = (ElrinexCommand)context.CreateCommand();
+            ElrinexCommand cmd = context.CreateCommand();
             ElrinexDataReader reader = null;
             DataTableEx enumeration = null;
             DataRowEx row;
@@ -63,7 +63,7 @@ namespace ELRINEX.Odbc.Metadata
             {
                 cmd.CommandText = OdbcColumnsNames.ORACLE_SCHEMES_QUERY;
                 cmd.CommandType = CommandType.Text;
-                reader = (ElrinexDataReader)cmd.ExecuteReader();
+                reader = cmd.ExecuteReader();
                 try
                 {
                     enumeration = new DataTableEx();
