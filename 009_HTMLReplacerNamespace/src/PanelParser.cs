@@ -19,7 +19,7 @@ namespace HTMLReplacerNamespace
 		/// </summary>
 		public static string Parse(CCComponent contentComponent, string pageTemplContent, Dictionary<string, Dictionary<string, string>> componentInfo)
 		{
-			string panelMasterPath = ((ICCComponent)contentComponent).getProperty("masterPage");
+			string panelMasterPath = contentComponent.getProperty("masterPage");
 			if (!String.IsNullOrEmpty(panelMasterPath))
 			{
 				ICCPage componentPage = Helpers.GetComponentPage(contentComponent);
@@ -32,7 +32,7 @@ namespace HTMLReplacerNamespace
 					// check compares lower-cased paths and falls back to plain parsing.
 					if (componentPage != null && componentPage.Path.ToLower() == resultMasterPath.ToLower())
 					{
-                        ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_INVALID_PATH_PAGE_REFFERS_TO_ITSELF").GetParametrizedString(((ICCComponent)contentComponent).Name, ((ICCComponent)contentComponent).Type) + "\r\n";
+                        ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_INVALID_PATH_PAGE_REFFERS_TO_ITSELF").GetParametrizedString(contentComponent.Name, contentComponent.Type) + "\r\n";
 						return ParseWithoutMP(contentComponent, pageTemplContent, componentInfo);
 					}
 					ICCPage masterPage = ((ICCProject)Helpers.Project).pages.Load(resultMasterPath);
@@ -50,10 +50,10 @@ namespace HTMLReplacerNamespace
 						return Helpers.ReplacePath(resultHTML, "{page:PathToCurrentPage}", mpFolder);
 					}
                     else
-                        ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_LOADING_ERROR").GetParametrizedString(resultMasterPath, ((ICCComponent)contentComponent).Name) + "\r\n";
+                        ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_LOADING_ERROR").GetParametrizedString(resultMasterPath, contentComponent.Name) + "\r\n";
 				}
 				else
-                    ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_WAS_NOT_FOUND").GetParametrizedString(resultMasterPath, ((ICCComponent)contentComponent).Name) + "\r\n";
+                    ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_WAS_NOT_FOUND").GetParametrizedString(resultMasterPath, contentComponent.Name) + "\r\n";
 			}
 			else
 				return ParseWithoutMP(contentComponent, pageTemplContent, componentInfo);
@@ -73,7 +73,7 @@ namespace HTMLReplacerNamespace
 		{
 			if (masterPage == null)
 			{
-				if (((ICCComponent)contentComponent).Type == "Panel")
+				if (contentComponent.Type == "Panel")
 					return ParseWithoutMP(contentComponent, pageTemplContent, componentInfo);
 				else
                     return pageTemplContent;
@@ -83,7 +83,7 @@ namespace HTMLReplacerNamespace
             ICCPage contentPage = Helpers.GetComponentPage(contentComponent);
             if (contentPage != null && contentPage.Path.ToLower() == masterPage.Path.ToLower())
             {
-                ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_INVALID_PATH_PAGE_REFFERS_TO_ITSELF").GetParametrizedString(((ICCComponent)contentComponent).Name, ((ICCComponent)contentComponent).Type) + "\r\n";
+                ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_INVALID_PATH_PAGE_REFFERS_TO_ITSELF").GetParametrizedString(contentComponent.Name, contentComponent.Type) + "\r\n";
                 return ParseWithoutMP(contentComponent, pageTemplContent, componentInfo);
             }
 
@@ -103,7 +103,7 @@ namespace HTMLReplacerNamespace
 		{
 			if (masterPage == null)
 			{
-				if (((ICCComponent)contentComponent).Type == "Panel")
+				if (contentComponent.Type == "Panel")
 					return ParseWithoutMP(contentComponent, pageTemplContent, componentInfo);
 				else
                     return pageTemplContent;
@@ -115,55 +115,55 @@ namespace HTMLReplacerNamespace
 			if (contentPagesStack == null)
 				contentPagesStack = new List<CCComponent>();
 
-			int startParsingIdx = ((ICCComponent)(masterPage is ICCPage ? contentComponent : masterPage)).startIdx;
+			int startParsingIdx = (masterPage is ICCPage ? contentComponent : masterPage).startIdx;
 			// Edits are collected and applied together at the end, so the offsets of later
 			// components stay valid while earlier ones change length.
 			var replacements = new List<ReplaceInfo>();
 			
 			// The components collection is 1-based, as is usual for COM collections.
-			for (int i = 1; i <= ((ICCComponent)masterPage).components.Count; i++)
+			for (int i = 1; i <= masterPage.components.Count; i++)
 			{
-				CCComponent masterPageComponent = (CCComponent)((ICCComponent)masterPage).components[i];
+				CCComponent masterPageComponent = (CCComponent)masterPage.components[i];
 				// A startIdx of -1 means the component has no position in the template, so it is
 				// skipped.
-				if (((ICCComponent)masterPageComponent).startIdx != -1)
+				if (masterPageComponent.startIdx != -1)
 				{
                     // Placeholders are located by their {Name} token instead of by index, so only
                     // the other component types must lie within the template bounds.
-                    if ((((ICCComponent)masterPageComponent).Type != "ContentPlaceholder") && !Helpers.CheckControlPosition(((ICCComponent)masterPageComponent).startIdx - startParsingIdx, ((ICCComponent)masterPageComponent).endIdx - startParsingIdx, masterPageTemplContent.Length))
+                    if ((masterPageComponent.Type != "ContentPlaceholder") && !Helpers.CheckControlPosition(masterPageComponent.startIdx - startParsingIdx, masterPageComponent.endIdx - startParsingIdx, masterPageTemplContent.Length))
                     {
-                        ID.WarningMsg += Helpers.Translations.GetString("MESSAGE_COMPONENT_NOT_FOUND_ON_ITS_POSITION").GetParametrizedString(((ICCComponent)masterPageComponent).Type, ((ICCComponent)masterPageComponent).Name) + "\r\n";
+                        ID.WarningMsg += Helpers.Translations.GetString("MESSAGE_COMPONENT_NOT_FOUND_ON_ITS_POSITION").GetParametrizedString(masterPageComponent.Type, masterPageComponent.Name) + "\r\n";
                     }
                     else
                     {
-                        switch (((ICCComponent)masterPageComponent).Type)
+                        switch (masterPageComponent.Type)
                         {
                             case "ContentPlaceholder":
                                 {
                                     string replacementHTML = "";
 
-                                    string findStr = "{" + ((ICCComponent)masterPageComponent).Name + "}";
+                                    string findStr = "{" + masterPageComponent.Name + "}";
                                     // Only the first occurrence of the token is replaced.
                                     int phPos = masterPageTemplContent.IndexOf(findStr);
                                     if (phPos == -1)
                                     {
-                                        Logger.Log("Component was not found :: " + ((ICCComponent)masterPageComponent).Name);
+                                        Logger.Log("Component was not found :: " + masterPageComponent.Name);
                                         continue;
                                     }
 
                                     // Only the first Panel bound to this placeholder is used,
                                     // because of the break below. If none is bound, the token is
                                     // replaced with an empty string.
-                                    for (int j = 1; j <= ((ICCComponent)contentComponent).components.Count; j++)
+                                    for (int j = 1; j <= contentComponent.components.Count; j++)
                                     {
-                                        CCComponent cmp = (CCComponent)((ICCComponent)contentComponent).components[j];
-                                        if (((ICCComponent)cmp).Type == "Panel")
+                                        CCComponent cmp = (CCComponent)contentComponent.components[j];
+                                        if (cmp.Type == "Panel")
                                         {
-                                            string placeholderName = ((ICCComponent)cmp).getProperty("contentPlaceholder");
-                                            if (placeholderName == ((ICCComponent)masterPageComponent).Name)
+                                            string placeholderName = cmp.getProperty("contentPlaceholder");
+                                            if (placeholderName == masterPageComponent.Name)
                                             {
-                                                string beginPanelStr = "<!-- BEGIN Panel " + ((ICCComponent)cmp).Name + " -->";
-                                                string endPanelStr = "<!-- END Panel " + ((ICCComponent)cmp).Name + " -->";
+                                                string beginPanelStr = "<!-- BEGIN Panel " + cmp.Name + " -->";
+                                                string endPanelStr = "<!-- END Panel " + cmp.Name + " -->";
 
                                                 // If either marker is missing, the panel contributes
                                                 // nothing of its own. It may still receive content
@@ -176,7 +176,7 @@ namespace HTMLReplacerNamespace
                                                     replacementHTML = pageTemplContent.Substring(start, end - start);
                                                 }
 
-                                                var mastePath = ((ICCComponent)cmp).getProperty("masterPage");
+                                                var mastePath = cmp.getProperty("masterPage");
                                                 if (String.IsNullOrEmpty(mastePath))
                                                 {
                                                     bool isPlaceholderReplacement = false;
@@ -240,10 +240,10 @@ namespace HTMLReplacerNamespace
                                                             replacementHTML = Helpers.ReplacePath(replacementHTML, "{page:PathToCurrentPage}", mpFolder);
                                                         }
                                                         else
-                                                            ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_LOADING_ERROR").GetParametrizedString(resultMPPath, ((ICCComponent)cmp).Name) + "\r\n";
+                                                            ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_LOADING_ERROR").GetParametrizedString(resultMPPath, cmp.Name) + "\r\n";
                                                     }
                                                     else
-                                                        ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_WAS_NOT_FOUND").GetParametrizedString(resultMPPath, ((ICCComponent)cmp).Name) + "\r\n";
+                                                        ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_WAS_NOT_FOUND").GetParametrizedString(resultMPPath, cmp.Name) + "\r\n";
                                                 }
 
                                                 replacementHTML = Helpers.PanelToDiv(masterPageComponent, replacementHTML);
@@ -261,17 +261,17 @@ namespace HTMLReplacerNamespace
                                 {
                                     // Only the exact string "False" hides the panel. A hidden
                                     // panel's span is replaced with an empty string.
-                                    if (((ICCComponent)masterPageComponent).getProperty("visible") != "False")
+                                    if (masterPageComponent.getProperty("visible") != "False")
                                     {
                                         // The panel's own source text is cut from the container
                                         // template and used as the layout for the nested merge.
-                                        string srcStr = masterPageTemplContent.Substring(((ICCComponent)masterPageComponent).startIdx - startParsingIdx, ((ICCComponent)masterPageComponent).endIdx - ((ICCComponent)masterPageComponent).startIdx);
-                                        var panelMasterPath = ((ICCComponent)masterPageComponent).getProperty("masterPage");
+                                        string srcStr = masterPageTemplContent.Substring(masterPageComponent.startIdx - startParsingIdx, masterPageComponent.endIdx - masterPageComponent.startIdx);
+                                        var panelMasterPath = masterPageComponent.getProperty("masterPage");
                                         if (String.IsNullOrEmpty(panelMasterPath))
                                         {
                                             contentPagesStack.Add(contentComponent);
                                             string panelHTML = Parse(contentComponent, pageTemplContent, masterPageComponent, srcStr, componentInfo, contentPagesStack);
-                                            replacements.Add(new ReplaceInfo(((ICCComponent)masterPageComponent).startIdx - startParsingIdx, ((ICCComponent)masterPageComponent).endIdx - startParsingIdx, Helpers.PanelToDiv(masterPageComponent, panelHTML)));
+                                            replacements.Add(new ReplaceInfo(masterPageComponent.startIdx - startParsingIdx, masterPageComponent.endIdx - startParsingIdx, Helpers.PanelToDiv(masterPageComponent, panelHTML)));
                                             contentPagesStack.Remove(contentComponent);
                                         }
                                         else
@@ -292,17 +292,17 @@ namespace HTMLReplacerNamespace
                                                     panelHTML = Helpers.PanelToDiv(masterPageComponent, panelHTML);
                                                     string mpFolder = Helpers.GetFolderName(masterPage2.Path).Replace("\\", "/");
                                                     panelHTML = Helpers.ReplacePath(panelHTML, "{page:PathToCurrentPage}", mpFolder);
-                                                    replacements.Add(new ReplaceInfo(((ICCComponent)masterPageComponent).startIdx - startParsingIdx, ((ICCComponent)masterPageComponent).endIdx - startParsingIdx, panelHTML));
+                                                    replacements.Add(new ReplaceInfo(masterPageComponent.startIdx - startParsingIdx, masterPageComponent.endIdx - startParsingIdx, panelHTML));
                                                 }
                                                 else
-                                                    ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_LOADING_ERROR").GetParametrizedString(resultMasterPath, ((ICCComponent)masterPageComponent).Name) + "\r\n";
+                                                    ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_LOADING_ERROR").GetParametrizedString(resultMasterPath, masterPageComponent.Name) + "\r\n";
                                             }
                                             else
-                                                ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_WAS_NOT_FOUND").GetParametrizedString(resultMasterPath, ((ICCComponent)masterPageComponent).Name) + "\r\n";
+                                                ID.ErrorMsg += Helpers.Translations.GetString("MESSAGE_MASTER_PAGE_WAS_NOT_FOUND").GetParametrizedString(resultMasterPath, masterPageComponent.Name) + "\r\n";
                                         }
                                     }
                                     else
-                                        replacements.Add(new ReplaceInfo(((ICCComponent)masterPageComponent).startIdx - startParsingIdx, ((ICCComponent)masterPageComponent).endIdx - startParsingIdx, ""));
+                                        replacements.Add(new ReplaceInfo(masterPageComponent.startIdx - startParsingIdx, masterPageComponent.endIdx - startParsingIdx, ""));
 
                                     continue;
                                 }
@@ -311,11 +311,11 @@ namespace HTMLReplacerNamespace
                         // Reached only for types other than ContentPlaceholder and Panel, since
                         // both of those cases end with continue. Output that is unchanged is not
                         // queued.
-                        string masterPageComponentSource = masterPageTemplContent.Substring(((ICCComponent)masterPageComponent).startIdx - startParsingIdx, ((ICCComponent)masterPageComponent).endIdx - ((ICCComponent)masterPageComponent).startIdx);
+                        string masterPageComponentSource = masterPageTemplContent.Substring(masterPageComponent.startIdx - startParsingIdx, masterPageComponent.endIdx - masterPageComponent.startIdx);
                         string compHTML = ControlParser.Parse(masterPageComponent, masterPageComponentSource, null, componentInfo);
                         if (masterPageComponentSource != compHTML)
                         {
-                            replacements.Add(new ReplaceInfo(((ICCComponent)masterPageComponent).startIdx - startParsingIdx, ((ICCComponent)masterPageComponent).endIdx - startParsingIdx, compHTML));
+                            replacements.Add(new ReplaceInfo(masterPageComponent.startIdx - startParsingIdx, masterPageComponent.endIdx - startParsingIdx, compHTML));
                         }
                     }
 				}
@@ -332,46 +332,46 @@ namespace HTMLReplacerNamespace
 		/// </summary>
 		private static string ParseWithoutMP(CCComponent contentComponent, string pageTemplContent, Dictionary<string, Dictionary<string, string>> componentInfo)
 		{
-			string visibleProp = ((ICCComponent)contentComponent).getProperty("visible");
+			string visibleProp = contentComponent.getProperty("visible");
 			if (!Helpers.IsVisible(visibleProp))
 				return "";
 
 			string result = pageTemplContent;
-			int startParsingIdx = ((ICCComponent)contentComponent).startIdx;
+			int startParsingIdx = contentComponent.startIdx;
 			var replacements = new List<ReplaceInfo>();
-			for (int i = 1; i <= ((ICCComponent)contentComponent).components.Count; i++)
+			for (int i = 1; i <= contentComponent.components.Count; i++)
 			{
-				CCComponent comp = (CCComponent)((ICCComponent)contentComponent).components[i];
+				CCComponent comp = (CCComponent)contentComponent.components[i];
 				// A placeholder without a position is removed only when its token lies inside the
 				// head tag. The end passed here is one less than in the master-page path, where
 				// the end is exclusive.
-				if ((((ICCComponent)comp).startIdx == -1) || (((ICCComponent)comp).endIdx == -1))
+				if ((comp.startIdx == -1) || (comp.endIdx == -1))
 				{
-					if (((ICCComponent)comp).Type == "ContentPlaceholder")
+					if (comp.Type == "ContentPlaceholder")
 					{
-						int compIdx = result.IndexOf("{" + ((ICCComponent)comp).Name + "}");
+						int compIdx = result.IndexOf("{" + comp.Name + "}");
 						if (compIdx != -1 && Helpers.IndexInsideHeadTag(pageTemplContent, compIdx))
-							replacements.Add(new ReplaceInfo(compIdx, compIdx + ("{" + ((ICCComponent)comp).Name + "}").Length - 1, ""));
+							replacements.Add(new ReplaceInfo(compIdx, compIdx + ("{" + comp.Name + "}").Length - 1, ""));
 					}
 				}
 				else
 				{
-					int startIdx = ((ICCComponent)comp).startIdx;
-					int endIdx = ((ICCComponent)comp).endIdx;
-					if (!Helpers.CheckControlPosition(((ICCComponent)comp).startIdx - startParsingIdx, ((ICCComponent)comp).endIdx - startParsingIdx, result.Length))
+					int startIdx = comp.startIdx;
+					int endIdx = comp.endIdx;
+					if (!Helpers.CheckControlPosition(comp.startIdx - startParsingIdx, comp.endIdx - startParsingIdx, result.Length))
 					{
-						ID.WarningMsg += Helpers.Translations.GetString("MESSAGE_COMPONENT_NOT_FOUND_ON_ITS_POSITION").GetParametrizedString(((ICCComponent)comp).Type, ((ICCComponent)comp).Name) + "\r\n";
+						ID.WarningMsg += Helpers.Translations.GetString("MESSAGE_COMPONENT_NOT_FOUND_ON_ITS_POSITION").GetParametrizedString(comp.Type, comp.Name) + "\r\n";
 						continue;
 					}
-					string currCompSource = result.Substring(((ICCComponent)comp).startIdx - startParsingIdx, ((ICCComponent)comp).endIdx - ((ICCComponent)comp).startIdx);
+					string currCompSource = result.Substring(comp.startIdx - startParsingIdx, comp.endIdx - comp.startIdx);
 					string currCompHTML = currCompSource;
-					switch (((ICCComponent)comp).Type)
+					switch (comp.Type)
 					{
 						case "ContentPlaceholder":
 							{
 								// A positioned placeholder is also blanked only inside head.
 								// Elsewhere its source is kept as it is.
-								if (Helpers.IndexInsideHeadTag(pageTemplContent, ((ICCComponent)comp).startIdx - startParsingIdx))
+								if (Helpers.IndexInsideHeadTag(pageTemplContent, comp.startIdx - startParsingIdx))
 									currCompHTML = "";
 								break;
 							}
@@ -391,7 +391,7 @@ namespace HTMLReplacerNamespace
 
 					if (currCompSource != currCompHTML)
 					{
-						replacements.Add(new ReplaceInfo(((ICCComponent)comp).startIdx - startParsingIdx, ((ICCComponent)comp).endIdx - startParsingIdx, currCompHTML));
+						replacements.Add(new ReplaceInfo(comp.startIdx - startParsingIdx, comp.endIdx - startParsingIdx, currCompHTML));
 					}
 				}
 			}
