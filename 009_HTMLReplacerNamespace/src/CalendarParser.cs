@@ -858,7 +858,7 @@ namespace HTMLReplacerNamespace
             IDefFields fields = db.Fields;
             for (int fieldID = 0; fieldID < fields.Count; fieldID++)
             {
-                string fieldName = fields[(object)fieldID].Name;
+                string fieldName = fields[fieldID].Name;
                 if (desiredLocations.ContainsKey(fieldName))
                   desiredLocations[fieldName].Index = fieldID;
             }
@@ -874,7 +874,7 @@ namespace HTMLReplacerNamespace
                     foreach (KeyValuePair<string, Pair> fieldPair in desiredLocations)
                     {
                         if(fieldPair.Value.Index!=-1)
-                            eventRec.Add(fieldPair.Key, curfields[(object)fieldPair.Value.Index].Value);
+                            eventRec.Add(fieldPair.Key, curfields[fieldPair.Value.Index].Value);
                     }
 
                   resultList.Add(eventRec);

@@ -584,7 +584,7 @@ namespace HTMLReplacerNamespace
       {
         for (int i = 0; i < fields.Count; i++)
         {
-          fieldList.Add(fields[(Object)i].Name);
+          fieldList.Add(fields[i].Name);
         }
 
           if(query.Eof == 0)
@@ -602,7 +602,7 @@ namespace HTMLReplacerNamespace
               int j;
               for (j = 0; j < values.Count; j++)
               {
-                String val = values[(Object)j].Value;
+                String val = values[j].Value;
                 GridInfoItem item = Helpers.GetFieldInfoByName(fieldList[j], dataInfo);
                 if (item != null)
                 {

@@ -21,16 +21,16 @@ namespace HTMLReplacerNamespace
             Helpers.GeneratedPages.Clear();
             ID.ErrorMsg = "";
             ID.WarningMsg = "";
-            Helpers.Project = ((IApplication)page.Application).project;
+            Helpers.Project = page.Application.project;
 			Helpers.InitTranslations();
 
 			List<string> affectedPages = new List<string>();
 			// Records the pages that are open before the build, as lower-cased paths, and passes
 			// them to ClosePages at the end.
-			for (int pageIdx = 1; pageIdx <= ((ICCPages)((IApplication)page.Application).project.pages as ICCPages).Count; pageIdx++)
+			for (int pageIdx = 1; pageIdx <= page.Application.project.pages.Count; pageIdx++)
 			{
-				var projectPage = (ICCPage) (((IApplication) page.Application).project.pages as ICCPages)[pageIdx];
-				if (((ICCPages)((IApplication)page.Application).project.pages).get_isOpened(projectPage.Path))
+				var projectPage = (ICCPage) page.Application.project.pages[pageIdx];
+				if (page.Application.project.pages.get_isOpened(projectPage.Path))
 				{
 					affectedPages.Add(projectPage.Path.ToLower());
 				}
@@ -88,7 +88,7 @@ namespace HTMLReplacerNamespace
 				// 1. process included pages in simple page
 				pageTemplContent = IncludablePageParser.Parse((CCComponent)page, pageTemplContent, (CCComponent)page, null);
 
-				Helpers.GetFolderName(((ICCProject)Helpers.Project).Path);
+				Helpers.GetFolderName(Helpers.Project.Path);
 
 				// 2. replace HTMLs inside for the page
 				pageTemplContent = Helpers.PerormAllReplacing(pageTemplContent, virtualPagePath);
@@ -107,7 +107,7 @@ namespace HTMLReplacerNamespace
 				string resultMasterPath = Helpers.GetMPPath(masterPagePath, page.Path);
 				if (File.Exists(resultMasterPath))
 				{
-					ICCPage masterPage = ((ICCProject)Helpers.Project).pages.Load(resultMasterPath);
+					ICCPage masterPage = Helpers.Project.pages.Load(resultMasterPath);
 					if (masterPage != null)
 					{
 						Helpers.GeneratePage(masterPage);
