@@ -1086,7 +1086,7 @@ namespace CCDB
 
         public void OpenSchema ( OpenSchemaType Type )
         {
-            Logger.WriteStartOperation ( 0, "Connection.OpenSchema({0})", ((OpenSchemaType) Type).ToString() );
+            Logger.WriteStartOperation ( 0, "Connection.OpenSchema({0})", Type.ToString() );
             if ( null != _provider )
             {
                 switch ( Type )
@@ -1926,7 +1926,7 @@ namespace CCDB
         {
             // Configuration needs the host application's database list. Without it, the reserved
             // words and delimiters stay at the provider's defaults.
-            if ((_pBase == null) || (_pBase.Application == null) || (null == ((CCPROJECTLib.IApplication) _pBase.Application).databases)) 
+            if ((_pBase == null) || (_pBase.Application == null) || (null == _pBase.Application.databases)) 
             {
                 return;
             }
@@ -1992,9 +1992,9 @@ namespace CCDB
             
             BraraDor.IDatabase foundDatabase = null;
             // The host databases collection is 1-based, as COM collections are.
-            for ( int i = 1; i <= ((CCPROJECTLib.IApplication) _pBase.Application).databases.Count; i++ )
+            for ( int i = 1; i <= _pBase.Application.databases.Count; i++ )
             {
-                BraraDor.IDatabase database = (BraraDor.IDatabase) ((CCPROJECTLib.IApplication) _pBase.Application).databases[ i ];
+                BraraDor.IDatabase database = (BraraDor.IDatabase) _pBase.Application.databases[ i ];
                 if ( dbName.Equals ( database.Name ) )
                 {
                     foundDatabase = database;

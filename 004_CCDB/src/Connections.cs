@@ -138,7 +138,7 @@ namespace CCDB
                 if (value == _project) return;
                 if (_project != null) _project.CCObjectChanged -= OnCCObjectChanged;
                 _project = value;
-                _projectPath = _project != null ? Path.GetDirectoryName(((CCPROJECTLib.ICCProject)_project).Path) : null;
+                _projectPath = _project != null ? Path.GetDirectoryName(_project.Path) : null;
                 if (_project != null) _project.CCObjectChanged += OnCCObjectChanged;
             }
         }
@@ -173,7 +173,7 @@ namespace CCDB
             {
                 connection = new Connection(_dbm, ConnectionString, Name,
                     UserID, Password, Type);
-                _connections.Add((Connection)connection);
+                _connections.Add(connection);
             }
 
             return connection;
@@ -229,7 +229,7 @@ namespace CCDB
             {
                 cc = null;
                 project = ((CCPROJECTLib.ICCBase)pObjectModel).project;
-                colConns = ((CCPROJECTLib.ICCProject)project).get_Collection(CONNECTION_COLLECTION);
+                colConns = project.get_Collection(CONNECTION_COLLECTION);
 
                 // Project collections are indexed from 1, so the loop runs to Count inclusive.
                 for (j = 1; j <= colConns.Count; j++)
@@ -314,7 +314,7 @@ namespace CCDB
                         connection.Password = strPassword;
                     }
 
-                    connection.ObjectModel = (CCPROJECTLib.ICCBase)cc;
+                    connection.ObjectModel = cc;
                     connection.Catalog = cc.getProperty("catalog");
                     connection.Schema = cc.getProperty("schema");
                     // Each flag is -1 when the stored text equals "True" exactly and 0 otherwise,
@@ -355,7 +355,7 @@ namespace CCDB
 
             if (result == DialogResult.Yes)
             {
-               return CCSDialog.SelectConnectionShow((CCPROJECTLib.ICCProject)this._project);
+               return CCSDialog.SelectConnectionShow(this._project);
             }
 
             return null;
@@ -455,7 +455,7 @@ namespace CCDB
                 CCPROJECTLib.ICCBase cc = (CCPROJECTLib.ICCBase)pObjectModel;
                 _pTestConnection.ObjectModel = cc;
 
-                CCPROJECTLib.IApplication application = (CCPROJECTLib.IApplication)cc.Application;
+                CCPROJECTLib.IApplication application = cc.Application;
                 if (application.Translations != null && application.Translations is CCLANGLib.ICCTranslations)
                 {
                     CCLANGLib.ICCTranslations m_pTranslation = (CCLANGLib.ICCTranslations)application.Translations;
