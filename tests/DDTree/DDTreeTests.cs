@@ -11,7 +11,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
     /// <summary>
-    /// The data dictionary tree as the dialog (008) sets it up: CCSProject of a described project, LoadConnections, the
+    /// The data dictionary tree as the dialog (DDDlg) sets it up: CCSProject of a described project, LoadConnections, the
     /// editor on the same object model wrapper; shown on a form.
     /// </summary>
     public class DDTreeTests : IDisposable

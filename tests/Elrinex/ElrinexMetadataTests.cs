@@ -6,7 +6,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>Metadata listing of the test schema through DatabaseManagerEx, as 004 opens providers.</summary>
+    /// <summary>Metadata listing of the test schema through DatabaseManagerEx, as CCDB opens providers.</summary>
     public class ElrinexMetadataTests
     {
         internal static IDbProvider Open(ConnectionType type, string connectionString)

@@ -9,7 +9,7 @@ using System.Xml.Xsl;
 namespace DD.GUI
 {
     /// <summary>
-    /// Helpers shared by the editor (006) and the tree (007). The window helpers stood for user32
+    /// Helpers shared by the editor (DDGUI) and the tree (DataDictionaryTree). The window helpers stood for user32
     /// calls. There is no user32 under Mono, so they do what WinForms can (focus, key state, the
     /// clipboard commands sent to a focused text box, child/parent lookup, moving a window) and
     /// otherwise nothing.
