@@ -589,9 +589,8 @@ namespace HTMLReplacerNamespace
 
           if(query.Eof == 0)
           {
-            // The first record is skipped before filling, and it is not included in the total
-            // count.
-            query.MoveNext(); // skip first row
+            // MoveFirst leaves the query before the first record; MoveNext steps onto it.
+            query.MoveNext();
             int count = 0;
             while (backPageSize != 0)
             {
