@@ -50,14 +50,13 @@ namespace DD.GUI
                 Logger.Log("ERROR while loading xml file::'" + fileName + "' error message='" + e.Message + "'");
             }
             // The dictionary is cleared only after a document loaded, so a failed load keeps the
-            // previous content. FirstChild is taken as the root, so a file that opens with an XML
-            // declaration or a comment would pass that node instead of the element.
-            if (document.FirstChild == null)
+            // previous content. The root element is taken, past an XML declaration or a comment.
+            if (document.DocumentElement == null)
             {
                 return false;
             }
 
-            XmlNode root = document.FirstChild;
+            XmlNode root = document.DocumentElement;
             
             DataDictionaryBase.Clear();
             
@@ -81,12 +80,12 @@ namespace DD.GUI
             {
                 Logger.Log("ERROR while loading xml string:: error message='" + e.Message + "'");
             }
-            if (document.FirstChild == null)
+            if (document.DocumentElement == null)
             {
                 return false;
             }
 
-            XmlNode root = document.FirstChild;
+            XmlNode root = document.DocumentElement;
 
             DataDictionaryBase.Clear();
 
