@@ -139,9 +139,9 @@ namespace DataDictionaryTree.DDTreeControl
 				// External entities and DTDs are not resolved while checking the file.
 				xml.XmlResolver = null;
 				xml.Load(absolutePath);
-				// A file counts as a data dictionary only when its first node is named
-				// DataDictionary; an XML declaration as the first node makes it fail this check.
-				if (xml.FirstChild == null || !xml.FirstChild.Name.Equals("DataDictionary"))
+				// A file counts as a data dictionary only when its root element is named
+				// DataDictionary.
+				if (xml.DocumentElement == null || !xml.DocumentElement.Name.Equals("DataDictionary"))
 				{
 					return false;
 				}
