@@ -621,19 +621,19 @@ namespace DataDictionaryTree.DDTreeControl {
                 DD.GUI.Logger.Log("It is not a valid XML. queryXml.");
                 return false;
             }
-            if (queryXmlDoc.FirstChild == null) {
+            if (queryXmlDoc.DocumentElement == null) {
                 DD.GUI.Logger.Log("XML is empty! queryXml");
                 return false;
             }
-            if (!XmlTagQuery.Equals(queryXmlDoc.FirstChild.Name.ToLower())) {
+            if (!XmlTagQuery.Equals(queryXmlDoc.DocumentElement.Name.ToLower())) {
                 DD.GUI.Logger.Log("XML should contain query queryXml");
                 return false;
             }
-            if (queryXmlDoc.FirstChild.Attributes[XmlAttributeName] == null) {
+            if (queryXmlDoc.DocumentElement.Attributes[XmlAttributeName] == null) {
                 DD.GUI.Logger.Log("Query should have a name queryXml");
                 return false;
             }
-            if (!queryName.Equals(queryXmlDoc.FirstChild.Attributes[XmlAttributeName].Value)) {
+            if (!queryName.Equals(queryXmlDoc.DocumentElement.Attributes[XmlAttributeName].Value)) {
                 DD.GUI.Logger.Log("Query name and name specified in XML doesn't match. queryName");
                 return false;
             }
@@ -705,7 +705,7 @@ namespace DataDictionaryTree.DDTreeControl {
                     var xml = xmlDoc.OuterXml;
                     // When the dictionary file can be edited, the XML is saved directly. Otherwise
                     // the changes are only kept as pending with the new XML.
-                    if (baseCache.DDFile.IsEditable) {
+                    if (baseCache.DDFile != null && baseCache.DDFile.IsEditable) {
                         baseCache.Save(xml);
                         baseCache.SetDataDictionaryChanges();
                     }
