@@ -89,7 +89,7 @@ namespace ELRINEX.Common
                 case OleDbType.Empty: return OdbcType.Binary;
                 // Error is carried as an integer status code, so it becomes Int.
                 case OleDbType.Error: return OdbcType.Int;
-                case OleDbType.Filetime: return OdbcType.Timestamp;
+                case OleDbType.Filetime: return OdbcType.DateTime;
                 case OleDbType.Guid: return OdbcType.UniqueIdentifier;
                 case OleDbType.IDispatch: return OdbcType.Binary;
                 case OleDbType.IUnknown: return OdbcType.Binary;
@@ -164,9 +164,8 @@ namespace ELRINEX.Common
                 // A GUID is exposed as text.
                 case DBTYPEENUM.DBTYPE_GUID:
                     return ElrinexSimpleTypes.CCText;
-                // FILETIME becomes CCTime, not CCDateTime, even though it carries a date.
                 case DBTYPEENUM.DBTYPE_FILETIME:
-                    return ElrinexSimpleTypes.CCTime;
+                    return ElrinexSimpleTypes.CCDateTime;
                 case DBTYPEENUM.DBTYPE_STR:
                     return !isLong ? ElrinexSimpleTypes.CCText : ElrinexSimpleTypes.CCMemo;
                 case DBTYPEENUM.DBTYPE_WSTR:
