@@ -47,7 +47,7 @@ namespace CCDB.ConvertingTools
                 case ElrinexProcParamTypes.Decimal:
                     return CCParameterTypes.CCFloat;
                 case ElrinexProcParamTypes.Numeric:
-                    return CCParameterTypes.CCInteger;
+                    return CCParameterTypes.CCFloat;
                 case ElrinexProcParamTypes.Double:
                     return CCParameterTypes.CCFloat;
                 case ElrinexProcParamTypes.Int:

@@ -205,8 +205,6 @@ namespace ELRINEX.MySqlNative
           {
             return ElrinexSimpleTypes.CCBoolean;
           }
-        case MySqlDbType.Decimal:
-        case MySqlDbType.NewDecimal:
         case MySqlDbType.Byte:
         case MySqlDbType.Int16:
         case MySqlDbType.Int24:
@@ -248,6 +246,8 @@ namespace ELRINEX.MySqlNative
             return ElrinexSimpleTypes.CCMemo;
           }
 
+        case MySqlDbType.Decimal:
+        case MySqlDbType.NewDecimal:
         case MySqlDbType.Float:
         case MySqlDbType.Double:
           {
@@ -1072,10 +1072,7 @@ namespace ELRINEX.MySqlNative
         case MySqlDbType.DateTime: return ElrinexSimpleTypes.CCDateTime;
         case MySqlDbType.Timestamp: return ElrinexSimpleTypes.CCDateTime;
         case MySqlDbType.Decimal:
-        // Decimal and NewDecimal map to CCSingle here, but ConvertToSimpleType maps them to
-        // CCInteger. Column and parameter code paths can therefore report different simple types
-        // for the same server type.
-        case MySqlDbType.NewDecimal: return ElrinexSimpleTypes.CCSingle;
+        case MySqlDbType.NewDecimal: return ElrinexSimpleTypes.CCFloat;
         case MySqlDbType.Double: return ElrinexSimpleTypes.CCFloat;
         case MySqlDbType.Float: return ElrinexSimpleTypes.CCFloat;
         case MySqlDbType.Guid: return ElrinexSimpleTypes.CCText;

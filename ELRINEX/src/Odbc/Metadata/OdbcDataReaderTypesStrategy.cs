@@ -142,9 +142,7 @@ namespace ELRINEX.Odbc.Metadata
                     return (ElrinexSimpleTypes.CCDateTime);
 
 
-                // Decimal maps to CCSingle, while Numeric maps to CCFloat.
                 case 6: //OdbcType.Decimal
-                    return (ElrinexSimpleTypes.CCSingle);
                 case 7: //OdbcType.Numeric
                 case 8: //OdbcType.Double
                 case 14: //OdbcType.Real

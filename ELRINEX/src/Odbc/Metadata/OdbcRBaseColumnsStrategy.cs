@@ -300,10 +300,8 @@ namespace ELRINEX.Odbc.Metadata {
                 case (int)OdbcType.Numeric:
                 case (int)OdbcType.Double:
                 case (int)OdbcType.Real:
-                    return ElrinexSimpleTypes.CCFloat;
                 case (int)OdbcType.Decimal:
-                    // Decimal maps to CCSingle while Numeric maps to CCFloat.
-                    return ElrinexSimpleTypes.CCSingle;
+                    return ElrinexSimpleTypes.CCFloat;
                 // Timestamp counts as a time-only simple type here though it maps to
                 // DBTYPE_DBTIMESTAMP above.
                 case (int)OdbcType.Timestamp:

@@ -333,11 +333,8 @@ namespace ELRINEX.Odbc.Metadata
 				case OdbcType.Numeric :
 				case OdbcType.Double :
 				case OdbcType.Real :
-					return ElrinexSimpleTypes.CCFloat;
 				case OdbcType.Decimal :
-					// Decimal maps to CCSingle while Numeric maps to CCFloat, so the two keep
-					// different simple types.
-					return ElrinexSimpleTypes.CCSingle;
+					return ElrinexSimpleTypes.CCFloat;
 				case OdbcType.Timestamp :
 				case OdbcType.Time :
 					return ElrinexSimpleTypes.CCTime;

@@ -408,11 +408,8 @@ namespace ELRINEX.Odbc.Metadata
                 case OdbcType.Numeric:
                 case OdbcType.Double:
                 case OdbcType.Real:
-                    return ElrinexSimpleTypes.CCFloat;
                 case OdbcType.Decimal:
-                    // Decimal maps to CCSingle, which shares the float branch when size fields are
-                    // copied.
-                    return ElrinexSimpleTypes.CCSingle;
+                    return ElrinexSimpleTypes.CCFloat;
                 case OdbcType.Timestamp:
                 case OdbcType.Time:
                     // Timestamp is grouped with Time, so it gets CCTime and DATE_TIME_PRECISION.
