@@ -318,9 +318,9 @@ namespace ELRINEX.Odbc.Metadata
         private object GetDateTimePrecision(DataRow fieldRow)
         {
             // DBNull is returned as is so the destination column stays null, not zero.
-            if (!DBNull.Value.Equals(fieldRow[SybaseColumnsNumPrecRadix]))
-                return Convert.ToInt64(fieldRow[SybaseColumnsNumPrecRadix]);
-            return fieldRow[SybaseColumnsNumPrecRadix];
+            if (!DBNull.Value.Equals(fieldRow[SybaseColumnsDecimalDigits]))
+                return Convert.ToInt64(fieldRow[SybaseColumnsDecimalDigits]);
+            return fieldRow[SybaseColumnsDecimalDigits];
         }
 
         /// <summary>
