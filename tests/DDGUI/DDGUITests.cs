@@ -348,6 +348,10 @@ namespace BackEnd.Tests
         [Fact]
         public void SynchronisingAndSavingWriteTheEditsToTheDictionaryFile()
         {
+            // A dictionary file that opens with an XML declaration loads like one that doesn't.
+            _om.LoadXML("<?xml version=\"1.0\" encoding=\"utf-8\"?><DataDictionary name=\"Pg\"><catalogs><catalog name=\"" + TestDb.Database + "\"/></catalogs></DataDictionary>");
+            Assert.Equal(new[] { TestDb.Database }, _om.GetChildNames(new List<string>()));
+
             // A dictionary file from before: customers without most of its columns but with a dropped one, and a
             // catalog the database no longer has.
             _om.LoadXML("<DataDictionary name=\"Pg\"><catalogs><catalog name=\"" + TestDb.Database + "\"><schemas><schema name=\"public\"><tables>"
