@@ -129,7 +129,7 @@ namespace HTMLReplacerNamespace
 
                 for (int monthId = firstMonth; monthId < (monthsCount + firstMonth); ++monthId)
                 {
-                    strTagValue += ParseMonth(monthId, monthStr, localStartIndex, 2009);
+                    strTagValue += ParseMonth(monthId, monthStr, localStartIndex, DateTime.Now.Year);
                     // not for last month
                     if ((monthId % countMonthsInRow == 0) && !(monthId == 12))
                     {

@@ -120,6 +120,16 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void CalendarShowsTheMonthsOfTheCurrentYear()
+        {
+            string t = "<!-- BEGIN Month -->{y}<!-- END Month -->";
+            string html = Page(new HTMLReplacer(), t, "<component type=\"Calendar\" name=\"c\" months=\"1\"" + At(t, "<!-- BEGIN", "END Month -->")
+                + "><component type=\"Label\" name=\"y\" fieldSourceType=\"CalendarSpecialValue\" fieldSource=\"CurrentProcessingDate\" format=\"yyyy\"" + At(t, "{y}", "}") + "/></component>");
+
+            Assert.Equal("<!-- BEGIN Month -->" + DateTime.Now.Year + "<!-- END Month -->", html);
+        }
+
+        [Fact]
         public void WrongConnectionOrSqlGivesWarningAndError()
         {
             string t = "<!-- BEGIN Grid g --><table><!-- BEGIN Row --><tr><td>{name}</td></tr><!-- END Row --></table><!-- END Grid g -->"
