@@ -114,6 +114,9 @@ namespace ELRINEX.MySqlNative.Strategy
                     return ElrinexProcParamTypes.Double;
                 case MySql.Data.MySqlClient.MySqlDbType.Int32:
                 case MySql.Data.MySqlClient.MySqlDbType.UInt32:
+                // 24-bit values do not fit in SmallInt.
+                case MySql.Data.MySqlClient.MySqlDbType.Int24:
+                case MySql.Data.MySqlClient.MySqlDbType.UInt24:
                 case MySql.Data.MySqlClient.MySqlDbType.Enum:
                     return ElrinexProcParamTypes.Int;
                 case MySql.Data.MySqlClient.MySqlDbType.Float:
@@ -136,10 +139,6 @@ namespace ELRINEX.MySqlNative.Strategy
                     return ElrinexProcParamTypes.Timestamp;
                 case MySql.Data.MySqlClient.MySqlDbType.Int16:
                 case MySql.Data.MySqlClient.MySqlDbType.UInt16:
-                // Int24 and UInt24 map to SmallInt even though 24-bit values do not fit in 16
-                // bits.
-                case MySql.Data.MySqlClient.MySqlDbType.Int24:
-                case MySql.Data.MySqlClient.MySqlDbType.UInt24:
                     return ElrinexProcParamTypes.SmallInt;
                 default:
                     // Unlisted types such as blobs and Set map to RecordSet, except where Set is
@@ -171,18 +170,17 @@ namespace ELRINEX.MySqlNative.Strategy
                 case MySql.Data.MySqlClient.MySqlDbType.Double:
                     return typeof(double);
                 case MySql.Data.MySqlClient.MySqlDbType.Int32:
+                // The 24-bit types need the 32-bit .NET types; their values do not fit in 16 bits.
+                case MySql.Data.MySqlClient.MySqlDbType.Int24:
                     return typeof(int);
                 case MySql.Data.MySqlClient.MySqlDbType.UInt32:
+                case MySql.Data.MySqlClient.MySqlDbType.UInt24:
                     return typeof(uint);
                 case MySql.Data.MySqlClient.MySqlDbType.Float:
                     return typeof(float);
                 case MySql.Data.MySqlClient.MySqlDbType.Int16:
-                // The 24-bit types map to 16-bit .NET types, so values outside the short or ushort
-                // range do not fit.
-                case MySql.Data.MySqlClient.MySqlDbType.Int24:
                     return typeof(short);
                 case MySql.Data.MySqlClient.MySqlDbType.UInt16:
-                case MySql.Data.MySqlClient.MySqlDbType.UInt24:
                     return typeof(ushort);
                 case MySql.Data.MySqlClient.MySqlDbType.Int64:
                     return typeof(long);
