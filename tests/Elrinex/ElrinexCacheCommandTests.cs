@@ -52,7 +52,8 @@ namespace BackEnd.Tests
         }
 
         // Over MySqlNative a prepared text command still gets its {name} tags rewritten, a stored
-        // procedure runs twice with the same parameters, and the adapter pages from startRec once.
+        // procedure runs twice with the same parameters, a mediumint parameter is typed Int, and the
+        // adapter pages from startRec once.
         [Fact]
         public void MySqlNativePreparedCommandProcedureAndPagedFill()
         {
@@ -75,6 +76,13 @@ namespace BackEnd.Tests
                 proc.Parameters.Add(new ElrinexParameter { ParameterName = "p_total", DbType = DbType.Decimal, Direction = ParameterDirection.Output });
                 proc.ExecuteNonQuery();
                 proc.ExecuteNonQuery();
+                ElrinexCommand create = p.CreateCommand();
+                create.CommandText = "CREATE OR REPLACE PROCEDURE elrinex_medium(IN p_m mediumint) SELECT p_m";
+                create.ExecuteNonQuery();
+                DataTableEx parameters = p.GetProcedureParameters(null, TestDb.Database, "elrinex_medium");
+                create.CommandText = "DROP PROCEDURE elrinex_medium";
+                create.ExecuteNonQuery();
+                Assert.Equal(ElrinexProcParamTypes.Int, (ElrinexProcParamTypes)parameters.Rows.Single()["CCS_TYPE"]);
 
                 ElrinexDataAdapter adapter = p.CreateDataAdapter();
                 ElrinexCommand select = p.CreateCommand();

@@ -312,12 +312,13 @@ namespace ELRINEX.MySqlNative
             return ElrinexProcParamTypes.Real;
           }
         case MySqlDbType.Int16:
-        case MySqlDbType.Int24:
         case MySqlDbType.UInt16:
-        case MySqlDbType.UInt24:
           {
             return ElrinexProcParamTypes.SmallInt;
           }
+        // 24-bit values do not fit in SmallInt.
+        case MySqlDbType.Int24:
+        case MySqlDbType.UInt24:
         case MySqlDbType.Int32:
         case MySqlDbType.UInt32:
           {
