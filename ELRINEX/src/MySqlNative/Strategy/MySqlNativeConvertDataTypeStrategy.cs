@@ -53,8 +53,6 @@ namespace ELRINEX.MySqlNative.Strategy
                     // Decimal types map to CCFloat, so exact decimals become the float simple
                     // type.
                     return ElrinexSimpleTypes.CCFloat;
-                case MySql.Data.MySqlClient.MySqlDbType.Enum:
-                // Enum is treated as an integer here and in the other two maps.
                 case MySql.Data.MySqlClient.MySqlDbType.Byte:
                 case MySql.Data.MySqlClient.MySqlDbType.Int16:
                 case MySql.Data.MySqlClient.MySqlDbType.Int24:
@@ -81,6 +79,8 @@ namespace ELRINEX.MySqlNative.Strategy
                 case MySql.Data.MySqlClient.MySqlDbType.VarChar:
                 case MySql.Data.MySqlClient.MySqlDbType.VarString: 
                 case MySql.Data.MySqlClient.MySqlDbType.String: 
+                // Enum values are text labels, so Enum is text here and in the other two maps.
+                case MySql.Data.MySqlClient.MySqlDbType.Enum:
                 case MySql.Data.MySqlClient.MySqlDbType.Text: 
                     // Text is CCText only for sizes 1 to 255; a size of 0, a negative size or 256
                     // and over gives CCMemo, for example 255 gives CCText and 256 gives CCMemo.
@@ -117,7 +117,6 @@ namespace ELRINEX.MySqlNative.Strategy
                 // 24-bit values do not fit in SmallInt.
                 case MySql.Data.MySqlClient.MySqlDbType.Int24:
                 case MySql.Data.MySqlClient.MySqlDbType.UInt24:
-                case MySql.Data.MySqlClient.MySqlDbType.Enum:
                     return ElrinexProcParamTypes.Int;
                 case MySql.Data.MySqlClient.MySqlDbType.Float:
                     return ElrinexProcParamTypes.Real;
@@ -131,6 +130,7 @@ namespace ELRINEX.MySqlNative.Strategy
                 case MySql.Data.MySqlClient.MySqlDbType.VarString: 
                 case MySql.Data.MySqlClient.MySqlDbType.String: 
                 case MySql.Data.MySqlClient.MySqlDbType.Set: 
+                case MySql.Data.MySqlClient.MySqlDbType.Enum:
                 case MySql.Data.MySqlClient.MySqlDbType.Text: 
                     return ElrinexProcParamTypes.Text;
                 case MySql.Data.MySqlClient.MySqlDbType.Time:
@@ -194,14 +194,12 @@ namespace ELRINEX.MySqlNative.Strategy
                 case MySql.Data.MySqlClient.MySqlDbType.LongBlob:
                 case MySql.Data.MySqlClient.MySqlDbType.VarString: 
                 case MySql.Data.MySqlClient.MySqlDbType.String: 
+                case MySql.Data.MySqlClient.MySqlDbType.Enum: 
                 case MySql.Data.MySqlClient.MySqlDbType.Text: 
                     return typeof(string);
-                // Any type not listed maps to object; the Enum case below still applies because
-                // case order does not affect matching.
+                // Any type not listed maps to object.
                 default:
                     return typeof(object);
-                case MySql.Data.MySqlClient.MySqlDbType.Enum: 
-                    return typeof(int);
             }
         }
         #endregion
