@@ -5,7 +5,7 @@ namespace ELRINEX.Structure
     ///<summary>
     /// Коллекция действий, которые могут быть указаны в событиях.
     ///</summary> 
-    public class ActionCollection : Collection<ActionCollection>
+    public class ActionCollection : Collection<ActionItem>
     {
         public ActionCollection()
         {
