@@ -1671,6 +1671,7 @@ namespace CCDB
                 _schemesDt = null;
                 _tablesDt = null;
                 _proceduresDt = null;
+                this.tablesLoaded = false;
 
                 string connectStr = string.Empty;
                 ELRINEXConnectionStringBuilder builder;

@@ -35,6 +35,11 @@ namespace BackEnd.Tests
             Assert.True(connection.Catalogs.Count > 0);
             Assert.True(connection.Schemas.Contains("public"));
             Assert.True(connection.Tables.Contains("orders"));
+            // A changed setting rebuilds the provider on Open, and the tables load again.
+            connection.Password = "";
+            connection.Password = TestDb.Password;
+            connection.Open();
+            Assert.True(connection.Tables.Contains("orders"));
             connection.OpenSchema(OpenSchemaType.DBSchemaProcedures);
             Assert.True(connection.Procedures.Contains("order_total"));
 
