@@ -153,6 +153,7 @@ namespace BackEnd.Tests
             for (lexis.Next(); lexis.TokenType != CCDB.ConvertingTools.TokenType.EOF; lexis.Next())
                 tokens += lexis.TokenType + ":" + lexis.Token + " ";
             Assert.Equal("ID:public DOT:. ID:orders ", tokens);
+            Assert.Equal(ELRINEX.DBTYPEENUM.DBTYPE_BYTES, TypeConvert.ToOleDbTypes(System.Data.DbType.Binary));
         }
 
         [Fact]

@@ -92,7 +92,7 @@ namespace CCDB.ConvertingTools
                 case System.Data.DbType.AnsiStringFixedLength:
                     return DBTYPEENUM.DBTYPE_STR;
                 case System.Data.DbType.Binary:
-                    return DBTYPEENUM.DBTYPE_ARRAY;
+                    return DBTYPEENUM.DBTYPE_BYTES;
                 case System.Data.DbType.Boolean:
                     return DBTYPEENUM.DBTYPE_BOOL;
                 case System.Data.DbType.Byte:
