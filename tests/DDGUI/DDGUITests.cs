@@ -346,6 +346,17 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void TheSchemaListIsReadAgainOnceTheConnectionIsOpen()
+        {
+            DD.GUI.CcsOM.CcdbConnection pg = _om.Project.Connections["Pg"];
+            pg.Close();
+            pg.GetSchemas(null);  // read while closed
+            pg.Open();
+            pg.GetSchemaList(null);
+            Assert.Contains("public", pg.Schemes.Select(s => s.SchemaName));
+        }
+
+        [Fact]
         public void SynchronisingAndSavingWriteTheEditsToTheDictionaryFile()
         {
             // A dictionary file that opens with an XML declaration loads like one that doesn't.

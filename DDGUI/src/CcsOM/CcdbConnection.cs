@@ -197,9 +197,7 @@ namespace DD.GUI.CcsOM
 
             try
             {
-                // Schemas are read from the connection after opening the catalogs schema, not the
-                // schemas schema, so this list depends on what that call fills in.
-                this.connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaCatalogs);
+                this.connection.OpenSchema(CCDB.OpenSchemaType.DBSchemaSchematas);
             }
             catch (Exception ex)
             {
