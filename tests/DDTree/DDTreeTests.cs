@@ -168,6 +168,26 @@ namespace BackEnd.Tests
             Assert.Equal("false", props["ddprimarykey"]);
         }
 
+        /// <summary>A table cached with its columns is merged with the database as LoadBase does; keys go by column.</summary>
+        [Fact]
+        public void MergeOfACachedTableFlagsAForeignKeyColumn()
+        {
+            Sql("ALTER TABLE orders ADD COLUMN ddtree_ref integer REFERENCES customers (customer_id)");
+            try
+            {
+                // Caches the table's columns (but not its keys): the column asked for is not in the table.
+                _tree.OMWrapper.GetProperties(Path("orders", "ddtree_none"), "Pg");
+                object cache = typeof(DDTreeControl).GetField("_baseChache", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_tree);
+                typeof(DDTreeControl).GetMethod("AddNewTablesFromBase", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(_tree, new[] { cache.GetType().GetProperty("CurrentBase").GetValue(cache), false });
+                Assert.Equal("true", _tree.OMWrapper.GetProperties(Path("orders", "ddtree_ref"), "Pg")["ddforeignkey"]);
+            }
+            finally
+            {
+                Sql("ALTER TABLE orders DROP COLUMN IF EXISTS ddtree_ref");
+            }
+        }
+
         /// <summary>
         /// Pg2 (same database) is not on display when its dictionary, changed outside, is refreshed: the sync moves
         /// and removes tables in Pg2's own dictionary.

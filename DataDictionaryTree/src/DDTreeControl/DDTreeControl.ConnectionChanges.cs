@@ -866,11 +866,10 @@ namespace DataDictionaryTree.DDTreeControl
 				{
 					CCDB.IDefForeignKey foreignKey = defTable.ForeignKeys[i];
 					// Keys are only added, never removed, so a key dropped from the database stays
-					// in the map; foreign keys are keyed by lower-cased key name, primary keys by
-					// lower-cased column name.
-					if (!tableItem.ForeignKeys.ContainsKey(foreignKey.Name.ToLower()))
+					// in the map; both maps are keyed by lower-cased column name.
+					if (!tableItem.ForeignKeys.ContainsKey(foreignKey.FKColumnName.ToLower()))
 					{
-						tableItem.ForeignKeys.Add(foreignKey.Name.ToLower(), foreignKey);
+						tableItem.ForeignKeys.Add(foreignKey.FKColumnName.ToLower(), foreignKey);
 					}
 				}
 				defTable.FetchPrimaryKeys();
