@@ -162,10 +162,20 @@ namespace BackEnd.Tests
         [Fact]
         public void GetPropertiesReadsAColumnFromTheDatabase()
         {
-            Dictionary<string, string> props = _tree.OMWrapper.GetProperties(Path("orders", "customer_id"), "Pg");
-            Assert.Equal("Integer", props["ddtype"]);
-            Assert.Equal("true", props["ddforeignkey"]);
-            Assert.Equal("false", props["ddprimarykey"]);
+            Sql("ALTER TABLE orders ADD COLUMN ddtree_ref integer REFERENCES customers (customer_id)");
+            try
+            {
+                Dictionary<string, string> props = _tree.OMWrapper.GetProperties(Path("orders", "customer_id"), "Pg");
+                Assert.Equal("Integer", props["ddtype"]);
+                Assert.Equal("true", props["ddforeignkey"]);
+                Assert.Equal("false", props["ddprimarykey"]);
+                // A key column named unlike the column it refers to.
+                Assert.Equal("true", _tree.OMWrapper.GetProperties(Path("orders", "ddtree_ref"), "Pg")["ddforeignkey"]);
+            }
+            finally
+            {
+                Sql("ALTER TABLE orders DROP COLUMN IF EXISTS ddtree_ref");
+            }
         }
 
         /// <summary>A table cached with its columns is merged with the database as LoadBase does; keys go by column.</summary>

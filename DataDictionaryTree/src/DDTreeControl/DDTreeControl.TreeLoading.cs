@@ -890,8 +890,8 @@ namespace DataDictionaryTree.DDTreeControl {
                             CCDB.IDefForeignKey dfk = table.ForeignKeys[i];
                             // Keys are stored lower-cased, so lookups against this dictionary must
                             // lower-case the column name too.
-                            if (!tableItem.ForeignKeys.ContainsKey(dfk.PKColumnName.ToLower())) {
-                                tableItem.ForeignKeys.Add(dfk.PKColumnName.ToLower(), dfk);
+                            if (!tableItem.ForeignKeys.ContainsKey(dfk.FKColumnName.ToLower())) {
+                                tableItem.ForeignKeys.Add(dfk.FKColumnName.ToLower(), dfk);
                             }
                     }
                     DD.GUI.Logger.Log("GetProperties::FetchForeignKeys::end");
