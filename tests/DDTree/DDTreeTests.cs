@@ -167,6 +167,7 @@ namespace BackEnd.Tests
             {
                 Dictionary<string, string> props = _tree.OMWrapper.GetProperties(Path("orders", "customer_id"), "Pg");
                 Assert.Equal("Integer", props["ddtype"]);
+                Assert.Equal("true", props["ddisrequired"]);
                 Assert.Equal("true", props["ddforeignkey"]);
                 Assert.Equal("false", props["ddprimarykey"]);
                 // A key column named unlike the column it refers to.

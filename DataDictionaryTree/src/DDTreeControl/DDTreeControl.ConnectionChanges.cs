@@ -752,7 +752,7 @@ namespace DataDictionaryTree.DDTreeControl
 		private void ApplyPropertiesToOMWEntry(DataDictionaryTree.BaseCacheItem tableItem, CCDB.IDefField field, List<string> fieldAccessPath, string baseName)
 		{
 			Logger.Log("DataDictionaryTree.DDTreeControl.DDTreeControl.ApplyPropertiesToOMWEntry(BaseCacheItem, IDefField, List<string>, string)");
-			OMWrapper.ChangeProperty("ddisrequired", fieldAccessPath, field.IsNullAble == 0 ? "false" : "true", baseName, true);
+			OMWrapper.ChangeProperty("ddisrequired", fieldAccessPath, field.IsNullAble == 0 ? "true" : "false", baseName, true);
 			// Key lookups use lower-cased field names, matching how SyncTableKeys fills both maps.
 			OMWrapper.ChangeProperty("ddprimarykey", fieldAccessPath, tableItem.PrimaryKeys.ContainsKey(field.Name.ToLower()) ? "true" : "false", baseName, true);
 			OMWrapper.ChangeProperty("ddsize", fieldAccessPath, field.Size.ToString(), baseName, true);
@@ -802,8 +802,8 @@ namespace DataDictionaryTree.DDTreeControl
 				return;
 			}
 			cacheFieldItem.Name = field.Name;
-			cacheFieldItem.SetProperty("ddisrequired", field.IsNullAble == 0 ? "false" : "true");
-			cacheFieldItem.SetProperty("input_required", field.IsNullAble == 0 ? "false" : "true");
+			cacheFieldItem.SetProperty("ddisrequired", field.IsNullAble == 0 ? "true" : "false");
+			cacheFieldItem.SetProperty("input_required", field.IsNullAble == 0 ? "true" : "false");
 			cacheFieldItem.SetProperty("ddsize", field.Size.ToString());
 			cacheFieldItem.SetProperty("ddtype", GetType(field.SimpleType));
 			cacheFieldItem.SetProperty(XmlAttributeName, field.Name);
