@@ -110,5 +110,19 @@ namespace BackEnd.Tests
             Assert.False(columns.Task.Result.Cancelled);
             Assert.Equal("amount,customer_id,note,order_id", Column(columns.Task.Result.Result, "COLUMN_NAME"));
         }
+
+        // A failed statement leaves the provider's own ODBC connection open for the next one.
+        [Fact]
+        public void FailedCommandKeepsConnectionOpen()
+        {
+            IDbProvider p = Open(ConnectionType.Odbc, TestDb.PgOdbc);
+            ElrinexCommand cmd = p.CreateCommand();
+            cmd.CommandText = "SELECT no_such_column FROM orders";
+            Assert.ThrowsAny<Exception>(() => cmd.ExecuteReader());
+            cmd.CommandText = "SELECT count(*) FROM orders";
+            object count = cmd.ExecuteScalar();
+            p.Dispose();
+            Assert.Equal(3L, Convert.ToInt64(count));
+        }
     }
 }

@@ -171,9 +171,10 @@ namespace ELRINEX.Odbc
             }
             catch
             {
-                // On failure the connection is closed and marked free even when InstantConnect is
-                // off, so a connection the caller opened is closed too.
-                command.Connection.Close();
+                // On failure only a connection opened here is closed; one the caller opened stays
+                // open.
+                if (instantConnect)
+                    command.Connection.Close();
                 provider.CnBusy = false;
 
                 throw;
