@@ -91,6 +91,19 @@ namespace BackEnd.Tests
             }
         }
 
+        // The SQLite column strategy reads the driver's column catalog, whose ORDINAL_POSITION is
+        // a 32-bit integer (here PostgreSQL's driver).
+        [Fact]
+        public void SqliteColumnStrategyReadsOrdinals()
+        {
+            IDbProvider p = Open(ConnectionType.Odbc, TestDb.PgOdbc);
+            Type type = typeof(IDbProvider).Assembly.GetType("ELRINEX.Odbc.Metadata.OdbcSqliteColumnsStrategy");
+            object strategy = Activator.CreateInstance(type, p, p.GetType().GetProperty("NativeConnection").GetValue(p));
+            DataTableEx columns = (DataTableEx)type.GetMethod("GetColumns").Invoke(strategy, new object[] { null, null, "orders" });
+            p.Dispose();
+            Assert.Equal("1,2,3,4", Column(columns, "ORDINAL_POSITION"));
+        }
+
         // Keyed background requests run on their own, with no catalogs, schemas or tables request
         // pending.
         [Fact]

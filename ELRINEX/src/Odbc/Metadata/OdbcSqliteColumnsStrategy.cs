@@ -141,9 +141,8 @@ namespace ELRINEX.Odbc.Metadata
 					DataRowEx destRow = destTable.NewRow();
 					destRow[ColumnTableName] =  row[ColumnTableName];
 					destRow[ColumnName]      =  row[ColumnName];
-					// The cast assumes the driver returns ORDINAL_POSITION as Int16; a different
-					// boxed type throws an InvalidCastException here.
-					if(!System.DBNull.Value.Equals(row[ColumnOrdinalPosition]) && (Int16)row[ColumnOrdinalPosition] >= 0 )
+					// ORDINAL_POSITION may come as any integer type; a negative one is left unset.
+					if(!System.DBNull.Value.Equals(row[ColumnOrdinalPosition]) && Convert.ToInt64(row[ColumnOrdinalPosition]) >= 0 )
 					{
 						destRow[ColumnOrdinalPosition] = Convert.ToUInt64(row[ColumnOrdinalPosition]);
 					}
