@@ -112,8 +112,9 @@ namespace ELRINEX.Odbc.Metadata
 				throw new ArgumentNullException(	nameof( destRow ) );
 			if ( sourceRow == null )
 				throw new ArgumentNullException(	nameof( sourceRow ) );
-			// These are the ODBC COLUMN_TYPE codes: 1 is input, 2 is output, 3 is input-output, 5
-			// is a return value and 6 is a result column. Any other code gives Unknown.
+			// These are the ODBC COLUMN_TYPE codes: 1 is input, 2 is input-output, 4 is output and 5
+			// is a return value; 6 is read as a return value too. Any other code, a result column
+			// (3) included, gives Unknown.
 			if ( !DBNull.Value.Equals( sourceRow["COLUMN_TYPE"] ) && sourceRow["COLUMN_TYPE"] is short ) {
 				switch ( ( short )sourceRow["COLUMN_TYPE"] ) {
 					//In
@@ -121,11 +122,11 @@ namespace ELRINEX.Odbc.Metadata
 						destRow["PROC_PARAMETER_DIRECTION"] = ElrinexParameterDirection.Input;
 						break;
 					//I/O
-					case 3:
+					case 2:
 						destRow["PROC_PARAMETER_DIRECTION"] = ElrinexParameterDirection.InputOutput;
 						break;
 					//Out
-					case 2:
+					case 4:
 						destRow["PROC_PARAMETER_DIRECTION"] = ElrinexParameterDirection.Output;
 						break;
 					//Result (perhaps returns a cursor?)
