@@ -103,18 +103,18 @@ namespace ELRINEX.Odbc.Metadata
 
       if((!DBNull.Value.Equals(sourceRow["COLUMN_TYPE"]))
         && (sourceRow["COLUMN_TYPE"] is short)) {
-        // The numeric COLUMN_TYPE codes map to directions; 4 is left out and falls through to
-        // Unknown along with any other code.
+        // The ODBC COLUMN_TYPE codes map to directions: 1 input, 2 input-output, 4 output and 5
+        // return value (6 is read as one too); a result column (3) and any other code give Unknown.
         switch((short)sourceRow["COLUMN_TYPE"]) {
           case 1:
             destRow["PROC_PARAMETER_DIRECTION"] = ElrinexParameterDirection.Input;
             break;
 
-          case 3:
+          case 2:
             destRow["PROC_PARAMETER_DIRECTION"] = ElrinexParameterDirection.InputOutput;
             break;
 
-          case 2:
+          case 4:
             destRow["PROC_PARAMETER_DIRECTION"] = ElrinexParameterDirection.Output;
             break;
 
