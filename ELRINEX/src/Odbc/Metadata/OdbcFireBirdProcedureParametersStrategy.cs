@@ -238,15 +238,23 @@ namespace ELRINEX.Odbc.Metadata
         /// </summary>
         private ElrinexParameterDirection ParseDirection(short paramType)
         {
-            // Codes 1 and 4 are the ODBC input and return value parameter types; every other code,
-            // including output, maps to Unknown.
+            // Codes 1, 2, 4 and 5 are the ODBC input, input-output, output and return value
+            // parameter types; every other code, a result column (3) included, maps to Unknown.
             switch (paramType)
             {
                 case 1://odbc input
                     {
                         return ElrinexParameterDirection.Input;
                     }
-                case 4: //odbc return value
+                case 2: //odbc input-output
+                    {
+                        return ElrinexParameterDirection.InputOutput;
+                    }
+                case 4: //odbc output
+                    {
+                        return ElrinexParameterDirection.Output;
+                    }
+                case 5: //odbc return value
                     {
                         return ElrinexParameterDirection.ReturnValue;
                     }
