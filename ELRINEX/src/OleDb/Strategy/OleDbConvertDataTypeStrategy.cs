@@ -51,8 +51,6 @@ namespace ELRINEX.OleDb.Strategy {
             return ElrinexSimpleTypes.CCText;
           else
             return ElrinexSimpleTypes.CCMemo;
-        // Numeric and VarNumeric are grouped with the integers here, so they give CCInteger
-        // whatever their scale.
         case OleDbType.SmallInt:
         case OleDbType.Integer:
         case OleDbType.TinyInt:
@@ -61,8 +59,6 @@ namespace ELRINEX.OleDb.Strategy {
         case OleDbType.UnsignedInt:
         case OleDbType.BigInt:
         case OleDbType.UnsignedBigInt:
-        case OleDbType.Numeric:
-        case OleDbType.VarNumeric:
           return ElrinexSimpleTypes.CCInteger;
         case OleDbType.Boolean:
           return ElrinexSimpleTypes.CCBoolean;
@@ -73,10 +69,11 @@ namespace ELRINEX.OleDb.Strategy {
         case OleDbType.DBTimeStamp:
           return ElrinexSimpleTypes.CCDateTime;
         case OleDbType.Double:
-          return ElrinexSimpleTypes.CCFloat;
-        // Decimal is grouped with Single and gives CCSingle, while Double alone gives CCFloat.
-        case OleDbType.Single:
         case OleDbType.Decimal:
+        case OleDbType.Numeric:
+        case OleDbType.VarNumeric:
+          return ElrinexSimpleTypes.CCFloat;
+        case OleDbType.Single:
           return ElrinexSimpleTypes.CCSingle;
         // Unlisted types such as Binary and Guid fall back to CCMemo.
         default:
@@ -141,10 +138,6 @@ namespace ELRINEX.OleDb.Strategy {
       }
     }
 
-    /// <summary>
-    /// Numeric and VarNumeric give int here but Numeric in ToProcParamType, so the native type and
-    /// the parameter type of one column can differ.
-    /// </summary>
     public override Type ToNativeType( int providerType ) {
       switch ((OleDbType)providerType) {
         case OleDbType.BigInt:
@@ -155,6 +148,8 @@ namespace ELRINEX.OleDb.Strategy {
           return typeof( bool );
         case OleDbType.Currency:
         case OleDbType.Decimal:
+        case OleDbType.Numeric:
+        case OleDbType.VarNumeric:
           return typeof( decimal );
         case OleDbType.Date:
         case OleDbType.DBDate:
@@ -164,8 +159,6 @@ namespace ELRINEX.OleDb.Strategy {
           return typeof( DateTime );
         case OleDbType.Double:
           return typeof( double );
-        case OleDbType.Numeric:
-        case OleDbType.VarNumeric:
         case OleDbType.Integer:
           return typeof( int );
         case OleDbType.Single:
