@@ -31,6 +31,7 @@ namespace ELRINEX.OleDb
 		public DefaultOleDbElrinexProcedureParametersParser(ELRINEX.Common.Metadata.DataTypesStrategy dataTypeStrategy)
 			: base(dataTypeStrategy)
 		{
+			this.dataTypes = dataTypeStrategy?.DataTypes;
 		}
 
 		public override void ParseProcedureParametersTable(
