@@ -283,11 +283,10 @@ namespace ELRINEX.Odbc.Metadata
 			// IsLong counts as true only when it holds a bool true; a null IsLong gives false.
 			bool isLong = ( !DBNull.Value.Equals( dataTypeRow[DbMetaDataColumnNames.IsLong] ) || dataTypeRow[DbMetaDataColumnNames.IsLong] is bool ) && ( bool )dataTypeRow[DbMetaDataColumnNames.IsLong];
 
-			// Numeric is grouped with the integer types while Decimal counts as float; Timestamp
-			// gives CCTime. Unlisted types fall back to CCMemo.
+			// Numeric and Decimal count as float; Timestamp gives CCTime. Unlisted types fall back
+			// to CCMemo.
 			switch ( ( OdbcType )dataTypeRow[DbMetaDataColumnNames.ProviderDbType] ) {
 				case OdbcType.BigInt:
-				case OdbcType.Numeric:
 				case OdbcType.Int:
 				case OdbcType.SmallInt:
 				case OdbcType.TinyInt:
@@ -307,6 +306,7 @@ namespace ELRINEX.Odbc.Metadata
 				case OdbcType.SmallDateTime:
 					return ( ElrinexSimpleTypes.CCDateTime );
 				case OdbcType.Decimal:
+				case OdbcType.Numeric:
 				case OdbcType.Double:
 				case OdbcType.Real:
 					return ( ElrinexSimpleTypes.CCFloat );
