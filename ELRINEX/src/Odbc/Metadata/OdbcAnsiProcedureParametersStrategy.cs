@@ -248,8 +248,6 @@ namespace ELRINEX.Odbc.Metadata
         && dataTypeRow["IsLong"] is bool) ? (bool)dataTypeRow["IsLong"] : false;
       switch((System.Data.Odbc.OdbcType)dataTypeRow["ProviderDbType"]) {
         case OdbcType.BigInt:
-        // Numeric counts as an integer here, although Decimal maps to a float.
-        case OdbcType.Numeric:
         case OdbcType.Int:
         case OdbcType.SmallInt:
         case OdbcType.TinyInt:
@@ -277,6 +275,7 @@ namespace ELRINEX.Odbc.Metadata
           return ElrinexSimpleTypes.CCDateTime;
 
         case OdbcType.Decimal:
+        case OdbcType.Numeric:
         case OdbcType.Double:
         case OdbcType.Real:
           return ElrinexSimpleTypes.CCFloat;
