@@ -114,6 +114,32 @@ namespace BackEnd.Tests
             Assert.Equal(typeof(decimal), convert.ToNativeType((int)System.Data.OleDb.OleDbType.Numeric));
         }
 
+        // The Firebird parameter strategy over PostgreSQL's driver rows: a numeric result keeps
+        // its precision and scale.
+        [Fact]
+        public void FirebirdParameterStrategyReadsSizes()
+        {
+            using (var odbc = new System.Data.Odbc.OdbcConnection(TestDb.PgOdbc))
+            {
+                odbc.Open();
+                new System.Data.Odbc.OdbcCommand("CREATE FUNCTION elrinex_sizes(p_at time) RETURNS numeric AS 'SELECT 1.0' LANGUAGE sql", odbc).ExecuteNonQuery();
+                IDbProvider p = Open(ConnectionType.Odbc, TestDb.PgOdbc);
+                try
+                {
+                    Type type = typeof(IDbProvider).Assembly.GetType("ELRINEX.Odbc.Metadata.OdbcFireBirdProcedureParametersStrategy");
+                    var parameters = ((DataTableEx)type.GetMethod("GetProcedureParameters")
+                        .Invoke(Activator.CreateInstance(type, p), new object[] { TestDb.Database, "public", "elrinex_sizes" })).Rows;
+                    DataRowEx result = parameters.Single(r => !"p_at".Equals(r["PROC_PARAMETER_NAME"]));
+                    Assert.Equal("28,6", result["NUMERIC_PRECISION"] + "," + result["NUMERIC_SCALE"]);
+                }
+                finally
+                {
+                    p.Dispose();
+                    new System.Data.Odbc.OdbcCommand("DROP FUNCTION elrinex_sizes(time)", odbc).ExecuteNonQuery();
+                }
+            }
+        }
+
         // Keyed background requests run on their own, with no catalogs, schemas or tables request
         // pending.
         [Fact]

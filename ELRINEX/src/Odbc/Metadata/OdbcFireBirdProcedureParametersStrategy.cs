@@ -171,16 +171,12 @@ namespace ELRINEX.Odbc.Metadata
                                             {
                                                 if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.FB_PARAM_COLUMN_SIZE]))
                                                 {
-                                                    // This value can be overwritten straight away below:
-                                                    // when both the size column and the decimal digits
-                                                    // column are present, NUMERIC_PRECISION ends up
-                                                    // holding the decimal digits.
                                                     destRow[DataTablesTemplates.COLUMN_NUMERIC_PRECISION] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_COLUMN_SIZE]);
                                                 }
 
                                                 if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.FB_PARAM_DECIMAL_DIGITS]))
                                                 {
-                                                    destRow[DataTablesTemplates.COLUMN_NUMERIC_PRECISION] = Convert.ToInt32(sourceRow[OdbcColumnsNames.FB_PARAM_DECIMAL_DIGITS]);
+                                                    destRow[DataTablesTemplates.COLUMN_NUMERIC_SCALE] = Convert.ToInt32(sourceRow[OdbcColumnsNames.FB_PARAM_DECIMAL_DIGITS]);
                                                 }
                                             }
                                             break;
