@@ -115,7 +115,7 @@ namespace BackEnd.Tests
         }
 
         // The Firebird parameter strategy over PostgreSQL's driver rows: a numeric result keeps
-        // its precision and scale.
+        // its precision and scale, a time its fractional seconds.
         [Fact]
         public void FirebirdParameterStrategyReadsSizes()
         {
@@ -131,6 +131,7 @@ namespace BackEnd.Tests
                         .Invoke(Activator.CreateInstance(type, p), new object[] { TestDb.Database, "public", "elrinex_sizes" })).Rows;
                     DataRowEx result = parameters.Single(r => !"p_at".Equals(r["PROC_PARAMETER_NAME"]));
                     Assert.Equal("28,6", result["NUMERIC_PRECISION"] + "," + result["NUMERIC_SCALE"]);
+                    Assert.Equal(6L, parameters.Single(r => "p_at".Equals(r["PROC_PARAMETER_NAME"]))["DATE_TIME_PRECISION"]);
                 }
                 finally
                 {

@@ -207,11 +207,11 @@ namespace ELRINEX.Odbc.Metadata
                                         case ElrinexProcParamTypes.Date:
                                         case ElrinexProcParamTypes.Time:
                                             {
-                                                if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.FB_PARAM_NUM_PREC_RADIX]))
+                                                if (!DBNull.Value.Equals(sourceRow[OdbcColumnsNames.FB_PARAM_DECIMAL_DIGITS]))
                                                 {
-                                                    // For date and time types the radix column is copied
-                                                    // into DATE_TIME_PRECISION.
-                                                    destRow[DataTablesTemplates.COLUMN_DATETIME_PRECISION] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_NUM_PREC_RADIX]);
+                                                    // For date and time types the decimal digits (the
+                                                    // fractional seconds) go into DATE_TIME_PRECISION.
+                                                    destRow[DataTablesTemplates.COLUMN_DATETIME_PRECISION] = Convert.ToInt64(sourceRow[OdbcColumnsNames.FB_PARAM_DECIMAL_DIGITS]);
                                                 }
                                             }
                                             break;
