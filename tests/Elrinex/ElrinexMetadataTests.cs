@@ -104,13 +104,15 @@ namespace BackEnd.Tests
             Assert.Equal("1,2,3,4", Column(columns, "ORDINAL_POSITION"));
         }
 
-        // OLE DB numeric and decimal columns, such as an amount with a scale, are not integers.
+        // OLE DB numeric, decimal and currency columns, such as an amount with a scale, are not
+        // integers or text.
         [Fact]
         public void OleDbNumericColumnsKeepFractions()
         {
             var convert = new ELRINEX.OleDb.Strategy.OleDbStrategyFactory().InstanceConvertDataTypeStrategy();
             Assert.Equal(ElrinexSimpleTypes.CCFloat, convert.ToSimpleType((int)System.Data.OleDb.OleDbType.Numeric, 19));
             Assert.Equal(ElrinexSimpleTypes.CCFloat, convert.ToSimpleType((int)System.Data.OleDb.OleDbType.Decimal, 19));
+            Assert.Equal(ElrinexSimpleTypes.CCFloat, convert.ToSimpleType((int)System.Data.OleDb.OleDbType.Currency, 19));
             Assert.Equal(typeof(decimal), convert.ToNativeType((int)System.Data.OleDb.OleDbType.Numeric));
         }
 

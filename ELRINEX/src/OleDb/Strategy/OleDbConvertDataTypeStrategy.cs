@@ -69,6 +69,7 @@ namespace ELRINEX.OleDb.Strategy {
         case OleDbType.DBTimeStamp:
           return ElrinexSimpleTypes.CCDateTime;
         case OleDbType.Double:
+        case OleDbType.Currency:
         case OleDbType.Decimal:
         case OleDbType.Numeric:
         case OleDbType.VarNumeric:
