@@ -143,8 +143,7 @@ namespace HTMLReplacerNamespace {
           names.Add(colNames[i].Name);
         }
         if(query.Eof == 0) {
-          // The row under the cursor after MoveFirst is stepped over without reading, so values
-          // come from the next row.
+          // MoveFirst leaves the query before the first row; MoveNext steps onto it.
           query.MoveNext();
           while(query.Eof == 0) {
             var colValues = query.Fields;
@@ -154,7 +153,7 @@ namespace HTMLReplacerNamespace {
             }
             query.MoveNext();
             // A further row after the one just read counts as ambiguous: the map is emptied and
-            // returned, so only a result with exactly one row after the first feeds the controls.
+            // returned, so only a result with exactly one row feeds the controls.
             if(query.Eof == 0) {
               retValues.Clear();
               query.CloseRecordset();
