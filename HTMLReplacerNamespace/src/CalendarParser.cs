@@ -427,15 +427,17 @@ namespace HTMLReplacerNamespace
             string strTagValue = "";
 
             int dayOfWeekId = (int)tempTime.DayOfWeek;
-            // An EmptyDay block is always removed from the week template. Its inner markup, with
-            // the tags stripped, is reused as the filler cell for days outside the month.
+            // An EmptyDay block is removed from the week template. Its inner markup, with the
+            // tags stripped, is reused as the filler cell for days outside the month; without the
+            // block those days get no cell.
             int emptyDayBegin = weekStr.IndexOf("<!-- BEGIN EmptyDay -->");
             int emptyDayEnd = weekStr.IndexOf("<!-- END EmptyDay -->") + "<!-- END EmptyDay -->".Length;
          
             //Відмічаємо на видалення пустий день
-            replaceItems.Add(new ReplaceInfo(emptyDayBegin, emptyDayEnd, ""));
+            if (emptyDayBegin != -1)
+                replaceItems.Add(new ReplaceInfo(emptyDayBegin, emptyDayEnd, ""));
             //пустий день у першому тижні 
-            string emptyDayStr = weekStr.Substring(emptyDayBegin, emptyDayEnd - emptyDayBegin);
+            string emptyDayStr = emptyDayBegin == -1 ? "" : weekStr.Substring(emptyDayBegin, emptyDayEnd - emptyDayBegin);
             emptyDayStr = emptyDayStr.Replace("<!-- BEGIN EmptyDay -->", "");
             emptyDayStr = emptyDayStr.Replace("<!-- END EmptyDay -->", "");
 

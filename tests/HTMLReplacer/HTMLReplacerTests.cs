@@ -129,6 +129,17 @@ namespace BackEnd.Tests
             Assert.Equal("<!-- BEGIN Month -->" + DateTime.Now.Year + "<!-- END Month -->", html);
         }
 
+        // A week template may leave out the EmptyDay block: days outside the month then get no cell.
+        [Fact]
+        public void CalendarWeeksWithoutOptionalBlocksShowTheDays()
+        {
+            Func<string, string> month = t => Page(new HTMLReplacer(), t, "<component type=\"Calendar\" name=\"c\" months=\"1\"" + At(t, "<!-- BEGIN", "END Month -->") + "/>");
+            string days = new string('d', DateTime.DaysInMonth(DateTime.Now.Year, DateTime.Now.Month));
+
+            Assert.Equal("<!-- BEGIN Month -->wwwwwww" + days + "<!-- END Month -->",
+                month("<!-- BEGIN Month --><!-- BEGIN WeekDays -->w<!-- END WeekDays --><!-- BEGIN Week --><!-- BEGIN Day -->d<!-- END Day --><!-- END Week --><!-- END Month -->"));
+        }
+
         [Fact]
         public void WrongConnectionOrSqlGivesWarningAndError()
         {
