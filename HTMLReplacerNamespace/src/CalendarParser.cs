@@ -131,10 +131,10 @@ namespace HTMLReplacerNamespace
                 {
                     strTagValue += ParseMonth(monthId, monthStr, localStartIndex, DateTime.Now.Year);
                     // not for last month
-                    if ((monthId % countMonthsInRow == 0) && !(monthId == 12))
+                    if (((monthId - firstMonth + 1) % countMonthsInRow == 0) && !(monthId == monthsCount + firstMonth - 1))
                     {
-                        // The row break comes after every countMonthsInRow-th month by month
-                        // number, so a row boundary falls at months divisible by the row width.
+                        // The row break comes after every countMonthsInRow-th month shown,
+                        // counted from firstMonth, so each row but the last is full.
                         strTagValue += "</tr><tr  valign=\"top\">";
                     }
                 }

@@ -129,6 +129,18 @@ namespace BackEnd.Tests
             Assert.Equal("<!-- BEGIN Month -->" + DateTime.Now.Year + "<!-- END Month -->", html);
         }
 
+        // A quarter's rows hold monthsInRow months each, counted from its first month. Widths 2
+        // and 3 between them show this in every quarter of the year.
+        [Fact]
+        public void CalendarQuarterRowsHoldMonthsInRowMonths()
+        {
+            string t = "<!-- BEGIN Month -->m<!-- END Month -->", br = "</tr><tr  valign=\"top\">";
+            Func<int, string> quarter = width => Page(new HTMLReplacer(), t, "<component type=\"Calendar\" name=\"c\" months=\"Quarter\" monthsInRow=\"" + width + "\"" + At(t, "<!-- BEGIN", "END Month -->") + "/>");
+
+            Assert.Equal(t + t + br + t, quarter(2));
+            Assert.Equal(t + t + t, quarter(3));
+        }
+
         // A week template may leave out the EmptyDay block: days outside the month then get no cell.
         [Fact]
         public void CalendarWeeksWithoutOptionalBlocksShowTheDays()
