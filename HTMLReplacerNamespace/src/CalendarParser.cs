@@ -305,7 +305,8 @@ namespace HTMLReplacerNamespace
                     weekDaysReplaceStr += ParseWeekDays(monthId, weekDaysBlockStr, weekDaysBlockBegin + startIndex, weekDayStr,(int)tempDateForDayOfWeek.DayOfWeek);
                 }
             }
-            replaceItems.Add(new ReplaceInfo(weekDaysBlockBegin, weekDaysBlockEnd, weekDaysReplaceStr));
+            if (weekDaysBlockBegin != -1)
+                replaceItems.Add(new ReplaceInfo(weekDaysBlockBegin, weekDaysBlockEnd, weekDaysReplaceStr));
 
             return Helpers.ReplaceItemsInStr(monthStr, replaceItems); ;
         }

@@ -141,7 +141,8 @@ namespace BackEnd.Tests
             Assert.Equal(t + t + t, quarter(3));
         }
 
-        // A week template may leave out the EmptyDay block: days outside the month then get no cell.
+        // A week template may leave out the EmptyDay block: days outside the month then get no
+        // cell. A month template may leave out the WeekDays block of day names.
         [Fact]
         public void CalendarWeeksWithoutOptionalBlocksShowTheDays()
         {
@@ -150,6 +151,8 @@ namespace BackEnd.Tests
 
             Assert.Equal("<!-- BEGIN Month -->wwwwwww" + days + "<!-- END Month -->",
                 month("<!-- BEGIN Month --><!-- BEGIN WeekDays -->w<!-- END WeekDays --><!-- BEGIN Week --><!-- BEGIN Day -->d<!-- END Day --><!-- END Week --><!-- END Month -->"));
+            Assert.Equal("<!-- BEGIN Month -->" + days + "<!-- END Month -->",
+                month("<!-- BEGIN Month --><!-- BEGIN Week --><!-- BEGIN Day -->d<!-- END Day --><!-- END Week --><!-- END Month -->"));
         }
 
         [Fact]
