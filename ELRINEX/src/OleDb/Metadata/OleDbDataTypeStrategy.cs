@@ -299,6 +299,8 @@ namespace ELRINEX.OleDb.Metadata
 					return typeof(DateTime);
 
 				case OleDbType.Decimal :
+				case OleDbType.Numeric  :
+				case OleDbType.VarNumeric:
 					return typeof(decimal);
 
 				case OleDbType.Double  :
@@ -308,10 +310,6 @@ namespace ELRINEX.OleDb.Metadata
 					return typeof(System.Guid);
 
 				case OleDbType.Integer  :
-				// Numeric and VarNumeric are reported as int here, even though ToDbType gives them
-				// VarNumeric.
-				case OleDbType.Numeric  :
-				case OleDbType.VarNumeric:
 					return typeof(int);
 
 				case OleDbType.LongVarChar  :
