@@ -75,9 +75,6 @@ namespace ELRINEX.Odbc.Metadata
 		/// <param name="sourceTable">таблица-источник</param>
 		private void ParseColumns(DataTableEx destTable, DataTable sourceTable)
 		{
-			// Without a data type strategy no columns are produced at all, even when the source
-			// has rows.
-			if (DataTypeStrategy == null) return;
 			if (sourceTable == null || destTable == null) return;
 			bool isStructureExists = (sourceTable.Columns.Contains(TableName)) && (sourceTable.Columns.Contains(ColumnName));
 			if (!isStructureExists) return;
