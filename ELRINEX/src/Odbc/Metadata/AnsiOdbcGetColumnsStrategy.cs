@@ -191,17 +191,16 @@ namespace ELRINEX.Odbc.Metadata {
 				
 				case ElrinexSimpleTypes.CCDate:
 				case ElrinexSimpleTypes.CCTime:
-					// Date and time precision is read from the numeric precision column of the
-					// source row.
+					// Date and time precision is read from the column size of the source row.
 					destRow["DATE_TIME_PRECISION"] = GetDateTimePrecision(sourceRow);
 					break;
 			}
 		}
 		
 		private Object GetDateTimePrecision(DataRow sourceRow) {
-			return DBNull.Value.Equals(sourceRow[OdbcColumnsNames.COLUMN_NUMERIC_PRECISION]) ?
+			return DBNull.Value.Equals(sourceRow[OdbcColumnsNames.COLUMN_SIZE]) ?
 				(Object)DBNull.Value :
-				Convert.ToInt64(sourceRow[OdbcColumnsNames.COLUMN_NUMERIC_PRECISION]);
+				Convert.ToInt64(sourceRow[OdbcColumnsNames.COLUMN_SIZE]);
 		}
 		
 		private Object GetNumScale(DataRow sourceRow) {
