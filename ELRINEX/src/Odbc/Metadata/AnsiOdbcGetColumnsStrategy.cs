@@ -189,6 +189,7 @@ namespace ELRINEX.Odbc.Metadata {
 					destRow["NUMERIC_PRECISION"] = 1;
 					break;
 				
+				case ElrinexSimpleTypes.CCDateTime:
 				case ElrinexSimpleTypes.CCDate:
 				case ElrinexSimpleTypes.CCTime:
 					// Date and time precision is read from the column size of the source row.
