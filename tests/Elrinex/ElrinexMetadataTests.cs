@@ -104,25 +104,27 @@ namespace BackEnd.Tests
             Assert.Equal("1,2,3,4", Column(columns, "ORDINAL_POSITION"));
         }
 
-        // MariaDB through ODBC (the ANSI column strategy): a datetime or time column's date-time
-        // precision is its size, not the radix of its digits.
+        // MariaDB through ODBC (the ANSI column strategy): a varchar's length is its size in
+        // characters, not in bytes; a datetime or time column's date-time precision is its size,
+        // not the radix of its digits.
         [Fact]
-        public void MariaOdbcDateTimeColumnPrecisions()
+        public void MariaOdbcColumnSizes()
         {
             using (var odbc = new System.Data.Odbc.OdbcConnection(TestDb.MariaOdbc))
             {
                 odbc.Open();
-                new System.Data.Odbc.OdbcCommand("CREATE TABLE elrinex_times (dt datetime, t time)", odbc).ExecuteNonQuery();
+                new System.Data.Odbc.OdbcCommand("CREATE TABLE elrinex_sizes (v varchar(50), dt datetime, t time)", odbc).ExecuteNonQuery();
                 IDbProvider p = Open(ConnectionType.Odbc, TestDb.MariaOdbc);
                 try
                 {
-                    DataTableEx columns = p.GetColumns(null, null, "elrinex_times");
-                    Assert.Equal("dt:19,t:8", string.Join(",", columns.Rows.Select(r => r["COLUMN_NAME"] + ":" + r["DATE_TIME_PRECISION"]).OrderBy(s => s)));
+                    DataTableEx columns = p.GetColumns(null, null, "elrinex_sizes");
+                    Assert.Equal("dt::19,t::8,v:50:", string.Join(",", columns.Rows
+                        .Select(r => r["COLUMN_NAME"] + ":" + r["MAX_LENGTH"] + ":" + r["DATE_TIME_PRECISION"]).OrderBy(s => s)));
                 }
                 finally
                 {
                     p.Dispose();
-                    new System.Data.Odbc.OdbcCommand("DROP TABLE elrinex_times", odbc).ExecuteNonQuery();
+                    new System.Data.Odbc.OdbcCommand("DROP TABLE elrinex_sizes", odbc).ExecuteNonQuery();
                 }
             }
         }

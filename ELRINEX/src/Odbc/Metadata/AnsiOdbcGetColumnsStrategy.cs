@@ -224,10 +224,10 @@ namespace ELRINEX.Odbc.Metadata {
 		}
 		
 		private Object GetCharacterMaxLength(DataRow sourceRow) {
-			// The maximum length is read from the buffer length column.
-			return DBNull.Value.Equals(sourceRow[OdbcColumnsNames.COLUMN_BUFFER_LENGTH]) ?
+			// The maximum length is read from the column size, in characters.
+			return DBNull.Value.Equals(sourceRow[OdbcColumnsNames.COLUMN_SIZE]) ?
 				(Object)DBNull.Value :
-				Convert.ToInt64(sourceRow[OdbcColumnsNames.COLUMN_BUFFER_LENGTH]);
+				Convert.ToInt64(sourceRow[OdbcColumnsNames.COLUMN_SIZE]);
 		}
 		
 		private Object GetNativeType(DataRow dataTypeRow) {
