@@ -231,8 +231,8 @@ namespace ELRINEX.Odbc.Metadata
 
     private long GetCharacterMaxLength(DataRow sourceRow)
     {
-      if(!DBNull.Value.Equals(sourceRow["BUFFER_LENGTH"])) {
-        return Convert.ToInt64(sourceRow["BUFFER_LENGTH"]);
+      if(!DBNull.Value.Equals(sourceRow["COLUMN_SIZE"])) {
+        return Convert.ToInt64(sourceRow["COLUMN_SIZE"]);
       }
       return 0;
     }
