@@ -271,11 +271,11 @@ namespace ELRINEX.Odbc.Metadata
 			!DBNull.Value.Equals( sourceRow["CHAR_OCTET_LENGTH"] )
 				? Convert.ToInt64( sourceRow["CHAR_OCTET_LENGTH"] ) : 0;
 		/// <summary>
-		/// The maximum length is taken from BUFFER_LENGTH, not COLUMN_SIZE.
+		/// The maximum length is taken from COLUMN_SIZE, in characters, not from BUFFER_LENGTH.
 		/// </summary>
 		private	long GetCharacterMaxLength( DataRow sourceRow ) =>
-			!DBNull.Value.Equals( sourceRow["BUFFER_LENGTH"] )
-				? Convert.ToInt64( sourceRow["BUFFER_LENGTH"] ) : 0;
+			!DBNull.Value.Equals( sourceRow["COLUMN_SIZE"] )
+				? Convert.ToInt64( sourceRow["COLUMN_SIZE"] ) : 0;
 
 		private	ElrinexSimpleTypes GetCCSType( DataRowEx dataTypeRow ) {
 			if ( dataTypeRow == null || DBNull.Value.Equals( dataTypeRow[DbMetaDataColumnNames.ProviderDbType] ) )
