@@ -182,9 +182,8 @@ namespace ELRINEX.Odbc.Metadata
             case ElrinexSimpleTypes.CCDateTime:
             case ElrinexSimpleTypes.CCDate:
             case ElrinexSimpleTypes.CCTime:
-              // For date and time types COLUMN_SIZE is stored as the octet length rather than as a
-              // precision.
-              destRow["OCTET_LENGTH"] = GetDateTimePrecision(sourceRow);
+              // For date and time types COLUMN_SIZE is stored as the date-time precision.
+              destRow["DATE_TIME_PRECISION"] = GetDateTimePrecision(sourceRow);
               break;
 
             case ElrinexSimpleTypes.CCBoolean:
