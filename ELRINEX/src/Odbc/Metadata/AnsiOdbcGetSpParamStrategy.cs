@@ -182,9 +182,8 @@ namespace ELRINEX.Odbc.Metadata
 						case ElrinexSimpleTypes.CCDateTime:
 						case ElrinexSimpleTypes.CCDate:
 						case ElrinexSimpleTypes.CCTime:
-							// For date and time types the column size goes into OCTET_LENGTH, not
-							// into a precision column.
-							destRow["OCTET_LENGTH"] = GetDateTimePrecision( sourceRow );
+							// For date and time types the column size goes into DATE_TIME_PRECISION.
+							destRow["DATE_TIME_PRECISION"] = GetDateTimePrecision( sourceRow );
 							break;
 						case ElrinexSimpleTypes.CCBoolean:
 							destRow["NUMERIC_PRECISION"] = 1;
