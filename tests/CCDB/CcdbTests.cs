@@ -117,6 +117,29 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void ProcedureTimestampParameterFromXmlKeepsItsDate()
+        {
+            PgExecute("CREATE FUNCTION ccdb_stamp(p_at timestamp) RETURNS TABLE(v text) AS 'SELECT p_at::text' LANGUAGE sql");
+            try
+            {
+                IConnection connection = OpenPg(new Connections());
+                connection.OpenSchema(OpenSchemaType.DBSchemaProcedures);
+                IDefProcedure procedure = connection.Procedures["ccdb_stamp"];
+                procedure.AttachXml("<SPParameters><SPParameter parameterName='p_at' dataType='Timestamp' direction='Input'/></SPParameters>");
+                procedure.Parameters["p_at"].Value = "2024-05-06 07:08:09";
+                procedure.Execute();
+                Assert.Equal("", procedure.Exception);
+                procedure.MoveFirst();
+                procedure.MoveNext();
+                Assert.Equal("2024-05-06 07:08:09", procedure.Fields["v"].Value);
+            }
+            finally
+            {
+                PgExecute("DROP FUNCTION ccdb_stamp(timestamp)");
+            }
+        }
+
+        [Fact]
         public void QueryFieldsKeepTheirOriginalTableName()
         {
             IConnection connection = OpenPg(new Connections());

@@ -189,7 +189,7 @@ namespace CCDB.ConvertingTools
                 case ElrinexProcParamTypes.Date:
                     return DBTYPEENUM.DBTYPE_DATE;
                 case ElrinexProcParamTypes.Timestamp:
-                    return DBTYPEENUM.DBTYPE_DBTIME;
+                    return DBTYPEENUM.DBTYPE_DBTIMESTAMP;
                 case ElrinexProcParamTypes.RecordSet:
                     return DBTYPEENUM.DBTYPE_VARIANT;
                 default:
