@@ -126,6 +126,7 @@ namespace BackEnd.Tests
                 connection.OpenSchema(OpenSchemaType.DBSchemaProcedures);
                 IDefProcedure procedure = connection.Procedures["ccdb_stamp"];
                 procedure.AttachXml("<SPParameters><SPParameter parameterName='p_at' dataType='Timestamp' direction='Input'/></SPParameters>");
+                Assert.Equal(CCParameterTypes.CCDateTime, procedure.Parameters["p_at"].SimpleType);
                 procedure.Parameters["p_at"].Value = "2024-05-06 07:08:09";
                 procedure.Execute();
                 Assert.Equal("", procedure.Exception);

@@ -75,7 +75,7 @@ namespace CCDB.ConvertingTools
                 case ElrinexProcParamTypes.Date:
                     return CCParameterTypes.CCDate;
                 case ElrinexProcParamTypes.Timestamp:
-                    return CCParameterTypes.CCTime;
+                    return CCParameterTypes.CCDateTime;
                 case ElrinexProcParamTypes.RecordSet:
                     return CCParameterTypes.CCMemo;
                 default:
