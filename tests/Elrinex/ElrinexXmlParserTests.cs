@@ -42,6 +42,32 @@ namespace BackEnd.Tests
             Assert.Equal("orders.note -> customers.name", fk["FK_TABLE_NAME"] + "." + fk["FK_COLUMN_NAME"] + " -> " + fk["PK_TABLE_NAME"] + "." + fk["PK_COLUMN_NAME"]);
         }
 
+        // A procedure query runs its procedure with the saved parameters to read the result
+        // columns; a timestamp parameter is bound with its date.
+        [Fact]
+        public void QueryParserRunsProcedureWithTimestampParameter()
+        {
+            using (var odbc = new System.Data.Odbc.OdbcConnection(TestDb.PgOdbc))
+            {
+                odbc.Open();
+                new System.Data.Odbc.OdbcCommand("CREATE FUNCTION elrinex_stamp(p_at timestamp) RETURNS TABLE(v text) AS 'SELECT p_at::text' LANGUAGE sql", odbc).ExecuteNonQuery();
+                IDbProvider p = ElrinexMetadataTests.Open(ConnectionType.Odbc, TestDb.PgOdbc);
+                try
+                {
+                    QueryParser parser = new QueryParser(p) { Catalog = TestDb.Database, Schema = "public" };
+                    parser.QueryXml = "<Query name='st' sourceType='Procedure'><dataSource>elrinex_stamp</dataSource><SPParameters>"
+                        + "<SPParameter parameterName='p_at' dataType='Timestamp' dataSize='0' designDefaultValue='2024-05-06 07:08:09' direction='Input'/></SPParameters></Query>";
+                    parser.Read();
+                    Assert.Equal("v", ElrinexMetadataTests.Column(parser.QueryFields, "COLUMN_NAME"));
+                }
+                finally
+                {
+                    p.Dispose();
+                    new System.Data.Odbc.OdbcCommand("DROP FUNCTION elrinex_stamp(timestamp)", odbc).ExecuteNonQuery();
+                }
+            }
+        }
+
         // Parsers read a document that opens with an XML declaration and holds comments.
         [Fact]
         public void ParsersReadDocumentsWithDeclarationAndComments()

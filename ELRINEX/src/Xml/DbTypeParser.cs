@@ -45,7 +45,7 @@ namespace ELRINEX.Xml {
           case ElrinexProcParamTypes.Text:
             return System.Data.DbType.String;
           case ElrinexProcParamTypes.Timestamp:
-            return DbType.Time;
+            return DbType.DateTime;
           case ElrinexProcParamTypes.TinyInt:
             return DbType.Byte;
           case ElrinexProcParamTypes.VarChar:
