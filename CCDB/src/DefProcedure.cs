@@ -267,8 +267,8 @@ namespace CCDB
         }
 
         /// <summary>
-        /// Returns VARIANT_FALSE while the row index is below the row count; with no current table
-        /// it reports end of data.
+        /// Returns VARIANT_FALSE while the row index (taken as 0 before the first row) is below the
+        /// row count; with no current table it reports end of data.
         /// </summary>
         public int Eof
         {
@@ -276,7 +276,7 @@ namespace CCDB
             {
                 if (null != currentTables)
                 {
-                    if (currentTables.Rows.Count > currentRowNumber)
+                    if (currentTables.Rows.Count > Math.Max(currentRowNumber, 0))
                         return VARIANT_FALSE;
                     else
                         return VARIANT_TRUE;

@@ -109,6 +109,10 @@ namespace BackEnd.Tests
                 procedure.MoveFirst();
                 procedure.MoveNext();
                 Assert.Equal("10", procedure.Fields["order_id"].Value);
+                procedure.Parameters["p_customer_id"].Value = "99";
+                procedure.Execute();
+                procedure.MoveFirst();
+                Assert.NotEqual(0, procedure.Eof);
             }
             finally
             {
