@@ -601,11 +601,7 @@ namespace CCDB
         string Description{get;}
         [System.Runtime.InteropServices.DispId(5)]
         string Type{get;}
-        /// <summary>
-        /// Reuses dispatch ID 6, which OpenSchema already holds in this interface; late-bound calls
-        /// by that ID resolve to only one of them.
-        /// </summary>
-        [System.Runtime.InteropServices.DispId(6)]
+        [System.Runtime.InteropServices.DispId(17)]
         string Exception{get;}
         [System.Runtime.InteropServices.DispId(8)]
         IDefFields Parameters
