@@ -1509,11 +1509,12 @@ namespace CCDB
             }
             catch ( Exception e)
             {
+                // A document that fails partway is not applied; the error is kept in LastException.
                 LastException = e;
+                return;
             }
 
-            // Changes are applied only when the document names this connection. The parser error
-            // is still kept in LastException when it does not.
+            // Changes are applied only when the document names this connection.
             if ( Name.Equals ( parser.ConnectionName ) )
             {
                 // *** REMOVE ALL EVENTS FROM STORAGE ***

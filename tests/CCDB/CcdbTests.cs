@@ -201,6 +201,15 @@ namespace BackEnd.Tests
             Assert.Equal("check", onValidate.GetAttribute("kind"));
             Assert.Equal("notEmpty", onValidate.Actions[0].Name);
 
+            // A document that fails partway (a catalog without a name) changes nothing.
+            connection.SetDataDictionaryChanges("<DataDictionary name='Pg'><catalogs><catalog name='" + TestDb.Database + "'><schemas><schema name='public'><tables>"
+                + "<table name='orders'><column name='amount' label='Half'/></table></tables></schema></schemas></catalog><catalog/></catalogs></DataDictionary>");
+            connection.ReOpenSchema();
+            orders = (IDefTable)connection.Tables["orders"];
+            orders.OpenSchema();
+            Assert.Equal("Sum", orders.Fields["amount"].ExtProps["label"].Data);
+            Assert.Equal("check", orders.Events["OnValidate"].GetAttribute("kind"));
+
             connection.Close();
             string cache = Path.Combine(Path.GetDirectoryName(project.Path), "pg_cache.xml");
             Assert.True(File.Exists(cache));
