@@ -192,9 +192,9 @@ namespace ELRINEX
 				}
 				catch (Exception)
 				{
-					// Any failure while reading returns early, leaving the table with whatever
-					// rows were added before the failure.
-					return;
+					// A failure while executing, after the one retry, or while reading reaches the
+					// caller.
+					throw;
 				}
 				finally
 				{

@@ -101,6 +101,33 @@ namespace BackEnd.Tests
             }
         }
 
+        // Over ODBC the adapter pages from startRec up to maxRec, and a statement that fails while
+        // its rows are made reaches the caller.
+        [Fact]
+        public void OdbcPagedFillGivesThePageOrTheError()
+        {
+            IDbProvider p = ElrinexMetadataTests.Open(ConnectionType.Odbc, TestDb.PgOdbc);
+            try
+            {
+                ElrinexDataAdapter adapter = p.CreateDataAdapter();
+                ElrinexCommand select = p.CreateCommand();
+                select.CommandText = "SELECT order_id FROM orders ORDER BY order_id";
+                select.Prepare();
+                adapter.SelectCommand = select;
+                DataTableEx page = new DataTableEx();
+                adapter.Fill(0, 2, page);
+                Assert.Equal("10,11", ElrinexMetadataTests.Column(page, "order_id"));
+
+                select.CommandText = "SELECT 10 / (order_id - 11) AS x FROM orders ORDER BY order_id";
+                select.Prepare();
+                Assert.ThrowsAny<System.Data.Common.DbException>(() => adapter.Fill(0, 3, new DataTableEx()));
+            }
+            finally
+            {
+                p.Dispose();
+            }
+        }
+
         // Open passes the driver's error on after tracing it; the provider stays closed.
         [Theory]
         [InlineData(ConnectionType.Odbc, "DSN=NoSuchDsn;")]
