@@ -46,6 +46,14 @@ namespace BackEnd.Tests
                 reader.FillTableData(rows);
             Assert.Equal("10,11", ElrinexMetadataTests.Column(rows, "order_id"));
 
+            // A value changed after Prepare is the one the next run binds.
+            cmd.Prepare();
+            par.Value = 2;
+            DataTableEx again = new DataTableEx();
+            using (var reader = cmd.ExecuteReader())
+                reader.FillTableData(again);
+            Assert.Equal("12", ElrinexMetadataTests.Column(again, "order_id"));
+
             DataSetEx set = new SelectQueryExecuter { Provider = p }.Execute("SELECT name FROM customers WHERE customer_id < 3");
             p.Dispose();
             Assert.Equal("Alice,Bob", ElrinexMetadataTests.Column(set.Tables[0], "name"));

@@ -139,11 +139,8 @@ namespace ELRINEX.Odbc
                 throw new InvalidOperationException();
             }
 
-            // Preparing for execute
-            if (!prepared)
-            {
-                PrepareForExecute();
-            }
+            // Preparing for execute, prepared or not, so the current text and values are bound
+            PrepareForExecute();
 
             // Fetching dictionary
             DataTableEx dataTypes = provider.GetDataTypes();
@@ -195,7 +192,7 @@ namespace ELRINEX.Odbc
 
             set
             {
-                // Setting the text does not reset the prepared flag.
+                // The text is rewritten at each run, prepared or not.
                 commandText = value;
             }
         }
@@ -306,10 +303,7 @@ namespace ELRINEX.Odbc
             }
 
 
-            if (!prepared)
-            {
-                PrepareForExecute();
-            }
+            PrepareForExecute();
 
             DbDataReader reader = command.ExecuteReader(behavior);
 
@@ -325,10 +319,7 @@ namespace ELRINEX.Odbc
                 throw new InvalidOperationException();
             }
 
-            if (!prepared)
-            {
-                PrepareForExecute();
-            }
+            PrepareForExecute();
 
             // The connection is opened after preparation, so errors in rewriting never leave it
             // open.
@@ -364,10 +355,7 @@ namespace ELRINEX.Odbc
                 throw new InvalidOperationException();
             }
 
-            if (!prepared)
-            {
-                PrepareForExecute();
-            }
+            PrepareForExecute();
 
             if (instantConnect)
             {
@@ -395,7 +383,8 @@ namespace ELRINEX.Odbc
 
         /// <summary>
         /// Rewrites before the driver prepares, because ODBC must see the '?' text, and sets
-        /// prepared only once both have succeeded.
+        /// prepared only once both have succeeded. Each run rewrites and binds again, so a text or
+        /// a parameter value changed after Prepare is used.
         /// </summary>
         public override void Prepare()
         {
