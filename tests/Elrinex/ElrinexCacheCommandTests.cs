@@ -59,9 +59,9 @@ namespace BackEnd.Tests
             Assert.Equal("Alice,Bob", ElrinexMetadataTests.Column(set.Tables[0], "name"));
         }
 
-        // Over MySqlNative a prepared text command still gets its {name} tags rewritten, a stored
-        // procedure runs twice with the same parameters, a mediumint parameter is typed Int, and the
-        // adapter pages from startRec once.
+        // Over MySqlNative a prepared text command still gets its {name} tags rewritten and binds a
+        // value changed after Prepare, a stored procedure runs twice with the same parameters, a
+        // mediumint parameter is typed Int, and the adapter pages from startRec once.
         [Fact]
         public void MySqlNativePreparedCommandProcedureAndPagedFill()
         {
@@ -76,6 +76,11 @@ namespace BackEnd.Tests
                 using (var reader = cmd.ExecuteReader())
                     reader.FillTableData(rows);
                 Assert.Equal("10,11", ElrinexMetadataTests.Column(rows, "order_id"));
+                cmd.Parameters[0].Value = 2;
+                DataTableEx again = new DataTableEx();
+                using (var reader = cmd.ExecuteReader())
+                    reader.FillTableData(again);
+                Assert.Equal("12", ElrinexMetadataTests.Column(again, "order_id"));
 
                 ElrinexCommand proc = p.CreateCommand();
                 proc.CommandText = "order_total";

@@ -151,8 +151,7 @@ namespace ELRINEX.MySqlNative
         public override ElrinexDataReader ExecuteReader()
         {
             // prepara o sql 
-            if (!prepared)
-                command.CommandText = sql;
+            command.CommandText = sql;
 
             // prepara os parametros
             PrepareParameters();
@@ -176,8 +175,7 @@ namespace ELRINEX.MySqlNative
         {
             // The behavior argument is not forwarded, so the MySQL reader always runs with the
             // default behavior.
-            if (!prepared)
-                command.CommandText = sql;
+            command.CommandText = sql;
             PrepareParameters();
             MySqlDataReader reader = command.ExecuteReader();
             return new MySqlElrinexDataReader(reader, (MySqlNativeElrinexProvider)provider, typeDictionary);
@@ -190,11 +188,10 @@ namespace ELRINEX.MySqlNative
         /// <returns></returns>
         public override int ExecuteNonQuery()
         {
-            // CommandText is copied from the sql field before every execution of an unprepared
-            // command because PrepareParameters rewrites command.CommandText with ?name markers,
-            // and the stored SQL must keep its {name} placeholders.
-            if (!prepared)
-                command.CommandText = this.sql;
+            // CommandText is copied from the sql field before every execution, prepared or not,
+            // because PrepareParameters rewrites command.CommandText with ?name markers, and the
+            // stored SQL must keep its {name} placeholders.
+            command.CommandText = this.sql;
             PrepareParameters();
             return command.ExecuteNonQuery();
         }
@@ -348,8 +345,7 @@ namespace ELRINEX.MySqlNative
         /// </summary>
         public override object ExecuteScalar()
         {
-            if (!prepared)
-                command.CommandText = sql;
+            command.CommandText = sql;
             PrepareParameters();
             return command.ExecuteScalar();
         }
@@ -369,8 +365,8 @@ namespace ELRINEX.MySqlNative
             // depois faz o prepare 
             command.Prepare();
 
-            // After this flag is set, PrepareParameters does nothing, so parameter values changed
-            // later are not copied into the MySqlCommand again.
+            // Each execution still copies the text and the parameter values again, so values
+            // changed after this call are used.
             prepared = true;
         }
 
@@ -380,23 +376,20 @@ namespace ELRINEX.MySqlNative
         private void PrepareParameters()
         {
 
-            if (!prepared)
+            // The TableDirect case falls through into StoredProcedure, so both copy every
+            // parameter without scanning for {name} placeholders.
+            switch (this.CommandType)
             {
-                // The TableDirect case falls through into StoredProcedure, so both copy every
-                // parameter without scanning for {name} placeholders.
-                switch (this.CommandType)
-                {
-                    case CommandType.TableDirect:
-                        // podemos hackear o uso de tabelas para criar selects   
-                    case CommandType.StoredProcedure:
-                        // Each call clears the old MySqlParameter objects before adding new ones.
-                        PrepareParameterForDirectTable();
-                        break;
+                case CommandType.TableDirect:
+                    // podemos hackear o uso de tabelas para criar selects   
+                case CommandType.StoredProcedure:
+                    // Each call clears the old MySqlParameter objects before adding new ones.
+                    PrepareParameterForDirectTable();
+                    break;
 
-                    case CommandType.Text:
-                        PrepareParametersForSQL();
-                        break;
-                }
+                case CommandType.Text:
+                    PrepareParametersForSQL();
+                    break;
             }
         }
 
@@ -436,9 +429,6 @@ namespace ELRINEX.MySqlNative
         /// </summary>
         private void PrepareParametersForSQL()
         {
-            if (prepared)	// se já está preparado não faz nada
-                return;
-
             // povoa os parametros em ordem de acordo com a string de conexão
             Dictionary<int, ElrinexParameter> dictionaryParams = new Dictionary<int, ElrinexParameter>();
             List<int> indexes = new List<int>();
