@@ -201,5 +201,15 @@ namespace BackEnd.Tests
             p.Dispose();
             Assert.Equal(3L, Convert.ToInt64(count));
         }
+
+        // PostgreSQL through ODBC names a foreign key by its constraint, not by a column.
+        [Fact]
+        public void PgForeignKeyIsNamedByItsConstraint()
+        {
+            IDbProvider p = Open(ConnectionType.Odbc, TestDb.PgOdbc);
+            DataTableEx fks = p.GetForeignKeys(TestDb.Database, "public", "orders");
+            p.Dispose();
+            Assert.Equal("orders_customer_id_fkey", fks.Rows.Single()["KEY_NAME"]);
+        }
     }
 }

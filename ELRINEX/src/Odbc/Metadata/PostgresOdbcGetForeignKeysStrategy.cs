@@ -122,10 +122,9 @@ namespace ELRINEX.Odbc.Metadata
 					newRow["PK_COLUMN_NAME"] =
 						row[OdbcColumnsNames.PG_PK_COLUMN_NAME];
 
-					// KEY_NAME takes the primary key column name, so two keys on the same
-					// referenced column share a KEY_NAME.
+					// KEY_NAME takes the foreign key's constraint name (the query's key_name).
 					newRow["KEY_NAME"] =
-						row[OdbcColumnsNames.PG_PK_COLUMN_NAME];
+						row["key_name"];
 
 					// Every returned key is reported as enabled.
 					newRow["ENABLED"] = true;
