@@ -6,7 +6,7 @@ namespace ELRINEX.Odbc.Metadata
 {
     /// <summary>
     /// Lists Postgres foreign keys with one fixed text query; the catalog, schema and table
-    /// arguments are not used to filter the result.
+    /// arguments filter its rows in code.
     /// </summary>
     class OdbcPostgresForeignKeysStrategy : ForeignKeyStrategy
     {
@@ -90,12 +90,16 @@ namespace ELRINEX.Odbc.Metadata
             foreach (DataRowEx value in dataTableReader.Rows)
             {
                 // Rows lacking any table or column name are dropped; catalog and schema may be
-                // null.
+                // null. Rows of another catalog, schema or table than the ones asked for are
+                // dropped too.
                 itHasAnyData =
                     !DBNull.Value.Equals(value[OdbcColumnsNames.PG_PK_TABLE_NAME])  &&
                     !DBNull.Value.Equals(value[OdbcColumnsNames.PG_PK_COLUMN_NAME]) &&
                     !DBNull.Value.Equals(value[OdbcColumnsNames.PG_FK_TABLE_NAME])  &&
-                    !DBNull.Value.Equals(value[OdbcColumnsNames.PG_FK_COLUMN_NAME]);
+                    !DBNull.Value.Equals(value[OdbcColumnsNames.PG_FK_COLUMN_NAME]) &&
+                    MatchesFilter(catalog, value[OdbcColumnsNames.PG_FK_CATALOG_NAME]) &&
+                    MatchesFilter(schema, value[OdbcColumnsNames.PG_FK_SCHEMA_NAME])   &&
+                    MatchesFilter(table, value[OdbcColumnsNames.PG_FK_TABLE_NAME]);
 
                 if (itHasAnyData)
                 {
@@ -138,6 +142,13 @@ namespace ELRINEX.Odbc.Metadata
             }
 
             return dataTableFK;
+        }
+
+        private static bool MatchesFilter(string filter, object value)
+        {
+            return string.IsNullOrEmpty(filter)
+                || DBNull.Value.Equals(value)
+                || filter == Convert.ToString(value);
         }
     }
 }
