@@ -118,8 +118,8 @@ namespace ELRINEX.Odbc.Metadata
 
                     newForeignKeyRow["PK_TABLE_NAME"]           = value[OdbcColumnsNames.PG_PK_TABLE_NAME];
                     newForeignKeyRow["PK_COLUMN_NAME"]          = value[OdbcColumnsNames.PG_PK_COLUMN_NAME];
-                    // KEY_NAME is filled from the primary-key column name column.
-                    newForeignKeyRow["KEY_NAME"]                = value[OdbcColumnsNames.PG_PK_COLUMN_NAME];
+                    // KEY_NAME is filled from the constraint name column (the query's key_name).
+                    newForeignKeyRow["KEY_NAME"]                = value["key_name"];
                     newForeignKeyRow["ENABLED"]                 = true;
 
                     //FK
