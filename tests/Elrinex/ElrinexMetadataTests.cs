@@ -211,5 +211,19 @@ namespace BackEnd.Tests
             p.Dispose();
             Assert.Equal("orders_customer_id_fkey", fks.Rows.Single()["KEY_NAME"]);
         }
+
+        // The MySQL tables strategy, here over MariaDB's driver, lists only the database asked for
+        // as schema.
+        [Fact]
+        public void MysqlTablesStrategyKeepsToTheSchema()
+        {
+            IDbProvider p = Open(ConnectionType.Odbc, TestDb.MariaOdbc);
+            Type type = typeof(IDbProvider).Assembly.GetType("ELRINEX.Odbc.Metadata.MysqlOdbcGetTablesStrategy");
+            object strategy = Activator.CreateInstance(type);
+            type.GetProperty("Context").SetValue(strategy, p);
+            DataTableEx tables = (DataTableEx)type.GetMethod("GetTables").Invoke(strategy, new object[] { null, TestDb.Database });
+            p.Dispose();
+            Assert.Equal("customer_orders,customers,orders", Column(tables, "TABLE_NAME"));
+        }
     }
 }

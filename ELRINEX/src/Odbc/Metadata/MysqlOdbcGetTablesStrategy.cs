@@ -87,17 +87,18 @@ namespace ELRINEX.Odbc.Metadata
             DataTableEx data = DataTablesTemplates.CreateTables();
             try
             {
-                // The restriction argument is null, so this lists every table that the driver
-                // returns, with no filter by the catalog or schema arguments.
+                // The database is the driver's catalog, stored below as the schema name, so the
+                // schema argument (or else the catalog) restricts it; when both are null, nothing
+                // is restricted.
                 DataTable sourceTable = context.GetSchema(
-                    OdbcMetaDataCollectionNames.Tables, null);
+                    OdbcMetaDataCollectionNames.Tables, new string[] { schema ?? catalog });
                 ParseTables(sourceTable, data);
                 // When AllowReqViewCollection is false, or neither ShowViews nor ShowSystemViews is
                 // set, only the Tables collection is read.
                 if (allowReqViewCollection && (showViews || showSystemViews))
                 {
                     sourceTable = context.GetSchema(
-                        OdbcMetaDataCollectionNames.Views, null);
+                        OdbcMetaDataCollectionNames.Views, new string[] { schema ?? catalog });
                     ParseTables(sourceTable, data);
                 }
                 return data;
