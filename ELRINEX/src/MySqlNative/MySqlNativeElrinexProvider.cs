@@ -896,7 +896,7 @@ namespace ELRINEX.MySqlNative
             if (!DBNull.Value.Equals(sourceRow["IS_NULLABLE"]))
               destRow["IS_NULLABLE"] = ParseMySqlBool((string)sourceRow["IS_NULLABLE"]);
             if (!DBNull.Value.Equals(sourceRow["COLUMN_DEFAULT"]))
-              destRow["DEFAULT_VALUE"] = ParseMySqlBool((string)sourceRow["COLUMN_DEFAULT"]);
+              destRow["DEFAULT_VALUE"] = sourceRow["COLUMN_DEFAULT"];
             if (!DBNull.Value.Equals(sourceRow["COLUMN_COMMENT"]))
               destRow["DESCRIPTION"] = sourceRow["COLUMN_COMMENT"];
 
