@@ -23,5 +23,15 @@ namespace BackEnd.Tests
         public static string MariaOdbc => "DSN=" + MariaDsn + ";UID=" + User + ";PWD=" + Password + ";";
         public static string MySql => Env("BACKEND_MYSQL_CONNECTION",
             "Server=127.0.0.1;Port=3306;Database=" + Database + ";Uid=" + User + ";Pwd=" + Password + ";");
+
+        /// <summary>Runs one statement over ODBC, such as a test's own table or function.</summary>
+        public static void Execute(string odbc, string sql)
+        {
+            using (var connection = new System.Data.Odbc.OdbcConnection(odbc))
+            {
+                connection.Open();
+                new System.Data.Odbc.OdbcCommand(sql, connection).ExecuteNonQuery();
+            }
+        }
     }
 }

@@ -54,15 +54,6 @@ namespace BackEnd.Tests
             Assert.Equal("customer_id", orders.ForeignKeys[0].FKColumnName);
         }
 
-        static void PgExecute(string sql)
-        {
-            using (var odbc = new System.Data.Odbc.OdbcConnection(TestDb.PgOdbc))
-            {
-                odbc.Open();
-                new System.Data.Odbc.OdbcCommand(sql, odbc).ExecuteNonQuery();
-            }
-        }
-
         [Fact]
         public void SqlReadsSelectSchemaAndRunsStatements()
         {
@@ -85,14 +76,14 @@ namespace BackEnd.Tests
             }
             finally
             {
-                PgExecute("DELETE FROM customers WHERE customer_id = 9");
+                TestDb.Execute(TestDb.PgOdbc, "DELETE FROM customers WHERE customer_id = 9");
             }
         }
 
         [Fact]
         public void ProcedureReadsParametersRunsWithValuesAndGivesResultFields()
         {
-            PgExecute("CREATE FUNCTION ccdb_orders(p_customer_id integer) RETURNS TABLE(order_id integer, amount numeric)"
+            TestDb.Execute(TestDb.PgOdbc, "CREATE FUNCTION ccdb_orders(p_customer_id integer) RETURNS TABLE(order_id integer, amount numeric)"
                 + " AS 'SELECT order_id, amount FROM orders WHERE customer_id = p_customer_id ORDER BY order_id' LANGUAGE sql");
             try
             {
@@ -116,14 +107,14 @@ namespace BackEnd.Tests
             }
             finally
             {
-                PgExecute("DROP FUNCTION ccdb_orders(integer)");
+                TestDb.Execute(TestDb.PgOdbc, "DROP FUNCTION ccdb_orders(integer)");
             }
         }
 
         [Fact]
         public void ProcedureTimestampParameterFromXmlKeepsItsDate()
         {
-            PgExecute("CREATE FUNCTION ccdb_stamp(p_at timestamp) RETURNS TABLE(v text) AS 'SELECT p_at::text' LANGUAGE sql");
+            TestDb.Execute(TestDb.PgOdbc, "CREATE FUNCTION ccdb_stamp(p_at timestamp) RETURNS TABLE(v text) AS 'SELECT p_at::text' LANGUAGE sql");
             try
             {
                 IConnection connection = OpenPg(new Connections());
@@ -140,7 +131,7 @@ namespace BackEnd.Tests
             }
             finally
             {
-                PgExecute("DROP FUNCTION ccdb_stamp(timestamp)");
+                TestDb.Execute(TestDb.PgOdbc, "DROP FUNCTION ccdb_stamp(timestamp)");
             }
         }
 

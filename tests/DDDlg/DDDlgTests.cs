@@ -208,7 +208,7 @@ namespace BackEnd.Tests
             {
                 Ribbon(form, ID.ID_CONNECTION_FIRST).Execute();
                 Nodes(Tree(form).Nodes).First(n => n.Text == "customers").Expand();
-                Sql("ALTER TABLE customers ADD COLUMN phone varchar(20)");
+                TestDb.Execute(TestDb.PgOdbc, "ALTER TABLE customers ADD COLUMN phone varchar(20)");
                 try
                 {
                     Ribbon(form, ID.ID_REFRESH).Execute();
@@ -218,18 +218,9 @@ namespace BackEnd.Tests
                 }
                 finally
                 {
-                    Sql("ALTER TABLE customers DROP COLUMN phone");
+                    TestDb.Execute(TestDb.PgOdbc, "ALTER TABLE customers DROP COLUMN phone");
                 }
             });
-        }
-
-        private static void Sql(string sql)
-        {
-            using (System.Data.Odbc.OdbcConnection connection = new System.Data.Odbc.OdbcConnection(TestDb.PgOdbc))
-            {
-                connection.Open();
-                new System.Data.Odbc.OdbcCommand(sql, connection).ExecuteNonQuery();
-            }
         }
 
         [Fact]

@@ -70,15 +70,6 @@ namespace BackEnd.Tests
             return System.IO.Path.Combine(_project.directory.Path, name);
         }
 
-        private static void Sql(string sql)
-        {
-            using (var con = new OdbcConnection(TestDb.PgOdbc))
-            {
-                con.Open();
-                new OdbcCommand(sql, con).ExecuteNonQuery();
-            }
-        }
-
         [Fact]
         public void LoadConnectionsListsConnectionsAndExpandsToColumns()
         {
@@ -111,14 +102,14 @@ namespace BackEnd.Tests
             CCDB.IConnection connection = ((CCDB.IConnections)_project.connections).Open(_project.Proxy);
             try
             {
-                Sql("ALTER TABLE customers ADD COLUMN ddtree_note varchar(20)");
+                TestDb.Execute(TestDb.PgOdbc, "ALTER TABLE customers ADD COLUMN ddtree_note varchar(20)");
                 connection.Refresh();
                 Assert.Contains("ddtree_note", Columns("customers"));
                 Assert.NotNull(Entry(Path("customers", "ddtree_note")));
             }
             finally
             {
-                Sql("ALTER TABLE customers DROP COLUMN IF EXISTS ddtree_note");
+                TestDb.Execute(TestDb.PgOdbc, "ALTER TABLE customers DROP COLUMN IF EXISTS ddtree_note");
             }
             connection.Refresh();
             Assert.DoesNotContain("ddtree_note", Columns("customers"));
@@ -162,7 +153,7 @@ namespace BackEnd.Tests
         [Fact]
         public void GetPropertiesReadsAColumnFromTheDatabase()
         {
-            Sql("ALTER TABLE orders ADD COLUMN ddtree_ref integer REFERENCES customers (customer_id)");
+            TestDb.Execute(TestDb.PgOdbc, "ALTER TABLE orders ADD COLUMN ddtree_ref integer REFERENCES customers (customer_id)");
             try
             {
                 Dictionary<string, string> props = _tree.OMWrapper.GetProperties(Path("orders", "customer_id"), "Pg");
@@ -175,7 +166,7 @@ namespace BackEnd.Tests
             }
             finally
             {
-                Sql("ALTER TABLE orders DROP COLUMN IF EXISTS ddtree_ref");
+                TestDb.Execute(TestDb.PgOdbc, "ALTER TABLE orders DROP COLUMN IF EXISTS ddtree_ref");
             }
         }
 
@@ -183,7 +174,7 @@ namespace BackEnd.Tests
         [Fact]
         public void MergeOfACachedTableFlagsAForeignKeyColumn()
         {
-            Sql("ALTER TABLE orders ADD COLUMN ddtree_ref integer REFERENCES customers (customer_id)");
+            TestDb.Execute(TestDb.PgOdbc, "ALTER TABLE orders ADD COLUMN ddtree_ref integer REFERENCES customers (customer_id)");
             try
             {
                 // Caches the table's columns (but not its keys): the column asked for is not in the table.
@@ -195,7 +186,7 @@ namespace BackEnd.Tests
             }
             finally
             {
-                Sql("ALTER TABLE orders DROP COLUMN IF EXISTS ddtree_ref");
+                TestDb.Execute(TestDb.PgOdbc, "ALTER TABLE orders DROP COLUMN IF EXISTS ddtree_ref");
             }
         }
 

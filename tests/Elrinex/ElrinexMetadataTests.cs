@@ -71,23 +71,19 @@ namespace BackEnd.Tests
         [Fact]
         public void PgOutputParameterDirections()
         {
-            using (var odbc = new System.Data.Odbc.OdbcConnection(TestDb.PgOdbc))
+            TestDb.Execute(TestDb.PgOdbc, "CREATE FUNCTION elrinex_split(p_in integer, INOUT p_io integer, OUT p_out integer)"
+                + " AS 'SELECT p_io, p_in' LANGUAGE sql");
+            IDbProvider p = Open(ConnectionType.Odbc, TestDb.PgOdbc);
+            try
             {
-                odbc.Open();
-                new System.Data.Odbc.OdbcCommand("CREATE FUNCTION elrinex_split(p_in integer, INOUT p_io integer, OUT p_out integer)"
-                    + " AS 'SELECT p_io, p_in' LANGUAGE sql", odbc).ExecuteNonQuery();
-                IDbProvider p = Open(ConnectionType.Odbc, TestDb.PgOdbc);
-                try
-                {
-                    DataTableEx parameters = p.GetProcedureParameters(TestDb.Database, "public", "elrinex_split");
-                    Assert.Equal("p_in:Input,p_io:InputOutput,p_out:Output", string.Join(",", parameters.Rows
-                        .Select(r => r["PROC_PARAMETER_NAME"] + ":" + (ElrinexParameterDirection)r["PROC_PARAMETER_DIRECTION"]).OrderBy(s => s)));
-                }
-                finally
-                {
-                    p.Dispose();
-                    new System.Data.Odbc.OdbcCommand("DROP FUNCTION elrinex_split(integer, integer)", odbc).ExecuteNonQuery();
-                }
+                DataTableEx parameters = p.GetProcedureParameters(TestDb.Database, "public", "elrinex_split");
+                Assert.Equal("p_in:Input,p_io:InputOutput,p_out:Output", string.Join(",", parameters.Rows
+                    .Select(r => r["PROC_PARAMETER_NAME"] + ":" + (ElrinexParameterDirection)r["PROC_PARAMETER_DIRECTION"]).OrderBy(s => s)));
+            }
+            finally
+            {
+                p.Dispose();
+                TestDb.Execute(TestDb.PgOdbc, "DROP FUNCTION elrinex_split(integer, integer)");
             }
         }
 
@@ -110,22 +106,18 @@ namespace BackEnd.Tests
         [Fact]
         public void MariaOdbcColumnSizes()
         {
-            using (var odbc = new System.Data.Odbc.OdbcConnection(TestDb.MariaOdbc))
+            TestDb.Execute(TestDb.MariaOdbc, "CREATE TABLE elrinex_sizes (v varchar(50), dt datetime, t time)");
+            IDbProvider p = Open(ConnectionType.Odbc, TestDb.MariaOdbc);
+            try
             {
-                odbc.Open();
-                new System.Data.Odbc.OdbcCommand("CREATE TABLE elrinex_sizes (v varchar(50), dt datetime, t time)", odbc).ExecuteNonQuery();
-                IDbProvider p = Open(ConnectionType.Odbc, TestDb.MariaOdbc);
-                try
-                {
-                    DataTableEx columns = p.GetColumns(null, null, "elrinex_sizes");
-                    Assert.Equal("dt::19,t::8,v:50:", string.Join(",", columns.Rows
-                        .Select(r => r["COLUMN_NAME"] + ":" + r["MAX_LENGTH"] + ":" + r["DATE_TIME_PRECISION"]).OrderBy(s => s)));
-                }
-                finally
-                {
-                    p.Dispose();
-                    new System.Data.Odbc.OdbcCommand("DROP TABLE elrinex_sizes", odbc).ExecuteNonQuery();
-                }
+                DataTableEx columns = p.GetColumns(null, null, "elrinex_sizes");
+                Assert.Equal("dt::19,t::8,v:50:", string.Join(",", columns.Rows
+                    .Select(r => r["COLUMN_NAME"] + ":" + r["MAX_LENGTH"] + ":" + r["DATE_TIME_PRECISION"]).OrderBy(s => s)));
+            }
+            finally
+            {
+                p.Dispose();
+                TestDb.Execute(TestDb.MariaOdbc, "DROP TABLE elrinex_sizes");
             }
         }
 
@@ -146,25 +138,21 @@ namespace BackEnd.Tests
         [Fact]
         public void FirebirdParameterStrategyReadsSizes()
         {
-            using (var odbc = new System.Data.Odbc.OdbcConnection(TestDb.PgOdbc))
+            TestDb.Execute(TestDb.PgOdbc, "CREATE FUNCTION elrinex_sizes(p_at time) RETURNS numeric AS 'SELECT 1.0' LANGUAGE sql");
+            IDbProvider p = Open(ConnectionType.Odbc, TestDb.PgOdbc);
+            try
             {
-                odbc.Open();
-                new System.Data.Odbc.OdbcCommand("CREATE FUNCTION elrinex_sizes(p_at time) RETURNS numeric AS 'SELECT 1.0' LANGUAGE sql", odbc).ExecuteNonQuery();
-                IDbProvider p = Open(ConnectionType.Odbc, TestDb.PgOdbc);
-                try
-                {
-                    Type type = typeof(IDbProvider).Assembly.GetType("ELRINEX.Odbc.Metadata.OdbcFireBirdProcedureParametersStrategy");
-                    var parameters = ((DataTableEx)type.GetMethod("GetProcedureParameters")
-                        .Invoke(Activator.CreateInstance(type, p), new object[] { TestDb.Database, "public", "elrinex_sizes" })).Rows;
-                    DataRowEx result = parameters.Single(r => !"p_at".Equals(r["PROC_PARAMETER_NAME"]));
-                    Assert.Equal("28,6", result["NUMERIC_PRECISION"] + "," + result["NUMERIC_SCALE"]);
-                    Assert.Equal(6L, parameters.Single(r => "p_at".Equals(r["PROC_PARAMETER_NAME"]))["DATE_TIME_PRECISION"]);
-                }
-                finally
-                {
-                    p.Dispose();
-                    new System.Data.Odbc.OdbcCommand("DROP FUNCTION elrinex_sizes(time)", odbc).ExecuteNonQuery();
-                }
+                Type type = typeof(IDbProvider).Assembly.GetType("ELRINEX.Odbc.Metadata.OdbcFireBirdProcedureParametersStrategy");
+                var parameters = ((DataTableEx)type.GetMethod("GetProcedureParameters")
+                    .Invoke(Activator.CreateInstance(type, p), new object[] { TestDb.Database, "public", "elrinex_sizes" })).Rows;
+                DataRowEx result = parameters.Single(r => !"p_at".Equals(r["PROC_PARAMETER_NAME"]));
+                Assert.Equal("28,6", result["NUMERIC_PRECISION"] + "," + result["NUMERIC_SCALE"]);
+                Assert.Equal(6L, parameters.Single(r => "p_at".Equals(r["PROC_PARAMETER_NAME"]))["DATE_TIME_PRECISION"]);
+            }
+            finally
+            {
+                p.Dispose();
+                TestDb.Execute(TestDb.PgOdbc, "DROP FUNCTION elrinex_sizes(time)");
             }
         }
 

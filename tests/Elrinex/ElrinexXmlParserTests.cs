@@ -47,24 +47,20 @@ namespace BackEnd.Tests
         [Fact]
         public void QueryParserRunsProcedureWithTimestampParameter()
         {
-            using (var odbc = new System.Data.Odbc.OdbcConnection(TestDb.PgOdbc))
+            TestDb.Execute(TestDb.PgOdbc, "CREATE FUNCTION elrinex_stamp(p_at timestamp) RETURNS TABLE(v text) AS 'SELECT p_at::text' LANGUAGE sql");
+            IDbProvider p = ElrinexMetadataTests.Open(ConnectionType.Odbc, TestDb.PgOdbc);
+            try
             {
-                odbc.Open();
-                new System.Data.Odbc.OdbcCommand("CREATE FUNCTION elrinex_stamp(p_at timestamp) RETURNS TABLE(v text) AS 'SELECT p_at::text' LANGUAGE sql", odbc).ExecuteNonQuery();
-                IDbProvider p = ElrinexMetadataTests.Open(ConnectionType.Odbc, TestDb.PgOdbc);
-                try
-                {
-                    QueryParser parser = new QueryParser(p) { Catalog = TestDb.Database, Schema = "public" };
-                    parser.QueryXml = "<Query name='st' sourceType='Procedure'><dataSource>elrinex_stamp</dataSource><SPParameters>"
-                        + "<SPParameter parameterName='p_at' dataType='Timestamp' dataSize='0' designDefaultValue='2024-05-06 07:08:09' direction='Input'/></SPParameters></Query>";
-                    parser.Read();
-                    Assert.Equal("v", ElrinexMetadataTests.Column(parser.QueryFields, "COLUMN_NAME"));
-                }
-                finally
-                {
-                    p.Dispose();
-                    new System.Data.Odbc.OdbcCommand("DROP FUNCTION elrinex_stamp(timestamp)", odbc).ExecuteNonQuery();
-                }
+                QueryParser parser = new QueryParser(p) { Catalog = TestDb.Database, Schema = "public" };
+                parser.QueryXml = "<Query name='st' sourceType='Procedure'><dataSource>elrinex_stamp</dataSource><SPParameters>"
+                    + "<SPParameter parameterName='p_at' dataType='Timestamp' dataSize='0' designDefaultValue='2024-05-06 07:08:09' direction='Input'/></SPParameters></Query>";
+                parser.Read();
+                Assert.Equal("v", ElrinexMetadataTests.Column(parser.QueryFields, "COLUMN_NAME"));
+            }
+            finally
+            {
+                p.Dispose();
+                TestDb.Execute(TestDb.PgOdbc, "DROP FUNCTION elrinex_stamp(timestamp)");
             }
         }
 
