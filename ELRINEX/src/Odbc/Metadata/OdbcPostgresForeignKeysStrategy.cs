@@ -97,9 +97,9 @@ namespace ELRINEX.Odbc.Metadata
                     !DBNull.Value.Equals(value[OdbcColumnsNames.PG_PK_COLUMN_NAME]) &&
                     !DBNull.Value.Equals(value[OdbcColumnsNames.PG_FK_TABLE_NAME])  &&
                     !DBNull.Value.Equals(value[OdbcColumnsNames.PG_FK_COLUMN_NAME]) &&
-                    MatchesFilter(catalog, value[OdbcColumnsNames.PG_FK_CATALOG_NAME]) &&
-                    MatchesFilter(schema, value[OdbcColumnsNames.PG_FK_SCHEMA_NAME])   &&
-                    MatchesFilter(table, value[OdbcColumnsNames.PG_FK_TABLE_NAME]);
+                    PostgresOdbcGetForeignKeysStrategy.MatchesFilter(catalog, value[OdbcColumnsNames.PG_FK_CATALOG_NAME]) &&
+                    PostgresOdbcGetForeignKeysStrategy.MatchesFilter(schema, value[OdbcColumnsNames.PG_FK_SCHEMA_NAME])   &&
+                    PostgresOdbcGetForeignKeysStrategy.MatchesFilter(table, value[OdbcColumnsNames.PG_FK_TABLE_NAME]);
 
                 if (itHasAnyData)
                 {
@@ -142,13 +142,6 @@ namespace ELRINEX.Odbc.Metadata
             }
 
             return dataTableFK;
-        }
-
-        private static bool MatchesFilter(string filter, object value)
-        {
-            return string.IsNullOrEmpty(filter)
-                || DBNull.Value.Equals(value)
-                || filter == Convert.ToString(value);
         }
     }
 }

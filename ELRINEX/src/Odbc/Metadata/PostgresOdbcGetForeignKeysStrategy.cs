@@ -155,7 +155,7 @@ namespace ELRINEX.Odbc.Metadata
 			return infoTable;
 		}
 
-		private static bool MatchesFilter(string filter, object value)
+		internal static bool MatchesFilter(string filter, object value)
 		{
 			return string.IsNullOrEmpty(filter)
 				|| System.DBNull.Value.Equals(value)
