@@ -226,6 +226,15 @@ namespace BackEnd.Tests
             _om.BeforeConnectionRefresh();
             _om.AfterConnectionRefresh();
             Assert.Equal(new[] { "customer_id", "name", "email", "created", "" }, Column(document, "name"));
+
+            // The tree's Reset on a field of the same name in another table leaves this table's row as it is; on this
+            // table's field it shows the defaults again.
+            AddTable(Orders);
+            Type(Grid(document).Rows[0].Cells[ColumnOf(document, "ddcaption")], "Number");
+            _om.ResetField(new List<string>(Orders) { "customer_id" });
+            Assert.Equal("Number", Column(document, "ddcaption")[0]);
+            _om.ResetField(new List<string>(Customers) { "customer_id" });
+            Assert.Equal("Customer Id", Column(document, "ddcaption")[0]);
         }
 
         [Fact]

@@ -269,8 +269,8 @@ namespace DD.GUI.Dialogs
                 return;
             }
 
-            // A four-part path from outside this table still refreshes the grid row.
-            // UpdateFieldInReportControl matches rows on the field name alone.
+            // A four-part (field) path is longer than this document's path, so it never counts as
+            // inside it here. UpdateField refreshes the grid row only for a field of this table.
             if (!IsInSubtree(a.AccessPath) && (a.AccessPath.Length == 4))
             {
                 UpdateField(a.AccessPath);
@@ -305,7 +305,7 @@ namespace DD.GUI.Dialogs
 
         /// <summary>
         /// Update the field with the specified accessPath in all of the user-controls associated with the form
-        /// (only the report-users is updated even it's not in the document's subtree).
+        /// (the report-control only when the field's table is this document's table).
         /// </summary>
         /// <param name="accessPath"> The path to be updated </param>
         protected void UpdateField(string[] accessPath)
@@ -321,7 +321,13 @@ namespace DD.GUI.Dialogs
                 pc.displayData();
             }
 
-            UpdateFieldInReportControl(accessPath);
+            // Rows are matched on the field name alone, so a field of another table is left out.
+            string[] tablePath = new string[accessPath.Length - 1];
+            Array.Copy(accessPath, tablePath, tablePath.Length);
+            if (IsInSubtree(tablePath))
+            {
+                UpdateFieldInReportControl(accessPath);
+            }
         }
 
         /// <summary>
